@@ -1,0 +1,8 @@
+namespace DraneTro.Contracts.Catalog;
+
+/// <summary>
+/// Запрос информации о модификаторах для Ordering.
+/// </summary>
+public record ModifierOrderInfoRequest(
+    List<Guid> ModifierIds,
+    Guid OrganizationId);

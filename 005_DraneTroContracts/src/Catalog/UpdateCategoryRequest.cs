@@ -1,0 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace DraneTro.Contracts.Catalog;
+
+/// <param name="Name">Kategorins namn</param>
+/// <param name="Description">Beskrivning av kategorin</param>
+/// <param name="DisplayOrder">Visningsordning i kategorilistan (lägre nummer visas först)</param>
+/// <param name="ImageUrl">URL till kategoribild</param>
+/// <param name="Color">Hex-färgkod för kategorifliesen, t.ex. "#FF5733"</param>
+public record UpdateCategoryRequest(
+    [Required] string Name,
+    string? Description,
+    int DisplayOrder,
+    string? ImageUrl,
+    string? Color = null);

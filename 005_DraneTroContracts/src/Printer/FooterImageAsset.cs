@@ -1,0 +1,3 @@
+using System.Text.Json.Serialization;
+
+namespace DraneTro.Contracts.Printer;

@@ -1,0 +1,78 @@
+#nullable enable
+
+using System.Collections.Generic;
+
+namespace DraneTro.Contracts.Tax;
+
+public enum DiscountScope
+{
+    Line = 0,
+    WholeBill = 1,
+}
+
+public enum RateKind
+{
+    Taxed = 0,
+    Exempt = 1,
+}
+
+public enum TaxIssueCode
+{
+    None = 0,
+    ParentLineId = 1,
+    ExemptLineCarriesTax = 2,
+    DiscountCategoryMissing = 3,
+    IneligibleRelief = 4,
+}
+
+/// <summary>
+/// One item sold on the bill. AllocationWeight is optional and stays null unless given; a null
+/// ParentLineId marks a line with no parent.
+/// </summary>
+public sealed record TaxLine(
+    string LineId,
+    string? ParentLineId,
+    string CategoryCode,
+    decimal Quantity,
+    decimal UnitAmount,
+    decimal? AllocationWeight = null);
+
+/// <summary>
+/// A discount given either as Percent or as Amount; LineIds and CategoryCode are nullable because
+/// WholeBill discounts need no line list.
+/// </summary>
+public sealed record DiscountApplication(
+    string DiscountId,
+    DiscountScope Scope,
+    IReadOnlyList<string>? LineIds,
+    string? CategoryCode,
+    decimal? Percent,
+    decimal? Amount);
+
+public sealed record LineResult(
+    string LineId,
+    string RateCode,
+    decimal RatePercent,
+    RateKind Kind,
+    decimal LineAmount,
+    decimal AllocatedDiscount,
+    decimal Net,
+    decimal Tax,
+    decimal Gross,
+    string? ExemptionReasonCode);
+
+/// <summary>
+/// Sums for one rate code across the lines that carry it.
+/// </summary>
+public sealed record RateTotal(
+    string RateCode,
+    decimal RatePercent,
+    RateKind Kind,
+    decimal Net,
+    decimal Tax,
+    decimal Gross);
+
+public sealed record TaxIssue(
+    TaxIssueCode Code,
+    string? LineId,
+    string Message);
