@@ -5,18 +5,6 @@ using DraneTro.Contracts.Common;
 namespace DraneTro.Contracts.Order;
 
 /// <summary>
-/// Positional record, so equality is by value over every field. Station defaults to null when
-/// omitted, and ExtraPrice carries no sign or range check here.
-/// </summary>
-public record OrderItemComponentSnapshot(
-    Guid OfferComponentItemId,
-    Guid? ProductId,
-    Guid? SectionId,
-    string Name,
-    decimal ExtraPrice,
-    string? Station = null);
-
-/// <summary>
 /// Only Id through Modifiers are required. Every later parameter is optional, so new optional
 /// fields must go at the end to keep existing positional calls compiling. Position defaults to
 /// zero.

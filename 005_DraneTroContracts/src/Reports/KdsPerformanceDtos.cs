@@ -4,12 +4,6 @@ using DraneTro.Contracts.Printer;
 namespace DraneTro.Contracts.Reports;
 
 /// <summary>
-/// Grouping modes for the kitchen station (KDS) performance report.
-/// </summary>
-[JsonConverter(typeof(JsonStringEnumConverter))]
-public enum KdsGroupBy { Station = 1, Category }
-
-/// <summary>
 /// Which stage of a station's lead time a detail request resolves.
 /// </summary>
 public enum KdsPerformanceDetailStage

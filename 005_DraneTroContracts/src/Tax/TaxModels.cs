@@ -4,27 +4,6 @@ using System.Collections.Generic;
 
 namespace DraneTro.Contracts.Tax;
 
-public enum DiscountScope
-{
-    Line = 0,
-    WholeBill = 1,
-}
-
-public enum RateKind
-{
-    Taxed = 0,
-    Exempt = 1,
-}
-
-public enum TaxIssueCode
-{
-    None = 0,
-    ParentLineId = 1,
-    ExemptLineCarriesTax = 2,
-    DiscountCategoryMissing = 3,
-    IneligibleRelief = 4,
-}
-
 /// <summary>
 /// One item sold on the bill. AllocationWeight is optional and stays null unless given; a null
 /// ParentLineId marks a line with no parent.
