@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using DraneTro.Api.Core.Handlers;
 using DraneTro.Contracts.Common;
 using DraneTro.Lib.Services;
 
@@ -37,8 +38,14 @@ public class ApiClient : IApiClient
     public Task<ApiResult<bool>> GetAsync(string url)
         => SendVoidAsync(HttpMethod.Get, url);
 
-    public Task<ApiResult<T>> PostAsync<T>(string url, object? body = null, bool silent = false)
-        => SendAsync<T>(HttpMethod.Post, url, body, silent);
+    public async Task<ApiResult<T>> PostAsync<T>(string url, object? body = null, bool silent = false,
+        bool throwOnFailure = false, bool allowAnonymous = false)
+    {
+        var result = await SendAsync<T>(HttpMethod.Post, url, body, silent, allowAnonymous);
+        if (throwOnFailure && !result.IsSuccess)
+            throw new HttpRequestException(result.ErrorMessage);
+        return result;
+    }
 
     public Task<ApiResult<bool>> PostAsync(string url, object? body = null)
         => SendVoidAsync(HttpMethod.Post, url, body);
@@ -115,9 +122,9 @@ public class ApiClient : IApiClient
                 _toast.ShowError("Empty response from server.");
                 return ApiResult<T>.Failure(ErrorCode.ValidationError, "Empty response from server.");
             }
-            // A wrapper whose error code is NoError counts as success even if an Error object is
+            // A wrapper whose error code is None counts as success even if an Error object is
             // present.
-            if (wrapper.Error is not null && wrapper.Error.Code != ErrorCode.NoError)
+            if (wrapper.Error is not null && wrapper.Error.Code != ErrorCode.None)
             {
                 // Only 5xx errors toast here; 4xx errors are left for the caller to show, since
                 // they are usually validation messages tied to a form.
@@ -133,7 +140,7 @@ public class ApiClient : IApiClient
         catch (HttpRequestException ex) when (ex.HttpRequestError == HttpRequestError.NameResolutionError || !ex.StatusCode.HasValue)
         {
             _toast.ShowNetworkError();
-            return ApiResult<T>.Failure(ErrorCode.NetworkError, ex.Message);
+            return ApiResult<T>.Failure(ErrorCode.NetworkUnreachable, ex.Message);
         }
         catch (HttpRequestException ex)
         {
@@ -151,7 +158,8 @@ public class ApiClient : IApiClient
     /// Non-success statuses are not checked directly: the outcome rests entirely on the JSON
     /// wrapper, so a non-JSON error page ends as a JsonException.
     /// </summary>
-    private async Task<ApiResult<T>> SendAsync<T>(HttpMethod method, string url, object? body = null, bool silent = false)
+    private async Task<ApiResult<T>> SendAsync<T>(HttpMethod method, string url, object? body = null, bool silent = false,
+        bool allowAnonymous = false)
     {
         // A silent call still returns the same failure results but swaps in a toast sink that
         // discards every notice.
@@ -161,6 +169,8 @@ public class ApiClient : IApiClient
             var request = new HttpRequestMessage(method, url);
             if (body is not null)
                 request.Content = JsonContent.Create(body, options: JsonOptions);
+            if (allowAnonymous)
+                request.Options.Set(AuthHandler.AllowAnonymous, true);
 
             var response = await _http.SendAsync(request);
             var wrapper = await response.Content.ReadFromJsonAsync<ApiResponse<T>>(JsonOptions);
@@ -171,7 +181,7 @@ public class ApiClient : IApiClient
                 return ApiResult<T>.Failure(ErrorCode.ValidationError, "Empty response from server.");
             }
 
-            if (wrapper.Error is not null && wrapper.Error.Code != ErrorCode.NoError)
+            if (wrapper.Error is not null && wrapper.Error.Code != ErrorCode.None)
             {
                 if ((int)response.StatusCode >= 500)
                     toast.ShowError(wrapper.Error.Description);
@@ -184,7 +194,7 @@ public class ApiClient : IApiClient
         catch (HttpRequestException ex) when (ex.HttpRequestError == HttpRequestError.NameResolutionError || !ex.StatusCode.HasValue)
         {
             toast.ShowNetworkError();
-            return ApiResult<T>.Failure(ErrorCode.NetworkError, ex.Message);
+            return ApiResult<T>.Failure(ErrorCode.NetworkUnreachable, ex.Message);
         }
         catch (HttpRequestException ex)
         {
@@ -194,7 +204,7 @@ public class ApiClient : IApiClient
         catch (TaskCanceledException)
         {
             toast.ShowNetworkError();
-            return ApiResult<T>.Failure(ErrorCode.NetworkError, "Request timed out.");
+            return ApiResult<T>.Failure(ErrorCode.NetworkUnreachable, "Request timed out.");
         }
         catch (JsonException)
         {
@@ -223,7 +233,7 @@ public class ApiClient : IApiClient
             var wrapper = await response.Content.ReadFromJsonAsync<ApiResponse>(JsonOptions);
 
             // A null wrapper (e.g. a literal "null" body) is treated as success, unlike SendAsync.
-            if (wrapper?.Error is not null && wrapper.Error.Code != ErrorCode.NoError)
+            if (wrapper?.Error is not null && wrapper.Error.Code != ErrorCode.None)
             {
                 if ((int)response.StatusCode >= 500)
                     _toast.ShowError(wrapper.Error.Description);
@@ -236,7 +246,7 @@ public class ApiClient : IApiClient
         catch (HttpRequestException ex) when (ex.HttpRequestError == HttpRequestError.NameResolutionError || !ex.StatusCode.HasValue)
         {
             _toast.ShowNetworkError();
-            return ApiResult<bool>.Failure(ErrorCode.NetworkError, ex.Message);
+            return ApiResult<bool>.Failure(ErrorCode.NetworkUnreachable, ex.Message);
         }
         catch (HttpRequestException ex)
         {
@@ -246,7 +256,7 @@ public class ApiClient : IApiClient
         catch (TaskCanceledException)
         {
             _toast.ShowNetworkError();
-            return ApiResult<bool>.Failure(ErrorCode.NetworkError, "Request timed out.");
+            return ApiResult<bool>.Failure(ErrorCode.NetworkUnreachable, "Request timed out.");
         }
         catch (JsonException)
         {

@@ -39,15 +39,15 @@ public static class PublicApi
 
                 if (response.StatusCode == HttpStatusCode.TooManyRequests)
                 {
-                    return ApiResult<T>.Failure(ErrorCode.RateLimited, string.Empty);
+                    return ApiResult<T>.Failure(ErrorCode.TooManyRequests, string.Empty);
                 }
 
                 // Gateway and proxy errors often return HTML; checking the media type first avoids
-                // a JSON parse error and lets 502/503/504 read as ServiceUnavailable.
+                // a JSON parse error and lets 502/503/504 read as DependencyUnavailable.
                 if (response.Content.Headers.ContentType?.MediaType?.Contains("json", StringComparison.OrdinalIgnoreCase) != true)
                 {
                     var statusError = (int)response.StatusCode is 502 or 503 or 504
-                        ? ErrorCode.ServiceUnavailable
+                        ? ErrorCode.DependencyUnavailable
                         : ErrorCode.ValidationError;
                     return ApiResult<T>.Failure(statusError, string.Empty);
                 }
@@ -66,11 +66,11 @@ public static class PublicApi
             }
             catch (HttpRequestException)
             {
-                return ApiResult<T>.Failure(ErrorCode.NetworkError, string.Empty);
+                return ApiResult<T>.Failure(ErrorCode.NetworkUnreachable, string.Empty);
             }
             catch (TaskCanceledException)
             {
-                return ApiResult<T>.Failure(ErrorCode.NetworkError, string.Empty);
+                return ApiResult<T>.Failure(ErrorCode.NetworkUnreachable, string.Empty);
             }
             catch (Exception)
             {

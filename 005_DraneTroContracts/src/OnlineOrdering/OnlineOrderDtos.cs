@@ -20,7 +20,10 @@ public enum OnlineOrderWindowState
     /// </summary>
     Open = 1,
     BeforeOpening = 2,
-    Closed = 3
+    Closed = 3,
+    /// <summary>Names that callers use for <see cref="BeforeOpening"/> and <see cref="Open"/>.</summary>
+    PreOrder = BeforeOpening,
+    Accepting = Open
 }
 
 /// <summary>

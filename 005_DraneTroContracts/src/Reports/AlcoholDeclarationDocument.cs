@@ -86,7 +86,7 @@ public static class AlcoholDeclarationDocument
             $"Wartość sprzedaży napojów alkoholowych w punkcie sprzedaży w roku {plan.SalesYear} (zł)",
             ["Rodzaj napojów alkoholowych", "Wartość sprzedaży brutto (zł)"],
             salesRows,
-            Emphasized: true));
+            BoldLastRow: true));
 
         sections.Add(new AlcoholSalesPdfSection("Podpis",
             ["Miejscowość i data", "Czytelny podpis przedsiębiorcy"],
@@ -119,7 +119,7 @@ public static class AlcoholDeclarationDocument
                 ["Rodzaj", "Sprzedaż (zł)", "Podstawa", "Opłata roczna (zł)",
                     "I rata do " + Date(due[0]), "II rata do " + Date(due[1]), "III rata do " + Date(due[2])],
                 fee,
-                Emphasized: true));
+                BoldLastRow: true));
         }
 
         // The filing and payment rules of Art. 18 ust. 12a/12b.

@@ -16,6 +16,9 @@ public class AuthHandler : DelegatingHandler
     private const    string DeviceIdHeader   = "X-Device-Id";
     private const    string PageOriginHeader = "X-Page-Origin";
 
+    /// <summary>Set on a request that goes out without sign-in: no token, no refresh.</summary>
+    public static readonly HttpRequestOptionsKey<bool> AllowAnonymous = new("DraneTro.AllowAnonymous");
+
     public AuthHandler(
         ITokenProvider tokenProvider,
         IDeviceIdProvider deviceIdProvider,
@@ -29,6 +32,9 @@ public class AuthHandler : DelegatingHandler
     protected override async Task<HttpResponseMessage> SendAsync(
         HttpRequestMessage request, CancellationToken cancellationToken)
     {
+        if (request.Options.TryGetValue(AllowAnonymous, out var anonymous) && anonymous)
+            return await base.SendAsync(request, cancellationToken);
+
         // Refresh calls are excluded from both refresh paths, otherwise a failing refresh would
         // trigger another refresh.
         bool isRefreshEndpoint = request.RequestUri?.LocalPath?.Contains("/auth/refresh", StringComparison.OrdinalIgnoreCase) == true;

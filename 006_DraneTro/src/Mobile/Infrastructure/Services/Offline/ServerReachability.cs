@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Microsoft.Maui.Networking;
 using DraneTro.Core.Services.Offline;
+using DraneTro.Core.Utilities.Tracker;
 
 namespace DraneTro.Mobile.Infrastructure.Services.Offline
 {
@@ -64,6 +65,31 @@ namespace DraneTro.Mobile.Infrastructure.Services.Offline
 			// Compare-exchange against the read stamp so only one of several concurrent callers
 			// wins the slot.
 			return Interlocked.CompareExchange(ref _lastProbeTicks, now, stamp) == stamp;
+		}
+
+		/// <summary>
+		/// A request leaving while offline is this interval's probe, so pending requests wait for
+		/// the next slot.
+		/// </summary>
+		public void StartSessionRetry()
+		{
+			if (_offline)
+				Interlocked.Exchange(ref _lastProbeTicks, Environment.TickCount64);
+		}
+
+		/// <summary>Any response proves the server reachable.</summary>
+		public void OnSuccess() => ReportReached();
+
+		public void OnOperationCancelled(string method, string url, double elapsedMs)
+		{
+			Tracker.TrackEvent($"{method} {url} timed out after {elapsedMs:0} ms: server unreachable");
+			ReportUnreachable();
+		}
+
+		public void OnApiRequestFailed(string method, string url, string message, double elapsedMs)
+		{
+			Tracker.TrackEvent($"{method} {url} failed after {elapsedMs:0} ms ({message}): server unreachable");
+			ReportUnreachable();
 		}
 
 		/// <summary>
