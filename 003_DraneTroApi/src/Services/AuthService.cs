@@ -1,5 +1,6 @@
 using DraneTro.Api.Core;
 using DraneTro.Contracts.Identity;
+using DraneTro.Lib.Services;
 
 namespace DraneTro.Api.Services;
 
@@ -9,8 +10,9 @@ namespace DraneTro.Api.Services;
 public class AuthService
 {
     private readonly IApiClient _api;
+    private readonly IUserActivityService? _activity;
 
-    public AuthService(IApiClient api) => _api = api;
+    public AuthService(IApiClient api, IUserActivityService? activity = null) => (_api, _activity) = (api, activity);
 
     /// <summary>
     /// Sign-in style calls pass silent: false explicitly, while the other POSTs here use the
@@ -26,10 +28,14 @@ public class AuthService
         => _api.PostAsync<SignUpResponse>("/api/auth/sign-up", request, silent: false);
 
     /// <summary>
-    /// silent lets a background token refresh be sent without the default non-silent handling.
+    /// A background token refresh (registerUserActivity false) is sent silent and, as background
+    /// work, does not count as user activity.
     /// </summary>
-    public Task<ApiResult<LoginResponse>> RefreshTokenAsync(RefreshTokenRequest request, bool silent = false)
-        => _api.PostAsync<LoginResponse>("/api/auth/refresh", request, silent: silent);
+    public async Task<ApiResult<LoginResponse>> RefreshTokenAsync(RefreshTokenRequest request, bool registerUserActivity = true)
+    {
+        using var background = registerUserActivity ? null : _activity?.BeginBackgroundWork();
+        return await _api.PostAsync<LoginResponse>("/api/auth/refresh", request, silent: !registerUserActivity);
+    }
 
     public Task<ApiResult<bool>> RevokeTokenAsync(RefreshTokenRequest request)
         => _api.PostAsync("/api/auth/revoke", request);

@@ -63,12 +63,12 @@ public class DeliveryService(IApiClient api)
 
     public Task<ApiResult<List<DeliveryOrderDto>>> GetOrdersAsync(
         IEnumerable<DeliveryOrderStatus>? statuses = null,
-        DateTime? since = null, int take = 100, bool attentionOnly = false)
+        DateTime? since = null, int take = 100, bool needsAttention = false)
     {
         // take is always sent, default 100. It is never checked here, so zero or negative values
         // go to the server as given.
         var parts = new List<string> { $"take={take}" };
-        if (attentionOnly) parts.Add("attention=true");
+        if (needsAttention) parts.Add("attention=true");
         // ToList runs the sequence once. A null or empty set adds no statuses filter.
         var list = statuses?.ToList();
         if (list is { Count: > 0 })
@@ -145,11 +145,11 @@ public class DeliveryService(IApiClient api)
     // ---- sync log / dead letter ---------------------------------------
 
     public Task<ApiResult<List<DeliveryEventDto>>> GetEventsAsync(
-        Guid? connectionId = null, bool failedOnly = false, int take = 100)
+        Guid? connectionId = null, bool failedOnly = false, int count = 100)
     {
         // Same pattern as GetOrdersAsync: take is always present, so the "?" always has at least
         // one parameter.
-        var parts = new List<string> { $"take={take}" };
+        var parts = new List<string> { $"take={count}" };
         if (connectionId is { } c) parts.Add($"connectionId={c}");
         if (failedOnly) parts.Add("failedOnly=true");
         return api.GetAsync<List<DeliveryEventDto>>("/api/delivery/events?" + string.Join('&', parts));

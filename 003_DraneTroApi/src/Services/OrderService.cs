@@ -94,13 +94,13 @@ namespace DraneTro.Api.Services
         // ignored for other service types. Feeds the estimated end of delivery.
         public Task<ApiResult<OrderDto>> SubmitAsync(Guid id,
             LocallyPrintedDocuments locallyPrinted = LocallyPrintedDocuments.None,
-            OnlinePaymentChoice? courierTender = null)
+            OnlinePaymentChoice? paymentChoice = null)
         {
             // A SubmitOrderRequest body is always sent, even when nothing was printed locally and
             // no tender is given.
             return _api.PostAsync<OrderDto>(
                 "/api/orders/{id}/submit".Replace("{id}", id.ToString()),
-                new SubmitOrderRequest(locallyPrinted, courierTender), throwOnFailure: false);
+                new SubmitOrderRequest(locallyPrinted, paymentChoice), throwOnFailure: false);
         }
 
         public Task<ApiResult<OrderDto>> DecideAgeCheckAsync(Guid id, AgeCheckDecision decision)

@@ -53,11 +53,11 @@ public class StockService
     }
 
     public Task<ApiResult<List<DeliverySummaryDto>>> GetDeliveriesAsync(
-        DateTime? from = null, DateTime? to = null, string? search = null, int limit = 200)
+        DateTime? receivedAfter = null, DateTime? receivedBefore = null, string? search = null, int limit = 200)
     {
         var qs = new List<string> { $"limit={limit}" };
-        if (from.HasValue) qs.Add("from=" + DraneTro.Api.Core.QueryDate.Iso(from.Value));
-        if (to.HasValue) qs.Add("to=" + DraneTro.Api.Core.QueryDate.Iso(to.Value));
+        if (receivedAfter.HasValue) qs.Add("from=" + DraneTro.Api.Core.QueryDate.Iso(receivedAfter.Value));
+        if (receivedBefore.HasValue) qs.Add("to=" + DraneTro.Api.Core.QueryDate.Iso(receivedBefore.Value));
         // Blank or whitespace search text is left out. Other text is escaped so "&" or spaces
         // cannot break the query.
         if (!string.IsNullOrWhiteSpace(search)) qs.Add("search=" + Uri.EscapeDataString(search));
