@@ -232,9 +232,12 @@ public static class OnlineOrderingRules
         or OnlineOrderState.AwaitingAcceptance or OnlineOrderState.Accepted
         or OnlineOrderState.Ready or OnlineOrderState.OutForDelivery;
 
-    /// <summary>The kitchen refused the order, or a line of it nobody has acknowledged yet.</summary>
+    /// <summary>
+    /// The kitchen refused the order and it waits to be accepted again, or it refused a line that
+    /// nobody has acknowledged yet.
+    /// </summary>
     public static bool HasKitchenRejection(OnlineOrderDto o) =>
-        o.KitchenRejected
+        (o.KitchenRejected && o.State == OnlineOrderState.AwaitingAcceptance)
         || o.Lines.Any(l => l.Status == OrderItemStatus.Rejected && !l.RejectionAcknowledged && !l.IsDeliveryFee);
 
     /// <summary>A failed refund, or one asked for that the provider has not confirmed in time.</summary>

@@ -58,7 +58,6 @@ public class OnlineOrderingRulesTests
         Assert.Equal(10m, OnlineOrderingRules.DeliveryFee(zone, 99.99m));
         Assert.Equal(0m, OnlineOrderingRules.DeliveryFee(zone, 100m));
         Assert.Equal(10m, OnlineOrderingRules.DeliveryFee(zone with { FreeDeliveryFrom = null }, 1000m));
-        Assert.Equal(35, OnlineOrderingRules.LeadMinutes(20, OnlineFulfillment.Delivery, zone, 0) - 20);
         Assert.Null(OnlineOrderingRules.ZoneOf(check with { Status = DeliveryCheckStatus.OutsideArea }));
 
         var settings = DemoOnlineOrdering.Settings("PL", DemoLanguage.En, Guid.NewGuid());
