@@ -23,7 +23,7 @@ public class PublicMenuService(IHttpClientFactory httpFactory)
             PublicApi.Request(HttpMethod.Get, $"/api/public/menu/{organizationId}"), null);
 
     public Task<ApiResult<MenuBySlugResult>> GetMenuBySlugAsync(string slug, string? lang = null,
-        PublicMenuChannel channel = PublicMenuChannel.Pos)
+        PublicMenuChannel channel = PublicMenuChannel.Any)
     {
         // Slug is escaped because it comes from a QR link; channel is an enum, so its name is
         // written as is.

@@ -97,7 +97,7 @@ public class ReportService
     /// </summary>
     public Task<ApiResult<AlcoholDeclarationDto>> OpenAlcoholDeclarationAsync(
         int salesYear,
-        AlcoholReturnPolicy policy = AlcoholReturnPolicy.CorrectLaterPeriods) =>
+        AlcoholReturnPolicy policy = AlcoholReturnPolicy.ReturnYear) =>
         _api.PostAsync<AlcoholDeclarationDto>(
             "/api/reports/orders/alcohol-declarations/prepare",
             new CreateAlcoholDeclarationRequest(salesYear, policy));
@@ -211,7 +211,7 @@ public class ReportService
 
     public Task<ApiResult<RushHourReportDto>> GetRushHourAsync(
         DateTime from, DateTime to,
-        RushHourMetric metric = RushHourMetric.PaidOrders, OrderType? orderType = null) =>
+        RushHourMetric metric = RushHourMetric.Orders, OrderType? orderType = null) =>
         _api.GetAsync<RushHourReportDto>(
             $"/api/reports/orders/rush-hour?from={Iso(from)}&to={Iso(to)}{RushQuery("metric", metric, "orderType", orderType)}");
 
@@ -234,7 +234,7 @@ public class ReportService
         IReadOnlyList<ChartImageEntry>? charts = null, PdfLocale? locale = null, Guid? basketItemId = null, string? basketItemName = null, bool landscape = true,
         IReadOnlyDictionary<decimal, string>? taxNames = null, ReportFileFormat format = ReportFileFormat.Pdf,
         OnlineFulfillment? onlineFulfillment = null, OnlineOrderOrigin? onlineOrigin = null,
-        RushHourMetric rushMetric = RushHourMetric.PaidOrders, OrderType? rushOrderType = null) =>
+        RushHourMetric rushMetric = RushHourMetric.Orders, OrderType? rushOrderType = null) =>
         _api.PostBytesAsync(
             $"/api/reports/orders/pdf?from={Iso(from)}&to={Iso(to)}&granularity={granularity}&format={format}&revenueView={revenueView}&groupBy={groupBy}&tableGroupBy={tableGroupBy}&landscape={landscape.ToString().ToLowerInvariant()}"
             + OnlineFilterQuery("onlineFulfillment", onlineFulfillment, "onlineOrigin", onlineOrigin)

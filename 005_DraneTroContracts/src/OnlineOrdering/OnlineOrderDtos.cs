@@ -20,10 +20,7 @@ public enum OnlineOrderWindowState
     /// </summary>
     Open = 1,
     BeforeOpening = 2,
-    Closed = 3,
-    /// <summary>Names that callers use for <see cref="BeforeOpening"/> and <see cref="Open"/>.</summary>
-    PreOrder = BeforeOpening,
-    Accepting = Open
+    Closed = 3
 }
 
 /// <summary>

@@ -91,7 +91,7 @@ public static class OnlineOrderingWindow
             if (now >= orderable)
             {
                 return new OnlineOrderWindow(
-                    OnlineOrderWindowState.PreOrder, null, DateOnly.FromDateTime(today),
+                    OnlineOrderWindowState.BeforeOpening, null, DateOnly.FromDateTime(today),
                     ToUtc(next.Start), null, null, followingOpen);
             }
             // The venue takes orders some minutes before it opens, and that moment hasn't come yet.

@@ -11,6 +11,4 @@ public enum PublicMenuChannel
     Any = 0,
     QrMenu = 1,
     Online = 2,
-    /// <summary>The till's own view of the menu, which shows every channel.</summary>
-    Pos = Any,
 }

@@ -114,10 +114,6 @@ public enum AlcoholFeeStatus
 
     /// <summary>No sales and no permit in the category.</summary>
     NotInvolved = 6,
-
-    /// <summary>Names that callers use for <see cref="Payable"/>: one permit settles the fee.</summary>
-    Agreement = Payable,
-    Decided = Payable,
 }
 
 /// <summary>
@@ -194,8 +190,6 @@ public enum AlcoholReturnPolicy
     /// </summary>
     SaleYear = 1,
     ReturnYear = 2,
-    /// <summary>The name callers use for <see cref="ReturnYear"/>: a return corrects a later period.</summary>
-    CorrectLaterPeriods = ReturnYear,
 }
 
 /// <summary>Whether a tariff is in force.</summary>

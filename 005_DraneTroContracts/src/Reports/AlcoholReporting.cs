@@ -85,5 +85,5 @@ public sealed record AlcoholFeeLine(
     bool SoldOutsidePermit = false)
 {
     /// <summary>A permit that ran only part of the year.</summary>
-    public bool IsProportional => Status == AlcoholFeeStatus.Agreement && DaysValid < DaysInYear;
+    public bool IsProportional => Status == AlcoholFeeStatus.Payable && DaysValid < DaysInYear;
 }

@@ -760,7 +760,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
         return window;
     }
 
-    public bool IsAcceptingOrders => Window(Now)?.State == OnlineOrderWindowState.Accepting;
+    public bool IsAcceptingOrders => Window(Now)?.State == OnlineOrderWindowState.Open;
     public bool IsBeforeOpening    => Window(Now)?.State == OnlineOrderWindowState.BeforeOpening;
 
     /// <summary>

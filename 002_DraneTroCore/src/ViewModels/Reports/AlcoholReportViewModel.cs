@@ -112,7 +112,7 @@ public partial class AlcoholReportViewModel : ObservableObject
                         // First assumes the plan has a line for every category in
                         // AlcoholFeePlanner.Categories; a category with no line would throw here.
                         var line = plan.Lines.First(l => l.Category == category);
-                        if (line.Status == AlcoholFeeStatus.Decided && line.Estimate is { } decided)
+                        if (line.Status == AlcoholFeeStatus.Payable && line.Estimate is { } decided)
                             estimate = decided with { Fee = line.Fee };
                     }
                 }
