@@ -1,0 +1,174 @@
+// Stand-in for the DraneTro server (see Program.cs): orders as the client creates, updates, submits and pays
+// them. Submitting queues the kitchen tickets and paying queues the fiscal receipt, unless the device printed them.
+using DraneTro.Contracts.Catalog;
+using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
+using static DraneTro.ServerStandIn.StandIn;
+
+namespace DraneTro.ServerStandIn;
+
+public static class OrderRoutes
+{
+    public static void Map(WebApplication app, State state)
+    {
+        app.MapGet("/api/orders/active", (HttpContext ctx, DateTime? since) => List(state, ctx, o =>
+            o.Status is not (OrderStatus.Completed or OrderStatus.Cancelled) && (since is null || (o.UpdatedAt ?? o.CreatedAt) >= since.Value.ToUniversalTime())));
+        app.MapGet("/api/orders/today", (HttpContext ctx) => List(state, ctx, o => o.CreatedAt.Date == DateTime.UtcNow.Date));
+        app.MapGet("/api/orders/status/{status}", (HttpContext ctx, OrderStatus status) => List(state, ctx, o => o.Status == status));
+        app.MapGet("/api/orders/table/{tableId:guid}", (HttpContext ctx, Guid tableId) => List(state, ctx, o => o.TableId == tableId));
+        app.MapGet("/api/orders/number/{number:int}", (HttpContext ctx, int number) =>
+        {
+            lock (state.Gate)
+                return SessionOf(ctx).Org.Orders.FirstOrDefault(o => o.OrderNumber == number) is { } o ? Ok(o) : NotFound(ErrorCode.OrderNotFound);
+        });
+        app.MapGet("/api/orders/{id:guid}", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o));
+
+        app.MapPost("/api/orders", (HttpContext ctx, CreateOrderRequest req) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                // A retried create (same ClientRequestId) gets the order the first call made.
+                if (req.ClientRequestId is { } rid && org.OrderByClientRequest.TryGetValue(rid, out var made))
+                    return Ok(org.Orders.First(o => o.Id == made));
+                var now = DateTime.UtcNow;
+                var order = Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(o => o.OrderNumber).DefaultIfEmpty().Max() + 1,
+                    req.TableId, req.TableName, req.PagerNumber, req.CustomerId, SessionOf(ctx).User.Dto.Id, OrderStatus.Created, req.Type,
+                    req.CheckName, req.SpecialInstructions, 0, 0, 0, 0, PaymentStatus.Pending, null, null, null, now, null,
+                    Items(state, org, req.Items), [], ReadyByTime: req.ReadyByTime, NotifyBeforeMinutes: req.NotifyBeforeMinutes,
+                    DiscountCardId: req.DiscountCardId, PendingVoucherCodes: req.VoucherCodes, CustomerNip: req.CustomerNip,
+                    IsTaxInclusive: req.IsTaxInclusive, DeliveryAddressId: req.DeliveryAddressId, DeliveryAddress: req.DeliveryAddress,
+                    GuestCount: req.GuestCount, GuestPartyId: req.GuestPartyId));
+                org.Orders.Add(order);
+                if (req.ClientRequestId is { } id) org.OrderByClientRequest[id] = order.Id;
+                return Ok(order);
+            }
+        });
+        app.MapPut("/api/orders/{id:guid}/draft", (HttpContext ctx, Guid id, CreateOrderRequest req) => Change(state, ctx, id, o =>
+            o.Status != OrderStatus.Created ? null : o with
+            {
+                Type = req.Type, TableId = req.TableId, TableName = req.TableName, PagerNumber = req.PagerNumber, CustomerId = req.CustomerId,
+                CheckName = req.CheckName, SpecialInstructions = req.SpecialInstructions, Items = Items(state, SessionOf(ctx).Org, req.Items),
+                CustomerNip = req.CustomerNip, GuestCount = req.GuestCount, IsTaxInclusive = req.IsTaxInclusive,
+            }));
+        app.MapPost("/api/orders/{id:guid}/items", (HttpContext ctx, Guid id, AddOrderItemRequest r) => Change(state, ctx, id, o => o with
+        {
+            Items = [.. o.Items, .. Items(state, SessionOf(ctx).Org, [new CreateOrderItemRequest(r.OfferItemId, r.Name, r.UnitPrice, r.Quantity,
+                r.Station, r.Modifiers, r.VariantId, r.VariantName, r.Notes, r.InitialStatus, r.TaxId, r.ReadyByTime, r.CategoryName,
+                r.IsModifierLine, r.CategoryId, r.SubcategoryId, r.Attributes, r.PercentRate, r.Components, r.AlcoholCategory, r.Course, r.Position)])]
+        }));
+        app.MapDelete("/api/orders/{id:guid}/items/{itemId:guid}", (HttpContext ctx, Guid id, Guid itemId) =>
+            Change(state, ctx, id, o => o with { Items = o.Items.Where(i => i.Id != itemId).ToList() }));
+        app.MapPut("/api/orders/{id:guid}/items/{itemId:guid}/status", (HttpContext ctx, Guid id, Guid itemId, SetOrderItemStatusRequest r) =>
+            Change(state, ctx, id, o => o with { Items = o.Items.Select(i => i.Id == itemId ? i with { Status = r.Status, RejectionNote = r.RejectionNote } : i).ToList() }));
+        app.MapPut("/api/orders/{id:guid}/guests", (HttpContext ctx, Guid id, SetOrderGuestCountRequest r) => Change(state, ctx, id, o => o with { GuestCount = r.GuestCount }));
+        app.MapPut("/api/orders/{id:guid}/table", (HttpContext ctx, Guid id, SetOrderTableRequest r) =>
+            Change(state, ctx, id, o => o with { TableId = r.TableId, TableName = r.TableName, PagerNumber = r.PagerNumber }));
+        app.MapPut("/api/orders/{id:guid}/client", (HttpContext ctx, Guid id, SetOrderClientRequest r) =>
+            Change(state, ctx, id, o => o with { CustomerId = r.ClientId, DeliveryAddressId = r.DeliveryAddressId, DeliveryAddress = r.DeliveryAddress }));
+        app.MapPut("/api/orders/{id:guid}/open-details", (HttpContext ctx, Guid id, SetOpenOrderDetailsRequest r) =>
+            Change(state, ctx, id, o => o with { CustomerNip = r.CustomerNip ?? o.CustomerNip }));
+
+        app.MapPost("/api/orders/{id:guid}/submit", (HttpContext ctx, Guid id, SubmitOrderRequest? r) => Change(state, ctx, id, o =>
+        {
+            if (o.Status != OrderStatus.Created) return null;
+            o = o with { Status = OrderStatus.Submitted };
+            if (!(r?.LocallyPrinted ?? LocallyPrintedDocuments.None).HasFlag(LocallyPrintedDocuments.KitchenOrder))
+                foreach (var station in o.Items.Where(i => !i.IsModifierLine).GroupBy(i => i.Station ?? "*"))
+                    PrintRoutes.Enqueue(state, SessionOf(ctx).Org, PrintJobType.KitchenOrder, o.Id, null, new
+                    {
+                        kitchenOrder = new
+                        {
+                            o.OrderNumber, o.TableName, SubmittedAt = DateTime.UtcNow, StationName = station.Key,
+                            CreatedByName = Name(SessionOf(ctx)),
+                            Items = station.Select(i => new { i.Name, i.Quantity, i.Station, Note = i.Notes, Modifiers = i.Modifiers.Select(m => m.Name), i.Course }),
+                        }
+                    });
+            return o;
+        }));
+        app.MapPost("/api/orders/{id:guid}/start-preparation", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, o => o with { Status = OrderStatus.InProgress, KitchenStartAt = DateTime.UtcNow }));
+        app.MapPost("/api/orders/{id:guid}/pay", (HttpContext ctx, Guid id, ProcessPaymentRequest r) => Change(state, ctx, id, o =>
+        {
+            if (o.PaymentStatus == PaymentStatus.Paid || o.Status == OrderStatus.Cancelled) return null;
+            o = o with
+            {
+                PaymentStatus = PaymentStatus.Paid, PaymentMethod = r.PaymentMethod, PaidAt = DateTime.UtcNow,
+                CustomerNip = r.CustomerNip ?? o.CustomerNip, FiscalNumber = r.FiscalNumber, IsFiscalPrinted = r.FiscalNumber is not null,
+            };
+            var org = SessionOf(ctx).Org;
+            if (!r.LocallyPrinted.HasFlag(LocallyPrintedDocuments.FiscalReceipt) && r.FiscalNumber is null && PrintRoutes.FiscalPrinters(state, org).FirstOrDefault() is { } fiscal)
+                PrintRoutes.Enqueue(state, org, PrintJobType.FiscalReceipt, o.Id, fiscal.Id, new
+                {
+                    fiscalReceipt = new
+                    {
+                        o.OrderNumber, o.PaidAt, o.SubTotal, o.Total, o.Discount, CashierName = Name(SessionOf(ctx)), o.CustomerNip,
+                        Items = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).Select(i => new
+                        {
+                            i.Name, VatCategory = FiscalVatCategoryMapper.TryFromTaxRate(i.TaxRate, out var vat) ? (int)vat : (int)FiscalVatCategory.A23,
+                            UnitPrice = i.TotalPrice / i.Quantity, i.Quantity, Total = i.TotalPrice,
+                        }),
+                        Payments = new[] { new { Method = r.PaymentMethod.ToString(), Amount = o.Total } },
+                    }
+                });
+            return o;
+        }));
+        app.MapPost("/api/orders/{id:guid}/mark-fiscal-printed", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o with { IsFiscalPrinted = true }));
+        app.MapPost("/api/orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, o => o.Status == OrderStatus.Cancelled ? null : o with { Status = OrderStatus.Completed, CompletedAt = DateTime.UtcNow }));
+        app.MapPost("/api/orders/{id:guid}/cancel", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, o => o.PaymentStatus == PaymentStatus.Paid ? null : o with { Status = OrderStatus.Cancelled }));
+        app.MapPost("/api/orders/{id:guid}/restore", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, o => o.Status != OrderStatus.Cancelled ? null : o with { Status = OrderStatus.Created }));
+        app.MapDelete("/api/orders/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate)
+                return SessionOf(ctx).Org.Orders.RemoveAll(o => o.Id == id) > 0 ? Ok(true) : NotFound(ErrorCode.OrderNotFound);
+        });
+    }
+
+    static string Name(Session s) => $"{s.User.Dto.FirstName} {s.User.Dto.LastName}".Trim();
+
+    static IResult List(State state, HttpContext ctx, Func<OrderDto, bool> match)
+    {
+        lock (state.Gate) return Ok(SessionOf(ctx).Org.Orders.Where(match).ToList());
+    }
+
+    /// <summary>Applies a change to one order; a change that returns null is not allowed in the order's state.</summary>
+    static IResult Change(State state, HttpContext ctx, Guid id, Func<OrderDto, OrderDto?> change)
+    {
+        var org = SessionOf(ctx).Org;
+        lock (state.Gate)
+        {
+            var index = org.Orders.FindIndex(o => o.Id == id);
+            if (index < 0) return NotFound(ErrorCode.OrderNotFound);
+            var before = org.Orders[index];
+            var after = change(before);
+            if (after is null) return Fail(409, ErrorCode.InvalidOrderStatus, $"Not allowed while the order is {before.Status}/{before.PaymentStatus}.");
+            if (!ReferenceEquals(after, before)) org.Orders[index] = after = Totals(after with { UpdatedAt = DateTime.UtcNow });
+            return Ok(after);
+        }
+    }
+
+    static List<OrderItemDto> Items(State state, Org org, IEnumerable<CreateOrderItemRequest> items)
+    {
+        var taxes = state.List<TaxDto>(org, "/api/taxes");
+        return items.Select((i, n) => new OrderItemDto(Guid.NewGuid(), i.OfferItemId, i.Name, i.UnitPrice, i.TaxId, i.Quantity,
+            (i.UnitPrice + (i.Modifiers ?? []).Sum(m => m.IsPercent ? i.UnitPrice * m.PriceAdjustment / 100 : m.PriceAdjustment)) * i.Quantity,
+            i.Station, i.Notes, i.InitialStatus ?? OrderItemStatus.Pending,
+            (i.Modifiers ?? []).Select(m => new OrderItemModifierDto(Guid.NewGuid(), m.ModifierId, m.Name, m.PriceAdjustment, m.IsPercent, m.ExcludeFromKitchen)).ToList(),
+            i.VariantId, i.VariantName, TaxRate: taxes.FirstOrDefault(t => t.Id == i.TaxId)?.Value, IsModifierLine: i.IsModifierLine,
+            CategoryId: i.CategoryId, SubcategoryId: i.SubcategoryId, PercentRate: i.PercentRate, Components: i.Components,
+            AlcoholCategory: i.AlcoholCategory, Course: i.Course, Position: i.Position ?? n)).ToList();
+    }
+
+    /// <summary>Sums the lines that count (not cancelled or rejected); tax is the part of each line its rate holds.</summary>
+    static OrderDto Totals(OrderDto o)
+    {
+        var lines = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).ToList();
+        var sub = lines.Sum(i => i.TotalPrice);
+        var tax = Math.Round(lines.Sum(i => (i.TaxRate ?? 0) / 100 * i.TotalPrice / (o.IsTaxInclusive ? 1 + (i.TaxRate ?? 0) / 100 : 1)), 2);
+        return o with { SubTotal = sub, Tax = tax, Total = sub - o.Discount + (o.IsTaxInclusive ? 0 : tax) };
+    }
+}
