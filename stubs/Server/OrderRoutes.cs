@@ -23,6 +23,17 @@ public static class OrderRoutes
                 return SessionOf(ctx).Org.Orders.FirstOrDefault(o => o.OrderNumber == number) is { } o ? Ok(o) : NotFound(ErrorCode.OrderNotFound);
         });
         app.MapGet("/api/orders/{id:guid}", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o));
+        app.MapGet("/api/orders/history", (HttpContext ctx, int page, int pageSize, DateTime? from, DateTime? to, Guid? cashierId,
+            PaymentMethod[]? paymentMethods, OrderType[]? types) =>
+        {
+            lock (state.Gate)
+            {
+                var found = SessionOf(ctx).Org.Orders.Where(o => (from is null || o.CreatedAt >= from.Value.ToUniversalTime()) && (to is null || o.CreatedAt <= to.Value.ToUniversalTime())
+                    && (cashierId is null || o.CashierId == cashierId) && (paymentMethods is not { Length: > 0 } || paymentMethods.Contains(o.PaymentMethod ?? 0))
+                    && (types is not { Length: > 0 } || types.Contains(o.Type))).OrderByDescending(o => o.CreatedAt).ToList();
+                return Ok(new PagedResult<OrderDto>(found.Skip((page - 1) * pageSize).Take(pageSize).ToList(), page, pageSize, found.Count));
+            }
+        });
 
         app.MapPost("/api/orders", (HttpContext ctx, CreateOrderRequest req) =>
         {

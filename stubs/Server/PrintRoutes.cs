@@ -32,6 +32,20 @@ public static class PrintRoutes
             var org = SessionOf(ctx).Org;
             return Ok(FiscalPrinters(state, org).Select(p => Enqueue(state, org, PrintJobType.DailyReport, null, p.Id, new { fiscalDailyReport = r }).Dto).ToList());
         });
+        app.MapPost("/api/printers/{id:guid}/test", (HttpContext ctx, Guid id) =>
+        {
+            var org = SessionOf(ctx).Org;
+            if (Printers(state, org).FirstOrDefault(p => p.Id == id) is not { } p) return NotFound(ErrorCode.PrinterConfigNotFound);
+            Enqueue(state, org, PrintJobType.TestPrint, null, p.Id, new
+            {
+                testPrint = new
+                {
+                    PrinterName = p.Name, Vendor = (p.KitchenVendor?.ToString() ?? p.FiscalVendor?.ToString() ?? ""), ConnectionType = p.ConnectionType.ToString(),
+                    p.Host, p.Port, p.ComPort, p.StationName, p.AgentDeviceName, TestedAt = DateTime.UtcNow, p.CodePage, p.TextEncoding, p.PaperWidthMm,
+                }
+            });
+            return Ok(true);
+        });
         app.MapGet("/api/print-jobs", (HttpContext ctx, Guid? orderId) =>
         {
             lock (state.Gate) return Ok(SessionOf(ctx).Org.Jobs.Where(j => orderId is null || j.OrderId == orderId).Select(j => j.Dto).ToList());
@@ -95,14 +109,16 @@ public static class PrintRoutes
             NotificationDto? note = null;
             var result = Move(state, ctx, id, PrintJobStatus.Claimed, j =>
             {
-                if (j.Dto.Type is not (PrintJobType.KitchenOrder or PrintJobType.FiscalReceipt))
-                    return j.Dto with { Status = PrintJobStatus.Failed, CompletedAt = DateTime.UtcNow, ErrorMessage = error, RetryCount = j.Dto.RetryCount + 1 };
-                var ev = j.Dto.Type == PrintJobType.KitchenOrder ? NotificationEvent.KitchenTicketPrintFailed : NotificationEvent.FiscalReceiptPrintFailed;
-                var shape = NotificationCatalog.Shape(ev);
-                var order = OrgOf(ctx)!.Orders.FirstOrDefault(o => o.Id == j.OrderId);
-                note = new NotificationDto(Guid.NewGuid(), ev, shape.Category, shape.Priority, DateTime.UtcNow, j.OrderId,
-                    OrderNumber: order?.OrderNumber, Detail: error, EntityId: j.Dto.Id, Route: shape.Route);
-                OrgOf(ctx)!.Notifications.Add(note);
+                // A kitchen ticket or fiscal receipt that didn't print is told to the organization's users.
+                if (j.Dto.Type is PrintJobType.KitchenOrder or PrintJobType.FiscalReceipt)
+                {
+                    var ev = j.Dto.Type == PrintJobType.KitchenOrder ? NotificationEvent.KitchenTicketPrintFailed : NotificationEvent.FiscalReceiptPrintFailed;
+                    var shape = NotificationCatalog.Shape(ev);
+                    var order = OrgOf(ctx)!.Orders.FirstOrDefault(o => o.Id == j.OrderId);
+                    note = new NotificationDto(Guid.NewGuid(), ev, shape.Category, shape.Priority, DateTime.UtcNow, j.OrderId,
+                        OrderNumber: order?.OrderNumber, Detail: error, EntityId: j.Dto.Id, Route: shape.Route);
+                    OrgOf(ctx)!.Notifications.Add(note);
+                }
                 return j.Dto with { Status = PrintJobStatus.Failed, CompletedAt = DateTime.UtcNow, ErrorMessage = error, RetryCount = j.Dto.RetryCount + 1 };
             });
             if (note is not null) await NotificationHub.Send(hub, state, OrgOf(ctx)!, "NotificationReceived", note);

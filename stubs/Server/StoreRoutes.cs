@@ -1,8 +1,10 @@
 // Stand-in for the DraneTro server (see Program.cs): notifications, the catalog as the app loads it, and the
 // generic JSON store that takes every other route. Nothing here is a canned answer: a GET returns what was seeded
 // or stored before, and a path that holds nothing is a 404.
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Identity;
 using Microsoft.AspNetCore.SignalR;
 using static DraneTro.ServerStandIn.StandIn;
 
@@ -47,6 +49,51 @@ public static class StoreRoutes
                 }).ToList());
             }
         });
+
+        // Settings are upserted by key per scope, and read resolved: the user's value over the role's over the organization's.
+        app.MapGet("/api/settings", (HttpContext ctx) =>
+        {
+            var s = SessionOf(ctx);
+            lock (state.Gate)
+                return Ok(new[] { SettingScope.Organization, SettingScope.Role, SettingScope.User }
+                    .SelectMany(scope => state.List<SettingDto>(s.Org, SettingsPath(s, scope, null)).Select(x => new ResolvedSettingDto(x.Key, x.Value, scope)))
+                    .GroupBy(x => x.Key).Select(g => g.Last()).ToList());
+        });
+        foreach (var (route, scope) in new[] { ("/api/settings/organization", SettingScope.Organization), ("/api/settings/me", SettingScope.User),
+                     ("/api/settings/role/{id:guid}", SettingScope.Role), ("/api/settings/user/{id:guid}", SettingScope.User) })
+        {
+            app.MapPut(route, (HttpContext ctx, Guid? id, List<UpsertSettingRequest> upserts) =>
+            {
+                var s = SessionOf(ctx);
+                lock (state.Gate)
+                {
+                    var path = SettingsPath(s, scope, id);
+                    var settings = state.List<SettingDto>(s.Org, path);
+                    foreach (var u in upserts)
+                    {
+                        var old = settings.FirstOrDefault(x => x.Key == u.Key);
+                        settings.Remove(old!);
+                        settings.Add(new SettingDto(old?.Id ?? Guid.NewGuid(), u.Key, u.Value, scope, scope == SettingScope.Role ? id : null,
+                            scope == SettingScope.User ? id ?? s.User.Dto.Id : null, old?.CreatedAt ?? DateTime.UtcNow, old is null ? null : DateTime.UtcNow));
+                    }
+                    state.Store[State.Key(s.Org, path)] = JsonSerializer.SerializeToNode(settings, State.Json)!;
+                    return Ok(true);
+                }
+            });
+            if (route != "/api/settings/me")
+                app.MapDelete(route + "/{key}", (HttpContext ctx, Guid? id, string key) =>
+                {
+                    var s = SessionOf(ctx);
+                    lock (state.Gate)
+                    {
+                        var path = SettingsPath(s, scope, id);
+                        var settings = state.List<SettingDto>(s.Org, path);
+                        if (settings.RemoveAll(x => x.Key == key) == 0) return NotFound(ErrorCode.SettingNotFound);
+                        state.Store[State.Key(s.Org, path)] = JsonSerializer.SerializeToNode(settings, State.Json)!;
+                        return Ok(true);
+                    }
+                });
+        }
 
         app.MapFallback(async ctx =>
         {
@@ -94,6 +141,13 @@ public static class StoreRoutes
             await result.ExecuteAsync(ctx);
         });
     }
+
+    static string SettingsPath(Session s, SettingScope scope, Guid? id) => scope switch
+    {
+        SettingScope.Organization => "/api/settings/organization",
+        SettingScope.Role => $"/api/settings/role/{id ?? s.User.Dto.RoleId}",
+        _ => $"/api/settings/user/{id ?? s.User.Dto.Id}",
+    };
 
     static List<JsonNode?> Collection(State state, Org org, string path) =>
         state.Store.GetValueOrDefault(State.Key(org, path)) is JsonArray items ? [.. items] : [];
