@@ -118,9 +118,12 @@ public static class OrderRoutes
                         Items = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).Select(i => new
                         {
                             i.Name, VatCategory = FiscalVatCategoryMapper.TryFromTaxRate(i.TaxRate, out var vat) ? (int)vat : (int)FiscalVatCategory.A23,
-                            UnitPrice = i.TotalPrice / i.Quantity, i.Quantity, Total = i.TotalPrice,
+                            UnitPrice = i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, i.Quantity, Total = i.TotalPrice,
                         }),
-                        Payments = new[] { new { Method = r.PaymentMethod.ToString(), Amount = o.Total } },
+                        // Split receipts already paid are the payments; the rest of the total is paid now.
+                        Payments = o.Receipts.Where(x => x.PaymentStatus == PaymentStatus.Paid).Select(x => (Method: x.PaymentMethod!.Value, Amount: x.Total))
+                            .Append((Method: r.PaymentMethod, Amount: o.Total - o.Receipts.Where(x => x.PaymentStatus == PaymentStatus.Paid).Sum(x => x.Total)))
+                            .Where(x => x.Amount > 0).GroupBy(x => x.Method).Select(g => new { Method = g.Key.ToString(), Amount = g.Sum(x => x.Amount) }),
                     }
                 });
             return o;
@@ -132,6 +135,27 @@ public static class OrderRoutes
             Change(state, ctx, id, o => o.PaymentStatus == PaymentStatus.Paid ? null : o with { Status = OrderStatus.Cancelled }));
         app.MapPost("/api/orders/{id:guid}/restore", (HttpContext ctx, Guid id) =>
             Change(state, ctx, id, o => o.Status != OrderStatus.Cancelled ? null : o with { Status = OrderStatus.Created }));
+
+        // Split bills: receipts for parts of the amount, paid one by one; the order itself is paid with /pay.
+        app.MapGet("/api/orders/{id:guid}/receipts", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o, o => o.Receipts));
+        app.MapGet("/api/orders/{id:guid}/receipts/{receiptId:guid}", (HttpContext ctx, Guid id, Guid receiptId) =>
+            Change(state, ctx, id, o => o, o => o.Receipts.FirstOrDefault(r => r.Id == receiptId)));
+        app.MapPost("/api/orders/{id:guid}/receipts", (HttpContext ctx, Guid id, CreateReceiptRequest r) =>
+        {
+            var receipt = new ReceiptDto(Guid.NewGuid(), id, r.Amount, r.DiscountId, null, 0, null, r.VoucherCode, 0, r.Amount,
+                PaymentStatus.Pending, null, null, r.Notes, DateTime.UtcNow, r.DiscountCardId);
+            return Change(state, ctx, id, o => o.PaymentStatus == PaymentStatus.Paid ? null : o with { Receipts = [.. o.Receipts, receipt] }, _ => receipt);
+        });
+        app.MapPost("/api/orders/{id:guid}/receipts/{receiptId:guid}/pay", (HttpContext ctx, Guid id, Guid receiptId, ProcessReceiptPaymentRequest r) =>
+            Change(state, ctx, id, o => o.Receipts.Any(x => x.Id == receiptId && x.PaymentStatus != PaymentStatus.Paid)
+                ? o with { Receipts = o.Receipts.Select(x => x.Id == receiptId ? x with { PaymentStatus = PaymentStatus.Paid, PaymentMethod = r.PaymentMethod, PaidAt = DateTime.UtcNow } : x).ToList() }
+                : null, o => o.Receipts.First(x => x.Id == receiptId)));
+        app.MapPost("/api/orders/{id:guid}/receipts/{receiptId:guid}/void", (HttpContext ctx, Guid id, Guid receiptId) =>
+        {
+            ReceiptDto? voided = null;
+            return Change(state, ctx, id, o => (voided = o.Receipts.FirstOrDefault(x => x.Id == receiptId)) is null || o.PaymentStatus == PaymentStatus.Paid
+                ? null : o with { Receipts = o.Receipts.Where(x => x.Id != receiptId).ToList() }, _ => voided);
+        });
         app.MapDelete("/api/orders/{id:guid}", (HttpContext ctx, Guid id) =>
         {
             lock (state.Gate)
@@ -147,7 +171,7 @@ public static class OrderRoutes
     }
 
     /// <summary>Applies a change to one order; a change that returns null is not allowed in the order's state.</summary>
-    static IResult Change(State state, HttpContext ctx, Guid id, Func<OrderDto, OrderDto?> change)
+    static IResult Change(State state, HttpContext ctx, Guid id, Func<OrderDto, OrderDto?> change, Func<OrderDto, object?>? reply = null)
     {
         var org = SessionOf(ctx).Org;
         lock (state.Gate)
@@ -158,7 +182,7 @@ public static class OrderRoutes
             var after = change(before);
             if (after is null) return Fail(409, ErrorCode.InvalidOrderStatus, $"Not allowed while the order is {before.Status}/{before.PaymentStatus}.");
             if (!ReferenceEquals(after, before)) org.Orders[index] = after = Totals(after with { UpdatedAt = DateTime.UtcNow });
-            return Ok(after);
+            return (reply is null ? after : reply(after)) is { } data ? Ok(data) : NotFound(ErrorCode.ReceiptNotFound);
         }
     }
 
