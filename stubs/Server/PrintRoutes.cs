@@ -163,22 +163,25 @@ public static class PrintRoutes
             lock (state.Gate) OrgOf(ctx)!.ScanResult = json;
             return Ok(true);
         });
-        app.MapGet("/api/printers/agent-offline-staff-list", (HttpContext ctx) =>
-        {
-            var org = OrgOf(ctx)!;
-            lock (state.Gate)
-                return Ok(new OfflineStaffListDto(DateTime.UtcNow, state.Users
-                    .Where(u => u.Org == org && u.User.PinHash is not null && u.User.Dto.StaffId is not null && u.User.Dto.Status == UserStatus.Active)
-                    .Select(u => new OfflineStaffEntryDto(u.User.Dto, u.User.PinHash!, DateTime.UtcNow.AddDays(7), org.FailedPinAttempts.GetValueOrDefault(u.User.Dto.StaffId!)))
-                    .ToList(), org.VenueKey));
-        });
-        app.MapPost("/api/printers/agent-offline-pin-attempts", (HttpContext ctx, ReportOfflinePinAttemptsRequest r) =>
-        {
-            lock (state.Gate)
-                foreach (var report in r.Reports)
-                    OrgOf(ctx)!.FailedPinAttempts[report.StaffId] = report.Succeeded ? 0 : report.FailedAttempts;
-            return Ok(true);
-        });
+        // The offline PIN roster (bcrypt PIN hashes) and the attempts made against it: for the agent, and for the app's devices.
+        foreach (var route in new[] { "/api/printers/agent-offline-staff-list", "/api/devices/offline-signin/staff-list" })
+            app.MapGet(route, (HttpContext ctx) =>
+            {
+                var org = OrgOf(ctx)!;
+                lock (state.Gate)
+                    return Ok(new OfflineStaffListDto(DateTime.UtcNow, state.Users
+                        .Where(u => u.Org == org && u.User.PinHash is not null && u.User.Dto.StaffId is not null && u.User.Dto.Status == UserStatus.Active)
+                        .Select(u => new OfflineStaffEntryDto(u.User.Dto, u.User.PinHash!, DateTime.UtcNow.AddDays(7), org.FailedPinAttempts.GetValueOrDefault(u.User.Dto.StaffId!)))
+                        .ToList(), org.VenueKey));
+            });
+        foreach (var route in new[] { "/api/printers/agent-offline-pin-attempts", "/api/devices/offline-signin/attempts" })
+            app.MapPost(route, (HttpContext ctx, ReportOfflinePinAttemptsRequest r) =>
+            {
+                lock (state.Gate)
+                    foreach (var report in r.Reports)
+                        OrgOf(ctx)!.FailedPinAttempts[report.StaffId] = report.Succeeded ? 0 : report.FailedAttempts;
+                return Ok(true);
+            });
     }
 
     /// <summary>Queues a job; its payload is the agent's PrintJobPayload: the given sections plus the organization's profile.</summary>
