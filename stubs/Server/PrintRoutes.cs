@@ -19,9 +19,9 @@ public static class PrintRoutes
         app.MapPost("/api/print-jobs", (HttpContext ctx, CreatePrintJobRequest r) =>
         {
             var org = SessionOf(ctx).Org;
-            JsonNode? invoice = null;
+            JsonNode? invoice;
             lock (state.Gate)
-                if (r.InvoiceId is { } inv) state.Store.TryGetValue(State.Key(org, $"/api/billing/invoices/{inv}/printout"), out invoice);
+                invoice = r.InvoiceId is { } inv ? state.Store.GetValueOrDefault(State.Key(org, $"/api/billing/invoices/{inv}/printout"))?.DeepClone() : null;
             return Ok(Enqueue(state, org, r.Type, r.OrderId, r.PrinterConfigId, new
             {
                 preCheck = r.PreCheck, kitchenOrder = r.KitchenOrder, fiscalDailyReport = r.DailyReport, returnProtocol = r.ReturnProtocol, invoice,
