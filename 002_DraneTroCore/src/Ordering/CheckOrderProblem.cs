@@ -10,7 +10,7 @@ public enum CheckOrderProblem
     /// </summary>
     None,
 
-    SentCheckChanged,
+    CheckChanged,
 
     DraftRefused,
 

@@ -1,8 +1,47 @@
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
-using DraneTro.Contracts.Sales;
 
 namespace DraneTro.Core.Services.Offline;
+
+/// <summary>Where a queued order stands. Stored as its number.</summary>
+public enum OutboxOrderState
+{
+    Pending,
+    Synced,
+    Rejected,
+}
+
+/// <summary>
+/// Orders taken while the server could not be reached, kept on the device until they are sent.
+/// </summary>
+public interface IOrderOutbox
+{
+    bool IsEnabled { get; }
+    /// <summary>Fires when an order is queued, sent, rejected or discarded.</summary>
+    event Action? Changed;
+    Task<int> PendingCountAsync();
+    Task<IReadOnlyList<OutboxOrder>> GetAllAsync();
+    Task<OutboxEnqueueResult> EnqueueAsync(
+        CreateOrderRequest request,
+        string localNumber,
+        LocallyPrintedDocuments locallyPrinted);
+    Task DrainAsync(bool includeOthers = false, CancellationToken ct = default);
+    Task DiscardAsync(Guid clientRequestId);
+}
+
+/// <summary>Numbers for orders taken offline, unique to this device.</summary>
+public interface ILocalOrderNumbers
+{
+    string DevicePrefix { get; }
+    string Next();
+}
+
+/// <summary>How long a cashier's request may wait on the server before the order goes offline.</summary>
+public interface IServerWaitBudget
+{
+    /// <summary>Null when no limit is known.</summary>
+    TimeSpan? ForCashierRequest();
+}
 
 /// <summary>
 /// One order waiting to be sent, exactly as the cashier saw it.

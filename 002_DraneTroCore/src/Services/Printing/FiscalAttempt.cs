@@ -19,5 +19,5 @@ public sealed record FiscalAttempt(
     public bool AwaitsReport => State == FiscalAttemptState.Printed;
 
     /// <summary>True while the outcome of the attempt is not known.</summary>
-    public bool IsUncertain => State is FiscalAttemptState.Started or FiscalAttemptState.Unknown;
+    public bool IsUncertain => State is FiscalAttemptState.Printing or FiscalAttemptState.Unknown;
 }

@@ -8,6 +8,8 @@ public class ProfileService : IProfileService
 {
     private readonly ITokenProvider _tokenProvider;
 
+    public ProfileService(ITokenProvider tokenProvider) => _tokenProvider = tokenProvider;
+
     public string OrganizationSlug { get; set; } = string.Empty;
     public UserDto? CurrentUser { get; private set; }
     public bool IsLoggedIn => CurrentUser != null;

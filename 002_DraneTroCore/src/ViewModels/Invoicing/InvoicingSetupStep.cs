@@ -1,0 +1,9 @@
+namespace DraneTro.Core.ViewModels.Invoicing;
+
+/// <summary>The steps of setting up invoicing.</summary>
+public enum InvoicingSetupStep
+{
+    Organization,
+    NumberSeries,
+    KsefCredential,
+}
