@@ -26,6 +26,9 @@ public sealed partial class CourseSeparatorRow : ObservableObject, ICheckRow {
     /// </summary>
     [ObservableProperty] private bool _canSwipe = true;
 
+    /// <summary>Whether the separator opens a course: only then does it carry a number.</summary>
+    public bool IsEffective => Course is not null;
+
     /// <summary>Row identity.</summary>
     public Guid RowId { get; }
 
