@@ -57,9 +57,9 @@ public static class CommittedOrderCalculator
         => items
             .Where(i => !i.IsModifierLine)
             .SelectMany(i => ReceiptCalculator.SplitGrossByRate(i.TotalPrice, i.TaxRate, i.Components))
-            .GroupBy(x => x.rate)
+            .GroupBy(x => x.Rate)
             .OrderBy(g => g.Key)
-            .Select(g => (g.Key, TaxAmount: Math.Round(g.Sum(x => ReceiptCalculator.VatOf(x.gross, g.Key, taxInclusive)), 2)));
+            .Select(g => (g.Key, TaxAmount: Math.Round(g.Sum(x => ReceiptCalculator.VatOf(x.Gross, g.Key, taxInclusive)), 2)));
 
     /// <summary>
     /// Per-rate VAT groups after the line-level card discount and the
@@ -76,13 +76,13 @@ public static class CommittedOrderCalculator
                                - ItemCardDiscountAmount(i, card)
                                - (extraItemDiscount?.Invoke(i) ?? 0)))
             .SelectMany(x => ReceiptCalculator.SplitGrossByRate(x.Net, x.TaxRate, x.Components))
-            .GroupBy(x => x.rate)
+            .GroupBy(x => x.Rate)
             .OrderBy(g => g.Key)
             .Select(g =>
             {
                 // Each component's VAT is summed before rounding, so rounding happens once per
                 // rate rather than per item.
-                var amount = g.Sum(x => ReceiptCalculator.VatOf(x.gross, g.Key, taxInclusive));
+                var amount = g.Sum(x => ReceiptCalculator.VatOf(x.Gross, g.Key, taxInclusive));
                 return (g.Key, TaxAmount: round ? Math.Round(amount, 2) : amount);
             });
 

@@ -59,9 +59,9 @@ public class ProfileService : IProfileService
     {
         var user = CurrentUser;
         if (user == null) return false;
-        // A user with no permission flags and a role level at or below MANAGER is granted every
+        // A user with no permission flags and a fixed role (master admin or owner) is granted every
         // permission.
-        if (user.Permissions == Permission.NONE && user.RoleLevel <= (int)RoleLevel.MANAGER) return true;
+        if (user.Permissions == Permission.NONE && user.RoleLevel <= RoleLevels.Owner) return true;
         // Every flag in the requested value must be set, so a combined request needs all of them.
         return (user.Permissions & permission) == permission;
     }
