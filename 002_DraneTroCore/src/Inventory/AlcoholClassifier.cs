@@ -18,26 +18,26 @@ public static class AlcoholClassifier
     /// <summary>Dominant words, matched on whole tokens, each with the kind it names.</summary>
     private static readonly Dictionary<string, AlcoholCategory> Words = new()
     {
-        ["wino"] = AlcoholCategory.Wine, ["wina"] = AlcoholCategory.Wine, ["win"] = AlcoholCategory.Wine, ["winem"] = AlcoholCategory.Wine,
-        ["wine"] = AlcoholCategory.Wine, ["wein"] = AlcoholCategory.Wine, ["vino"] = AlcoholCategory.Wine, ["vin"] = AlcoholCategory.Wine,
-        ["prosecco"] = AlcoholCategory.Wine, ["cava"] = AlcoholCategory.Wine, ["champagne"] = AlcoholCategory.Wine, ["szampan"] = AlcoholCategory.Wine, ["sekt"] = AlcoholCategory.Wine, ["spumante"] = AlcoholCategory.Wine, ["lambrusco"] = AlcoholCategory.Wine, ["sangria"] = AlcoholCategory.Wine,
-        ["cydr"] = AlcoholCategory.Wine, ["cider"] = AlcoholCategory.Wine, ["cidre"] = AlcoholCategory.Wine, ["perry"] = AlcoholCategory.Wine, ["sake"] = AlcoholCategory.Wine,
-        ["pitny"] = AlcoholCategory.Wine,
-        ["wermut"] = AlcoholCategory.Wine, ["vermouth"] = AlcoholCategory.Wine, ["martini"] = AlcoholCategory.Wine, ["cinzano"] = AlcoholCategory.Wine, ["aperol"] = AlcoholCategory.Wine, ["lillet"] = AlcoholCategory.Wine, ["baileys"] = AlcoholCategory.Wine,
-        ["merlot"] = AlcoholCategory.Wine, ["chardonnay"] = AlcoholCategory.Wine, ["sauvignon"] = AlcoholCategory.Wine, ["cabernet"] = AlcoholCategory.Wine, ["pinot"] = AlcoholCategory.Wine, ["riesling"] = AlcoholCategory.Wine, ["shiraz"] = AlcoholCategory.Wine, ["syrah"] = AlcoholCategory.Wine, ["malbec"] = AlcoholCategory.Wine, ["tempranillo"] = AlcoholCategory.Wine, ["rioja"] = AlcoholCategory.Wine, ["chianti"] = AlcoholCategory.Wine, ["primitivo"] = AlcoholCategory.Wine, ["montepulciano"] = AlcoholCategory.Wine, ["zinfandel"] = AlcoholCategory.Wine,
-        ["gin"] = AlcoholCategory.Spirits, ["ginu"] = AlcoholCategory.Spirits, ["ginem"] = AlcoholCategory.Spirits, ["rum"] = AlcoholCategory.Spirits, ["rumu"] = AlcoholCategory.Spirits, ["rumem"] = AlcoholCategory.Spirits,
-        ["vodka"] = AlcoholCategory.Spirits, ["bourbon"] = AlcoholCategory.Spirits,
-        ["scotch"] = AlcoholCategory.Spirits, ["tequila"] = AlcoholCategory.Spirits, ["mezcal"] = AlcoholCategory.Spirits,
-        ["brandy"] = AlcoholCategory.Spirits, ["cognac"] = AlcoholCategory.Spirits, ["armagnac"] = AlcoholCategory.Spirits, ["calvados"] = AlcoholCategory.Spirits, ["grappa"] = AlcoholCategory.Spirits, ["rakija"] = AlcoholCategory.Spirits, ["ouzo"] = AlcoholCategory.Spirits, ["sambuca"] = AlcoholCategory.Spirits, ["limoncello"] = AlcoholCategory.Spirits, ["absinth"] = AlcoholCategory.Spirits, ["absinthe"] = AlcoholCategory.Spirits, ["absynt"] = AlcoholCategory.Spirits, ["spirytus"] = AlcoholCategory.Spirits, ["bimber"] = AlcoholCategory.Spirits, ["porto"] = AlcoholCategory.Spirits, ["port"] = AlcoholCategory.Spirits,
-        ["campari"] = AlcoholCategory.Spirits, ["amaretto"] = AlcoholCategory.Spirits, ["kahlua"] = AlcoholCategory.Spirits, ["malibu"] = AlcoholCategory.Spirits, ["cointreau"] = AlcoholCategory.Spirits, ["becherovka"] = AlcoholCategory.Spirits, ["soplica"] = AlcoholCategory.Spirits, ["wyborowa"] = AlcoholCategory.Spirits, ["finlandia"] = AlcoholCategory.Spirits, ["smirnoff"] = AlcoholCategory.Spirits, ["absolut"] = AlcoholCategory.Spirits, ["belvedere"] = AlcoholCategory.Spirits, ["jameson"] = AlcoholCategory.Spirits, ["ballantines"] = AlcoholCategory.Spirits, ["bacardi"] = AlcoholCategory.Spirits, ["havana"] = AlcoholCategory.Spirits, ["captain"] = AlcoholCategory.Spirits, ["bombay"] = AlcoholCategory.Spirits, ["gordons"] = AlcoholCategory.Spirits, ["beefeater"] = AlcoholCategory.Spirits, ["hennessy"] = AlcoholCategory.Spirits,
+        ["wino"] = AlcoholCategory.B, ["wina"] = AlcoholCategory.B, ["win"] = AlcoholCategory.B, ["winem"] = AlcoholCategory.B,
+        ["wine"] = AlcoholCategory.B, ["wein"] = AlcoholCategory.B, ["vino"] = AlcoholCategory.B, ["vin"] = AlcoholCategory.B,
+        ["prosecco"] = AlcoholCategory.B, ["cava"] = AlcoholCategory.B, ["champagne"] = AlcoholCategory.B, ["szampan"] = AlcoholCategory.B, ["sekt"] = AlcoholCategory.B, ["spumante"] = AlcoholCategory.B, ["lambrusco"] = AlcoholCategory.B, ["sangria"] = AlcoholCategory.B,
+        ["cydr"] = AlcoholCategory.B, ["cider"] = AlcoholCategory.B, ["cidre"] = AlcoholCategory.B, ["perry"] = AlcoholCategory.B, ["sake"] = AlcoholCategory.B,
+        ["pitny"] = AlcoholCategory.B,
+        ["wermut"] = AlcoholCategory.B, ["vermouth"] = AlcoholCategory.B, ["martini"] = AlcoholCategory.B, ["cinzano"] = AlcoholCategory.B, ["aperol"] = AlcoholCategory.B, ["lillet"] = AlcoholCategory.B, ["baileys"] = AlcoholCategory.B,
+        ["merlot"] = AlcoholCategory.B, ["chardonnay"] = AlcoholCategory.B, ["sauvignon"] = AlcoholCategory.B, ["cabernet"] = AlcoholCategory.B, ["pinot"] = AlcoholCategory.B, ["riesling"] = AlcoholCategory.B, ["shiraz"] = AlcoholCategory.B, ["syrah"] = AlcoholCategory.B, ["malbec"] = AlcoholCategory.B, ["tempranillo"] = AlcoholCategory.B, ["rioja"] = AlcoholCategory.B, ["chianti"] = AlcoholCategory.B, ["primitivo"] = AlcoholCategory.B, ["montepulciano"] = AlcoholCategory.B, ["zinfandel"] = AlcoholCategory.B,
+        ["gin"] = AlcoholCategory.C, ["ginu"] = AlcoholCategory.C, ["ginem"] = AlcoholCategory.C, ["rum"] = AlcoholCategory.C, ["rumu"] = AlcoholCategory.C, ["rumem"] = AlcoholCategory.C,
+        ["vodka"] = AlcoholCategory.C, ["bourbon"] = AlcoholCategory.C,
+        ["scotch"] = AlcoholCategory.C, ["tequila"] = AlcoholCategory.C, ["mezcal"] = AlcoholCategory.C,
+        ["brandy"] = AlcoholCategory.C, ["cognac"] = AlcoholCategory.C, ["armagnac"] = AlcoholCategory.C, ["calvados"] = AlcoholCategory.C, ["grappa"] = AlcoholCategory.C, ["rakija"] = AlcoholCategory.C, ["ouzo"] = AlcoholCategory.C, ["sambuca"] = AlcoholCategory.C, ["limoncello"] = AlcoholCategory.C, ["absinth"] = AlcoholCategory.C, ["absinthe"] = AlcoholCategory.C, ["absynt"] = AlcoholCategory.C, ["spirytus"] = AlcoholCategory.C, ["bimber"] = AlcoholCategory.C, ["porto"] = AlcoholCategory.C, ["port"] = AlcoholCategory.C,
+        ["campari"] = AlcoholCategory.C, ["amaretto"] = AlcoholCategory.C, ["kahlua"] = AlcoholCategory.C, ["malibu"] = AlcoholCategory.C, ["cointreau"] = AlcoholCategory.C, ["becherovka"] = AlcoholCategory.C, ["soplica"] = AlcoholCategory.C, ["wyborowa"] = AlcoholCategory.C, ["finlandia"] = AlcoholCategory.C, ["smirnoff"] = AlcoholCategory.C, ["absolut"] = AlcoholCategory.C, ["belvedere"] = AlcoholCategory.C, ["jameson"] = AlcoholCategory.C, ["ballantines"] = AlcoholCategory.C, ["bacardi"] = AlcoholCategory.C, ["havana"] = AlcoholCategory.C, ["captain"] = AlcoholCategory.C, ["bombay"] = AlcoholCategory.C, ["gordons"] = AlcoholCategory.C, ["beefeater"] = AlcoholCategory.C, ["hennessy"] = AlcoholCategory.C,
     };
 
     /// <summary>Matched as a prefix, to cover the Polish declensions of wódka, whisky/whiskey, koniak,
     /// śliwowica, nalewka and żubrówka, as well as Jägermeister.</summary>
     private static readonly (string Stem, AlcoholCategory Kind)[] Stems =
     [
-        ("wodk", AlcoholCategory.Spirits), ("wodek", AlcoholCategory.Spirits), ("whisk", AlcoholCategory.Spirits), ("koniak", AlcoholCategory.Spirits), ("sliwowic", AlcoholCategory.Spirits), ("nalewk", AlcoholCategory.Spirits), ("zubrowk", AlcoholCategory.Spirits),
-        ("jager", AlcoholCategory.Spirits), ("jagermeister", AlcoholCategory.Spirits),
+        ("wodk", AlcoholCategory.C), ("wodek", AlcoholCategory.C), ("whisk", AlcoholCategory.C), ("koniak", AlcoholCategory.C), ("sliwowic", AlcoholCategory.C), ("nalewk", AlcoholCategory.C), ("zubrowk", AlcoholCategory.C),
+        ("jager", AlcoholCategory.C), ("jagermeister", AlcoholCategory.C),
     ];
 
     /// <summary>Words that make a product beer. A stated percentage is passed along with it.</summary>
@@ -63,7 +63,7 @@ public static class AlcoholClassifier
         // An alcohol-free marker, or a stated strength of at most 0.5 %, means the drink is not alcohol.
         if (tokens.Any(AlcoholFreeWords.Contains) || percent is not null and <= 0.5m) { return null; }
         // A beer word makes it beer whatever its strength; the stated percentage passes through.
-        if (tokens.Any(BeerWords.Contains)) { return new(AlcoholCategory.Beer, percent); }
+        if (tokens.Any(BeerWords.Contains)) { return new(AlcoholCategory.A, percent); }
         // A stated percentage decides the class when it resolves to one; otherwise the words decide.
         if (percent is { } stated && AlcoholCategories.ForStrength(stated) is { } byPercent) { return new(byPercent, stated); }
         // Stays null until a token names a kind; a name with no lexicon word therefore yields no

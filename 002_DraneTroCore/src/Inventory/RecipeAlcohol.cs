@@ -95,9 +95,9 @@ public static class RecipeAlcohol
         // Any beer ingredient leaves the category undecided rather than bucketing by strength;
         // only when every categorised ingredient is non-alcoholic is the result NonAlcohol,
         // otherwise the computed percentage picks the bucket.
-        AlcoholCategory? category = categories.Contains(AlcoholCategory.Beer)
+        AlcoholCategory? category = categories.Contains(AlcoholCategory.A)
             ? null
-            : categories.All(c => c == AlcoholCategory.NonAlcohol) ? AlcoholCategory.NonAlcohol : AlcoholCategories.ForStrength(percent);
+            : categories.All(c => c == AlcoholCategory.NonAlcoholic) ? AlcoholCategory.NonAlcoholic : AlcoholCategories.ForStrength(percent);
         return new RecipeStrength(percent, alcohol, Array.Empty<string>(), category);
     }
 
@@ -116,7 +116,7 @@ public static class RecipeAlcohol
             return (solo, solo?.Percent, solo?.Percent);
         }
 
-        var percents = (item.Variants ?? Array.Empty<OfferItemVariantDto>()).Select(v => recipes.TryGetValue((RecipeTargetType.Variant, v.Id), out var recipe) ? Strength(recipe, products, millilitresPerUnit) : null).Where(s => s?.Percent is not null).Select(s => s!.Percent!.Value).ToList();
+        var percents = (item.Variants ?? Array.Empty<OfferItemVariantDto>()).Select(v => recipes.TryGetValue((RecipeTargetType.OfferItemVariant, v.Id), out var recipe) ? Strength(recipe, products, millilitresPerUnit) : null).Where(s => s?.Percent is not null).Select(s => s!.Percent!.Value).ToList();
         // Variants without a recipe or a percentage are skipped; with none left the item has no
         // strength and no prices.
         return percents.Count == 0 ? (null, null, null) : (null, percents.Min(), percents.Max());
@@ -161,7 +161,7 @@ public static class RecipeAlcohol
 
         foreach (var variant in item.Variants ?? Array.Empty<OfferItemVariantDto>())
         {
-            if (recipes.TryGetValue((RecipeTargetType.Variant, variant.Id), out var recipe))
+            if (recipes.TryGetValue((RecipeTargetType.OfferItemVariant, variant.Id), out var recipe))
             {
                 yield return recipe;
             }

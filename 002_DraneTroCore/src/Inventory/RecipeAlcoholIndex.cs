@@ -37,7 +37,7 @@ public sealed class RecipeAlcoholIndex
     /// <summary>True when alcohol categories and inventory are enabled and the user may manage inventory or prices.</summary>
     public bool IsAvailable => _modules.IsAlcoholCategoriesEnabled
         && _modules.IsInventoryEnabled
-        && (_profile.HasPermission(Permission.ManageInventory) || _profile.HasPermission(Permission.ManagePrices));
+        && (_profile.HasPermission(Permission.ManageProducts) || _profile.HasPermission(Permission.ManageCatalogItems));
 
     public bool IsLoaded { get; private set; }
 

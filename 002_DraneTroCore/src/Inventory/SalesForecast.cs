@@ -61,7 +61,7 @@ public static class SalesForecast
     private static (RecipeTargetType, Guid) KeyOf(ItemDemandDto row) => row switch
     {
         { ModifierId: { } m } => (RecipeTargetType.Modifier, m),
-        { VariantId: { } v } => (RecipeTargetType.Variant, v),
+        { VariantId: { } v } => (RecipeTargetType.OfferItemVariant, v),
         _ => (RecipeTargetType.OfferItem, row.OfferItemId),
     };
 }

@@ -45,7 +45,7 @@ public static class ActiveOrderList
         switch (updated.Status)
         {
             // The order has left the board.
-            case OrderStatus.Closed or OrderStatus.Debt:
+            case OrderStatus.Completed or OrderStatus.Cancelled:
                 list.RemoveAt(idx);
                 break;
 

@@ -238,11 +238,11 @@ public static class CouponDiscountCalculator
             var r = rows[i];
             bool match = v.Type switch
             {
-                VoucherType.Category or VoucherType.CategoryFixed
+                VoucherType.Percentage or VoucherType.Fixed
                     => v.SubcategoryId is not null
                         ? r.SubcategoryId == v.SubcategoryId.Value
                         : (v.CategoryId is null || r.CategoryId == v.CategoryId.Value),
-                VoucherType.Item or VoucherType.ItemFixed or VoucherType.Free
+                VoucherType.ItemPercentage or VoucherType.ItemFixed or VoucherType.ItemFree
                     => v.OfferItemId is not null && r.ItemId == v.OfferItemId.Value,
                 _ => false
             };
@@ -256,11 +256,11 @@ public static class CouponDiscountCalculator
         var itemsTotal = claims.Sum(c => c.Basis);
         switch (v.Type)
         {
-            case VoucherType.Category:
-            case VoucherType.Item:
+            case VoucherType.Percentage:
+            case VoucherType.ItemPercentage:
                 return claims.Select(c => c.Basis * v.Value / 100m).ToList();
 
-            case VoucherType.Free:
+            case VoucherType.ItemFree:
                 return claims.Select(c => c.Basis).ToList();
 
             case VoucherType.ItemFixed:
@@ -268,7 +268,7 @@ public static class CouponDiscountCalculator
                 // basis.
                 return claims.Select(c => Math.Min(v.Value, c.Basis)).ToList();
 
-            case VoucherType.CategoryFixed:
+            case VoucherType.Fixed:
             {
                 // The fixed amount is capped at both the claimed basis and the remaining gross,
                 // then spread in proportion to each claim's basis.

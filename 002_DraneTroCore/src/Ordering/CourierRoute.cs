@@ -64,14 +64,14 @@ public static class CourierRoute
     public const int ExhaustiveUpTo = 8;
 
     public static double KmPerHourFor(CourierTravelMode mode) =>
-        mode == CourierTravelMode.SelfDriving ? BikeKmPerHour : KmPerHour;
+        mode == CourierTravelMode.Bike ? BikeKmPerHour : KmPerHour;
 
     public static IReadOnlyList<PlannedStop> Plan(
         GeoPoint start,
         double? headingDegrees,
         IReadOnlyList<RouteStop> stops,
         DateTime utcNow,
-        CourierTravelMode mode = CourierTravelMode.InPerson)
+        CourierTravelMode mode = CourierTravelMode.Car)
     {
         if (stops.Count == 0) return [];
 
@@ -130,7 +130,7 @@ public static class CourierRoute
         double? headingDegrees,
         IReadOnlyList<RouteStop> ordered,
         DateTime utcNow,
-        CourierTravelMode mode = CourierTravelMode.InPerson)
+        CourierTravelMode mode = CourierTravelMode.Car)
     {
         var stops = new List<PlannedStop>(ordered.Count);
         var from = start;
@@ -165,7 +165,7 @@ public static class CourierRoute
         double? headingDegrees,
         IReadOnlyList<RouteStop> ordered,
         DateTime utcNow,
-        CourierTravelMode mode = CourierTravelMode.InPerson)
+        CourierTravelMode mode = CourierTravelMode.Car)
     {
         var cost = 0.0;
         var minutes = 0.0;
@@ -186,7 +186,7 @@ public static class CourierRoute
         return cost;
     }
 
-    public static double DriveMinutes(GeoPoint from, GeoPoint to, CourierTravelMode mode = CourierTravelMode.InPerson)
+    public static double DriveMinutes(GeoPoint from, GeoPoint to, CourierTravelMode mode = CourierTravelMode.Car)
     {
         var meters = DeliveryZoneGeometry.DistanceMeters(from, to);
         // E.g. 1,000 m straight becomes 1.35 km by road; at 22 km/h that is about 3.68 minutes.

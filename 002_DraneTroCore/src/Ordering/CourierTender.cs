@@ -23,8 +23,8 @@ public static class CourierTender
             choices.Add(OnlinePaymentChoice.Cash);
 
         // Card and mobile money share one charge choice, so there are at most two choices.
-        if (methods.Contains(PaymentMethod.Card) || methods.Contains(PaymentMethod.Mpesa))
-            choices.Add(OnlinePaymentChoice.Charge);
+        if (methods.Contains(PaymentMethod.CreditCard) || methods.Contains(PaymentMethod.MobilePayment))
+            choices.Add(OnlinePaymentChoice.Card);
 
         return choices;
     }

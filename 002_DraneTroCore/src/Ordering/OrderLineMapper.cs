@@ -33,8 +33,8 @@ public static class OrderLineMapper
             VariantName: l.IsModifierLine ? null : l.VariantName,
             Note: l.IsModifierLine ? null : l.Note,
             Status: l.IsPostponed ? OrderItemStatus.Postponed
-                : (l.IsModifierLine && l.ExcludeFromKitchen) ? OrderItemStatus.NotPrepared
-                : l.IsModifierLine ? OrderItemStatus.Normal : null,
+                : (l.IsModifierLine && l.ExcludeFromKitchen) ? OrderItemStatus.Completed
+                : l.IsModifierLine ? OrderItemStatus.Pending : null,
             TaxId: l.IsModifierLine ? null : l.TaxId,
             ReadyByTime: l.IsModifierLine ? null : (l.ReadyByTime ?? orderReadyBy),
             CategoryName: l.IsModifierLine ? null : l.CategoryName,

@@ -6,9 +6,8 @@ public static class OrderTypeFilter
 {
     public static readonly IReadOnlyList<OrderType> All =
     [
-        OrderType.DineInTable,
-        OrderType.DineInQuick,
-        OrderType.Takeaway,
+        OrderType.DineIn,
+        OrderType.TakeOut,
         OrderType.Delivery,
     ];
 
@@ -33,7 +32,7 @@ public static class OrderTypeFilter
             .Where(t => onlineOrderingEnabled || !OrderTypeRules.NeedsOnlineOrdering(t))
             .ToList();
         // Never returns an empty list, so offered[0] in UsableDefault is always valid.
-        return list.Count > 0 ? list : [OrderType.DineInQuick];
+        return list.Count > 0 ? list : [OrderType.DineIn];
     }
 
     public static OrderType UsableDefault(
@@ -45,7 +44,7 @@ public static class OrderTypeFilter
         if (offered.Contains(configured))
             return configured;
 
-        // Falls back to quick dine-in if offered, otherwise the first offered type in All order.
-        return offered.Contains(OrderType.DineInQuick) ? OrderType.DineInQuick : offered[0];
+        // Falls back to dine-in if offered, otherwise the first offered type in All order.
+        return offered.Contains(OrderType.DineIn) ? OrderType.DineIn : offered[0];
     }
 }

@@ -10,7 +10,7 @@ public static class PayingOrderLocator
     /// decides.
     /// </summary>
     public static Guid? Find(IEnumerable<OrderDto> activeOrders, Guid userId) =>
-        activeOrders.FirstOrDefault(o => o.PaymentStatus == PaymentStatus.InProgress
+        activeOrders.FirstOrDefault(o => o.PaymentStatus == PaymentStatus.Paying
             && o.CashierId == userId)?.Id;
 
     public static async Task<Guid?> FindAsync(OrderService orders, Guid? userId)

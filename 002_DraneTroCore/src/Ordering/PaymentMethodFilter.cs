@@ -7,10 +7,10 @@ public static class PaymentMethodFilter
     public static readonly IReadOnlyList<PaymentMethod> All =
     [
         PaymentMethod.Cash,
-        PaymentMethod.Card,
-        PaymentMethod.Blik,
-        PaymentMethod.Other,
-        PaymentMethod.BonusPoints,
+        PaymentMethod.CreditCard,
+        PaymentMethod.MobilePayment,
+        PaymentMethod.Deferred,
+        PaymentMethod.Voucher,
     ];
 
     public static IReadOnlyList<OrderDto> Apply(

@@ -58,7 +58,7 @@ public sealed class PrecheckOrderBook
         if (draft.Type != request.Type)
         {
             var deleted = await _orders.DeleteAsync(draft.Id);
-            if (deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.ConcurrencyConflict)
+            if (deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.Conflict)
             {
                 _drafts.Remove(checkId);
                 return default;
@@ -127,7 +127,7 @@ public sealed class PrecheckOrderBook
     /// </summary>
     public void ForgetIfGone(Guid checkId, Guid orderId, ErrorCode errorCode)
     {
-        if (errorCode is ErrorCode.NotFound or ErrorCode.ConcurrencyConflict)
+        if (errorCode is ErrorCode.NotFound or ErrorCode.Conflict)
         {
             Forget(checkId, orderId);
         }
@@ -289,7 +289,7 @@ public sealed class PrecheckOrderBook
             }
 
             var deleted = await _orders.DeleteAsync(split.Id);
-            if (deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.ConcurrencyConflict)
+            if (deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.Conflict)
             {
                 _splits.Remove(checkId);
                 return null;
@@ -375,7 +375,7 @@ public sealed class PrecheckOrderBook
         }
 
         var deleted = await _orders.DeleteAsync(split.Id);
-        return deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.ConcurrencyConflict
+        return deleted.IsSuccess || deleted.ErrorCode is ErrorCode.NotFound or ErrorCode.Conflict
             ? null
             : deleted;
     }
@@ -419,7 +419,7 @@ public sealed class PrecheckOrderBook
 
         var deleted = await _orders.DeleteAsync(draftId);
         // Same gone rule as TakeAsync: a delete that found nothing still clears the draft.
-        if (!deleted.IsSuccess && deleted.ErrorCode is not ErrorCode.NotFound and not ErrorCode.ConcurrencyConflict)
+        if (!deleted.IsSuccess && deleted.ErrorCode is not ErrorCode.NotFound and not ErrorCode.Conflict)
         {
             return deleted;
         }
@@ -518,7 +518,7 @@ public sealed class PrecheckOrderBook
         return OrderRead.Read;
     }
 
-    private static bool IsGone(ErrorCode? code) => code is ErrorCode.NotFound or ErrorCode.ConcurrencyConflict;
+    private static bool IsGone(ErrorCode? code) => code is ErrorCode.NotFound or ErrorCode.Conflict;
 
     public PrecheckOrderState? StateOf(Guid checkId)
     {

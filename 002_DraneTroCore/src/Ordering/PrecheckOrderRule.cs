@@ -85,9 +85,9 @@ public static class PrecheckOrderRule
         // any other code, including none, means Refused.
         return result.ErrorCode switch
         {
-            ErrorCode.OrderNotFound or ErrorCode.OrderClosed =>
+            ErrorCode.OrderNotFound or ErrorCode.OrderNotRevisable =>
                 new PrecheckRevise(PrecheckReviseStatus.Gone, null, result.ErrorCode, result.ErrorMessage),
-            ErrorCode.ValidationFailed =>
+            ErrorCode.ValidationError =>
                 new PrecheckRevise(PrecheckReviseStatus.Unreachable, null, result.ErrorCode, result.ErrorMessage),
             _ => new PrecheckRevise(PrecheckReviseStatus.Refused, null, result.ErrorCode, result.ErrorMessage),
         };

@@ -138,7 +138,7 @@ public class StockWarningService
             // modifier list. Lines with no item or no positive quantity have nothing to look up.
             if (line.IsModifierLine || line.ItemId == Guid.Empty || line.Quantity <= 0) continue;
             basket.Add(new AvailabilityCheckLine(
-                line.VariantId is not null ? RecipeTargetType.Variant : RecipeTargetType.Item,
+                line.VariantId is not null ? RecipeTargetType.OfferItemVariant : RecipeTargetType.OfferItem,
                 line.VariantId ?? line.ItemId,
                 line.Quantity,
                 line.OrderModifiers.Select(m => m.ModifierId).ToList(),

@@ -78,7 +78,7 @@ public static class TillOnlineGuest
         // A courier order can lack a customer only when a tender was passed in. The earlier guard
         // stops it otherwise.
         return new TillOnlineOrderDto(
-            OnlineFulfillment.Deliver,
+            OnlineFulfillment.Delivery,
             customer,
             address is null
                 ? null
@@ -91,7 +91,7 @@ public static class TillOnlineGuest
                         : null),
             courierTender ?? OnlinePaymentChoice.Cash,
             // the zone the address checked into
-            CheckedZone: checkedZone?.Status == DeliveryCheckStatus.Covered ? checkedZone.ZoneName : null);
+            CheckedZone: checkedZone?.Status == DeliveryCheckStatus.InZone ? checkedZone.ZoneName : null);
     }
 }
 
@@ -105,7 +105,7 @@ public static class TillPayErrors
     public static string? KeyFor(Contracts.Common.ErrorCode code) => code switch
     {
         Contracts.Common.ErrorCode.OnlineOrderPaidInQueue => PaidInQueueKey,
-        Contracts.Common.ErrorCode.OrderItemConfirmRejected => RejectedItemsKey,
+        Contracts.Common.ErrorCode.OrderHasRejectedItems => RejectedItemsKey,
         _ => null
     };
 

@@ -61,7 +61,7 @@ public partial class AppDownloadViewModel : ObservableObject
         {
             return false;
         }
-        var platform = IsWindows ? DevicePlatform.Windows : DevicePlatform.Mobile;
+        var platform = IsWindows ? DevicePlatform.Windows : DevicePlatform.Android;
         var result = await _tracking.RecordAsync(new RecordAppDownloadRequest(Version, Build, source, platform));
         return result.IsSuccess;
     }

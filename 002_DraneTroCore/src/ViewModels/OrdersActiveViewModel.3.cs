@@ -49,7 +49,7 @@ public partial class OrdersActiveViewModel
         PayingOrderItems = order?.Items ?? Array.Empty<OrderItemDto>();
         // Null means nothing is open yet.
         PayingOrder = order;
-        PayingOrderIsPayingStatus = order?.PaymentStatus == PaymentStatus.Unpaid;
+        PayingOrderIsPayingStatus = order?.PaymentStatus == PaymentStatus.Pending;
         // A missing order counts as Created, so SubmitIfCreatedAsync would try to submit it.
         PayingOrderStatus = order?.Status ?? OrderStatus.Created;
 
@@ -211,7 +211,7 @@ public partial class OrdersActiveViewModel
         // void.
         await LoadDataAsync();
         PayingOrderIsPayingStatus = _orders.FirstOrDefault(o => o.Id == PayingOrderId)?.PaymentStatus
-                                    == PaymentStatus.Unpaid;
+                                    == PaymentStatus.Pending;
         return new PayOutcome(null, null);
     }
 
@@ -283,7 +283,7 @@ public partial class OrdersActiveViewModel
             ComboSlotId: null,
             ModifierIcon: null,
             IconRoute: null,
-            StatusOnAdd: OrderItemStatus.Prepared,
+            StatusOnAdd: OrderItemStatus.Ready,
             TaxId: overpayTaxId);
 
         Guid? newline;
@@ -322,7 +322,7 @@ public partial class OrdersActiveViewModel
 
         // The result of the status change is ignored; payment goes ahead anyway.
         if (newline is { } itemId)
-            await _orderService.SetItemStatusAsync(PayingOrderId, itemId, OrderItemStatus.Served, null);
+            await _orderService.SetItemStatusAsync(PayingOrderId, itemId, OrderItemStatus.Completed, null);
 
         var result = await _orderService.ProcessPaymentAsync(
             PayingOrderId,

@@ -37,15 +37,15 @@ public partial class OrdersActiveViewModel
     }
 
     public Task<ApiResult<OrderDto>> ResumeItemAsync(Guid orderId, Guid itemId)
-        => SetItemStatusReloadAsync(orderId, itemId, OrderItemStatus.Sent);
+        => SetItemStatusReloadAsync(orderId, itemId, OrderItemStatus.Pending);
 
     /// <summary>Marks served (the stand is not a screen).</summary>
     public Task<ApiResult<OrderDto>> DeliverItemAsync(Guid orderId, Guid itemId)
-        => SetItemStatusReloadAsync(orderId, itemId, OrderItemStatus.Served);
+        => SetItemStatusReloadAsync(orderId, itemId, OrderItemStatus.Completed);
 
     public async Task<ApiResult<OrderDto>> MarkItemReadyAsync(Guid orderId, Guid itemId)
     {
-        var result = await _orderService.SetItemStatusAsync(orderId, itemId, OrderItemStatus.Prepared);
+        var result = await _orderService.SetItemStatusAsync(orderId, itemId, OrderItemStatus.Ready);
         // Only the returned order is spliced in, followed by a background full refresh; there is
         // no blocking reload.
         if (result.IsSuccess) SpliceAndRefresh(result.Data!);

@@ -36,7 +36,7 @@ public partial class OrdersActiveViewModel
             return null;
         var order = _orders.FirstOrDefault(o => o.Id == orderId);
         // Bulk orders keep no cover count.
-        if (order is null || order.Type == OrderType.Bulk)
+        if (order is null || order.Type == OrderType.Corporate)
             return null;
         var value = GuestCount.Clamp(guestCount);
         // A check with no stored count is treated as 1 cover.
@@ -67,7 +67,7 @@ public partial class OrdersActiveViewModel
     public bool CanStartNextCourse(OrderDto check)
         => CanEditOrder
             && CourseRules.NextCourse(check) is not null
-            && check.Status is OrderStatus.Submitted or OrderStatus.InProgress or OrderStatus.Served
+            && check.Status is OrderStatus.Submitted or OrderStatus.InProgress or OrderStatus.Ready
             && !IsReadOnlyCheck(check)
             && !IsStartingCourse(check.Id);
 
@@ -103,7 +103,7 @@ public partial class OrdersActiveViewModel
                 printNotPrinted = await PrintCourseStartAsync(printed);
 
             // One that lost the race says so instead of vanishing.
-            var alreadyStarted = result.ErrorCode == ErrorCode.OrderCourseAlreadyStarted;
+            var alreadyStarted = result.ErrorCode == ErrorCode.CourseAlreadyStarted;
 
             // Failure falls back to a reload: the refusal may not agree with
             // what this screen was showing.

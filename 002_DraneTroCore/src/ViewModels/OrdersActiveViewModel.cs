@@ -202,14 +202,14 @@ public partial class OrdersActiveViewModel : ObservableObject
     public HashSet<OrderType> TypeFilter { get; } = [];
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _profile.HasPermission(Permission.OrdersView);
-    public bool CanPay => _profile.HasPermission(Permission.OrdersPay);
+    public bool CanView => _profile.HasPermission(Permission.ViewOrders);
+    public bool CanPay => _profile.HasPermission(Permission.ProcessPayment);
     /// <summary>
     /// Each permission is read again on every get, so a profile change takes effect at the next
     /// binding refresh.
     /// </summary>
-    public bool CanRefund => _profile.HasPermission(Permission.SalesRefund);
-    public bool CanCancel => _profile.HasPermission(Permission.OrdersCancel);
+    public bool CanRefund => _profile.HasPermission(Permission.RefundOrder);
+    public bool CanCancel => _profile.HasPermission(Permission.CancelOrder);
 
     // A check still awaiting online acceptance is read-only here.
     public static bool IsReadOnlyCheck(OrderDto? check)
@@ -233,7 +233,7 @@ public partial class OrdersActiveViewModel : ObservableObject
     /// Either update or create permission is enough to edit, change covers and start courses.
     /// </summary>
     public bool CanEditOrder
-        => _profile.HasPermission(Permission.OrdersUpdate) || _profile.HasPermission(Permission.OrdersCreate);
+        => _profile.HasPermission(Permission.EditOrder) || _profile.HasPermission(Permission.CreateOrder);
 
     public bool IsExpanded(Guid checkId) => _expandedCheckIds.Contains(checkId);
 
@@ -330,7 +330,7 @@ public partial class OrdersActiveViewModel : ObservableObject
                 return new ActiveOrderGroup(g.Key, label, kind,
                     g.OrderByDescending(o => o.CreatedAt).ToList());
             })
-            .OrderByDescending(g => g.Checks.Any(c => c.PaymentStatus == PaymentStatus.Unpaid))
+            .OrderByDescending(g => g.Checks.Any(c => c.PaymentStatus == PaymentStatus.Pending))
             .ThenByDescending(g => g.Checks.Min(c => c.CreatedAt))
             .ToList();
 

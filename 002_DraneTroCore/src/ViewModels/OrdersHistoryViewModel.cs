@@ -99,15 +99,15 @@ public partial class OrdersHistoryViewModel : ObservableObject
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
 
-    public bool CanView => _profile.HasPermission(Permission.OrdersHistoryView);
+    public bool CanView => _profile.HasPermission(Permission.ViewOrders);
 
     /// Invoicing needs the invoicing module and the invoice permission.
-    public bool CanIssueInvoices => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.InvoiceIssue);
+    public bool CanIssueInvoices => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.IssueInvoices);
 
     /// Račun is offered on a non-invoiced (Cash) order that is not itself a return of another order.
     public bool CanInvoice(OrderDto order) =>
         CanIssueInvoices &&
-        order.PaymentStatus == PaymentStatus.Cash &&
+        order.PaymentStatus == PaymentStatus.Paid &&
         order.OriginalOrderId == null;
 
     // Quantity already returned per ORIGINAL line this period, built from the return register:

@@ -38,7 +38,7 @@ public partial class OrdersPendingViewModel(
     /// and needs an age-check decision.
     /// </summary>
     public static bool NeedsAgeCheck(OrderDto order) =>
-        order.AgeCheck == AgeCheckState.Required;
+        order.AgeCheck == AgeCheckState.Pending;
 
     /// <summary>
     /// True when removing the age-restricted lines still leaves something to
@@ -68,7 +68,7 @@ public partial class OrdersPendingViewModel(
     /// </summary>
     [RelayCommand]
     private Task RejectAgeCheckAsync(Guid orderId) =>
-        DecideAsync(orderId, AgeCheckDecision.RejectAndRefund);
+        DecideAsync(orderId, AgeCheckDecision.Reject);
 
     private async Task DecideAsync(Guid orderId, AgeCheckDecision decision)
     {
@@ -95,7 +95,7 @@ public partial class OrdersPendingViewModel(
     }
 
     public bool IsLoggedIn => _profileService.IsLoggedIn;
-    public bool CanView => _profileService.HasPermission(Permission.OrdersQrView);
+    public bool CanView => _profileService.HasPermission(Permission.ViewOrders);
 
     public bool IsApproving(Guid orderId) => _approvingIds.Contains(orderId);
 
@@ -105,7 +105,7 @@ public partial class OrdersPendingViewModel(
     public async Task LoadAsync()
     {
         IsLoading = true;
-        var result = await _orderService.GetByStatusAsync(OrderStatus.Pending);
+        var result = await _orderService.GetByStatusAsync(OrderStatus.Created);
         if (result.IsSuccess && result.Data != null)
         {
             // Only QR-menu orders belong in this inbox; other pending orders are dropped. The sort

@@ -27,7 +27,7 @@ public partial class PaymentViewModel : ObservableObject
         _modules = modules;
     }
 
-    public bool CanDiscount => _modules.IsDiscountsEnabled && (_profileService.HasPermission(Permission.EditDiscounts) || _profileService.HasPermission(Permission.VoucherAccess));
+    public bool CanDiscount => _modules.IsDiscountsEnabled && (_profileService.HasPermission(Permission.ApplyDiscount) || _profileService.HasPermission(Permission.ApplyVoucher));
 
     public List<DiscountCardDto>? AvailableCards { get; set; }
 
@@ -58,7 +58,7 @@ public partial class PaymentViewModel : ObservableObject
     [ObservableProperty] private string? _nipErrorKey;
     [ObservableProperty] private bool _nipMode;
     [ObservableProperty] private bool _nipFromClient;
-    public bool CanOfferInvoice => _modules.IsInvoicingEnabled && _profileService.HasPermission(Permission.InvoicePayments);
+    public bool CanOfferInvoice => _modules.IsInvoicingEnabled && _profileService.HasPermission(Permission.IssueInvoices);
 
     // Kupony zastosowane w sesji płatności.
     public List<VoucherDto> AppliedCoupons { get; } = [];
@@ -175,7 +175,7 @@ public partial class PaymentViewModel : ObservableObject
 
     public static readonly IReadOnlyList<PaymentMethod> OnDeliveryMethods =
     [
-        PaymentMethod.PayOnDeliveryCash, PaymentMethod.PayOnDeliveryCard,
+        PaymentMethod.CashOnDelivery, PaymentMethod.CardOnDelivery,
     ];
 
     /// <summary>Skonfigurowane metody bez płatności przy dostawie; brak ⇒ Cash+Card.</summary>
@@ -187,7 +187,7 @@ public partial class PaymentViewModel : ObservableObject
         return list.Count > 0 ? list : [.. DefaultMethods];
     }
 
-    public static readonly IReadOnlyList<PaymentMethod> DefaultMethods = [PaymentMethod.Cash, PaymentMethod.Card];
+    public static readonly IReadOnlyList<PaymentMethod> DefaultMethods = [PaymentMethod.Cash, PaymentMethod.CreditCard];
 
     /// <summary>Karta bez nazwy wyświetlana jako numer, np. #00012.</summary>
     public static string CardNameDisplay(DiscountCardDto c) =>
@@ -225,7 +225,7 @@ public partial class PaymentViewModel : ObservableObject
 
         if (CouponDiscountResolver is not null && ValidateCouponEffect)
         {
-            var hasCategoryEffect = voucher.Type is VoucherType.ForCategory or VoucherType.ForSubcategory or VoucherType.ForOfferItem;
+            var hasCategoryEffect = voucher.Type is VoucherType.ItemPercentage or VoucherType.ItemFixed or VoucherType.ItemFree || voucher.CategoryId is not null || voucher.SubcategoryId is not null;
             var before = CouponDiscountResolver(AppliedCoupons);
             // The resolver is called twice, once on the current coupons and once on a copy with
             // the candidate appended, so AppliedCoupons is not touched until every check has

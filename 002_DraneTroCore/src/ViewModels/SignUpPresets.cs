@@ -13,7 +13,7 @@ public static class SignUpPresets
     public static readonly IReadOnlyList<(DemoOrgPreset Preset, string LabelKey)> Options =
     [
         (DemoOrgPreset.Restaurant,  "signup.demoType.restaurant"),
-        (DemoOrgPreset.KebabShop,   "signup.demoType.kebab"),
+        (DemoOrgPreset.Kebab,   "signup.demoType.kebab"),
         (DemoOrgPreset.CoffeeShop,  "signup.demoType.coffeeshop"),
         (DemoOrgPreset.FoodTruck,   "signup.demoType.foodtruck"),
         (DemoOrgPreset.MarketStall, "signup.demoType.marketstall"),

@@ -43,7 +43,7 @@ namespace DraneTro.Contracts.Common
         /// <summary>Sign-in by a registered user who is still awaiting approval.</summary>
         UserPending                     = 120,
         /// <summary>
-        /// After UserPending took 120, auth codes run on from 121; the next free value is 133.
+        /// After UserPending took 120, auth codes run on from 121; the next free value is 134.
         /// </summary>
         TokenRevoked                    = 112,
         SettingNotFound                 = 113,
@@ -65,6 +65,8 @@ namespace DraneTro.Contracts.Common
         InvalidStaffPin                 = 130,
         OfflineSignInNotEnabled         = 131,
         DeviceIdRequired                = 132,
+        /// <summary>The refresh token was issued to another device.</summary>
+        RefreshTokenDeviceMismatch      = 133,
 
         CategoryNotFound                = 200,
         /// <summary>

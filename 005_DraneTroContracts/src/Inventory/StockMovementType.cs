@@ -12,4 +12,6 @@ public enum StockMovementType
     Return = 6,
     RefundRestock = 7,
     Sale = 9,
+    Opening = 10,
+    Transfer = 11,
 }

@@ -106,6 +106,10 @@ public enum PaymentStatus
     Refunded = 3,
     Paying = 4,
     PartiallyRefunded = 5,
+    /// <summary>A receipt whose payment attempt failed.</summary>
+    Failed = 6,
+    /// <summary>A receipt that was voided.</summary>
+    Cancelled = 7,
 }
 
 /// <summary>

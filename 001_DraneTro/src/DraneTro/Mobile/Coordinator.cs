@@ -427,7 +427,7 @@ public class Coordinator
 	private async Task<bool> HasUnsentCheckAsync()
 	{
 		// Users without permission to create orders are never sent back to a draft.
-		if (!ProfileService.HasPermission(Permission.OrderCreate))
+		if (!ProfileService.HasPermission(Permission.CreateOrder))
 			return false;
 
 		if (ProfileService.CurrentUser?.Id is not { } userId)

@@ -74,7 +74,7 @@ public class ModuleService
     // True once a default order type was stored — until then the fallback type applies.
     private bool _orderTypeDefaultStored;
 
-    private OrderType _orderTypeDefault = OrderType.Takeaway;
+    private OrderType _orderTypeDefault = OrderType.TakeOut;
 
     // Null = no setting, fall back to the country default (see IsAlcoholCategoriesEnabled).
     private bool? _alcoholCategoriesSetting;
@@ -82,7 +82,7 @@ public class ModuleService
     // Plain bool, unset false — catalog browsing shows the strength only while alcohol categories are on.
     private bool _alcoholStrengthInCatalog;
 
-    public const Permission NeverRestrictable = Permission.ManagerInventory;
+    public const Permission NeverRestrictable = Permission.ManageDevices;
 
     private readonly SemaphoreSlim _orgGate = new(1, 1);
     private readonly SemaphoreSlim _subscriptionGate = new(1, 1);
@@ -126,7 +126,7 @@ public class ModuleService
 
     public string? OnlineQueueViews { get; private set; }
 
-    public CourierTravelMode CourierTravelMode { get; private set; } = CourierTravelMode.Bicycle;
+    public CourierTravelMode CourierTravelMode { get; private set; } = CourierTravelMode.Bike;
 
     public OnlineOrderingSettingsDto? OnlineOrderingSettings { get; private set; }
 
@@ -249,14 +249,14 @@ public class ModuleService
     /// is offered it still returns DineIn.
     /// </summary>
     public OrderType SelectorOffType =>
-        OfferedOrderTypes.Contains(OrderType.DineIn) || !OfferedOrderTypes.Contains(OrderType.Takeaway)
+        OfferedOrderTypes.Contains(OrderType.DineIn) || !OfferedOrderTypes.Contains(OrderType.TakeOut)
             ? OrderType.DineIn
-            : OrderType.Takeaway;
+            : OrderType.TakeOut;
 
     public IReadOnlySet<OrderType>? EnabledOrderTypes { get; private set; }
 
     public HashSet<PaymentMethod> EnabledPaymentMethods { get; private set; } =
-        new HashSet<PaymentMethod> { PaymentMethod.Cash, PaymentMethod.Card };
+        new HashSet<PaymentMethod> { PaymentMethod.Cash, PaymentMethod.CreditCard };
 
     public bool IsOrderOverpayEnabled { get; private set; }
     public Guid? OverpayModifierId { get; private set; }
@@ -489,7 +489,7 @@ public class ModuleService
         IsOnlineOrderingEnabled = true;
         IsOnlineOrderSoundOn = true;
         OnlineQueueViews = null;
-        CourierTravelMode = CourierTravelMode.Bicycle;
+        CourierTravelMode = CourierTravelMode.Bike;
         OnlineOrderingSettings = null;
         IsStaffEnabled       = true;
         IsWorkShiftsEnabled         = true;
@@ -536,7 +536,7 @@ public class ModuleService
         IsKdsOutputPrinterEnabled  = true;
 
         IsOrderTypeEnabled  = false;
-        _orderTypeDefault   = OrderType.Takeaway;
+        _orderTypeDefault   = OrderType.TakeOut;
         _orderTypeDefaultStored = false;
 
         IsOrderOverpayEnabled       = false;
@@ -544,7 +544,7 @@ public class ModuleService
         OverpayModifierName         = null;
         OverpayModifierTaxId        = null;
         OverpayModifierTaxRate      = 0m;
-        EnabledPaymentMethods       = new HashSet<PaymentMethod> { PaymentMethod.Cash, PaymentMethod.Card };
+        EnabledPaymentMethods       = new HashSet<PaymentMethod> { PaymentMethod.Cash, PaymentMethod.CreditCard };
         EnabledOrderTypes           = null;
         NipMaxAmount = 450m;
 
@@ -595,7 +595,7 @@ public class ModuleService
         IsInvoicingEnabled   = true;
         IsOnlineOrderSoundOn = true;
         OnlineQueueViews = null;
-        CourierTravelMode = CourierTravelMode.Bicycle;
+        CourierTravelMode = CourierTravelMode.Bike;
         IsOnlineOrderingEnabled = true;
         IsStaffEnabled       = true;
         IsWorkShiftsEnabled         = true;
@@ -630,7 +630,7 @@ public class ModuleService
                     CourierTravelMode = Enum.TryParse<CourierTravelMode>(setting.Value, out var travelMode)
                         && Enum.IsDefined(travelMode)
                         ? travelMode
-                        : CourierTravelMode.Bicycle;
+                        : CourierTravelMode.Bike;
                     break;
                 case Keys.Staff:              IsStaffEnabled       = enabled; break;
                 case Keys.WorkShifts:
@@ -1092,11 +1092,11 @@ public class ModuleService
         if (!enabledModules.HasFlag(Module.Orders))
             IsOrdersEnabled = false;
 
-        if (!enabledModules.HasFlag(Module.Kds))
+        if (!enabledModules.HasFlag(Module.KDS))
             IsKdsEnabled = false;
 
         // Tables depend on the reservation module, so both go off together.
-        if (!enabledModules.HasFlag(Module.Reservation))
+        if (!enabledModules.HasFlag(Module.TMS))
         {
             IsReservationEnabled = false;
             IsTablesEnabled      = false;
@@ -1246,7 +1246,7 @@ public class ModuleService
     {
         var settings = _lastSettings.Where(x => x.Key != "language").ToList();
         // The entry is stored with organization scope whatever its origin.
-        settings.Add(new ResolvedSettingDto("language", value, SettingScope.Org));
+        settings.Add(new ResolvedSettingDto("language", value, SettingScope.Organization));
         _lastSettings = settings;
         SaveSnapshot();
     }

@@ -43,8 +43,8 @@ public static class QueuedOrderView
         var total = items.Sum(i => i.TotalPrice);
         return new OrderDto(
             queued.ClientRequestId, 0, request.TableId, request.TableName, request.PagerNumber, request.CustomerId,
-            cashierId, OrderStatus.PaymentPending, request.Type, request.CheckName, request.SpecialInstructions,
-            total, 0, 0, total, PaymentStatus.NotStarted, null, null, null, queued.CreatedAtUtc, null,
+            cashierId, OrderStatus.Created, request.Type, request.CheckName, request.SpecialInstructions,
+            total, 0, 0, total, PaymentStatus.Pending, null, null, null, queued.CreatedAtUtc, null,
             items, Array.Empty<ReceiptDto>(),
             ReadyByTime: request.ReadyByTime,
             DiscountCardId: request.DiscountCardId,
@@ -71,7 +71,7 @@ public static class QueuedOrderView
         return new OrderItemDto(
             id, line.OfferItemId, line.Name, line.UnitPrice, line.TaxId, line.Quantity,
             Math.Round(unit * line.Quantity, 2), line.Station, line.Notes,
-            line.InitialStatus ?? OrderItemStatus.Sent,
+            line.InitialStatus ?? OrderItemStatus.Pending,
             [.. modifiers.Select((m, i) => new OrderItemModifierDto(
                 LineId(line, index * 100 + i + 1), m.ModifierId, m.Name, m.PriceAdjustment, m.IsPercent, m.ExcludeFromKitchen))],
             line.VariantId, line.VariantName, null,

@@ -24,11 +24,11 @@ public static class GuestErrorText
         // wording is always the terminal's own.
         switch (code)
         {
-            case ErrorCode.TerminalRateLimited:
+            case ErrorCode.TooManyRequests:
                 return text("onlineOrder.error.tooMany");
-            case ErrorCode.CompanyOffline:
+            case ErrorCode.OnlineOrderingUnavailable:
                 return text("onlineOrder.error.offline");
-            case ErrorCode.CompanyUnavailable:
+            case ErrorCode.DependencyUnavailable:
                 return text("onlineOrder.error.unavailable");
         }
 
@@ -47,7 +47,7 @@ public static class GuestErrorText
 
     /// <summary>Whether the order should be kept and tried again now.</summary>
     public static bool IsTransient(ErrorCode code) => code is
-        ErrorCode.RateLimited or ErrorCode.TerminalRateLimited or ErrorCode.CompanyOffline or ErrorCode.CompanyUnavailable;
+        ErrorCode.TooManyRequests or ErrorCode.OnlineOrderingUnavailable or ErrorCode.DependencyUnavailable;
 }
 
 /// <summary>

@@ -29,20 +29,20 @@ public sealed class OnlineOrderingAccess
 
     /// <summary>May work the queue. TAKE_ORDERS is the rider's.</summary>
     public bool CanWorkQueue =>
-        _profile.HasPermission(Permission.RECEIVE_ONLINE_ORDERS)
-        || _profile.HasPermission(Permission.TAKE_ORDERS);
+        _profile.HasPermission(Permission.ManageOnlineOrders)
+        || _profile.HasPermission(Permission.DeliverOnlineOrders);
 
     /// <summary>
     /// Can work it but cannot receive. A rider's own license covers delivery;
     /// someone who can receive orders on the till does not pass that on.
     /// </summary>
     public bool IsCourierOnly =>
-        !_profile.HasPermission(Permission.RECEIVE_ONLINE_ORDERS)
-        && _profile.HasPermission(Permission.TAKE_ORDERS);
+        !_profile.HasPermission(Permission.ManageOnlineOrders)
+        && _profile.HasPermission(Permission.DeliverOnlineOrders);
 
     /// <summary>May switch it off.</summary>
     public bool CanConfigure =>
-        _profile.HasPermission(Permission.MANAGE_ONLINE_ORDERING);
+        _profile.HasPermission(Permission.ManageOnlineOrdering);
 
     /// <summary>
     /// May take an order themselves (manual Accept). Needs the module on and the
@@ -50,7 +50,7 @@ public sealed class OnlineOrderingAccess
     /// </summary>
     public bool CanAcceptOrders =>
         _modules.IsOnlineOrderingEnabled
-        && _profile.HasPermission(Permission.RECEIVE_ONLINE_ORDERS);
+        && _profile.HasPermission(Permission.ManageOnlineOrders);
 
     /// <summary>Whether to put Online Ordering in the menu at all.</summary>
     public bool IsVisible =>

@@ -23,7 +23,7 @@ public class InvoicePrinter
     /// </summary>
     public Task<DraneTro.Api.Core.ApiResult<PrintJobDto>> PrintAsync(Guid invoiceId, Guid? orderId = null)
         => _printers.CreatePrintJobAsync(new CreatePrintJobRequest(
-            PrintJobType.Invoice,
+            PrintJobType.InvoicePrintout,
             orderId,
             null,
             null,

@@ -17,7 +17,7 @@ public static class LocalKitchenTicketBuilder
             : order;
 
         var items = order.Items
-            .Where(i => i.Status != OrderItemStatus.Voided)
+            .Where(i => i.Status != OrderItemStatus.Cancelled)
             .Select(i =>
             {
                 var modifiers = new global::System.Collections.Generic.List<string>();
@@ -82,7 +82,7 @@ public static class LocalKitchenTicketBuilder
     public static LocalKitchenTicket FromRequest(CreateOrderRequest request, string localNumber, string createdByName)
     {
         var dishCourses = request.Items
-            .Where(i => !i.IsModifierLine && i.InitialStatus != OrderItemStatus.Voided && i.Course is not null)
+            .Where(i => !i.IsModifierLine && i.InitialStatus != OrderItemStatus.Cancelled && i.Course is not null)
             .Select(i => i.Course!.Value)
             .Distinct()
             .ToList();
@@ -91,7 +91,7 @@ public static class LocalKitchenTicketBuilder
         var lastDishCourse = dishCourses.Count > 0 ? dishCourses.Max() : 0;
 
         var items = request.Items
-            .Where(i => i.InitialStatus != OrderItemStatus.Voided)
+            .Where(i => i.InitialStatus != OrderItemStatus.Cancelled)
             .OrderBy(i => i.Course ?? 0)
             .ThenBy(i => i.Position ?? int.MaxValue)
             .Select(i =>
@@ -117,7 +117,7 @@ public static class LocalKitchenTicketBuilder
 
     private static int? StartingCourseOf(CreateOrderRequest request)
         => request.Items
-            .Where(i => !i.IsModifierLine && i.InitialStatus != OrderItemStatus.Voided && i.Course is not null &&
+            .Where(i => !i.IsModifierLine && i.InitialStatus != OrderItemStatus.Cancelled && i.Course is not null &&
                         (!string.IsNullOrWhiteSpace(i.Station) || (i.Components is { Count: > 0 })))
             .Select(i => i.Course)
             .Min();

@@ -59,7 +59,7 @@ public class ProfileService : IProfileService
         if (user == null) return false;
         // A user with no permission flags and a role level at or below MANAGER is granted every
         // permission.
-        if (user.Permissions == Permission.NONE && user.RoleLevel <= (int)RoleLevel.MANAGER) return true;
+        if (user.Permissions == Permission.None && user.RoleLevel <= RoleLevels.Owner) return true;
         // Every flag in the requested value must be set, so a combined request needs all of them.
         return (user.Permissions & permission) == permission;
     }

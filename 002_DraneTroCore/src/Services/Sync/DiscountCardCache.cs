@@ -27,7 +27,7 @@ public sealed class DiscountCardCache : VersionedCache<List<DiscountCardDto>>
     protected override int SchemaVersion => 1;
 
     // Only callers allowed to view cards are served from the cache.
-    protected override bool CanRead => Profile.HasPermission(Permission.VIEW_CARD);
+    protected override bool CanRead => Profile.HasPermission(Permission.ViewDiscounts);
 
     /// <summary>
     /// The version probe decides whether the full card list is downloaded again.

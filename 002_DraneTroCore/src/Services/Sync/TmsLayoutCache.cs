@@ -29,7 +29,7 @@ public sealed class TmsLayoutCache : VersionedCache<TmsLayout>
     protected override int SchemaVersion => 1;
 
     // Only callers with floor-plan work permission are served from the cache.
-    protected override bool CanRead => Profile.HasPermission(Permission.FLOOR_PLAN_WORK);
+    protected override bool CanRead => Profile.HasPermission(Permission.ViewFloorPlan);
 
     /// <summary>
     /// One version covers floor plans and unavailabilities together.

@@ -221,10 +221,10 @@ public partial class ClientPickerViewModel(
     /// Creating clients needs both the CRM module and the create permission;
     /// `CanEditDeliveryAddress` follows the same rule.
     /// </summary>
-    public bool CanCreate => _modules.IsCrmEnabled && _profile.HasPermission(Permission.CrmClientsCreate);
-    public bool CanApplyCard => _modules.IsDiscountsEnabled && _profile.HasPermission(Permission.DiscountCardsManage);
+    public bool CanCreate => _modules.IsCrmEnabled && _profile.HasPermission(Permission.ManageClients);
+    public bool CanApplyCard => _modules.IsDiscountsEnabled && _profile.HasPermission(Permission.ManageDiscountCards);
     public bool CanIssueCards =>
-        _modules.IsCrmEnabled && _modules.IsDiscountsEnabled && _profile.HasPermission(Permission.DiscountCardsCreate);
+        _modules.IsCrmEnabled && _modules.IsDiscountsEnabled && _profile.HasPermission(Permission.ManageDiscountCards);
 
     /// <summary>The picker is being reopened for a specific order. Drops the previous
     /// query and any result, steps out of the create and address forms, and loads

@@ -45,7 +45,7 @@ public partial class ClientsViewModel : ObservableObject
     /// </summary>
     public bool CanView => _profile.HasPermission(Permission.ManageClients) || CanManage;
 
-    public bool CanManage => _profile.HasPermission(Permission.EditClients);
+    public bool CanManage => _profile.HasPermission(Permission.ManageClients);
 
     /// <summary>
     /// Issuing a card is gated on the CRM and Discounts modules being switched
@@ -53,15 +53,15 @@ public partial class ClientsViewModel : ObservableObject
     /// </summary>
     public bool CanIssueCards => _modules.IsCrmEnabled
         && _modules.IsDiscountsEnabled
-        && _profile.HasPermission(Permission.IssueDiscountCards);
+        && _profile.HasPermission(Permission.ManageDiscountCards);
 
     /// <summary>
     /// Viewing a card needs the Discounts module and either the view-all or
     /// the issue-card permission.
     /// </summary>
     public bool CanViewCards => _modules.IsDiscountsEnabled
-        && (_profile.HasPermission(Permission.ViewAllDiscountCards)
-            || _profile.HasPermission(Permission.IssueDiscountCards));
+        && (_profile.HasPermission(Permission.ViewDiscounts)
+            || _profile.HasPermission(Permission.ManageDiscountCards));
 
     [ObservableProperty] private string? _error;
     [ObservableProperty] private bool _isLoading = true;
@@ -935,7 +935,7 @@ public partial class ClientsViewModel : ObservableObject
             // Removing the card needs the issue-card permission. Without it the card is left in
             // place and reported as a stray in DeleteWarning, just as a failed delete call would
             // be.
-            var deleted = _profile.HasPermission(Permission.IssueDiscountCards)
+            var deleted = _profile.HasPermission(Permission.ManageDiscountCards)
                 ? await _cards.DeleteAsync(card.Id)
                 : null;
 

@@ -31,5 +31,5 @@ public record OrderClientSelection(
     /// <summary>
     /// False when no zone check was made, so a missing check never counts as outside the zone.
     /// </summary>
-    public bool IsOutsideDeliveryZone => ZoneCheck?.Status == DeliveryCheckStatus.OutsideZone;
+    public bool IsOutsideDeliveryZone => ZoneCheck?.Status == DeliveryCheckStatus.OutsideArea;
 }

@@ -109,12 +109,12 @@ public partial class DeliveryConnectionsViewModel : ObservableObject
     /// id needed on the form.</summary>
     public bool FormAssignsStoreId =>
         Providers.FirstOrDefault(p => p.Provider == FormProvider) is { } def
-        && def.Capabilities.HasFlag(DeliveryProviderCapabilities.AssignsStoreIds);
+        && !def.Capabilities.HasFlag(DeliveryProviderCapabilities.StoreIdAssignedByPos);
 
     /// <summary>True when this connection's provider assigns its own store ids — the
     /// store-id field then renders disabled.</summary>
     public static bool AssignsStoreId(DeliveryConnectionDto connection) =>
-        connection.Capabilities.HasFlag(DeliveryProviderCapabilities.AssignsStoreIds);
+        !connection.Capabilities.HasFlag(DeliveryProviderCapabilities.StoreIdAssignedByPos);
 
     public void BeginCreate()
     {
@@ -259,7 +259,7 @@ public partial class DeliveryConnectionsViewModel : ObservableObject
 
     // Viewing needs the tenant's delivery module and the Delivery.View permission.
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.DeliveryView);
+    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.ManageDeliveryOrders);
 
     public bool IsBusy(Guid connectionId) => _busy.Contains(connectionId);
 
@@ -277,7 +277,7 @@ public partial class DeliveryConnectionsViewModel : ObservableObject
     /// Just Eat client id) may stay blank until connected.</summary>
     public bool CanEnable(DeliveryConnectionDto connection) =>
         connection.VenueClaimed
-        && connection.CredentialStatus == CredentialStatus.Valid
+        && connection.CredentialStatus == CredentialStatus.Configured
         && (ProviderOf(connection)?.ConfigFields ?? Array.Empty<ProviderConfigFieldDto>())
             .Where(f => f.FieldType != ProviderConfigFieldType.Secret && f.IsRequired)
             .All(f => connection.Settings.TryGetValue(f.Key, out var v) && !string.IsNullOrWhiteSpace(v));
@@ -291,7 +291,7 @@ public partial class DeliveryConnectionsViewModel : ObservableObject
         !connection.VenueClaimed && CanConnectBySignIn(connection);
 
     public static bool CanConnectBySignIn(DeliveryConnectionDto connection) =>
-        connection.Capabilities.HasFlag(DeliveryProviderCapabilities.SignInWithProvider);
+        connection.Capabilities.HasFlag(DeliveryProviderCapabilities.OAuthConnect);
 
     /// <summary>
     /// Returns the provider-hosted sign-in URL (null when unavailable).

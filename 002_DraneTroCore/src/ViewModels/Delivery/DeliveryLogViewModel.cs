@@ -30,7 +30,7 @@ public partial class DeliveryLogViewModel : ObservableObject
     /// Viewing needs both the delivery module and the retry permission.
     /// </summary>
     public bool CanView => _modules.IsDeliveryEnabled
-        && _profile.HasPermission(Permission.DeliveryRetry);
+        && _profile.HasPermission(Permission.ManageDeliveryIntegrations);
 
     [ObservableProperty] private bool _isLoading = true;
     [ObservableProperty] private string? _error;
@@ -68,7 +68,7 @@ public partial class DeliveryLogViewModel : ObservableObject
 
     /// <summary>Only failed and dead-letter events can be retried.</summary>
     public static bool CanRetry(DeliveryEventDto e) =>
-        e.Status is DeliveryProcessingStatus.Failed or DeliveryProcessingStatus.DeadLetter;
+        e.Status is DeliveryProcessingStatus.Failed or DeliveryProcessingStatus.DeadLettered;
 
     /// <summary>True while this event's retry is in flight — drives a live "retrying…" on its row.</summary>
     public bool IsRetrying(Guid id) => _retrying.Contains(id);

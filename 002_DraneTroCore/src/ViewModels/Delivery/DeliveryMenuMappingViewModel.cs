@@ -57,7 +57,7 @@ public partial class DeliveryMenuMappingViewModel : ObservableObject
     }
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.ChannelsView);
+    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.ManageDeliveryIntegrations);
 
     public DeliveryConnectionDto? SelectedConnection => Connections.FirstOrDefault(c => c.Id == SelectedConnectionId);
     public bool CanSyncMenu => SelectedConnection is { } c && c.Capabilities.HasFlag(DeliveryProviderCapabilities.MenuSync);
@@ -69,12 +69,12 @@ public partial class DeliveryMenuMappingViewModel : ObservableObject
     /// Unmapped and unresolved rows sort first, then by external name ignoring case.
     /// </summary>
     public List<DeliveryMenuMappingDto> FilteredMappings => _filteredCache ??= Mappings
-        .Where(m => !UnmappedOnly || m.Status is DeliveryMappingStatus.Unmapped or DeliveryMappingStatus.Unresolved)
+        .Where(m => !UnmappedOnly || m.Status is DeliveryMappingStatus.Unmapped or DeliveryMappingStatus.Error)
         .Where(m => string.IsNullOrWhiteSpace(SearchQuery)
             || m.ExternalName.Contains(SearchQuery, StringComparison.OrdinalIgnoreCase)
             || m.ExternalItemId.Contains(SearchQuery, StringComparison.OrdinalIgnoreCase)
             || (TargetOf(m)?.ItemName.Contains(SearchQuery, StringComparison.OrdinalIgnoreCase) ?? false))
-        .OrderBy(m => m.Status is DeliveryMappingStatus.Unmapped or DeliveryMappingStatus.Unresolved ? 0 : 1)
+        .OrderBy(m => m.Status is DeliveryMappingStatus.Unmapped or DeliveryMappingStatus.Error ? 0 : 1)
         .ThenBy(m => m.ExternalName, StringComparer.OrdinalIgnoreCase)
         .ToList();
 

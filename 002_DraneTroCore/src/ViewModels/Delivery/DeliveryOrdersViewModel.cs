@@ -51,10 +51,10 @@ public partial class DeliveryOrdersViewModel : ObservableObject
     public bool IsLoggedIn => _profile.IsLoggedIn;
 
     /// <summary>The module is on AND the profile's role carries delivery.view.</summary>
-    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.DeliveryView);
+    public bool CanView => _modules.IsDeliveryEnabled && _profile.HasPermission(Permission.ManageDeliveryOrders);
 
     /// <summary>The widget settings live in the restaurant's admin, not the POS.</summary>
-    public bool CanManageIntegrations => _profile.HasPermission(Permission.DeliveryIntegrationsManage);
+    public bool CanManageIntegrations => _profile.HasPermission(Permission.ManageDeliveryIntegrations);
 
     // ----- data ----- //
 
@@ -127,9 +127,9 @@ public partial class DeliveryOrdersViewModel : ObservableObject
 
         return order.Status switch
         {
-            DeliveryOrderStatus.New or DeliveryOrderStatus.Offered => DeliveryQueueTab.New,
+            DeliveryOrderStatus.Received or DeliveryOrderStatus.AwaitingAcceptance => DeliveryQueueTab.New,
             DeliveryOrderStatus.Accepted or DeliveryOrderStatus.Ready
-                or DeliveryOrderStatus.HandedOver or DeliveryOrderStatus.Delivering => DeliveryQueueTab.InProgress,
+                or DeliveryOrderStatus.Preparing or DeliveryOrderStatus.PickedUp => DeliveryQueueTab.InProgress,
             DeliveryOrderStatus.Failed => DeliveryQueueTab.Problems,
             _ => DeliveryQueueTab.Done,
         };
@@ -155,7 +155,7 @@ public partial class DeliveryOrdersViewModel : ObservableObject
     /// already took the order whoever owns it.
     /// </summary>
     public static TimeSpan? TimeToAccept(DeliveryOrderDto order, DateTime utcNow) =>
-        order.Status is DeliveryOrderStatus.New or DeliveryOrderStatus.Offered
+        order.Status is DeliveryOrderStatus.Received or DeliveryOrderStatus.AwaitingAcceptance
             && order.AcceptBy is { } deadline
                 ? DateTime.SpecifyKind(deadline, DateTimeKind.Utc) - utcNow
                 : null;

@@ -30,8 +30,8 @@ public partial class DeliveriesViewModel(StockService stock, IProfileService pro
 
   public bool IsLoggedIn => _profile.IsLoggedIn;
   /// <summary>whether the current sign-in carries Delivery.View or Stock.Receive.</summary>
-  public bool CanView => _profile.HasPermission(Permission.DeliveryView) || _profile.HasPermission(Permission.StockReceive);
-  public bool CanReceive => _profile.HasPermission(Permission.StockReceive);
+  public bool CanView => _profile.HasPermission(Permission.ViewInventory) || _profile.HasPermission(Permission.ManageStockMovements);
+  public bool CanReceive => _profile.HasPermission(Permission.ManageStockMovements);
 
   /// <summary>as <see cref="StockViewModel"/>: "no deliveries" versus "still loading".</summary>
   public bool IsEmpty => !IsLoading && Deliveries.Count == 0;

@@ -28,13 +28,13 @@ namespace DraneTro.Core.ViewModels.Inventory
 
         public bool IsLoggedIn => _profile.IsLoggedIn;
         /// <summary>Sees this screen: the share comes from the sales report, the plate costs from recipes.</summary>
-        public bool CanView => _profile.HasPermission(Permission.ReportsViewSales)
-            || _profile.HasPermission(Permission.InventoryView);
+        public bool CanView => _profile.HasPermission(Permission.ViewSalesAnalytics)
+            || _profile.HasPermission(Permission.ViewInventory);
 
         /// <summary>Recipes are an inventory feature: plate cost needs ingredients.</summary>
         public bool IsInventoryEnabled => _modules.IsInventoryEnabled;
 
-        public bool CanManage => _profile.HasPermission(Permission.InventoryManage);
+        public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
         /// <summary>The target set in Ajustes (null when never defined).</summary>
         public decimal? TargetFoodCostPercent => _modules.TargetFoodCostPercent;
 
@@ -316,7 +316,7 @@ namespace DraneTro.Core.ViewModels.Inventory
             RecipeDto? recipe, decimal? rolledUpCost = null, bool? hasOwnRecipe = null) => new(
             targetType, targetId, name, price,
             rolledUpCost ?? recipe?.PlateCost,
-            rolledUpCost is not null ? PlateCostSource.Recipe : recipe?.CostSource ?? PlateCostSource.None,
+            rolledUpCost is not null ? PlateCostSource.Calculated : recipe?.CostSource ?? PlateCostSource.None,
             recipe?.IsCostEstimated ?? false,
             TargetFoodCostPercent,
             hasOwnRecipe ?? recipe is not null);

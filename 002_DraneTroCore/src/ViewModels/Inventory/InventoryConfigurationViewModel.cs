@@ -51,10 +51,10 @@ public partial class InventoryConfigurationViewModel : ObservableObject
     public bool IsLoggedIn => _profile.IsLoggedIn;
 
     /// <summary>Visualizar a configuração de inventário (inventory.read ou manage).</summary>
-    public bool CanView => _profile.HasPermission(Permission.InventoryRead) || CanManage;
+    public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
     /// <summary>Alterar a configuração de inventário (inventory.manage).</summary>
-    public bool CanManage => _profile.HasPermission(Permission.InventoryManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
 
     public async Task LoadAsync()
     {

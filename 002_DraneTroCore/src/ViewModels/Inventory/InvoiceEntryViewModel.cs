@@ -72,8 +72,8 @@ public partial class InvoiceEntryViewModel : ObservableObject
     [ObservableProperty]
     private DateOnly _date = DateOnly.FromDateTime(DateTime.Today);
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanReceive => _profile.HasPermission(Permission.StockReceive);
-    public bool CanCreateProducts => _profile.HasPermission(Permission.CatalogProductCreate);
+    public bool CanReceive => _profile.HasPermission(Permission.ManageStockMovements);
+    public bool CanCreateProducts => _profile.HasPermission(Permission.ManageProducts);
 
     private bool _dateSetByUser;
 
@@ -188,7 +188,7 @@ public partial class InvoiceEntryViewModel : ObservableObject
             // A supplier item belongs to the previous supplier, so a UseProduct line is turned
             // into a new batch on the same product rather than kept pointing at a foreign supplier
             // item.
-            if (line.Action == InvoiceLineAction.UseProduct) Decide(line, InvoiceLineAction.NewBatchOnProduct, productId: line.ProductId);
+            if (line.Action == InvoiceLineAction.UsePosition) Decide(line, InvoiceLineAction.LinkToProduct, productId: line.ProductId);
         }
         // While adopting the scanned supplier the caller runs the analysis itself, so starting one
         // here would send the same lines twice.
@@ -322,8 +322,8 @@ public partial class InvoiceEntryViewModel : ObservableObject
         // Pricing fields are proposed above even for a decided line; from here on the operator's
         // decision is never overwritten.
         if (line.IsDecidedByUser) return;
-        if (analysis is { Kind: InvoiceMatchKind.SupplierItem, SupplierItemId: { } supplierItemId }) Decide(line, InvoiceLineAction.UseProduct, supplierItemId, analysis.ProductId);
-        else if (analysis is { Recommendation: InvoiceRecommendation.LinkExistingProduct, ProductId: { } existing }) Decide(line, InvoiceLineAction.NewBatchOnProduct, productId: existing);
+        if (analysis is { Kind: InvoiceMatchKind.SupplierItem, SupplierItemId: { } supplierItemId }) Decide(line, InvoiceLineAction.UsePosition, supplierItemId, analysis.ProductId);
+        else if (analysis is { Recommendation: InvoiceRecommendation.ProductMatchKnownSupplier or InvoiceRecommendation.ProductMatchNewSupplier, ProductId: { } existing }) Decide(line, InvoiceLineAction.LinkToProduct, productId: existing);
         else if (CanCreateProducts) Decide(line, InvoiceLineAction.CreateProduct);
         else Decide(line, null);
     }
@@ -333,8 +333,8 @@ public partial class InvoiceEntryViewModel : ObservableObject
         line.Action = action;
         // Identifiers the action does not use are cleared, so a line never carries a stale
         // supplier item or product from an earlier decision.
-        line.SupplierItemId = action == InvoiceLineAction.UseProduct ? supplierItemId : null;
-        line.ProductId = action is InvoiceLineAction.UseProduct or InvoiceLineAction.NewBatchOnProduct ? productId : null;
+        line.SupplierItemId = action == InvoiceLineAction.UsePosition ? supplierItemId : null;
+        line.ProductId = action is InvoiceLineAction.UsePosition or InvoiceLineAction.LinkToProduct ? productId : null;
         // The product name is prefilled from the line name only when empty, so a name the operator
         // already typed survives a second decision.
         if (action == InvoiceLineAction.CreateProduct && string.IsNullOrWhiteSpace(line.NewProductName)) line.NewProductName = line.Name.Trim();
@@ -348,8 +348,8 @@ public partial class InvoiceEntryViewModel : ObservableObject
         // The supplier item is kept only when the operator picks the very product it maps to; any
         // other pick becomes a plain new batch on that product.
         if (line.Analysis is { Kind: InvoiceMatchKind.SupplierItem, SupplierItemId: { } supplierItemId, ProductId: { } proposed } && proposed == productId)
-            Decide(line, InvoiceLineAction.UseProduct, supplierItemId, productId);
-        else Decide(line, InvoiceLineAction.NewBatchOnProduct, productId: productId);
+            Decide(line, InvoiceLineAction.UsePosition, supplierItemId, productId);
+        else Decide(line, InvoiceLineAction.LinkToProduct, productId: productId);
     }
 
     /// <summary>An explicit choice: choosing to create a product on a suggested match must not have a matching proposal silently undo it.</summary>
@@ -364,7 +364,7 @@ public partial class InvoiceEntryViewModel : ObservableObject
 
     /// <summary>The product the line will receive into, if the decision names one — for pricing hints that are about stock, not about the document.</summary>
     public ProductDto? TargetProduct(InvoiceLineDraft line) =>
-        line.Action is InvoiceLineAction.UseProduct or InvoiceLineAction.NewBatchOnProduct ? ProductById(line.ProductId) : null;
+        line.Action is InvoiceLineAction.UsePosition or InvoiceLineAction.LinkToProduct ? ProductById(line.ProductId) : null;
 
     /// <summary>What, if anything, keeps a line from being sent. Reported one line at a time so the document can name it.</summary>
     public InvoiceLineIssue IssueOf(InvoiceLineDraft line)
@@ -378,8 +378,8 @@ public partial class InvoiceEntryViewModel : ObservableObject
         if (UnitById(line.UnitId) is not { } unit) return InvoiceLineIssue.UnitMissing;
         var decided = line.Action switch
         {
-            InvoiceLineAction.UseProduct => line.SupplierItemId is not null,
-            InvoiceLineAction.NewBatchOnProduct => line.ProductId is not null,
+            InvoiceLineAction.UsePosition => line.SupplierItemId is not null,
+            InvoiceLineAction.LinkToProduct => line.ProductId is not null,
             InvoiceLineAction.CreateProduct => CanCreateProducts,
             null => false,
             _ => true,

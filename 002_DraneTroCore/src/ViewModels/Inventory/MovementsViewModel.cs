@@ -106,9 +106,9 @@ public partial class MovementsViewModel : ObservableObject
     /// <summary>
     /// May look at the page; whoever may manage movements may also view them.
     /// </summary>
-    public bool CanView => _profile.HasPermission(Permission.MovementsView) || CanManage;
+    public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
-    public bool CanManage => _profile.HasPermission(Permission.ManageMovements);
+    public bool CanManage => _profile.HasPermission(Permission.ManageStockMovements);
 
     /// <summary>The loaded movements in the order the column has them.</summary>
     public List<StockMovementDto> SortedMovements => _sortedCache ??= Sort(Movements);
@@ -395,7 +395,7 @@ public partial class MovementsViewModel : ObservableObject
         StockMovementType.Receipt,
         StockMovementType.Consumption,
         StockMovementType.Waste,
-        StockMovementType.StockTake,
+        StockMovementType.Adjustment,
         StockMovementType.Opening,
         StockMovementType.Transfer,
     ];

@@ -33,7 +33,7 @@ public partial class ProductCategoriesViewModel : ObservableObject
     public int AdultAge => _modules.AdultAge;
 
     /// <summary>Can the current role manage the list?</summary>
-    public bool CanManage => _profile.HasPermission(Permission.ProductCategoriesManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
 
     /// <summary>The category being edited (drives the dialog's standard
     /// variant: name locked) or null for a create.</summary>

@@ -105,18 +105,18 @@ public partial class ProductsViewModel : ObservableObject
     public string AdultAgeLabel => _modules.AdultAgeLabel;
 
     public bool CanView
-        => _profile.HasPermission(Permission.ProductsView) || CanManage;
+        => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
     public bool CanManage
-        => _profile.HasPermission(Permission.ProductsManage);
+        => _profile.HasPermission(Permission.ManageProducts);
 
     public bool IsAlcoholVisible => Alcohol.IsVisible;
 
     public bool IsAlcoholFieldsVisible => IsAlcoholVisible && FormIsAlcohol;
 
-    public bool CanEditMenu => _profile.HasPermission(Permission.MenuEdit);
+    public bool CanEditMenu => _profile.HasPermission(Permission.ManageCatalogItems);
 
-    public bool CanViewReports => _profile.HasPermission(Permission.ReportView);
+    public bool CanViewReports => _profile.HasPermission(Permission.ViewReports);
 
     public static IReadOnlyList<AlcoholCategory> AlcoholCategories
         => AlcoholCategoryEditor.Categories;
@@ -225,7 +225,7 @@ public partial class ProductsViewModel : ObservableObject
     /// </summary>
     private Guid? DefaultCategoryId =>
         Categories.FirstOrDefault(c =>
-                c.StandardKey == StandardProductCategory.Uncategorized && c.IsActive)?.Id
+                c.StandardKey == StandardProductCategory.Other && c.IsActive)?.Id
         ?? Categories.FirstOrDefault(c => c.IsActive)?.Id;
 
     public AlcoholCategoryEditor Alcohol { get; }

@@ -30,7 +30,7 @@ public partial class RecipeEditorViewModel(
 	private readonly OfferItemService _items = items;
 	private readonly ModifierService _modifiers = modifiers;
 
-	[ObservableProperty] private RecipeTargetType _targetType = RecipeTargetType.Item;
+	[ObservableProperty] private RecipeTargetType _targetType = RecipeTargetType.OfferItem;
 	[ObservableProperty] private Guid _targetId;
 	[ObservableProperty] private string _targetName = string.Empty;
 	// The selling price the plate cost is judged against. Null where there
@@ -378,9 +378,9 @@ public partial class RecipeEditorViewModel(
 
 	public PlateCostSource CostSource => CostMode == RecipeCostMode.Manual
 		? FallbackCost is not null ? PlateCostSource.Manual
-		  : CalculatedCost is not null ? PlateCostSource.FromLines
+		  : CalculatedCost is not null ? PlateCostSource.Calculated
 		  : PlateCostSource.None
-		: CalculatedCost is not null ? PlateCostSource.FromLines
+		: CalculatedCost is not null ? PlateCostSource.Calculated
 		  : FallbackCost is not null ? PlateCostSource.Manual
 		  : PlateCostSource.None;
 
@@ -390,7 +390,7 @@ public partial class RecipeEditorViewModel(
     private decimal? FallbackCost => ManualCost is > 0m ? ManualCost : null;
 
     public bool IsCostEstimated
-        => CostSource == PlateCostSource.FromLines && Lines.Any(IsLineCostEstimated);
+        => CostSource == PlateCostSource.Calculated && Lines.Any(IsLineCostEstimated);
 
     // Shown only while the cost is entered by hand.
     public bool IsManualCostVisible => CostMode == RecipeCostMode.Manual;
@@ -432,9 +432,9 @@ public partial class RecipeEditorViewModel(
     // screen needs an explicit nudge to recalculate.
     public void LineChanged() => NotifyCostChanged();
     public static IReadOnlyList<AlcoholCategory> AlcoholCategories => AlcoholCategoryEditor.Categories;
-    public bool CanManage => _profile.HasPermission(Permission.RecipesManage);
-    public bool CanEditAlcohol => CanManage && _profile.HasPermission(Permission.CatalogManage);
-    public bool IsAlcoholForWholeItem => TargetType == RecipeTargetType.ItemBase;
+    public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
+    public bool CanEditAlcohol => CanManage && _profile.HasPermission(Permission.ManageCatalogItems);
+    public bool IsAlcoholForWholeItem => TargetType == RecipeTargetType.OfferItemVariant;
     public decimal? TargetFoodCostPercent => _modules.TargetFoodCostPercent;
     /// <summary>
     /// A recipe with no lines and no positive manual cost counts as empty. Saving it removes the
@@ -577,7 +577,7 @@ public partial class RecipeEditorViewModel(
                     SetAlcoholOwner(element.Id, element.Name, true, false, element.AlcoholCategory);
                 }
                 break;
-            case RecipeTargetType.Item:
+            case RecipeTargetType.OfferItem:
                 var variant = await _items.GetByIdAsync(targetId);
                 if (variant.IsSuccess && variant.Data is { } offerItem)
                 {
@@ -585,7 +585,7 @@ public partial class RecipeEditorViewModel(
                         offerItem.Variants.Count > 0, offerItem.AlcoholCategory);
                 }
                 break;
-            case RecipeTargetType.ItemBase:
+            case RecipeTargetType.OfferItemVariant:
                 // A variant does not identify its owning item, so all items, including inactive
                 // ones, are searched for the variant. The item then owns the category for all of
                 // its variants.

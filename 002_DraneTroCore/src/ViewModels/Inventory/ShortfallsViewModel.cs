@@ -28,11 +28,11 @@ public partial class ShortfallsViewModel : ObservableObject
     public bool IsLoggedIn => _profile.IsLoggedIn;
 
     /// <summary>May see the queue: Purchase::View, or Purchase::Manage, which implies it.</summary>
-    public bool CanView => _profile.HasPermission(Permission.PurchaseView) || CanManage;
+    public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
     /// <summary>May acknowledge a shortfall. That writes a purchasing decision, so it is
     /// Purchase::Manage.</summary>
-    public bool CanManage => _profile.HasPermission(Permission.PurchaseManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageSupplyPlanning);
 
     /// <summary>
     /// This starts true so IsClear reads false before the first load, rather than showing the

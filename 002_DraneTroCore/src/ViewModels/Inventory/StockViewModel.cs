@@ -77,8 +77,8 @@ namespace DraneTro.Core.ViewModels.Inventory
         /// <summary>
         /// Manage permission implies view permission.
         /// </summary>
-        public bool CanView => _profile.HasPermission(Permission.StockView) || CanManage;
-        public bool CanManage => _profile.HasPermission(Permission.StockManage);
+        public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
+        public bool CanManage => _profile.HasPermission(Permission.ManageStockMovements);
 
         /// <summary>
         /// Built once and reused by PagedStock, TotalPages and SafePage until NotifyList sets the

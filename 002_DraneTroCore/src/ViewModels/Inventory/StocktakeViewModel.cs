@@ -35,8 +35,8 @@ namespace DraneTro.Core.ViewModels.Inventory
         }
 
         public bool IsLoggedIn => _profile.IsLoggedIn;
-        public bool CanView => _profile.HasPermission(Permission.StocktakeView) || CanManage;
-        public bool CanManage => _profile.HasPermission(Permission.StocktakeManage);
+        public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
+        public bool CanManage => _profile.HasPermission(Permission.ManageStocktake);
 
         private List<StocktakeLineDto>? _visibleCache;
 
@@ -175,7 +175,7 @@ namespace DraneTro.Core.ViewModels.Inventory
 
             // At most the first in-progress stocktake becomes Open; with none, Open is cleared and
             // nothing more is fetched.
-            var current = History.FirstOrDefault(s => s.Status == StocktakeStatus.InProgress);
+            var current = History.FirstOrDefault(s => s.Status == StocktakeStatus.Draft);
             if (current is null) { Open = null; IsLoading = false; return; }
 
             var full = await _stocktakeService.GetByIdAsync(current.Id);

@@ -106,12 +106,12 @@ public partial class SupplierItemsViewModel(
     /// <summary>
     /// Whether the current user may run any of this dialog's mutations (edit,
     /// move, split, delete) -  mirrors the SPA's
-    /// <c>PermissionsGuard [Permission.ManageCatalog]</c> on
+    /// <c>PermissionsGuard [Permission.ManageSuppliers]</c> on
     /// <c>/suppliers/items</c>. General data CRUD (spec §Desktop UI —
     /// Provider/Item Panel). Read-only once false: every panel still opens
     /// but no mutating control is offered.
     /// </summary>
-    public bool CanManage => _profile.HasPermission(Permission.ManageCatalog);
+    public bool CanManage => _profile.HasPermission(Permission.ManageSuppliers);
 
     /// <summary>
     /// Empty until a product is set. Otherwise these are the units that share the product's root

@@ -53,9 +53,9 @@ public partial class SuppliersViewModel : ObservableObject
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
     public bool CanView =>
-        _profile.HasPermission(Permission.ProductCatalog) || CanManage;
+        _profile.HasPermission(Permission.ViewInventory) || CanManage;
     public bool CanManage =>
-        _profile.HasPermission(Permission.ProductManagement);
+        _profile.HasPermission(Permission.ManageSuppliers);
 
     public List<SupplierDto> FilteredSuppliers
     {

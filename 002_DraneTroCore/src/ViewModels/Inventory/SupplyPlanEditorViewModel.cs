@@ -76,10 +76,10 @@ public partial class SupplyPlanEditorViewModel(
 	/// <summary>
 	/// Manage permission implies view permission.
 	/// </summary>
-	public bool CanView => _profile.HasPermission(Permission.SupplyPlanView) || CanManage;
+	public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
 	/// <remarks>Replantear el plan no depende del permiso de inventario.</remarks>
-	public bool CanManage => _profile.HasPermission(Permission.SupplyPlanManage);
+	public bool CanManage => _profile.HasPermission(Permission.ManageSupplyPlanning);
 
 	public bool HasLines => Lines.Count > 0;
 

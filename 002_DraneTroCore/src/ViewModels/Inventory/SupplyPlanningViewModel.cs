@@ -35,7 +35,7 @@ public partial class SupplyPlanningViewModel : ObservableObject
     /// Anyone with edit permission can also view, even without the view permission.
     /// </summary>
     public bool CanView => _profile.HasPermission(Permission.ViewInventory) || CanManage;
-    public bool CanManage => _profile.HasPermission(Permission.EditInventory);
+    public bool CanManage => _profile.HasPermission(Permission.ManageSupplyPlanning);
 
     public bool IsEmpty => !IsLoading && PlansList.Count == 0;
 

@@ -73,9 +73,9 @@ public partial class InvoiceDetailViewModel : ObservableObject
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
     public bool IsModuleOn => _modules.IsInvoicingEnabled;
-    public bool CanView => _profile.HasPermission(Permission.SalesInvoiceRead);
-    public bool CanManage => _profile.HasPermission(Permission.SalesInvoiceManage);
-    public bool CanIssue => _profile.HasPermission(Permission.SalesInvoiceIssue);
+    public bool CanView => _profile.HasPermission(Permission.ViewInvoices);
+    public bool CanManage => _profile.HasPermission(Permission.ManageInvoices);
+    public bool CanIssue => _profile.HasPermission(Permission.IssueInvoices);
 
     /// <summary>
     /// Status is worked out from the KSeF state and hold reason. A document with no KSeF data
@@ -127,7 +127,7 @@ public partial class InvoiceDetailViewModel : ObservableObject
     public bool CanDelete =>
         CanManage && Document is { Environment: InvoiceEnvironment.Test } &&
         Status is InvoiceKsefStatus.Draft or InvoiceKsefStatus.OnHold &&
-        Document.Ksef?.HoldReason != KsefHoldReason.NotProcessedCorrected &&
+        Document.Ksef?.HoldReason != KsefHoldReason.UnknownUnresolved &&
         Corrections.Count == 0;
 
     // Only an invoice that is a draft or accepted, with some quantity left
@@ -140,7 +140,7 @@ public partial class InvoiceDetailViewModel : ObservableObject
     /// <summary>
     /// With no document loaded, the stock effect reads as Disabled.
     /// </summary>
-    public InventoryEffectState StockEffect => Document?.InventoryEffect ?? InventoryEffectState.Disabled;
+    public InventoryEffectState StockEffect => Document?.InventoryEffect ?? InventoryEffectState.NotApplicable;
 
     private void NotifyStatus()
     {
@@ -163,7 +163,7 @@ public partial class InvoiceDetailViewModel : ObservableObject
     }
 
     // Hides the status card for a local document with nothing to show on it.
-    public bool ShowsStatusCard => !(IsLocal && !CanDelete && StockEffect == InventoryEffectState.Disabled);
+    public bool ShowsStatusCard => !(IsLocal && !CanDelete && StockEffect == InventoryEffectState.NotApplicable);
 
     public async Task LoadAsync(Guid id)
     {

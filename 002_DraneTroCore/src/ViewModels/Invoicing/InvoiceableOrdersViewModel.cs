@@ -55,7 +55,7 @@ public partial class InvoiceableOrdersViewModel : ObservableObject
     /// <summary>The <c>InvoicingIssue</c> gate, together with the invoicing
     /// module being enabled.</summary>
     public bool CanIssue => _modules.IsInvoicingEnabled
-        && _profile.HasPermission(Permission.InvoicingIssue);
+        && _profile.HasPermission(Permission.IssueInvoices);
 
     public int TotalPages => ListView.TotalPages(TotalCount);
 

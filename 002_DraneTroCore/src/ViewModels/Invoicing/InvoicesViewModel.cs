@@ -46,9 +46,9 @@ public partial class InvoicesViewModel : ObservableObject
 
     // Listy nie blokuje uprawnienie do PRZYGOTOWANIA faktury - sprzedawca bez prawa jej wystawiania
     // też potrzebuje znaleźć fakturę, którą miał poprawić.
-    public bool CanView => _profile.HasPermission(Permission.InvoicesView);
+    public bool CanView => _profile.HasPermission(Permission.ViewInvoices);
 
-    public bool CanManage => _profile.HasPermission(Permission.InvoicesManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageInvoices);
 
     public bool UsesKsef => _modules.UsesKsef;
 
@@ -237,7 +237,7 @@ public partial class InvoicesViewModel : ObservableObject
     /// <summary>Czy urządzenie umie FIZYCZNIE wydrukować fakturę: <see cref="InvoicePrinter"/> musi
     /// być wstrzyknięty I konto musi mieć uprawnienie.</summary>
     public bool CanPrintInvoices =>
-        _printer is not null && _profile.HasPermission(Permission.InvoicesPrint);
+        _printer is not null && _profile.HasPermission(Permission.ViewInvoices);
 
     /// <summary>Czy dokument da się wydrukować; regułę rozstrzyga <see cref="InvoicePrinter"/>.
     /// Statyczna, więc testy nie potrzebują urządzenia.</summary>

@@ -71,7 +71,7 @@ public partial class InvoicingSettingsViewModel : ObservableObject
     public bool IsLoggedIn => _profile.IsLoggedIn;
     /// <summary>Invoicing switched on on the Modules tab.</summary>
     public bool IsModuleOn => _modules.IsInvoicingEnabled;
-    public bool CanManage => _profile.HasPermission(Permission.InvoicingManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageInvoices);
 
     /// <summary>
     /// KSeF only serves the Polish taxpayers' registry. Country from the organization when it has
@@ -173,7 +173,7 @@ public partial class InvoicingSettingsViewModel : ObservableObject
 
     // Fixed series kinds: the two forms edit a known one each.
     public SeriesForm InvoiceSeries { get; } = new() { Kind = SalesDocumentKind.Invoice };
-    public SeriesForm CorrectionSeries { get; } = new() { Kind = SalesDocumentKind.CorrectionNote };
+    public SeriesForm CorrectionSeries { get; } = new() { Kind = SalesDocumentKind.Correction };
 
     private List<NumberSeriesDto> _allSeries = new();
     private List<KsefCredentialDto> _credentials = new();

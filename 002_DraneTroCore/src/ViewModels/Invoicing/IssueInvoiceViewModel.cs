@@ -39,7 +39,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
     private SalesDocumentSummaryDto? _existingInvoice;
 
     [ObservableProperty]
-    private InvoiceBuyerKind _buyerKind = InvoiceBuyerKind.LegalEntity;
+    private InvoiceBuyerKind _buyerKind = InvoiceBuyerKind.Business;
 
     [ObservableProperty]
     private string _name = string.Empty;
@@ -109,7 +109,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
     public bool CanPrintSlip => _printer is not null;
 
     /// <summary>The taxpayer lookup reported the buyer as not registered for VAT.</summary>
-    public bool FoundNotVatPayer => FoundVatStatus == TaxpayerVatStatus.NotRegisteredVatPayer;
+    public bool FoundNotVatPayer => FoundVatStatus == TaxpayerVatStatus.NotRegistered;
 
     private Guid? _createdClientId;
 
@@ -183,13 +183,13 @@ public partial class IssueInvoiceViewModel : ObservableObject
     /// Issuing needs the invoicing module and the issue permission. CRM search needs the CRM
     /// module and permission to view or manage clients; saving a buyer needs permission to manage them.
     /// </summary>
-    public bool CanIssue => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.Invoices_Issue);
+    public bool CanIssue => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.IssueInvoices);
 
     public bool CanUseCrm =>
         _modules.IsCrmEnabled
-        && (_profile.HasPermission(Permission.Clients_View) || _profile.HasPermission(Permission.Clients_Manage));
+        && (_profile.HasPermission(Permission.ViewClients) || _profile.HasPermission(Permission.ManageClients));
     public bool CanSaveToCrm =>
-        _modules.IsCrmEnabled && _profile.HasPermission(Permission.Clients_Manage);
+        _modules.IsCrmEnabled && _profile.HasPermission(Permission.ManageClients);
     public bool UsesKsef => _modules.UsesKsef;
     /// <summary>
     /// Country from the module settings, upper-case two-letter code; Poland when none is set.
@@ -290,7 +290,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
         var address = client.Addresses.FirstOrDefault(a => a.IsPrimary)
             ?? client.Addresses.FirstOrDefault();
 
-        BuyerKind = business ? InvoiceBuyerKind.LegalEntity : InvoiceBuyerKind.NaturalPerson;
+        BuyerKind = business ? InvoiceBuyerKind.Business : InvoiceBuyerKind.Consumer;
         Name = business ? client.CompanyName ?? name : name;
         TaxId = client.TaxId ?? string.Empty;
         // With KSeF, a tax id that looks like a Polish NIP makes the country Poland whatever the
@@ -326,7 +326,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
         .Where(c => !string.IsNullOrEmpty(c.Code))
         .ToList();
 
-    public bool IsBusiness => BuyerKind == InvoiceBuyerKind.LegalEntity;
+    public bool IsBusiness => BuyerKind == InvoiceBuyerKind.Business;
     /// <summary>Polish business buyer: the NIP is checked against the Polish checksum.</summary>
     public bool IsPolishBuyer => IsBusiness && TaxIdCountry == PolandCode;
     public bool NameMissing => string.IsNullOrWhiteSpace(Name);
@@ -476,7 +476,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
         // A new key per form session means the next invoice is not taken for a repeat of the
         // previous submit; within one session a retried submit reuses the key.
         _idempotencyKey = Guid.NewGuid();
-        BuyerKind = InvoiceBuyerKind.LegalEntity;
+        BuyerKind = InvoiceBuyerKind.Business;
         Name = string.Empty;
         // The NIP from the receipt, when given, prefills the tax id.
         TaxId = paragonNip ?? string.Empty;
@@ -751,7 +751,7 @@ public partial class IssueInvoiceViewModel : ObservableObject
         {
             // A rejected or failed KSeF submission ends the wait at once; no further polling would
             // make it printable.
-            if (invoice.Ksef?.State is KsefSubmissionState.Rejected or KsefSubmissionState.Error)
+            if (invoice.Ksef?.State is KsefSubmissionState.Rejected or KsefSubmissionState.OnHold)
             {
                 Stage = QuickInvoiceStage.Problem;
                 return;

@@ -33,14 +33,14 @@ public partial class PurchaseInvoicesViewModel : ObservableObject
     public bool IsModuleOn => _modules.IsInvoicingEnabled;
 
     /// <summary>Whether the operator may view purchase invoices.</summary>
-    public bool CanView => _profile.HasPermission(Permission.PodmiotPurchaseView);
+    public bool CanView => _profile.HasPermission(Permission.ViewInvoices);
 
     /// <summary>Whether this tenant talks to KSeF at all.</summary>
     public bool UsesKsef => _modules.UsesKsef;
 
     /// <summary>Whether the operator may set a row aside or bring one back.</summary>
     public bool CanReceive => _modules.IsInventoryEnabled
-                              && _profile.HasPermission(Permission.PodmiotPurchaseReceive);
+                              && _profile.HasPermission(Permission.ManageStockMovements);
 
     private static System.DateOnly DefaultFrom()
     {
@@ -263,11 +263,11 @@ public partial class PurchaseInvoicesViewModel : ObservableObject
         && row.Status == PurchaseInvoiceStatus.New;
 
     public bool CanReopen(PurchaseInvoiceSummaryDto row) => CanReceive
-        && row.Status == PurchaseInvoiceStatus.Deleted;
+        && row.Status == PurchaseInvoiceStatus.NotForStock;
 
     /// <returns>Whether the invoice was set aside; the page closes its sheet only on true.</returns>
     public Task<bool> SetAsideAsync(Guid id) =>
-        SetStatusAsync(id, PurchaseInvoiceStatus.Deleted);
+        SetStatusAsync(id, PurchaseInvoiceStatus.NotForStock);
 
     /// <inheritdoc cref="SetAsideAsync"/>
     public Task<bool> ReopenAsync(Guid id) =>

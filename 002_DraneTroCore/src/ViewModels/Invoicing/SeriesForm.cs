@@ -16,7 +16,7 @@ public partial class SeriesForm : ObservableObject
     private string _format = string.Empty;
 
     [ObservableProperty]
-    private NumberResetPolicy _resetPolicy = NumberResetPolicy.NeverReset;
+    private NumberResetPolicy _resetPolicy = NumberResetPolicy.Never;
 
     [ObservableProperty]
     private long _startValue = 1;

@@ -33,7 +33,7 @@ namespace DraneTro.Core.ViewModels.Invoicing
         [ObservableProperty]
         private string? _unit;
 
-        /// <summary>Provenance. <see cref="SalesLineSource.Quick"/> until the user picks a catalog or stock product.</summary>
+        /// <summary>Provenance. <see cref="SalesLineSource.FreeText"/> until the user picks a catalog or stock product.</summary>
         public required SalesLineSource Source { get; init; }
 
         /// <summary>The picked product's id (catalog or stock) — lets pricing reprice the row. Null for Quick.</summary>
@@ -49,13 +49,13 @@ namespace DraneTro.Core.ViewModels.Invoicing
         public decimal? OnHand { get; init; }
 
         /// <summary>True only for a stock-backed row — the only kind that takes on-hand stock out.</summary>
-        public bool TakesStock => Source is SalesLineSource.Stock or SalesLineSource.Manufactured;
+        public bool TakesStock => Source is SalesLineSource.StockProduct;
 
         /// <summary>
         /// Whether this stock-backed row asks for more than is on hand. Always false for rows with no
         /// on-hand quantity. Recomputed as the user types the quantity.
         /// </summary>
-        public bool IsShortOfStock => Source == SalesLineSource.Manufactured && OnHand is { } onHand && Quantity > onHand;
+        public bool IsShortOfStock => Source == SalesLineSource.StockProduct && OnHand is { } onHand && Quantity > onHand;
 
         /// <summary>
         /// IsShortOfStock is computed from Quantity, so the generated Quantity setter gives no

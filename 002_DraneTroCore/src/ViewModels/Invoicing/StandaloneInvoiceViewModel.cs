@@ -34,7 +34,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     /// line and then sums the lines.
     /// </summary>
     private static readonly ITaxEngine Engine = new TaxEngine();
-    private static readonly RoundingPolicy Policy = new("PL-HU-RATE-PROV", RoundingMode.PerLineThenSummed, VatRoundingLevel.PerLine, 6);
+    private static readonly RoundingPolicy Policy = new("PL-HU-RATE-PROV", RoundingMode.HalfUp, VatRoundingLevel.PerLine, 6);
 
     [ObservableProperty] private bool _isLoading;
     [ObservableProperty] private string? _error;
@@ -71,7 +71,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public List<StandaloneInvoiceLine> Lines { get; } = [];
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.InvoicingIssue);
+    public bool CanView => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.IssueInvoices);
     public bool CanUseStock => _modules.IsInventoryEnabled;     // stock pickers/fill follow the Inventory module toggle (D-061)
 
     /// <summary>The buyer card — the composer's single source of truth for Business/Consumer, tax-ID format and
@@ -155,7 +155,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public StandaloneInvoiceLine AddMenuItem(OfferItemDto item, OfferItemVariantDto? variant = null, decimal quantity = 1m)
         => Add(new StandaloneInvoiceLine
         {
-            Source = SalesLineSource.MenuItem,
+            Source = SalesLineSource.CatalogItem,
             SourceId = item.Id,
             VariantId = variant?.Id,
             Description = variant is null ? item.Name : $"{item.Name} — {variant.Name}",
@@ -168,7 +168,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public StandaloneInvoiceLine AddProduct(ProductStockDto product)
         => Add(new StandaloneInvoiceLine
         {
-            Source = SalesLineSource.Product,
+            Source = SalesLineSource.StockProduct,
             SourceId = product.ProductId,
             OnHand = product.OnHand,
             Description = product.ProductName,
@@ -232,7 +232,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     {
         // Non-variant targets match a menu item by id. Variant targets scan each item's variants,
         // and the first match wins.
-        if (line.TargetType != RecipeTargetType.MenuItemVariant)
+        if (line.TargetType != RecipeTargetType.OfferItemVariant)
             return (MenuItems.FirstOrDefault(i => i.Id == line.TargetId), null);
         foreach (var item in MenuItems)
         {

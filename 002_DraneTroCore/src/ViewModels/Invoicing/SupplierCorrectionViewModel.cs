@@ -40,7 +40,7 @@ public partial class SupplierCorrectionViewModel : ObservableObject
 
     /// <summary>Needs the inventory module and the delivery permission.</summary>
     public bool CanView => _modules.IsInventoryEnabled
-        && _profile.HasPermission(Permission.DeliveryUpdate);
+        && _profile.HasPermission(Permission.ManageStockMovements);
 
     // ---- loading ----------------------------------------------------
 
@@ -132,7 +132,7 @@ public partial class SupplierCorrectionViewModel : ObservableObject
             }
             // Only an accepted correction can be booked. Any other status is treated as already
             // handled.
-            if (correction.Summary.Status != PurchaseInvoiceStatus.Accepted)
+            if (correction.Summary.Status != PurchaseInvoiceStatus.Received)
             {
                 Fail(SupplierCorrectionIssue.AlreadyHandled);
                 return;
@@ -148,7 +148,7 @@ public partial class SupplierCorrectionViewModel : ObservableObject
                 return;
             }
             // the original must already be received into stock
-            if (original.Status != PurchaseInvoiceStatus.Integrated
+            if (original.Status != PurchaseInvoiceStatus.Received
                 || original.ReceiptBatchId is not { } batch)
             {
                 Fail(SupplierCorrectionIssue.OriginalNotReceived);
@@ -255,7 +255,7 @@ public partial class SupplierCorrectionViewModel : ObservableObject
             var linked = await _purchases.SetPurchaseStatusAsync(
                 correction.Summary.Id,
                 new SetPurchaseInvoiceStatusRequest(
-                    PurchaseInvoiceStatus.Integrated,
+                    PurchaseInvoiceStatus.Received,
                     response.CorrectionId));
             // A failed link still returns true, because the stock is booked. The caller must not
             // book again; only the status link is left to redo.

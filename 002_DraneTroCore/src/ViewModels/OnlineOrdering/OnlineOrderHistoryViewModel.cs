@@ -27,8 +27,8 @@ public partial class OnlineOrderHistoryViewModel : ObservableObject
     /// <summary>Order outcomes offered in the filter.</summary>
     public static readonly IReadOnlyList<OnlineOrderState> Outcomes =
     [
-        OnlineOrderState.Closed,
-        OnlineOrderState.Canceled,
+        OnlineOrderState.Completed,
+        OnlineOrderState.Expired,
         OnlineOrderState.Rejected
     ];
 

@@ -54,7 +54,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
     public bool CanView => _modules.IsOnlineOrderingEnabled
-                           && _profile.HasPermission(Permission.OnlineOrderingManage);
+                           && _profile.HasPermission(Permission.ManageOnlineOrdering);
     public string Slug => _profile.OrganizationSlug;
     public string CountryCode => _modules.CountryCode;
     public int AdultAge => _modules.AdultAge;
@@ -81,7 +81,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
     [ObservableProperty] private List<OnlinePaymentChoice> _pickupPayments = new();
     [ObservableProperty] private List<OnlinePaymentChoice> _deliveryPayments = new();
     public static IReadOnlyList<OnlinePaymentChoice> AllPayments { get; } =
-        new[] { OnlinePaymentChoice.Cash, OnlinePaymentChoice.Terminal, OnlinePaymentChoice.Online };
+        new[] { OnlinePaymentChoice.Cash, OnlinePaymentChoice.Card, OnlinePaymentChoice.Online };
     [ObservableProperty] private decimal _pickupMinimumOrder;
 
     /// <summary>§26 Absatz 1: Vorbereitungszeit für Vorbestellungen ohne eigenen Wert.</summary>
@@ -506,7 +506,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
             var found = result.IsSuccess ? result.Data : null;
             // A failed call or an empty result is shown as Failed; the current location is kept
             // unless a point was found.
-            VenueFindStatus = found?.Status ?? GeocodeStatus.Failed;
+            VenueFindStatus = found?.Status ?? GeocodeStatus.Unavailable;
             if (found?.Point is { } point)
                 VenueLocation = point;
         }

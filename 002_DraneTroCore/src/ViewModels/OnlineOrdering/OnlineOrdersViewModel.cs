@@ -66,11 +66,11 @@ public partial class OnlineOrdersViewModel : ObservableObject
     private int? _lastChosenPrepMinutes;
 
     [ObservableProperty] private OnlineOrderDto? _rejectTarget;
-    [ObservableProperty] private OnlineRejectReason _rejectReason = OnlineRejectReason.OutOfStock;
+    [ObservableProperty] private OnlineRejectReason _rejectReason = OnlineRejectReason.ItemUnavailable;
     [ObservableProperty] private string _rejectNote = string.Empty;
 
     [ObservableProperty] private OnlineOrderDto? _notCollectedTarget;
-    [ObservableProperty] private OnlineNoShowRefund _notCollectedRefund = OnlineNoShowRefund.ChargeCard;
+    [ObservableProperty] private OnlineNoShowRefund _notCollectedRefund = OnlineNoShowRefund.None;
     [ObservableProperty] private decimal? _partialRefundAmount;
     [ObservableProperty] private string _notCollectedNote = string.Empty;
 
@@ -177,7 +177,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     /// <summary>The tab an order belongs to by its state.</summary>
     public static OnlineQueueTab LaneOf(OnlineOrderDto o) => o.State switch
     {
-        OnlineOrderState.New => OnlineQueueTab.New,
+        OnlineOrderState.AwaitingAcceptance => OnlineQueueTab.New,
         OnlineOrderState.Accepted => OnlineQueueTab.Preparing,
         OnlineOrderState.Ready => OnlineQueueTab.Ready,
         OnlineOrderState.OutForDelivery => OnlineQueueTab.InDelivery,
@@ -271,14 +271,14 @@ public partial class OnlineOrdersViewModel : ObservableObject
     /// <summary>Goes through confirmation: it is not a button to be hit by accident.</summary>
     public static bool IsDangerAction(OnlineOrderAction action) => action
         is OnlineOrderAction.Reject
-        or OnlineOrderAction.OpenNotCollected
-        or OnlineOrderAction.Cancel;
+        or OnlineOrderAction.NoShow
+        or OnlineOrderAction.DeliveryFailed;
 
     /// <summary>The card's buttons. Acknowledging a rejection has its own control, and
     /// cancelling only shows once the order is out for delivery.</summary>
     public static IReadOnlyList<OnlineOrderAction> CardActions(OnlineOrderDto o) => o.AllowedActions
         .Where(a => a != OnlineOrderAction.AcknowledgeRejection)
-        .Where(a => a != OnlineOrderAction.Cancel || o.State == OnlineOrderState.OutForDelivery)
+        .Where(a => a != OnlineOrderAction.DeliveryFailed || o.State == OnlineOrderState.OutForDelivery)
         .ToList();
 
     /// <summary>Every lane but Done can switch its view.</summary>
@@ -345,14 +345,14 @@ public partial class OnlineOrdersViewModel : ObservableObject
     /// queue itself, never a value the screen computes. Null once the order is not
     /// acceptable any more, which stops the clock.</summary>
     public static DateTime? ClockStartOf(OnlineOrderDto o, DateTime utcNow) =>
-        o.State == OnlineOrderState.New && o.AcceptClockStartsAt is { } start
+        o.State == OnlineOrderState.AwaitingAcceptance && o.AcceptClockStartsAt is { } start
             && DateTime.SpecifyKind(start, DateTimeKind.Utc) > DateTime.SpecifyKind(utcNow, DateTimeKind.Utc)
                 ? DateTime.SpecifyKind(start, DateTimeKind.Utc)
                 : null;
 
     /// <summary>How long is left to accept this order; null once it is no longer new.</summary>
     public static TimeSpan? TimeToAccept(OnlineOrderDto o, DateTime utcNow) =>
-        o.State == OnlineOrderState.New && o.AcceptBy is { } acceptBy
+        o.State == OnlineOrderState.AwaitingAcceptance && o.AcceptBy is { } acceptBy
             ? DateTime.SpecifyKind(acceptBy, DateTimeKind.Utc) - utcNow
             : null;
 
@@ -556,10 +556,10 @@ public partial class OnlineOrdersViewModel : ObservableObject
         OnlineOrderAction.Accept
         or OnlineOrderAction.Edit
         or OnlineOrderAction.Reject
-        or OnlineOrderAction.OpenNotCollected
-        or OnlineOrderAction.Collect
-        or OnlineOrderAction.SendOut
-        or OnlineOrderAction.Cancel;
+        or OnlineOrderAction.NoShow
+        or OnlineOrderAction.CollectPayment
+        or OnlineOrderAction.OutForDelivery
+        or OnlineOrderAction.DeliveryFailed;
 
     public Task<bool> AcknowledgeRejectionAsync(OnlineOrderDto order, OnlineOrderLineDto line) =>
         RunAsync(order.Id, () => _api.AcknowledgeRejectionAsync(order.Id, line.ItemId));
@@ -594,7 +594,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
         }
         catch (Exception)
         {
-            result = ApiResult<OnlineOrderDto>.Failure(ErrorCode.ServerError, string.Empty);
+            result = ApiResult<OnlineOrderDto>.Failure(ErrorCode.InternalError, string.Empty);
         }
         finally
         {
@@ -695,7 +695,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
 
     /// <summary>Whether the customer's age has to be confirmed when the order is handed over.</summary>
     public static bool NeedsAgeCheck(OnlineOrderDto order) =>
-        order.AgeCheck == AgeCheckState.ConfirmedAtDelivery;
+        order.AgeCheck == AgeCheckState.Pending;
 
     /// <summary>An age-restricted line still on the order.</summary>
     private static bool IsAdultLine(OnlineOrderLineDto line) =>
@@ -756,7 +756,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     public IReadOnlyList<OnlineRejectReason> RejectReasons =>
         RejectTarget is { } o
             ? NeedsAgeCheck(o)
-                ? [OnlineRejectReason.RefusedAdultItems, .. RejectReasonsFor(o.Fulfillment)]
+                ? [OnlineRejectReason.AgeNotVerified, .. RejectReasonsFor(o.Fulfillment)]
                 : RejectReasonsFor(o.Fulfillment)
             : [];
 
@@ -766,12 +766,12 @@ public partial class OnlineOrdersViewModel : ObservableObject
         // Age-check orders default to the adult-items reason. A ready delivery defaults to
         // could-not-deliver; everything else to out of stock.
         RejectReason = NeedsAgeCheck(order)
-            ? OnlineRejectReason.RefusedAdultItems
+            ? OnlineRejectReason.AgeNotVerified
             : order is not null
               && order.Fulfillment == OnlineFulfillment.Delivery
               && order.State == OnlineOrderState.Ready
-                ? OnlineRejectReason.CouldNotDeliver
-                : OnlineRejectReason.OutOfStock;
+                ? OnlineRejectReason.DeliveryUnavailable
+                : OnlineRejectReason.ItemUnavailable;
         RejectNote = string.Empty;
         ActionError = null;
     }
@@ -804,7 +804,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     public IReadOnlyList<OnlineNoShowRefund> NotCollectedChoices =>
         NotCollectedTarget is { } o
             ? IsCourierOnly
-                ? [OnlineNoShowRefund.ChargeCard]
+                ? [OnlineNoShowRefund.None]
                 : OnlineOrderingRules.NotCollectedRefunds(
                     RefundableAmount, o.PaymentStatus == PaymentStatus.Paid, o.BalanceDue)
             : [];
@@ -826,9 +826,9 @@ public partial class OnlineOrdersViewModel : ObservableObject
     {
         NotCollectedTarget = order;
         // Opens on a full refund when that is offered, else on charging the card.
-        NotCollectedRefund = NotCollectedChoices.Contains(OnlineNoShowRefund.Refund)
-            ? OnlineNoShowRefund.Refund
-            : OnlineNoShowRefund.ChargeCard;
+        NotCollectedRefund = NotCollectedChoices.Contains(OnlineNoShowRefund.Full)
+            ? OnlineNoShowRefund.Full
+            : OnlineNoShowRefund.None;
         PartialRefundAmount = null;
         NotCollectedNote = string.Empty;
         ActionError = null;
@@ -1050,7 +1050,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     {
         EditTarget = order;
         // Once the order has left Placed, its lines count as in the kitchen and lock by status.
-        EditLines = order.Lines.Select(l => new EditLine(l, inKitchen: order.OrderStatus != OrderStatus.Placed)).ToList();
+        EditLines = order.Lines.Select(l => new EditLine(l, inKitchen: order.OrderStatus != OrderStatus.Created)).ToList();
 
         foreach (EditLine line in EditLines)
             line.PropertyChanged += (_, _) => NotifyEdit();
@@ -1353,11 +1353,11 @@ public partial class OnlineOrdersViewModel : ObservableObject
             // The legs were worked out for exactly these stops, in this order: a road that
             // does not line up segment for segment with them keeps no legs — the schedule
             // falls back to its own minutes.
-            if (road.Status == CourierRouteStatus.Ok && road.Legs.Count != ordered.Count)
+            if (road.Status == CourierRouteStatus.Found && road.Legs.Count != ordered.Count)
                 road = road with { Legs = [] };
 
             _road = road;
-            failed = road.Status != CourierRouteStatus.Ok;
+            failed = road.Status != CourierRouteStatus.Found;
         }
         catch (Exception)
         {
@@ -1498,7 +1498,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
 
     /// <summary>The road from the start to the pinned point, while it still matches them.</summary>
     public IReadOnlyList<GeoPoint>? LocationRoad =>
-        _locationRoad is { Status: CourierRouteStatus.Ok, Path: var path } && _locationRoadKey == LocationRoadKey() ? path : null;
+        _locationRoad is { Status: CourierRouteStatus.Found, Path: var path } && _locationRoadKey == LocationRoadKey() ? path : null;
 
     private string? LocationRoadKey()
     {
@@ -1546,7 +1546,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
 
         _locationRoad = road;
         _locationRoadKey = key;
-        LocationRoadUnavailable = road.Status != CourierRouteStatus.Ok;
+        LocationRoadUnavailable = road.Status != CourierRouteStatus.Found;
 
         OnPropertyChanged(nameof(LocationRoad));
     }
@@ -1660,7 +1660,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     }
 
     public static IReadOnlyList<CourierTravelMode> TravelModes { get; } =
-        [CourierTravelMode.Car, CourierTravelMode.Bicycle];
+        [CourierTravelMode.Car, CourierTravelMode.Bike];
 
     public CourierTravelMode TravelMode => _modules.CourierTravelMode;
 
@@ -1689,7 +1689,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     /// <summary>
     /// A road is used only while it was fetched for the current stops and mode.
     /// </summary>
-    private CourierRouteDto? CurrentRoad => _road is { Status: CourierRouteStatus.Ok } road
+    private CourierRouteDto? CurrentRoad => _road is { Status: CourierRouteStatus.Found } road
         && _roadStopsKey == StopsKey() ? road : null;
 
     public IReadOnlyList<GeoPoint>? RoadPath => CurrentRoad?.Path;
@@ -1697,7 +1697,7 @@ public partial class OnlineOrdersViewModel : ObservableObject
     /// <summary>The stops exist but the server gave no road for them — say so, rather than
     /// pretending the straight line is a drive.</summary>
     public bool IsRoadUnavailable =>
-        _road is { Status: not CourierRouteStatus.Ok } && _roadStopsKey == StopsKey() && !IsLoadingRoad;
+        _road is { Status: not CourierRouteStatus.Found } && _roadStopsKey == StopsKey() && !IsLoadingRoad;
 
     [ObservableProperty] private GeoPoint? _courierPosition;
     [ObservableProperty] private double? _courierHeading;

@@ -47,7 +47,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
     /// </remarks>
     private (long Minute, PublicOnlineOrderingConfigDto Config, OnlineOrderWindow Window)? _windowCache;
     [ObservableProperty] private OnlineFulfillment _fulfillment = OnlineFulfillment.Pickup;
-    [ObservableProperty] private OnlinePaymentChoice _payment = OnlinePaymentChoice.CashOnPickup;
+    [ObservableProperty] private OnlinePaymentChoice _payment = OnlinePaymentChoice.Cash;
     [ObservableProperty] private string _name = string.Empty;
     [ObservableProperty] private string _phone = string.Empty;
     [ObservableProperty] private string _email = string.Empty;
@@ -99,10 +99,10 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
 
     /// <summary>Whether the service refused the order because of the address.</summary>
     public static bool IsAddressRefusal(ErrorCode code)
-        => code is ErrorCode.Validation
-               or ErrorCode.OnlineDeliveryNotServed
-               or ErrorCode.OnlineAddressNotFound
-               or ErrorCode.OnlineAddressNotPrecise;
+        => code is ErrorCode.ValidationError
+               or ErrorCode.OnlineOrderOutsideDeliveryArea
+               or ErrorCode.OnlineOrderAddressNotFound
+               or ErrorCode.OnlineOrderAddressNotPrecise;
 
     /// <remarks>
     /// Keyed on the clock's minute and the arguments it was worked out from, not on the
@@ -299,8 +299,8 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
                 {
                     DeliveryCheckStatus.OutsideArea => CheckoutProblem.OutsideDeliveryArea,
                     DeliveryCheckStatus.AddressNotFound => CheckoutProblem.AddressNotFound,
-                    DeliveryCheckStatus.AddressNotPrecise => CheckoutProblem.AddressNotPrecise,
-                    DeliveryCheckStatus.Unknown => CheckoutProblem.AddressCheckUnavailable,
+                    DeliveryCheckStatus.NotPrecise => CheckoutProblem.AddressNotPrecise,
+                    DeliveryCheckStatus.Unavailable => CheckoutProblem.AddressCheckUnavailable,
                     // Found, or no answer for these words yet.
                     _ => (CheckoutProblem?)null,
                 };
@@ -381,7 +381,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
     public Task<ApiResult<PlaceOnlineOrderResponse>> PlaceAsync(
         string slug, IEnumerable<IOnlineBasketLine> basket, decimal subtotal, bool embedded, string? embedHost, string? language)
         => PlaceAsync(slug, [.. basket.Select(b => new OnlineOrderLineRequest(b.OfferItemId, b.VariantId, b.Quantity, [.. b.ModifierIds]))],
-            subtotal, embedded ? OnlineOrderOrigin.PublicPageEmbedded : OnlineOrderOrigin.PublicPage, embedHost, language);
+            subtotal, embedded ? OnlineOrderOrigin.Embedded : OnlineOrderOrigin.Direct, embedHost, language);
 
     public async Task<ApiResult<PlaceOnlineOrderResponse>> PlaceAsync(
         string slug, IReadOnlyList<OnlineOrderLineRequest> lines, decimal subtotal,
@@ -450,7 +450,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
             PlaceErrorCode = result.ErrorCode;
             PlaceError = result.ErrorMessage ?? string.Empty;
 
-            if (result.ErrorCode == ErrorCode.OnlineSlotFull)
+            if (result.ErrorCode == ErrorCode.OnlineOrderSlotFull)
             {
                 SlotFullNotice = true;
                 PlaceError = null;
@@ -465,18 +465,18 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
                 Step = CheckoutStep.When;
                 await RefreshSlotsWithLinesAsync(slug, lines);
             }
-            else if (result.ErrorCode is ErrorCode.OnlineCouponUnknown or ErrorCode.OnlineCouponNotValid)
+            else if (result.ErrorCode is ErrorCode.OnlineCouponInvalid or ErrorCode.OnlineCouponNotApplicable)
             {
                 // The coupon went bad between the quote and the place. The guest
                 // learns about it on the basket, and can order without one or use another.
-                CouponProblem = result.ErrorCode == ErrorCode.OnlineCouponUnknown
-                    ? OnlineCouponProblem.Unknown : OnlineCouponProblem.NotValid;
+                CouponProblem = result.ErrorCode == ErrorCode.OnlineCouponInvalid
+                    ? OnlineCouponProblem.NotFound : OnlineCouponProblem.NotApplicable;
                 AppliedCoupon = null;
                 Quote = null;
                 Step = CheckoutStep.Basket;
             }
-            else if (result.ErrorCode is ErrorCode.OnlineLoyaltyCardUnknown or ErrorCode.OnlineLoyaltyNoBalance
-                                       or ErrorCode.OnlineLoyaltyNotRequested)
+            else if (result.ErrorCode is ErrorCode.OnlineLoyaltyTokenExpired or ErrorCode.OnlineLoyaltyPhoneChanged
+                                       or ErrorCode.OnlineLoyaltyUnavailable)
             {
                 // The card went bad between the quote and the place; the guest links it
                 // again or orders without it.
@@ -809,7 +809,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
 
     /// <summary>The service's answer for a found address, when it says where the address is.</summary>
     public DeliveryCheckDto? FoundAddress
-        => CurrentAddressCheck is { Status: DeliveryCheckStatus.Found } d && (!string.IsNullOrWhiteSpace(d.PostalCode) || !string.IsNullOrWhiteSpace(d.City))
+        => CurrentAddressCheck is { Status: DeliveryCheckStatus.InZone } d && (!string.IsNullOrWhiteSpace(d.PostalCode) || !string.IsNullOrWhiteSpace(d.City))
             ? d
             : null;
 
@@ -1275,7 +1275,7 @@ public partial class PublicOnlineCheckoutViewModel(PublicOnlineOrderService api,
             new OnlineCustomerDto(Name.Trim(), Phone.Trim(), Blank(Email)),
             address,
             null,
-            null, lines, AcceptedTerms, OnlineOrderOrigin.PublicPage, null, null,
+            null, lines, AcceptedTerms, OnlineOrderOrigin.Direct, null, null,
             null,
             null,
             coupon,

@@ -54,7 +54,7 @@ public partial class PublicOnlineOrderStatusViewModel : ObservableObject
 
     /// <summary>
     /// Why <see cref="Error"/> is what it is — the page tells an expired link
-    /// (<see cref="ErrorCode.AccessDenied"/>) from a dead one
+    /// (<see cref="ErrorCode.Forbidden"/>) from a dead one
     /// (<see cref="ErrorCode.NotFound"/>), which the message alone cannot carry.
     /// </summary>
     public ErrorCode ErrorCode { get; private set; }
@@ -89,12 +89,12 @@ public partial class PublicOnlineOrderStatusViewModel : ObservableObject
         get
         {
             var state = Status?.State;
-            // Placed counts as final here, so a guest page polling a Placed order stops and offers
+            // NotCollected counts as final here, so a guest page polling a NotCollected order stops and offers
             // reorder.
-            return state is OnlineOrderState.Placed
-                or OnlineOrderState.Done
-                or OnlineOrderState.Cancelled
-                or OnlineOrderState.PaymentDisputed;
+            return state is OnlineOrderState.NotCollected
+                or OnlineOrderState.Completed
+                or OnlineOrderState.Expired
+                or OnlineOrderState.Rejected;
         }
     }
 
@@ -107,7 +107,7 @@ public partial class PublicOnlineOrderStatusViewModel : ObservableObject
         get
         {
             var state = Status?.State;
-            return state is OnlineOrderState.Cancelled or OnlineOrderState.PaymentDisputed;
+            return state is OnlineOrderState.Expired or OnlineOrderState.Rejected;
         }
     }
 
@@ -220,23 +220,23 @@ public partial class PublicOnlineOrderStatusViewModel : ObservableObject
             if (status is null) return Array.Empty<(StatusStep, bool)>();
 
             var steps = new List<StatusStep>();
-            if (status.Payment == OnlinePaymentChoice.PayNow) steps.Add(StatusStep.Paid);
+            if (status.Payment == OnlinePaymentChoice.Online) steps.Add(StatusStep.Paid);
             // Received is always present, so PaymentReceived always finds its index; for a PayNow
             // order it also marks Paid done.
             steps.AddRange([StatusStep.Received, StatusStep.Accepted, StatusStep.Ready]);
-            if (status.Fulfillment == OnlineFulfillment.Courier) steps.Add(StatusStep.OnTheWay);
+            if (status.Fulfillment == OnlineFulfillment.Delivery) steps.Add(StatusStep.OnTheWay);
             steps.Add(StatusStep.Done);
 
             // Progression rather than equality: every step up to the one reached
             // counts as done.
             int reached = status.State switch
             {
-                OnlineOrderState.New => -1,
-                OnlineOrderState.PaymentReceived => steps.IndexOf(StatusStep.Received),
+                OnlineOrderState.AwaitingPayment => -1,
+                OnlineOrderState.AwaitingAcceptance => steps.IndexOf(StatusStep.Received),
                 OnlineOrderState.Accepted => steps.IndexOf(StatusStep.Accepted),
                 OnlineOrderState.Ready => steps.IndexOf(StatusStep.Ready),
-                OnlineOrderState.OnTheWay => steps.IndexOf(StatusStep.OnTheWay),
-                OnlineOrderState.Done => steps.Count - 1,
+                OnlineOrderState.OutForDelivery => steps.IndexOf(StatusStep.OnTheWay),
+                OnlineOrderState.Completed => steps.Count - 1,
                 _ => -1
             };
             // IndexOf returns -1 when OnTheWay is absent, e.g. a pickup order, which leaves every

@@ -84,7 +84,7 @@ public partial class OrderEntryViewModel : ObservableObject
             dek._previewOrder = order;
             // Main lines come before modifier lines and voided lines sink to the bottom; OrderBy
             // is stable, so the server order holds within each group.
-            dek.PreviewItems = new ObservableCollection<PreviewItemRow>(order.Items.OrderBy(i => i.IsModifierLine ? 1 : 0).ThenBy(i => i.Status == OrderItemStatus.Void ? 1 : 0)
+            dek.PreviewItems = new ObservableCollection<PreviewItemRow>(order.Items.OrderBy(i => i.IsModifierLine ? 1 : 0).ThenBy(i => i.Status == OrderItemStatus.Cancelled ? 1 : 0)
                 .Select(i => new PreviewItemRow(dek, i.Id, i.Name, i.Notes, i.TotalPrice, i.Quantity, i.Status)));
         }
 

@@ -46,7 +46,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
         // Only the KitchenLan flag is tested, so a thermal result that printed other documents
         // still lets the agent run.
-        if (!printed.HasFlag(LocallyPrintedDocuments.KitchenLan))
+        if (!printed.HasFlag(LocallyPrintedDocuments.KitchenOrder))
         {
             var agent = _venueAgentPrint;
             if (agent is not null && agent.IsEnabled)
@@ -70,7 +70,7 @@ public partial class OrderEntryViewModel : ObservableObject
             return CheckSubmitOutcome.Failed;
         }
 
-        return CheckSubmitOutcome.Queued(checkNumber, printed.HasFlag(LocallyPrintedDocuments.KitchenLan));
+        return CheckSubmitOutcome.Queued(checkNumber, printed.HasFlag(LocallyPrintedDocuments.KitchenOrder));
     }
 
     private enum ReleaseOutcome

@@ -403,7 +403,7 @@ public partial class OrderEntryViewModel : ObservableObject
     public ClientPickerViewModel ClientPicker => crmPicker;
 
     public bool CanAttachClient => features.IsCrmEnabled
-        && (permissions.HasPermission(Permission.ClientSearch) || permissions.HasPermission(Permission.ClientCreate));
+        && (permissions.HasPermission(Permission.ViewClients) || permissions.HasPermission(Permission.ManageClients));
 
     public OrderClientSelection? SelectedClient =>
         _tabClients.TryGetValue(_activeTabId, out var client) ? client : null;
@@ -423,7 +423,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
     public bool IsClientTypeOrder => ChosenType is { } t && OrderTypeRules.NeedsClient(t);
 
-    public bool ClientRequired => IsClientTypeOrder && features.IsCrmEnabled && permissions.HasPermission(Permission.ClientCreate);
+    public bool ClientRequired => IsClientTypeOrder && features.IsCrmEnabled && permissions.HasPermission(Permission.ManageClients);
 
     /// <summary>Can this ticket go out to the kitchen? A client-type order also
     /// needs a client and — for delivery — a delivery address outside any excluded

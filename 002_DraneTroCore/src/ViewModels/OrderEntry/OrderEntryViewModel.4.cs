@@ -560,7 +560,7 @@ public partial class OrderEntryViewModel
             // picked another table; a stale answer is dropped instead of overwriting either.
             if (_guestsTouched || _selectedTableId != id || !orders.IsSuccess) return;
 
-            OrderDto? open = orders.Data?.FirstOrDefault(o => o.Status == OrderStatus.Open);
+            OrderDto? open = orders.Data?.FirstOrDefault(o => o.Status == OrderStatus.Created);
             // Only the first open order on the table supplies the count; an open order with no
             // count shows 1.
             if (open != null) ShowGuests(open.GuestCount ?? 1, touched: false);

@@ -189,7 +189,7 @@ public partial class OrderEntryViewModel : ObservableObject
         {
             // Only an unavailable server with offline queueing on leads to queueing. Every other
             // failure is shown as an error.
-            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
+            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.NetworkUnreachable)
             {
                 CheckSubmitOutcome queued = await QueueOfflineAsync(request);
                 IsSubmitting = false;
@@ -437,7 +437,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
     /// <summary>An order nobody has touched: still pending and unpaid.</summary>
     private static bool IsUntouched(OrderDto order) =>
-        order.Status == OrderStatus.Pending && order.PaymentStatus == PaymentStatus.Pending;
+        order.Status == OrderStatus.Created && order.PaymentStatus == PaymentStatus.Pending;
 
     /// <summary>
     /// Whether a check taken under a precheck is still as it was taken: untouched, nothing printed
@@ -485,7 +485,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // Unreachable.
         if (orderResult is not { IsSuccess: true, Data: { } order })
         {
-            if (orderResult.ErrorCode == ErrorCode.ServiceUnavailable) return ReleaseOutcome.Unreachable;
+            if (orderResult.ErrorCode == ErrorCode.NetworkUnreachable) return ReleaseOutcome.Unreachable;
             ReportError(orderResult.ErrorMessage);
             return ReleaseOutcome.Failed;
         }
@@ -500,7 +500,7 @@ public partial class OrderEntryViewModel : ObservableObject
             // sent to the kitchen backed by an order.
             ApiResult<OrderDto> confirmed = await _betalApi.SubmitAsync(orderId, printed);
             if (confirmed.IsSuccess) return ReleaseOutcome.OpenCheck;
-            if (confirmed.ErrorCode == ErrorCode.ServiceUnavailable) return ReleaseOutcome.Unreachable;
+            if (confirmed.ErrorCode == ErrorCode.NetworkUnreachable) return ReleaseOutcome.Unreachable;
             ReportError(confirmed.ErrorMessage);
             return ReleaseOutcome.Failed;
         }
@@ -508,7 +508,7 @@ public partial class OrderEntryViewModel : ObservableObject
         ApiResult<bool> cancel = await _betalApi.DeleteAsync(orderId);
         // A delete that finds the order already gone counts as deleted.
         if (cancel.IsSuccess || IsNotFound(cancel.ErrorCode)) return ReleaseOutcome.Deleted;
-        if (cancel.ErrorCode == ErrorCode.ServiceUnavailable) return ReleaseOutcome.Unreachable;
+        if (cancel.ErrorCode == ErrorCode.NetworkUnreachable) return ReleaseOutcome.Unreachable;
         ReportError(cancel.ErrorMessage);
         return ReleaseOutcome.Failed;
 
@@ -588,7 +588,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // A spent budget sends no request at all and answers as unavailable at once.
         if (limit <= TimeSpan.Zero)
         {
-            return ApiResult<OrderDto>.Failure(ErrorCode.ServiceUnavailable, string.Empty);
+            return ApiResult<OrderDto>.Failure(ErrorCode.NetworkUnreachable, string.Empty);
         }
 
         Task<ApiResult<OrderDto>> attempt = _betalApi.CreateAsync(request);
@@ -602,7 +602,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // The call outliving the answer that is used must not become an unobserved fault
         // should it ever fail on its own afterwards.
         _ = attempt.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
-        return ApiResult<OrderDto>.Failure(ErrorCode.ServiceUnavailable, string.Empty);
+        return ApiResult<OrderDto>.Failure(ErrorCode.NetworkUnreachable, string.Empty);
     }
 
     /// <summary>
@@ -622,7 +622,7 @@ public partial class OrderEntryViewModel : ObservableObject
             : await CreateWithinBudgetAsync(request);
         if (!created.IsSuccess || created.Data is null)
         {
-            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
+            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.NetworkUnreachable)
             {
                 return await QueueOfflineAsync(request);
             }

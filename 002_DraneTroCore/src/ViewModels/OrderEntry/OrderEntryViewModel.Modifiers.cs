@@ -217,7 +217,7 @@ public sealed partial class OrderEntryViewModel
     /// </summary>
     private static ModifierDto RecordedModifier(DraneTro.Core.Ordering.IOrderLineModifier m) =>
         new(m.ModifierId, Guid.Empty, null, m.Name, m.PriceAdjustment, null, null,
-            ModifierType.Add, false, m.IsPercent, false,
+            ModifierType.Addition, false, m.IsPercent, false,
             0, null, null, Array.Empty<Guid>(), Array.Empty<AllergenDto>(),
             m.ExcludeFromKitchen, false, true, null);
 

@@ -220,7 +220,7 @@ public partial class OrderEntryViewModel
         try
         {
             SubmitError = null;
-            var result = await OrdersApi.SetItemStatusAsync(order.Id, itemId, OrderItemStatus.Delivered);
+            var result = await OrdersApi.SetItemStatusAsync(order.Id, itemId, OrderItemStatus.Completed);
             if (result.IsSuccess)
             {
                 await RefreshPreviewOrderAsync(order.Id, preview);
@@ -248,7 +248,7 @@ public partial class OrderEntryViewModel
             // item has a station. Any other state leaves the order open.
             if (result is { IsSuccess: true, Data: { } order }
                 && order.PaymentStatus == PaymentStatus.Paid
-                && order.Status == OrderStatus.Served
+                && order.Status == OrderStatus.Ready
                 && order.Items.All(i => string.IsNullOrWhiteSpace(i.Station)))
             {
                 await OrdersApi.CompleteAsync(order.Id);

@@ -111,14 +111,14 @@ public sealed class PublicMenuViewModel
     public Task<ApiResult<PublicQrOrderStatusDto>> LoadQrOrderStatusAsync(string slug, string token)
         => _menu.GetQrOrderStatusAsync(slug, token);
 
-    public static bool IsWaitingForAgeCheck(AgeCheckState state) => state == AgeCheckState.WaitingForStaff;
+    public static bool IsWaitingForAgeCheck(AgeCheckState state) => state == AgeCheckState.Pending;
 
     /// <summary>Customer-visible label per decision; none before one is needed.</summary>
     public static string? AgeCheckTextKey(AgeCheckState state) => state switch
     {
-        AgeCheckState.WaitingForStaff => "publicMenu.ageCheck.pending",
+        AgeCheckState.Pending => "publicMenu.ageCheck.pending",
         AgeCheckState.Approved => "publicMenu.ageCheck.approved",
-        AgeCheckState.SentBackForEditing => "publicMenu.ageCheck.removed",
+        AgeCheckState.AdultItemsRemoved => "publicMenu.ageCheck.removed",
         AgeCheckState.Rejected => "publicMenu.ageCheck.rejected",
         _ => null
     };

@@ -28,7 +28,7 @@ public partial class TableLinksViewModel(TmsService tms, IProfileService profile
     public bool HasTables => Rooms.Any(r => r.Tables.Count > 0);
     public int TableCount => Rooms.Sum(r => r.Tables.Count);
 
-    public bool CanManage => profile.HasPermission(Permission.OperationsMenu);
+    public bool CanManage => profile.HasPermission(Permission.ManageQrMenu);
 
     public string Slug => profile.OrganizationSlug;
 

@@ -61,13 +61,13 @@ public partial class AlcoholReportViewModel : ObservableObject
     }
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _profile.HasPermission(Permission.ViewAlcoholReports);
+    public bool CanView => _profile.HasPermission(Permission.ViewReports);
 
-    public bool CanExport => _profile.HasPermission(Permission.ExportAlcoholReports);
+    public bool CanExport => _profile.HasPermission(Permission.ExportReports);
 
-    public bool CanRecount => _profile.HasPermission(Permission.RecordSales);
+    public bool CanRecount => _profile.HasPermission(Permission.EditOrder);
 
-    public bool CanEditDeclaration => _profile.HasPermission(Permission.SubmitAlcoholDeclaration);
+    public bool CanEditDeclaration => _profile.HasPermission(Permission.ManageOrganization);
 
     /// <summary>True when both the alcohol categories and the reports modules are on.</summary>
     public bool IsAvailable => _modules.IsAlcoholCategoriesEnabled && _modules.IsReportsEnabled;
@@ -182,7 +182,7 @@ public partial class AlcoholReportViewModel : ObservableObject
     /// <summary>True when the loaded period came without a time zone.</summary>
     public bool IsBrowserWindow => Report?.Period is { TimeZone: null };
 
-    public bool CanFileDeclaration => _profile.HasPermission(Permission.SubmitAlcoholDeclaration);
+    public bool CanFileDeclaration => _profile.HasPermission(Permission.ManageOrganization);
 
     /// <summary>
     /// The blocks of the stored declaration while it is prepared, none once it has moved on,
@@ -194,7 +194,7 @@ public partial class AlcoholReportViewModel : ObservableObject
         {
             if (Stored is { } stored)
             {
-                return stored.Status == AlcoholDeclarationStatus.Prepared
+                return stored.Status == AlcoholDeclarationStatus.Draft
                     ? stored.Blocks // a block belongs to the prepared state
                     : [];
             }
@@ -205,36 +205,36 @@ public partial class AlcoholReportViewModel : ObservableObject
     public bool CanPrepareDeclaration => CanExport && IsFeeApplicable && Stored is null && !IsDeclarationBusy;
 
     public bool CanRecalculateDeclaration =>
-        CanExport && Stored is { Status: AlcoholDeclarationStatus.Prepared } && !IsDeclarationBusy;
+        CanExport && Stored is { Status: AlcoholDeclarationStatus.Draft } && !IsDeclarationBusy;
 
     /// <summary>Enabled for a prepared declaration with nothing left to resolve.</summary>
     public bool CanFinalizeDeclaration =>
         CanExport
-        && Stored is { Status: AlcoholDeclarationStatus.Prepared, Blocks.Count: 0 }
+        && Stored is { Status: AlcoholDeclarationStatus.Draft, Blocks.Count: 0 }
         && !IsDeclarationBusy;
 
     public bool CanReopenDeclaration =>
-        CanExport && Stored is { Status: AlcoholDeclarationStatus.Finalized } && !IsDeclarationBusy;
+        CanExport && Stored is { Status: AlcoholDeclarationStatus.Final } && !IsDeclarationBusy;
 
     /// <summary>Filing a finalized declaration takes the filing permission rather than the export one.</summary>
     public bool CanSubmitFiling =>
-        CanFileDeclaration && Stored is { Status: AlcoholDeclarationStatus.Finalized } && !IsDeclarationBusy;
+        CanFileDeclaration && Stored is { Status: AlcoholDeclarationStatus.Final } && !IsDeclarationBusy;
 
     public bool CanReconcileDeclaration =>
-        CanExport && Stored is { Status: AlcoholDeclarationStatus.Submitted } && !IsDeclarationBusy;
+        CanExport && Stored is { Status: AlcoholDeclarationStatus.Filed } && !IsDeclarationBusy;
 
     /// <summary>Whether the prepared declaration is still blocked by what the given acknowledgement covers.</summary>
     public bool NeedsReview(AlcoholAcknowledgementKind kind)
     {
         // Once the declaration is finalized or filed, nothing needs review, whatever blocks it
         // still lists.
-        if (Stored is not { Status: AlcoholDeclarationStatus.Prepared } d) return false;
+        if (Stored is not { Status: AlcoholDeclarationStatus.Draft } d) return false;
         var block = kind switch
         {
-            AlcoholAcknowledgementKind.Uncategorised => AlcoholDeclarationBlock.UncategorisedItems,
-            AlcoholAcknowledgementKind.NonSpirits => AlcoholDeclarationBlock.NonSpiritsCategory,
-            AlcoholAcknowledgementKind.MissingPermits => AlcoholDeclarationBlock.MissingPermits,
-            _ => AlcoholDeclarationBlock.TimeZoneUnconfirmed,
+            AlcoholAcknowledgementKind.UnmarkedLines => AlcoholDeclarationBlock.UnmarkedNotReviewed,
+            AlcoholAcknowledgementKind.RefundAnomalies => AlcoholDeclarationBlock.RefundsNotReviewed,
+            AlcoholAcknowledgementKind.SinglePointOfSale => AlcoholDeclarationBlock.PointOfSaleNotAttested,
+            _ => AlcoholDeclarationBlock.ReturnPolicyNotConfirmed,
         };
         return d.Blocks.Contains(block);
     }
@@ -245,13 +245,13 @@ public partial class AlcoholReportViewModel : ObservableObject
         ?? [];
 
     public bool CanDownloadDeclaration => CanExport && !IsDeclarationBusy
-        && Stored is { Status: AlcoholDeclarationStatus.Prepared, Blocks.Count: 0 } or { Status: not AlcoholDeclarationStatus.Prepared };
+        && Stored is { Status: AlcoholDeclarationStatus.Draft, Blocks.Count: 0 } or { Status: not AlcoholDeclarationStatus.Draft };
 
     public Task<bool> PrepareDeclarationAsync() => CanPrepareDeclaration && _loadedPeriod is { } period
         ? RunDeclarationAsync(() => _reports.OpenAlcoholDeclarationAsync(period.Item1.Year))
         : Task.FromResult(false);
 
-    public bool CanPrepareCorrection => CanExport && Stored is { Status: AlcoholDeclarationStatus.Submitted } && !IsDeclarationBusy;
+    public bool CanPrepareCorrection => CanExport && Stored is { Status: AlcoholDeclarationStatus.Filed } && !IsDeclarationBusy;
 
     public Task<bool> PrepareCorrectionAsync()
     {
@@ -365,7 +365,7 @@ public partial class AlcoholReportViewModel : ObservableObject
         // One declaration per calendar year; a version still open comes before a submitted one.
         var current = all
             .Where(d => d.SalesYear == period.Item1.Year && d.Status != AlcoholDeclarationStatus.Superseded)
-            .OrderBy(d => d.Status == AlcoholDeclarationStatus.Submitted ? 1 : 0)
+            .OrderBy(d => d.Status == AlcoholDeclarationStatus.Filed ? 1 : 0)
             .FirstOrDefault();
 
         // The list entry is fetched again in full, because the blocks and status shown come from

@@ -80,8 +80,8 @@ public partial class InventoryReportViewModel : ObservableObject
 
     public int AdultAge => _modules.AdultAge;
 
-    public bool CanView => _profile.HasPermission(Permission.ViewInventoryReports)
-                           || _profile.HasPermission(Permission.ManageInventory);
+    public bool CanView => _profile.HasPermission(Permission.ViewReports)
+                           || _profile.HasPermission(Permission.ManageProducts);
 
     public bool IsAvailable => _modules.IsInventoryEnabled;
 

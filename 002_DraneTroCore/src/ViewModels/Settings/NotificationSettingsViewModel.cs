@@ -59,8 +59,8 @@ public partial class NotificationSettingsViewModel : ObservableObject
 
     /// <summary>The read grant alone shows the grid read-only and hides the Save
     /// control.</summary>
-    public bool CanView => _profile.HasPermission(Permission.Settings_Notification_ReadAll) || CanEdit;
-    public bool CanEdit => _profile.HasPermission(Permission.Settings_Notification_WriteAll);
+    public bool CanView => _profile.HasPermission(Permission.ViewSettings) || CanEdit;
+    public bool CanEdit => _profile.HasPermission(Permission.EditSettings);
 
     /// <summary>The grouped grid, keyed by <see cref="NotificationCategory"/> in enum
     /// order, categories whose feature is off dropped. Built on demand.</summary>
@@ -76,8 +76,8 @@ public partial class NotificationSettingsViewModel : ObservableObject
     public bool IsCategoryVisible(NotificationCategory category) => category switch
     {
         NotificationCategory.Delivery        => _modules.IsDeliveryEnabled,
-        NotificationCategory.OnlineOrdering  => _modules.IsOnlineOrderingEnabled,
-        NotificationCategory.Legal           => _modules.IsInvoicingEnabled && _modules.UsesKsef,
+        NotificationCategory.OnlineOrders  => _modules.IsOnlineOrderingEnabled,
+        NotificationCategory.Invoicing           => _modules.IsInvoicingEnabled && _modules.UsesKsef,
         _ => true,
     };
 

@@ -70,7 +70,7 @@ public partial class OrdersConfigurationViewModel : ObservableObject, IDisposabl
         OnPropertyChanged(nameof(OrderTypes));
     }
 
-    public bool CanEdit => _profile.HasPermission(Permission.SettingsModify);
+    public bool CanEdit => _profile.HasPermission(Permission.EditSettings);
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
 
@@ -464,8 +464,8 @@ public partial class OrdersConfigurationViewModel : ObservableObject, IDisposabl
     private static readonly (PaymentMethod Method, string Key)[] PaymentMethodItems =
     {
         (PaymentMethod.Cash, "orders.pay.cash"),
-        (PaymentMethod.Card, "orders.pay.card"),
-        (PaymentMethod.Online, "orders.pay.online"),
+        (PaymentMethod.CreditCard, "orders.pay.card"),
+        (PaymentMethod.MobilePayment, "orders.pay.online"),
         (PaymentMethod.Deferred, "orders.pay.deferred"),
         (PaymentMethod.Voucher, "orders.pay.voucher")
     };
@@ -969,7 +969,7 @@ public partial class OrdersConfigurationViewModel : ObservableObject, IDisposabl
         get
         {
             // PreAuth is the value shown until the print settings load.
-            var form = _printSettings?.MarketplacePaymentForm ?? MarketplaceFiscalPaymentForm.PreAuth;
+            var form = _printSettings?.MarketplacePaymentForm ?? MarketplaceFiscalPaymentForm.Card;
             return MarketplaceFormOptions.FirstOrDefault(o => o.Value == form);
         }
         set
@@ -1051,7 +1051,7 @@ public partial class OrdersConfigurationViewModel : ObservableObject, IDisposabl
             var status = await _printerApi.GetJobByIdAsync(jobId);
             if (status.IsSuccess && status.Data is not null)
             {
-                if (status.Data.Status == PrintJobStatus.Printed) return null;
+                if (status.Data.Status == PrintJobStatus.Completed) return null;
                 if (status.Data.Status == PrintJobStatus.Failed)
                     return status.Data.ErrorMessage ?? _l["fiscalday.settings.failed"];
             }

@@ -186,7 +186,7 @@ public class AuthenticationService : IAuthenticationService
         // The caller has already spent part (or all) of its budget on detection, so
         // the server is asked only for what is left — and not at all if nothing is.
         if (serverBudget is { } budget && budget <= TimeSpan.Zero)
-            return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkError);
+            return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable);
 
         var request = new DraneTro.Contracts.Identity.PinLoginRequest(
             OrganizationSlug: slug,
@@ -206,7 +206,7 @@ public class AuthenticationService : IAuthenticationService
                 // network — since the PIN was never checked. Not a wrong PIN, not
                 // unauthorized: neither would be true.
                 call.Forget();
-                return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkError);
+                return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable);
             }
         }
 
@@ -529,7 +529,7 @@ public class AuthenticationService : IAuthenticationService
 
     private static bool IsTransient(DraneTro.Contracts.Common.ErrorCode code) =>
         code == DraneTro.Contracts.Common.ErrorCode.DatabaseError ||
-        code is DraneTro.Contracts.Common.ErrorCode.NetworkError
+        code is DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable
                 or DraneTro.Contracts.Common.ErrorCode.Timeout
                 // An agent that drops out usually comes back on a retry.
                 or DraneTro.Contracts.Common.ErrorCode.AgentUnavailable;

@@ -107,7 +107,7 @@ private async Task RefreshAsync()
                 }
 
                 // A device mismatch keeps the current session instead of signing out.
-                if (result.ErrorCode == ErrorCode.REFRESH_TOKEN_DEVICE_MISMATCH)
+                if (result.ErrorCode == ErrorCode.RefreshTokenDeviceMismatch)
                 {
                     KeepSession();
                     return;

@@ -145,9 +145,9 @@ public sealed class NotificationSession : INotificationSession
     {
         var p = DeviceInfo.Current.Platform;
         if (p == DevicePlatform.Android) return ContractsPlatform.Android;
-        if (p == DevicePlatform.iOS) return ContractsPlatform.Ios;
+        if (p == DevicePlatform.iOS) return ContractsPlatform.iOS;
         if (p == DevicePlatform.WinUI) return ContractsPlatform.Windows;
-        if (p == DevicePlatform.macOS) return ContractsPlatform.MacCatalyst;
+        if (p == DevicePlatform.macOS) return ContractsPlatform.Mac;
         // Any platform not listed is reported as Android.
         return ContractsPlatform.Android;
     }

@@ -367,7 +367,7 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     // ---- Menu visibility, mirroring each section's own permission gate so a
     // tile only appears where it would otherwise deny / show an empty state.
 
-    public bool CanCreateOrder => profileService.HasPermission(DraneTro.Contracts.Common.Permission.OrderCreate);
+    public bool CanCreateOrder => profileService.HasPermission(DraneTro.Contracts.Common.Permission.CreateOrder);
     public bool CanViewOrders => profileService.HasPermission(DraneTro.Contracts.Common.Permission.OrderView);
 
     public bool CanSeeKds =>

@@ -18,9 +18,9 @@ public static class PaymentMethods
         => method switch
         {
             PaymentMethod.Cash => loc["orders.pay.cash"],
-            PaymentMethod.Card => loc["orders.pay.card"],
-            PaymentMethod.Debit => loc["orders.pay.debit"],
-            PaymentMethod.Online => loc["orders.pay.online"],
+            PaymentMethod.CreditCard => loc["orders.pay.card"],
+            PaymentMethod.DebitCard => loc["orders.pay.debit"],
+            PaymentMethod.MobilePayment => loc["orders.pay.online"],
             PaymentMethod.Deferred => loc["orders.pay.deferred"],
             PaymentMethod.Voucher => loc["orders.pay.voucher"],
             PaymentMethod.CashOnDelivery => loc["orders.pay.cashOnDelivery"],
@@ -35,8 +35,8 @@ public static class PaymentMethods
         => method switch
         {
             PaymentMethod.Cash or PaymentMethod.CashOnDelivery => Icons.Cash,
-            PaymentMethod.Card or PaymentMethod.Debit or PaymentMethod.CardOnDelivery => Icons.CreditCard,
-            PaymentMethod.Online or PaymentMethod.OnlinePayment => Icons.Smartphone,
+            PaymentMethod.CreditCard or PaymentMethod.DebitCard or PaymentMethod.CardOnDelivery => Icons.CreditCard,
+            PaymentMethod.MobilePayment or PaymentMethod.OnlinePayment => Icons.Smartphone,
             PaymentMethod.Deferred => Icons.Clock,
             _ => Icons.Tag,
         };

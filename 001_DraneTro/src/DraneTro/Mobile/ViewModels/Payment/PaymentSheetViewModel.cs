@@ -121,7 +121,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     private readonly Dictionary<PaymentMethod, PaymentMethodOption> _methodTiles = [];
 
     /// <summary>Cash and Wash — the methods that always get a tile beside the keypad.</summary>
-    private static readonly PaymentMethod[] SideMethods = [PaymentMethod.Cash, PaymentMethod.Wash];
+    private static readonly PaymentMethod[] SideMethods = [PaymentMethod.Cash, PaymentMethod.CreditCard];
 
     /// <summary>The left-side column: Cash, Wash and Precheck.</summary>
     public ObservableCollection<PaymentMethodOption> SideTiles { get; } = [];
@@ -258,7 +258,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     /// Once a split has started, only Cash, Wash and Card remain usable.
     /// </summary>
     private bool IsDisabledForSplit(PaymentMethod m) =>
-        SplitStarted && m is not (PaymentMethod.Cash or PaymentMethod.Wash or PaymentMethod.Card);
+        SplitStarted && m is not (PaymentMethod.Cash or PaymentMethod.CreditCard);
 
     private bool SupportsNip =>
         string.Equals(Modules.CountryCode, NipCountry, StringComparison.OrdinalIgnoreCase) && Modules.IsOrderNipEnabled;
@@ -428,7 +428,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
                 Kind = method switch
                 {
                     PaymentMethod.Cash => PaymentTileKind.Cash,
-                    PaymentMethod.Wash => PaymentTileKind.Wash,
+                    PaymentMethod.CreditCard => PaymentTileKind.Wash,
                     _ => PaymentTileKind.Neutral,
                 },
             };
@@ -854,7 +854,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     private void WarnIfNoReceiptPrinter(PaymentMethod method)
     {
         if (!Countries.SupportsFiscal(Modules.CountryCode)) return;
-        if (method is not (PaymentMethod.Cash or PaymentMethod.Wash)) return;
+        if (method is not (PaymentMethod.Cash or PaymentMethod.CreditCard)) return;
 
         // This device prints fiscal receipts itself.
         if (DependencyResolver.GetService<ILocalPrintService>().HandlesFiscalReceipts) return;

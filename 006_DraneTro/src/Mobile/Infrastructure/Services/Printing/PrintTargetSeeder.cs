@@ -129,9 +129,9 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
         var serverTargets = snapshot.Printers
             .Where(p => p is not null
                         && p.IsActive
-                        && p.Role == PrinterRole.Receipt
-                        && p.ConnectionType == Contracts.Printer.ConnectionType.Network
-                        && p.KitchenVendor != KitchenPrinterVendor.Star)
+                        && p.Role == PrinterRole.Fiscal
+                        && p.ConnectionType == Contracts.Printer.ConnectionType.TcpIp
+                        && p.KitchenVendor != KitchenPrinterVendor.Other)
             .Where(p => !string.IsNullOrWhiteSpace(p.Host))
             .Select(p => new LocalPrinterTarget(
                 Id: p.Id.ToString(),
@@ -182,7 +182,7 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
         // Default pick: the printer the owner already chose on this device wins while it still
         // resolves — they opened Settings and picked it — then the server's own default
         // receipt printer, then whatever comes first.
-        var serverDefault = snapshot.Printers.FirstOrDefault(p => p is not null && p.IsDefault && p.Role == PrinterRole.Receipt);
+        var serverDefault = snapshot.Printers.FirstOrDefault(p => p is not null && p.IsDefault && p.Role == PrinterRole.Fiscal);
         // For example, if the device chose "abc" and that printer was removed, the default falls
         // to the server default if it survived filtering, otherwise to merged[0], otherwise to
         // null when merged is empty.

@@ -72,7 +72,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     public bool IsUnsentOrdersPage => Page == SettingsPage.UnsentOrders;
 
-    public bool CanEditPrinters => ProfileService.HasPermission(Permission.CanManagePrinters);
+    public bool CanEditPrinters => ProfileService.HasPermission(Permission.EditSettings);
 
     private void OnPageChanged() {
         OnPropertyChanged(nameof(Page));
@@ -708,9 +708,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         _isLoadingPrintingSettings = true;
         try {
             IsAutonomousPrintEnabled = settings.Enabled;
-            IsKitchenPrintEnabled = settings.EnabledDocuments.HasFlag(LocallyPrintedDocuments.KitchenTicket);
+            IsKitchenPrintEnabled = settings.EnabledDocuments.HasFlag(LocallyPrintedDocuments.KitchenOrder);
             IsPreCheckPrintEnabled = settings.EnabledDocuments.HasFlag(LocallyPrintedDocuments.PreCheck);
-            IsFiscalPrintEnabled = settings.EnabledDocuments.HasFlag(LocallyPrintedDocuments.Fiscal);
+            IsFiscalPrintEnabled = settings.EnabledDocuments.HasFlag(LocallyPrintedDocuments.FiscalReceipt);
             // With no stored fiscal printer the form keeps its current fiscal fields.
             if (settings.FiscalPrinter is { } fiscal) {
                 FiscalVendor = fiscal.Vendor;
@@ -731,9 +731,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         if (_isLoadingPrintingSettings) return;
 
         var documents = LocallyPrintedDocuments.None;
-        if (IsKitchenPrintEnabled) documents |= LocallyPrintedDocuments.KitchenTicket;
+        if (IsKitchenPrintEnabled) documents |= LocallyPrintedDocuments.KitchenOrder;
         if (IsPreCheckPrintEnabled) documents |= LocallyPrintedDocuments.PreCheck;
-        if (IsFiscalPrintEnabled) documents |= LocallyPrintedDocuments.Fiscal;
+        if (IsFiscalPrintEnabled) documents |= LocallyPrintedDocuments.FiscalReceipt;
 
         // An incomplete fiscal form saves FiscalPrinter as null, so a half-typed host or port
         // clears the stored fiscal printer.
@@ -783,7 +783,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             var result = await printer.TestConnectionAsync(new TestPrintData {
                 PrinterName = target.Vendor.ToString(),
                 Vendor = target.Vendor.ToString(),
-                ConnectionType = ConnectionType.Network.ToString(),
+                ConnectionType = ConnectionType.TcpIp.ToString(),
                 Host = target.Host,
                 Port = target.Port,
                 AgentDeviceName = DeviceIdProvider.GetDeviceId()

@@ -108,7 +108,7 @@ public partial class OpenCheckRow : ObservableObject
 
     /// <summary>Zakończ zamówienie ze statusem rejected — tylko gdy nieopłacone
     /// i ma pozycje Rejected.</summary>
-    public bool CanComplete => !IsPaid && HasRejected && Check.Status == OrderStatus.Delivered;
+    public bool CanComplete => !IsPaid && HasRejected && Check.Status == OrderStatus.Ready;
 
     /// <summary>
     /// Refund needs a paid check that has a Rejected item; an unpaid one with a Rejected item goes
@@ -118,7 +118,7 @@ public partial class OpenCheckRow : ObservableObject
 
     // Anulacja tylko zamówienia nieopłaconego; po obciążeniu zostaje Refund.
     public bool CanCancel => _active.CanCancel && !IsPaid && !IsRefundOrder && !IsAwaitingOnline && !IsQueued
-                             && Check.Status != OrderStatus.Settled && Check.Status != OrderStatus.Cancelled;
+                             && Check.Status != OrderStatus.Completed && Check.Status != OrderStatus.Cancelled;
 
     /// <summary>
     /// Anuluj tylko gdy w zamówieniu nie ma dań w preparacji (KDS) —

@@ -104,12 +104,12 @@ public partial class OrderItemRow : ObservableObject
     /// read-only checks and checks still in the queue.
     /// </summary>
     public bool CanMarkReady => Actionable &&
-                                item.Status is OrderItemStatus.Ordered or OrderItemStatus.ReadyForRelease;
+                                item.Status is OrderItemStatus.Pending or OrderItemStatus.InProgress;
 
-    public bool CanDeliver => Actionable && item.Status == OrderItemStatus.Released;
+    public bool CanDeliver => Actionable && item.Status == OrderItemStatus.Ready;
 
     /// <summary>Nur zurückgestellte Artikel können fortgesetzt werden.</summary>
-    public bool CanResume => Actionable && item.Status == OrderItemStatus.OnHold;
+    public bool CanResume => Actionable && item.Status == OrderItemStatus.Postponed;
 
     /// <summary>Nur abgelehnte Positionen können entfernt werden.</summary>
     public bool CanRemove => Actionable && item.Status == OrderItemStatus.Rejected;

@@ -479,7 +479,7 @@ public partial class WorkspaceViewModel : BaseShellViewModel, IWorkspaceViewMode
         var what = order.Type switch
         {
             OrderType.DineIn => Localization["orderType.dinein"],
-            OrderType.Takeaway => Localization["orderType.takeout"],
+            OrderType.TakeOut => Localization["orderType.takeout"],
             OrderType.Delivery => Localization["orderType.delivery"],
             OrderType.Pickup => Localization["orderType.pickup"],
             OrderType.Online => Localization["orderType.online"],

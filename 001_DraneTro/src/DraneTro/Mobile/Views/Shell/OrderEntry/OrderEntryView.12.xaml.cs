@@ -306,13 +306,13 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
             if (modal.AmountChange.CheckRecords())
             {
                 await OnCreateOrderHandlerAsync(
-                    modal.AmountChange.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.Takeout),
+                    modal.AmountChange.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.TakeOut),
                     modal.AmountChange.CreatedOrderId);
             }
             if (modal.AmountDeyna.CheckRecords())
             {
                 await OnCreateOrderHandlerAsync(
-                    modal.AmountDeyna.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.Takeout, result),
+                    modal.AmountDeyna.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.TakeOut, result),
                     modal.AmountDeyna.CreatedOrderId);
             }
 
@@ -361,13 +361,13 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
             if (modal.AmountChange.CheckRecords())
             {
                 await OnCreateOrderHandlerAsync(
-                    modal.AmountChange.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.Checkout),
+                    modal.AmountChange.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.DineIn),
                     modal.AmountChange.CreatedOrderId);
             }
             if (modal.AmountDeyna.CheckRecords())
             {
                 await OnCreateOrderHandlerAsync(
-                    modal.AmountDeyna.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.Checkout, result),
+                    modal.AmountDeyna.ToOrderCreateRequest(CurrentStation, requestedBy, OrderType.DineIn, result),
                     modal.AmountDeyna.CreatedOrderId);
             }
 
