@@ -31,8 +31,8 @@ public static class OrderLineMapper
             Modifiers: modifiers,
             VariantId: l.IsModifierLine ? null : l.VariantId,
             VariantName: l.IsModifierLine ? null : l.VariantName,
-            Note: l.IsModifierLine ? null : l.Note,
-            Status: l.IsPostponed ? OrderItemStatus.Postponed
+            Notes: l.IsModifierLine ? null : l.Note,
+            InitialStatus: l.IsPostponed ? OrderItemStatus.Postponed
                 : (l.IsModifierLine && l.ExcludeFromKitchen) ? OrderItemStatus.Completed
                 : l.IsModifierLine ? OrderItemStatus.Pending : null,
             TaxId: l.IsModifierLine ? null : l.TaxId,
@@ -42,9 +42,9 @@ public static class OrderLineMapper
             CategoryId: l.IsModifierLine ? null : l.CategoryId,
             SubcategoryId: l.IsModifierLine ? null : l.SubcategoryId,
             Attributes: l.IsModifierLine ? 0 : l.Attributes,
-            BasePrice: l.IsModifierLine && l.IsPercent ? l.BasePrice : null,
+            PercentRate: l.IsModifierLine && l.IsPercent ? l.BasePrice : null,
             Components: l.IsModifierLine ? null : l.Components,
-            Alcohol: alcohol?.For(l));
+            AlcoholCategory: alcohol?.For(l));
     }
 
     public static List<CreateOrderItemRequest> ToItemRequests(

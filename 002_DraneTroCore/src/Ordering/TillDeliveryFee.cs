@@ -91,7 +91,7 @@ public static class TillOnlineGuest
                         : null),
             courierTender ?? OnlinePaymentChoice.Cash,
             // the zone the address checked into
-            CheckedZone: checkedZone?.Status == DeliveryCheckStatus.InZone ? checkedZone.ZoneName : null);
+            DeliveryZone: checkedZone?.Status == DeliveryCheckStatus.InZone ? checkedZone.ZoneName : null);
     }
 }
 

@@ -280,10 +280,7 @@ public partial class OrdersActiveViewModel
             1,
             null,
             null,
-            ComboSlotId: null,
-            ModifierIcon: null,
-            IconRoute: null,
-            StatusOnAdd: OrderItemStatus.Ready,
+            InitialStatus: OrderItemStatus.Ready,
             TaxId: overpayTaxId);
 
         Guid? newline;

@@ -156,7 +156,7 @@ public partial class OrdersActiveViewModel
             printed = new LocalPrintOutcome(
                 LocallyPrintedDocuments.None,
                 stations.Count > 0 ? stations : [string.Empty],
-                OutcomeUncertain: false);
+                RequiresAttention: false);
             // Null means the retry queue is asked for every station.
             unprinted = null;
         }

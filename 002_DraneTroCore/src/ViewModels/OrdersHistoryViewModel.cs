@@ -373,7 +373,7 @@ public partial class OrdersHistoryViewModel : ObservableObject
                 ? _profile.CurrentUser?.Id
                 : CreatorFilterId;
         return new OrderHistoryQuery(from, to, Page, PageSize, createdBy,
-            PaymentMethods: PaymentFilter.ToList(), OrderTypes: TypeFilter.ToList());
+            PaymentMethods: PaymentFilter.ToList(), Types: TypeFilter.ToList());
     }
 
     /// <summary>

@@ -93,11 +93,11 @@ public partial class OrganizationLoginViewModel : ObservableObject
             // The null-forgiving operators assume the bound fields are non-null; they start as
             // empty strings.
             var request = new LoginRequest(
-                OrgSlug: Slug!,
-                PhoneOrUsername: Login!,
+                OrganizationSlug: Slug!,
+                Login: Login!,
                 Password: Password!,
                 Pin: null,
-                DeviceFingerprint: null);
+                StaffId: null);
 
             var result = await _authService.LoginAsync(request);
 

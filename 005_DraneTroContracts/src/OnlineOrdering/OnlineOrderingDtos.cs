@@ -37,7 +37,7 @@ public record OnlineOrderLineRequest(
     Guid? VariantId,
     [Range(1, 99)] int Quantity,
     IReadOnlyList<Guid> ModifierIds,
-    [MaxLength(200)] string? Notes);
+    [MaxLength(200)] string? Notes = null);
 
 /// <summary>Checkout contact.</summary>
 public record OnlineCustomerDto(

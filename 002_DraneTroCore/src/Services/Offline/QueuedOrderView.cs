@@ -48,7 +48,7 @@ public static class QueuedOrderView
             items, Array.Empty<ReceiptDto>(),
             ReadyByTime: request.ReadyByTime,
             DiscountCardId: request.DiscountCardId,
-            VoucherCodes: request.VoucherCodes,
+            PendingVoucherCodes: request.VoucherCodes,
             CustomerNip: request.CustomerNip,
             IsTaxInclusive: request.IsTaxInclusive,
             DeliveryAddressId: request.DeliveryAddressId,

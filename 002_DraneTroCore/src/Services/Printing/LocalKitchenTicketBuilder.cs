@@ -112,7 +112,7 @@ public static class LocalKitchenTicketBuilder
         // instead.
         return new LocalKitchenTicket(0, request.TableName, DateTime.UtcNow, createdByName, items,
             ActiveCourse: lastDishCourse > 1 ? StartingCourseOf(request) ?? dishCourses.Min() : null,
-            LocalNumber: localNumber);
+            OrderLabel: localNumber);
     }
 
     private static int? StartingCourseOf(CreateOrderRequest request)

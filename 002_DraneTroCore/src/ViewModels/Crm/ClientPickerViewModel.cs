@@ -632,7 +632,7 @@ public partial class ClientPickerViewModel(
             client.Email,
             phone,
             Blanket,
-            Notes: null,
+            Description: null,
             ClientId: client.Id));
 
         if (result.IsSuccess)

@@ -325,6 +325,8 @@ public partial class SupplierItemsViewModel(
         }
     }
 
+    public bool CanSubmitMove => CanManage && !IsSubmitting && MoveTargetId is not null;
+
     public async Task<bool> SubmitMoveAsync()
     {
         if (!CanSubmitMove || Target is null)

@@ -70,16 +70,12 @@ public static partial class BuyerAddressParser
         // Example: "Marszałkowska 10/4\n00-640 Warszawa" gives street "Marszałkowska", number
         // "10", flat "4", postal "00-640", city "Warszawa".
         return new ClientAddressRequest(
-            street: street.Groups["street"].Value,
-            streetNumber: street.Groups["house"].Value,
-            city: city,
-            province: null,
-            flatNumber: flat.Success ? flat.Value : null,
-            floorNumber: null,
-            doorNumber: null,
-            postalCode: postalCode,
-            countryCode: string.IsNullOrWhiteSpace(countryCode) ? null : countryCode,
-            countryName: null,
-            isInVatEu: true);
+            Street: street.Groups["street"].Value,
+            HouseNumber: street.Groups["house"].Value,
+            City: city,
+            Region: null,
+            Flat: flat.Success ? flat.Value : null,
+            PostalCode: postalCode,
+            CountryCode: string.IsNullOrWhiteSpace(countryCode) ? null : countryCode);
     }
 }

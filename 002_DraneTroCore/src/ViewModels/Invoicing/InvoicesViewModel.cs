@@ -94,7 +94,7 @@ public partial class InvoicesViewModel : ObservableObject
         var result = await _invoices.GetAllAsync(new SalesDocumentListFilter(
             From: AttentionOnly ? null : From,
             To: AttentionOnly ? null : To,
-            SearchQuery: string.IsNullOrWhiteSpace(SearchQuery) ? null : SearchQuery,
+            Search: string.IsNullOrWhiteSpace(SearchQuery) ? null : SearchQuery,
             Kind: Kind switch
             {
                 InvoiceKindFilter.Invoices => SalesDocumentKind.Invoice,

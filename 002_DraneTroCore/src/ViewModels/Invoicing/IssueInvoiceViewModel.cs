@@ -961,14 +961,13 @@ public partial class IssueInvoiceViewModel : ObservableObject
             FirstName: firstName,
             LastName: lastName,
             Email: EmailRules.Normalize(Email),
-            Phone: null,
             Phones: null,
             Addresses: address is null ? null : new[] { address },
-            GroupIds: null,
+            TagIds: null,
             CompanyName: IsBusiness ? name : null,
             TaxId: IsBusiness ? TaxId.Trim() : null,
             SendInvoiceCopies: SendCopyChoice,
-            Note: null);
+            Notes: null);
 
         var result = await _crm.CreateAsync(request);
         if (!result.IsSuccess || result.Data is null)

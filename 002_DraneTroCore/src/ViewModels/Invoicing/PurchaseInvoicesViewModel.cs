@@ -97,7 +97,7 @@ public partial class PurchaseInvoicesViewModel : ObservableObject
             Status: Status == default ? null : (PurchaseInvoiceStatus)Status,
             From: From,
             To: To,
-            SearchQuery: string.IsNullOrWhiteSpace(SearchQuery) ? null : SearchQuery,
+            Search: string.IsNullOrWhiteSpace(SearchQuery) ? null : SearchQuery,
             Page: Page,
             PageSize: 10));
         // Reached after the await: a load started while this one was in flight has raised the

@@ -286,14 +286,14 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
                 TaxList.Select(t => new TaxRuleRow(t.Id.ToString("N"), t.Id.ToString("N"), t.Value,
                     t.Value == 0m ? RateKind.Exempt : RateKind.Standard)).ToList());
             var request = new TaxRequest(
-                CountryCode: "PL",
-                SaleDate: SaleDate ?? DateOnly.FromDateTime(DateTime.Today),
-                CurrencyCode: "PLN",
-                Precision: 2,
-                PriceMode: PricesIncludeTax ? PriceBasis.Gross : PriceBasis.Net,
-                Channel: "OnPremise",
-                BuyerType: Buyer.IsBusiness ? "Business" : "Consumer",
-                BuyerTaxGroupValid: true,
+                Jurisdiction: "PL",
+                TaxPointDate: SaleDate ?? DateOnly.FromDateTime(DateTime.Today),
+                Currency: "PLN",
+                MinorUnits: 2,
+                Basis: PricesIncludeTax ? PriceBasis.Gross : PriceBasis.Net,
+                SupplyType: "OnPremise",
+                BuyerKind: Buyer.IsBusiness ? "Business" : "Consumer",
+                SellerVatRegistered: true,
                 Lines: [.. Lines.Select((l, i) => new TaxLine($"L{i}", null, l.TaxId!.Value.ToString("N"), l.Quantity, l.UnitPrice))],
                 Discounts: []);
             Preview = Engine.Calculate(request, ruleSet, Policy);

@@ -275,7 +275,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
             Math.Max(0m, PickupMinimumOrder),
             Math.Clamp(DefaultPrepMinutes, MinPrepMinutes, MaxPrepMinutes),
             Math.Clamp(AcceptDeadlineMinutes, MinAcceptDeadlineMinutes, MaxAcceptDeadlineMinutes),
-            TotalItemsAhead: 0,
+            ScheduleAheadDays: 0,
             AllowedEmbedDomains: EmbedDomains.ToList(),
             TermsUrl: string.IsNullOrWhiteSpace(TermsUrl) ? null : TermsUrl.Trim(),
             PrivacyUrl: string.IsNullOrWhiteSpace(PrivacyUrl) ? null : PrivacyUrl.Trim(),
@@ -287,7 +287,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
                 ? fromMinutes : 0,
             LastOrderMinutesBeforeClosing: Math.Clamp(LastOrderMinutes, 0, MaxLastOrderMinutes),
             VenueLocation: VenueLocation,
-            SmsNotify: SmsDto());
+            Sms: SmsDto());
 
     /// <summary>§17 Absatz 1: die Änderungen werden gemerkt, *Zuletzt gespeichert* ist nicht mehr wahr (§14 Absatz 2).</summary>
     private void Touch()

@@ -171,11 +171,11 @@ public partial class AlcoholReportViewModel : ObservableObject
         false,
         FeePlan,
         Declaration,
-        RequireValidity: true,
-        PeriodIsZoned: Report?.Period?.TimeZone is not null,
-        FeeApplicable: IsFeeApplicable,
-        LawCited: true,
-        ContractedRefundHandling: true));
+        ProfileKnown: true,
+        TimeZoneKnown: Report?.Period?.TimeZone is not null,
+        CalendarYear: IsFeeApplicable,
+        PointOfSaleAttested: true,
+        ReturnPolicyConfirmed: true));
 
     public IReadOnlyList<AlcoholRefundAnomalyDto> RefundAnomalies => Report?.RefundAnomalies ?? [];
 

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
-using DraneTro.Core.Services.Language;
 using DraneTro.Core.Services.Modules;
 
 namespace DraneTro.Core.ViewModels.Reports;

@@ -813,7 +813,7 @@ public partial class OrdersConfigurationViewModel : ObservableObject, IDisposabl
     private void RefreshFooterEditRows()
     {
         for (var i = 0; i < FooterEditRows.Count; i++)
-            FooterEditRows[i].SetPosition(isFirst: i == 0, isLast: i == FooterEditRows.Count - 1);
+            FooterEditRows[i].SetPosition(first: i == 0, last: i == FooterEditRows.Count - 1);
         OnPropertyChanged(nameof(HasNoFooterEditRows));
     }
 
