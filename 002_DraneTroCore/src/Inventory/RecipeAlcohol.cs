@@ -238,14 +238,3 @@ public static class RecipeAlcohol
         return mismatches.OrderBy(m => m.Name, StringComparer.CurrentCultureIgnoreCase).ToList();
     }
 }
-
-/// <summary>
-/// A dish whose alcohol category no longer agrees with its recipe.
-/// </summary>
-/// <param name="Name">The specific dish, not the product.</param>
-public sealed record DishAlcoholMismatch(
-    RecipeTargetType TargetType,
-    Guid TargetId,
-    string Name,
-    AlcoholCategory? Current,
-    AlcoholCategory Suggested);

@@ -118,10 +118,10 @@ public sealed class UserActivityService : IUserActivityService
 
         var user = _profileService.CurrentUser;
         var action = InactivityPolicy.Resolve(
-            isLoggedIn: _profileService.IsLoggedIn,
+            loggedIn: _profileService.IsLoggedIn,
             autoLockEnabled: _autoLockEnabled,
             timeoutSeconds: _timeoutSeconds,
-            secondsIdle: SecondsSinceActivity,
+            secondsInactive: SecondsSinceActivity,
             hasPin: user?.HasPin ?? false);
 
         // A non-None action fires once. The timer stays stopped until Start is called again.

@@ -58,7 +58,7 @@ public sealed class AgentPinCheck(
         if (offline is not null)
         {
             var decided = offline.Check(staffId, pin, DateTime.UtcNow);
-            if (decided.Outcome is not LanPinOutcome.AgentCouldNotCheck)
+            if (decided.Outcome is not LanPinOutcome.NoList)
                 return ToVerdict(decided.Outcome, decided.AttemptsRemaining, decided.User);
         }
 
@@ -87,7 +87,7 @@ public sealed class AgentPinCheck(
 
             // "Could not check" from the remote agent is folded into null, the same as
             // unreachable, so it never reads as a refusal.
-            return response is null || response.Outcome is LanPinOutcome.AgentCouldNotCheck ? null
+            return response is null || response.Outcome is LanPinOutcome.NoList ? null
                 : ToVerdict(response.Outcome, response.AttemptsRemaining, response.User);
         }
         // The screen has moved on (the person refused or left in the meantime);
@@ -121,13 +121,13 @@ public sealed class AgentPinCheck(
         // Checked before any storage read so a device that is its own agent never waits on the
         // LAN.
         if (checker?.VenueKey is not null && checker.HasList)
-            return new(AgentName: null, ThisTablet: true, HasList: true,
+            return new(AgentName: null, IsThisTablet: true, HasList: true,
                 checker.CanSignInNow(DateTime.UtcNow));
 
         // A local agent without its list is still worth reporting as this tablet when no other
         // agent answers, instead of reporting none.
         var thisTabletWithoutList = checker?.VenueKey is not null
-            ? new AgentProbe(AgentName: null, ThisTablet: true, HasList: false, LastSyncAgeMinutes: 0)
+            ? new AgentProbe(AgentName: null, IsThisTablet: true, HasList: false, CanSignIn: 0)
             : null;
 
         var state = await connection.GetAsync(organizationSlug);
@@ -144,7 +144,7 @@ public sealed class AgentPinCheck(
             // Awaited here, unlike in CheckAsync, so the next attempt's ordering is stored before
             // the probe returns.
             await connection.RememberAnsweredAsync(endpoint);
-            return new(response.AgentName, ThisTablet: false, response.HasList, response.CanSignIn);
+            return new(response.AgentName, IsThisTablet: false, response.HasList, response.CanSignIn);
         }
         // The screen has moved on (the person refused or left meanwhile) — the
         // probe's result is never decisive, and no failure here reaches the
@@ -218,7 +218,7 @@ public sealed class AgentPinCheck(
         UserDto? parsed = null;
         // Only an acceptance carries a person; other outcomes keep the agent's attempts count and
         // no user.
-        if (outcome is LanPinOutcome.Accepted)
+        if (outcome is LanPinOutcome.Ok)
         {
             // A person the agent vouched for but this phone cannot be built
             // from is not an offline sign-in — there is nobody to seat.
@@ -231,9 +231,9 @@ public sealed class AgentPinCheck(
                 logger.LogWarning(ex, "The print agent's answer had an unreadable person");
             }
 
-            // An acceptance without a usable person is downgraded to UnknownStaff with zero
+            // An acceptance without a usable person is downgraded to NotListed with zero
             // attempts, so the caller never seats nobody.
-            if (parsed is null) return new(LanPinOutcome.UnknownStaff, 0, null);
+            if (parsed is null) return new(LanPinOutcome.NotListed, 0, null);
         }
         return new(outcome, attemptsRemaining, parsed);
     }

@@ -186,7 +186,7 @@ public class AuthenticationService : IAuthenticationService
         // The caller has already spent part (or all) of its budget on detection, so
         // the server is asked only for what is left — and not at all if nothing is.
         if (serverBudget is { } budget && budget <= TimeSpan.Zero)
-            return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkError);
+            return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable);
 
         var request = new DraneTro.Contracts.Identity.PinLoginRequest(
             OrganizationSlug: slug,
@@ -206,7 +206,7 @@ public class AuthenticationService : IAuthenticationService
                 // network — since the PIN was never checked. Not a wrong PIN, not
                 // unauthorized: neither would be true.
                 call.Forget();
-                return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkError);
+                return AuthResult.Failed(AuthOutcome.NetworkError, code: DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable);
             }
         }
 
@@ -445,14 +445,12 @@ public class AuthenticationService : IAuthenticationService
         code is DraneTro.Contracts.Common.ErrorCode.None
              or DraneTro.Contracts.Common.ErrorCode.Unauthorized
              or DraneTro.Contracts.Common.ErrorCode.InvalidCredentials
-             or DraneTro.Contracts.Common.ErrorCode.AccountLocked
-             or DraneTro.Contracts.Common.ErrorCode.InvalidPin
-             or DraneTro.Contracts.Common.ErrorCode.PinAccountLocked
-             or DraneTro.Contracts.Common.ErrorCode.AccountDisabled
-             or DraneTro.Contracts.Common.ErrorCode.OutsideLoginHours
-             or DraneTro.Contracts.Common.ErrorCode.PinNotSet
-             or DraneTro.Contracts.Common.ErrorCode.UserNotFound
-             or DraneTro.Contracts.Common.ErrorCode.OrganizationDisabled;
+             or DraneTro.Contracts.Common.ErrorCode.UserBlocked
+             or DraneTro.Contracts.Common.ErrorCode.InvalidStaffPin
+             or DraneTro.Contracts.Common.ErrorCode.UserRevoked
+             or DraneTro.Contracts.Common.ErrorCode.Forbidden
+             or DraneTro.Contracts.Common.ErrorCode.NotFound
+             or DraneTro.Contracts.Common.ErrorCode.OrganizationNotFound;
 
     public event Action? SessionBecameOnline;
 
@@ -528,11 +526,10 @@ public class AuthenticationService : IAuthenticationService
     // ---------------------------------------------------------------
 
     private static bool IsTransient(DraneTro.Contracts.Common.ErrorCode code) =>
-        code == DraneTro.Contracts.Common.ErrorCode.DatabaseError ||
-        code is DraneTro.Contracts.Common.ErrorCode.NetworkError
-                or DraneTro.Contracts.Common.ErrorCode.Timeout
-                // An agent that drops out usually comes back on a retry.
-                or DraneTro.Contracts.Common.ErrorCode.AgentUnavailable;
+        code == DraneTro.Contracts.Common.ErrorCode.InternalError ||
+        code is DraneTro.Contracts.Common.ErrorCode.NetworkUnreachable
+                // A service behind the server that drops out usually comes back on a retry.
+                or DraneTro.Contracts.Common.ErrorCode.DependencyUnavailable;
 
     /// <summary>
     /// Turns a login response into a signed-in session. Does NOT retry.

@@ -66,7 +66,7 @@ public interface IAuthenticationService
     /// Verifies credentials offline against the local PIN-verifier registry and, on
     /// success, establishes the local session. Used by the connection-free sign-in
     /// path so staff sign in from the device-local registry when there is no server
-    /// to reach. Returns NotEnrolled when the device has no verifier for the staff
+    /// to reach. Returns NotListed when the device's list holds no entry for the staff
     /// member (false <c>countWrongPin</c> skips the failure bookkeeping for callers
     /// probing multiple staff ids for the same attempt).
     /// </summary>
@@ -136,20 +136,6 @@ public interface IAuthenticationService
 }
 
 /// <summary>
-/// Offline staff-list cache (Device Settings). Raw <c>string</c> blob over the
-/// platform settings store so Infrastructure stays dependency-light and tests swap in an in-memory fake.
-/// </summary>
-public interface IOfflineStaffListStorage
-{
-    /// <summary>Missing, unreadable and clear-failed all collapse to <c>null</c> (never throws).</summary>
-    Task<string> ReadAsync();
-    /// <summary>
-    /// Overwrites the whole cached staff list.
-    /// </summary>
-    Task WriteAsync(string json);
-}
-
-/// <summary>
 /// Store for the app session token and user snapshot kept after a sign-in.
 /// </summary>
 public interface ISessionVault
@@ -180,4 +166,8 @@ public enum OfflinePinOutcome
     /// session. Deliberately not LockedOut; callers treat this as a failed
     /// offline attempt.</summary>
     NotThisDevicesSession,
+    /// <summary>The offline staff list holds no entry for this staff member.</summary>
+    NotListed,
+    /// <summary>The device's stored session belongs to another staff member.</summary>
+    OtherUser,
 }

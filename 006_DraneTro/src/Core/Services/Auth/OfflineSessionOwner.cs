@@ -1,5 +1,3 @@
-using DraneTro.Auth;
-
 namespace DraneTro.Core.Services.Auth;
 
 /// <summary>

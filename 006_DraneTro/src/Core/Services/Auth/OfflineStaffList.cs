@@ -6,25 +6,6 @@ using System.Text.Json.Serialization;
 
 namespace DraneTro.Core.Services.Auth;
 
-/// <summary>Offline PIN verdict wire meanings, fixed here in one place. 0 ok, 1 wrong PIN, 2 locked out, 3 not enrolled, 4 expired list.</summary>
-public enum OfflinePinOutcome
-{
-    Ok = 0,
-    WrongPin = 1,
-    LockedOut = 2,
-    NotEnrolled = 3,
-    Expired = 4,
-}
-
-/// <summary>Result of an offline PIN attempt against the cached staff list.</summary>
-/// <param name="Outcome">What happened; only <c>Ok</c> grants access.</param>
-/// <param name="AttemptsLeft">Wrong PINs left before lockout; 0 on LockedOut.</param>
-/// <param name="User">Present only on Ok, identical to the online login payload.</param>
-public sealed record OfflineStaffVerdict(
-    OfflinePinOutcome Outcome,
-    int AttemptsLeft,
-    UserDto? User);
-
 /// <summary>Persistent blob for <see cref="OfflineStaffList"/>.</summary>
 public interface IOfflineStaffListStorage
 {
@@ -249,11 +230,11 @@ public sealed class OfflineStaffList
             var state = await LoadAsync();
             var key = Key(staffId);
 
-            // A cache held for another organization answers NotEnrolled, so it never shows whether
+            // A cache held for another organization answers NotListed, so it never shows whether
             // this id exists there.
             if (!SameOrganization(state.OrganizationSlug, organizationSlug))
             {
-                return new OfflineStaffVerdict(OfflinePinOutcome.NotEnrolled, 0, null);
+                return new OfflineStaffVerdict(OfflinePinOutcome.NotListed, 0, null);
             }
 
             // Lockout is checked before lookup and expiry, so a locked account reports LockedOut
@@ -266,7 +247,7 @@ public sealed class OfflineStaffList
             var entry = state.Entries.FirstOrDefault(e => Key(e.User.StaffId) == key);
             if (entry is null)
             {
-                return new OfflineStaffVerdict(OfflinePinOutcome.NotEnrolled, 0, null);
+                return new OfflineStaffVerdict(OfflinePinOutcome.NotListed, 0, null);
             }
 
             // An entry is live only while ExpiresAt is strictly later than now; at exactly

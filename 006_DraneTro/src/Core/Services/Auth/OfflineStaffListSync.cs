@@ -139,7 +139,7 @@ public sealed class OfflineStaffListSync(
                     result.Data.OwnEntryOnly ? "own entry, print agent has the rest" : "everyone");
                 await agentConnection.UpdateAsync(organization, result.Data.VenueKey, agents, result.Data.OwnEntryOnly);
             }
-            else if (result.ErrorCode == DraneTro.Contracts.Common.ApiErrorCode.FeatureDisabled)
+            else if (result.ErrorCode == DraneTro.Contracts.Common.ErrorCode.OfflineSignInNotEnabled)
             {
                 // Setting turned off since we downloaded, the device drops the
                 // list.

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Text;
-using DraneTro.Lib.Constants;
 using DraneTro.Lib.Extensions;
 using DraneTro.Lib.Helpers;
 using DraneTro.Lib.Services;
@@ -251,9 +250,9 @@ public sealed class MemoryService : IMemoryService, IDisposable
       TrackerService.Log("{0}", report);
       Tracker.TrackEvent(
         Summarize(title, in snapshot, in delta, in sweep, census),
-        priority: TrackEventPriority.None,
-        status: sweep.Suspects.Count > 0 ? TrackEventStatus.Error : TrackEventStatus.Success,
-        action: TrackEventAction.Memory);
+        eventPriority: TrackEventPriority.None,
+        eventStatus: sweep.Suspects.Count > 0 ? TrackEventStatus.Error : TrackEventStatus.Info,
+        eventAction: TrackEventAction.Memory);
       }
     catch (Exception ex)
       {

@@ -14,7 +14,7 @@ namespace DraneTro.Core.Utilities.Tracker
         public Dictionary<string, string>? Properties;
         public TrackEventPriority Priority { get; set; } = TrackEventPriority.None;
         public TrackEventStatus Status { get; set; } = TrackEventStatus.None;
-        public TrackEventAction Action { get; set; } = TrackEventAction.Unknown;
+        public TrackEventAction Action { get; set; } = TrackEventAction.None;
         public int ThreadId { get; set; } = Environment.CurrentManagedThreadId;
         public bool IsMainThread { get; set; } = false;
         public override string ToString()
@@ -22,7 +22,7 @@ namespace DraneTro.Core.Utilities.Tracker
             // Fixed day-first format with milliseconds, independent of the device culture, so
             // entries line up and sort within a day.
             String str = $"[{DT:dd/MM/yyyy HH:mm:ss.fff}]";
-            if (Action != TrackEventAction.Unknown)
+            if (Action != TrackEventAction.None)
                 str += $" [{Action.ToString().ToUpper()}]";
             str += $" {Message}";
             if (Priority != TrackEventPriority.None)

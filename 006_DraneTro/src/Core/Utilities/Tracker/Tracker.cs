@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Text;
 using DraneTro.Core.Helpers;
 using DraneTro.Lib.Extensions;

@@ -333,14 +333,14 @@ public sealed class OrderOutbox : IOrderOutbox, IDisposable
         {
             // Down or timed out: leave the row untouched so idempotency stops
             // the eventual retry from charging twice.
-            if (created.ErrorCode == Contracts.Common.ErrorCode.Offline)
+            if (created.ErrorCode == Contracts.Common.ErrorCode.NetworkUnreachable)
             {
                 _logger.LogInformation("Order {Number} still cannot reach the server", order.LocalNumber);
                 return (false, true);
             }
 
             // The server is up but could not reach a service it depends on.
-            if (created.ErrorCode == Contracts.Common.ErrorCode.UpstreamUnavailable)
+            if (created.ErrorCode == Contracts.Common.ErrorCode.DependencyUnavailable)
             {
                 _logger.LogInformation("Order {Number} waits: the server could not reach a service it needs", order.LocalNumber);
                 return (false, true);
@@ -358,7 +358,7 @@ public sealed class OrderOutbox : IOrderOutbox, IDisposable
         var submitted = await _orders.SubmitAsync(created.Data.Id, order.LocallyPrinted);
         if (!submitted.IsSuccess)
         {
-            if (submitted.ErrorCode == Contracts.Common.ErrorCode.Offline)
+            if (submitted.ErrorCode == Contracts.Common.ErrorCode.NetworkUnreachable)
                 return (false, true);
 
             _logger.LogWarning("Order {Number} was created but not submitted: {Error}",

@@ -132,7 +132,7 @@ namespace DraneTro.Mobile.Infrastructure.Services.Offline
 					var organization = profile.OrganizationSlug;
 					// The pending check happens first so an empty or foreign-only queue does not
 					// spin up a session attempt every 30 s.
-					if ((await outbox.GetAllAsync()).Any(o => OutboxDrainRule.Sends(o, me, organization)))
+					if ((await outbox.GetAllAsync()).Any(o => OutboxDrainRule.Sends(o, me, organization, includeOthers: false)))
 						TriggerDrain("retry while offline");
 				}
 				catch (Exception ex)
@@ -166,7 +166,7 @@ namespace DraneTro.Mobile.Infrastructure.Services.Offline
 					var queued = await outbox.GetAllAsync();
 					// Reminder-toast the orders no drain of this session can reach, at most hourly.
 					RemindOfStrandedOrders(queued, me, organization);
-					var pending = queued.Count(o => OutboxDrainRule.Sends(o, me, organization));
+					var pending = queued.Count(o => OutboxDrainRule.Sends(o, me, organization, includeOthers: false));
 					// Nothing this session can send: skip logging, tracking and the drain call.
 					if (pending == 0)
 						return;

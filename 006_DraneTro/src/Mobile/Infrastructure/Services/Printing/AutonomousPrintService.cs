@@ -62,13 +62,13 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         _settingsStore.Load().Handles(document);
 
     /// <summary>Whether THIS device prints kitchen tickets.</summary>
-    public bool HandlesKitchenTickets => Handles(LocallyPrintedDocuments.KitchenTickets);
+    public bool HandlesKitchenTickets => Handles(LocallyPrintedDocuments.KitchenOrder);
 
     /// <summary>Whether THIS device prints the pre-bill check.</summary>
-    public bool HandlesPreChecks => Handles(LocallyPrintedDocuments.PreChecks);
+    public bool HandlesPreChecks => Handles(LocallyPrintedDocuments.PreCheck);
 
     /// <summary>Whether THIS device fiscalises.</summary>
-    public bool HandlesFiscalReceipts => Handles(LocallyPrintedDocuments.FiscalReceipts);
+    public bool HandlesFiscalReceipts => Handles(LocallyPrintedDocuments.FiscalReceipt);
 
     // ── Pre-check ────────────────────────────────────────────────────────
 
@@ -102,9 +102,9 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
 
         var layout = await _layouts.GetAsync(ct);
         var outcome = await PrintPreCheckAsync(data, layout.Header, layout.Footer, ct);
-        // Only the PreChecks flag is read, so a failure that the agent will still handle comes
+        // Only the PreCheck flag is read, so a failure that the agent will still handle comes
         // back as false here.
-        return outcome.Printed.HasFlag(LocallyPrintedDocuments.PreChecks);
+        return outcome.Printed.HasFlag(LocallyPrintedDocuments.PreCheck);
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         CancellationToken ct = default)
     {
         var settings = _settingsStore.Load();
-        if (!settings.Handles(LocallyPrintedDocuments.PreChecks))
+        if (!settings.Handles(LocallyPrintedDocuments.PreCheck))
         {
             return AutonomousPrintOutcome.NothingPrinted;
         }
@@ -134,7 +134,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         // On failure the default printer's name is the only failed station, and attention is
         // required only when that target cannot fall back to the shared agent.
         return printed
-            ? new AutonomousPrintOutcome(LocallyPrintedDocuments.PreChecks, [], false)
+            ? new AutonomousPrintOutcome(LocallyPrintedDocuments.PreCheck, [], false)
             : new AutonomousPrintOutcome(LocallyPrintedDocuments.None, [target.Name], !target.CanFallBackToSharedAgent);
     }
 
@@ -212,7 +212,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         CancellationToken ct = default)
     {
         var settings = _settingsStore.Load();
-        if (!settings.Handles(LocallyPrintedDocuments.FiscalReceipts) || settings.FiscalPrinter is null)
+        if (!settings.Handles(LocallyPrintedDocuments.FiscalReceipt) || settings.FiscalPrinter is null)
         {
             return LocalFiscalOutcome.NotPrinted;
         }
@@ -325,7 +325,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         CancellationToken ct = default)
     {
         var settings = _settingsStore.Load();
-        if (!settings.Handles(LocallyPrintedDocuments.KitchenTickets))
+        if (!settings.Handles(LocallyPrintedDocuments.KitchenOrder))
         {
             return AutonomousPrintOutcome.NothingPrinted;
         }
@@ -399,7 +399,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         {
             _logger.LogInformation("Order #{Number}: printed {Count} kitchen ticket(s) on this terminal",
                 order.OrderNumber, printedStations.Count);
-            return new AutonomousPrintOutcome(LocallyPrintedDocuments.KitchenTickets, [], false);
+            return new AutonomousPrintOutcome(LocallyPrintedDocuments.KitchenOrder, [], false);
         }
 
         // Example: two failed stations, one without a local printer and one whose target cannot

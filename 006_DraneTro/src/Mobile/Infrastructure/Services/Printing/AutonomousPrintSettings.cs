@@ -42,7 +42,7 @@ public sealed record AutonomousPrintSettings(
     /// </returns>
     public bool Handles(LocallyPrintedDocuments document) =>
         Enabled && EnabledDocuments.HasFlag(document) && document switch {
-            LocallyPrintedDocuments.FiscalDocument => FiscalPrinter is not null,
+            LocallyPrintedDocuments.FiscalReceipt => FiscalPrinter is not null,
             _ => PrinterList.Count > 0,
         };
 

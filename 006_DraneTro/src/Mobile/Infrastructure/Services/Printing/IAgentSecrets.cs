@@ -3,24 +3,11 @@ using System.Threading.Tasks;
 namespace DraneTro.Mobile.Infrastructure.Services.Printing;
 
 /// <summary>
-/// Asks the platform for whatever the print agent needs before it runs.
-/// </summary>
-public interface IPrintAgentPermissions {
-    Task<PrintAgentPermissionResult> RequestAsync();
-}
-
-/// <summary>
 /// For platforms that need no grant; it always reports granted without prompting.
 /// </summary>
 public sealed class NoPrintAgentPermissionsRequired : IPrintAgentPermissions {
     public Task<PrintAgentPermissionResult> RequestAsync() =>
         Task.FromResult(PrintAgentPermissionResult.Granted);
-}
-
-public interface IPrintAgentServiceHost {
-    bool IsSupported { get; }
-    void Start();
-    void Stop();
 }
 
 /// <summary>

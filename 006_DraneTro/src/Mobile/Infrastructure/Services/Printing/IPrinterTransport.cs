@@ -14,7 +14,7 @@ public interface IPrinterTransport
     /// <summary>
     /// Builds the printer for a local target.
     /// </summary>
-    IKitchenPrinter Create(LocalPrinterTarget target);
+    IKitchenPrinter? Create(LocalPrinterTarget target);
 }
 
 /// <summary>
@@ -23,7 +23,7 @@ public interface IPrinterTransport
 public interface IPrinterTransportFactory
 {
     /// <summary>The printer for <paramref name="target"/>, on whichever transport it uses.</summary>
-    IKitchenPrinter Create(LocalPrinterTarget target);
+    IKitchenPrinter? Create(LocalPrinterTarget target);
 
     /// <summary>True when a transport is registered that can reach this kind of printer.</summary>
     bool Supports(PrinterTransportKind kind);

@@ -6,12 +6,6 @@ using DraneTro.PrintAgent.Printers;
 
 namespace DraneTro.Mobile.Infrastructure.Services.Printing;
 
-/// <summary>Opens an <see cref="IKitchenPrinter"/> for a
-/// <see cref="LocalPrinterTarget"/>.</summary>
-public interface IPrinterTransportFactory {
-    IKitchenPrinter? Create(LocalPrinterTarget target);
-}
-
 /// <summary>Dispatches by <see cref="PrinterTransportKind"/> to whichever
 /// <see cref="IPrinterTransport"/> the platform registered.</summary>
 public sealed class PrinterTransportFactory : IPrinterTransportFactory {

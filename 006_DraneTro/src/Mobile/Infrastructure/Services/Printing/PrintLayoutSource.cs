@@ -144,7 +144,7 @@ public sealed class PrintLayoutSource : IPrintLayoutSource
     {
         try
         {
-            using System.IServiceScope scope = _scopes.CreateScope();
+            using Microsoft.Extensions.DependencyInjection.IServiceScope scope = _scopes.CreateScope();
             DraneTro.Api.Core.ApiResult<DraneTro.Contracts.Printer.OrgPrintSettingsDto> result = await scope.ServiceProvider.GetRequiredService<DraneTro.Api.Services.PrinterService>().GetSettingsAsync();
             // A failed or empty response leaves the memo and _fetchedAtUtc unchanged. The next
             // retry is therefore controlled by _attemptedAtUtc.

@@ -124,14 +124,14 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
     public AutonomousPrintSettings Seed(AutonomousPrintSettings current, PrintTargetSnapshot snapshot)
     {
         // Server LAN printers this client can drive directly: active, networked receipt printers
-        // (raw ESC/POS). Star rows are printable by the agent but not by this device — listing
+        // (raw ESC/POS). Office (PCL) rows are printable by the agent but not by this device — listing
         // them here would only create dead buttons.
         var serverTargets = snapshot.Printers
             .Where(p => p is not null
                         && p.IsActive
-                        && p.Role == PrinterRole.Receipt
-                        && p.ConnectionType == Contracts.Printer.ConnectionType.Network
-                        && p.KitchenVendor != KitchenPrinterVendor.Star)
+                        && p.Role == PrinterRole.Kitchen
+                        && p.ConnectionType == Contracts.Printer.ConnectionType.TcpIp
+                        && p.KitchenVendor != KitchenPrinterVendor.Office)
             .Where(p => !string.IsNullOrWhiteSpace(p.Host))
             .Select(p => new LocalPrinterTarget(
                 Id: p.Id.ToString(),
@@ -165,7 +165,7 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
         foreach (var a in snapshot.StationAssignments)
         {
             // An assignment with no printer config id is skipped. An assignment pointing at a row
-            // filtered out above, such as inactive, Star or hostless, also drops out, because no
+            // filtered out above, such as inactive, Office or hostless, also drops out, because no
             // merged target carries that id.
             if (a.PrinterConfigId is not { } configId) continue;
             var target = merged.FirstOrDefault(p => p.ServerPrinterConfigId == configId);
@@ -182,7 +182,7 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
         // Default pick: the printer the owner already chose on this device wins while it still
         // resolves — they opened Settings and picked it — then the server's own default
         // receipt printer, then whatever comes first.
-        var serverDefault = snapshot.Printers.FirstOrDefault(p => p is not null && p.IsDefault && p.Role == PrinterRole.Receipt);
+        var serverDefault = snapshot.Printers.FirstOrDefault(p => p is not null && p.IsDefault && p.Role == PrinterRole.Kitchen);
         // For example, if the device chose "abc" and that printer was removed, the default falls
         // to the server default if it survived filtering, otherwise to merged[0], otherwise to
         // null when merged is empty.

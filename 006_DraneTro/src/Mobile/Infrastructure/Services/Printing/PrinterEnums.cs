@@ -13,6 +13,9 @@ public enum PrinterTransportKind
 
     /// <summary>ESC/POS over a USB OTG cable.</summary>
     Usb = 3,
+
+    /// <summary>A printer queue installed in the operating system, named by the target's Address.</summary>
+    Installed = 4,
 }
 
 /// <summary>

@@ -30,12 +30,12 @@ public sealed class TcpPrinterTransport : IPrinterTransport
     {
         if (string.IsNullOrWhiteSpace(target.Host)) return null;
         return new EscPosTcpKitchenPrinter(
-            printerName: target.Name,
+            stationName: target.Name,
             host: target.Host,
             port: target.Port ?? DefaultPort,
             codePage: target.CodePage,
             logger: _loggerFactory.CreateLogger<EscPosTcpKitchenPrinter>(),
-            encoding: target.TextEncoding,
+            textEncoding: target.TextEncoding,
             paperWidthMm: target.PaperWidthMm);
     }
 }

@@ -49,7 +49,7 @@ public sealed class VenueAgentPrint : IVenueAgentPrint
         var clock = System.Diagnostics.Stopwatch.StartNew();
         var outcome = await PrintAsync(ticket, orderKey, ct);
         Tracker.TrackEvent(
-            $"Offline order {ticket.OrderLabel}: print agent → {(outcome.Printed.HasFlag(LocallyPrintedDocuments.KitchenTicket) ? "printed" : "not printed")} " +
+            $"Offline order {ticket.OrderLabel}: print agent → {(outcome.Printed.HasFlag(LocallyPrintedDocuments.KitchenOrder) ? "printed" : "not printed")} " +
             $"in {clock.ElapsedMilliseconds} ms");
         return outcome;
     }
@@ -175,7 +175,7 @@ public sealed class VenueAgentPrint : IVenueAgentPrint
     private LocalPrintOutcome Printed(LocalKitchenTicket ticket, string where)
     {
         _logger.LogInformation("Offline order {Label}: kitchen tickets printed by {Where}", ticket.OrderLabel, where);
-        return new LocalPrintOutcome(LocallyPrintedDocuments.KitchenTicket, Array.Empty<string>(), false);
+        return new LocalPrintOutcome(LocallyPrintedDocuments.KitchenOrder, Array.Empty<string>(), false);
     }
 
     private LocalPrintOutcome NotPrinted(LocalKitchenTicket ticket, IReadOnlyList<KitchenOrderData> tickets, string why)

@@ -59,11 +59,11 @@ public static class VenueAgentPrinterPlan
 
         return new KitchenPrinterDto(
             StationName: stationName,
-            PrinterType: "EscPos",
+            Vendor: "EscPos",
             ConnectionType: connectionType,
             Host: target.Host,
             Port: target.Port,
-            Address: target.Address,
+            ComPort: target.Address,
             CodePage: target.CodePage,
             TextEncoding: target.TextEncoding,
             PaperWidthMm: target.PaperWidthMm);
@@ -75,6 +75,8 @@ public static class VenueAgentPrinterPlan
         PrinterTransportKind.Tcp => "TcpIp",
         PrinterTransportKind.Bluetooth => "Bluetooth",
         PrinterTransportKind.Usb => "Usb",
+        // The device-as-agent factory opens "Usb" rows as an installed queue named by ComPort.
+        PrinterTransportKind.Installed => "Usb",
         _ => string.Empty,
     };
 }
