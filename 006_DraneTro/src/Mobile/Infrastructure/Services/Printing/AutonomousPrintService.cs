@@ -102,7 +102,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
 
         var layout = await _layouts.GetAsync(ct);
         var outcome = await PrintPreCheckAsync(data, layout.Header, layout.Footer, ct);
-        // Only the PreChecks flag is read, so a failure that the agent will still handle comes
+        // Only the PreCheck flag is read, so a failure that the agent will still handle comes
         // back as false here.
         return outcome.Printed.HasFlag(LocallyPrintedDocuments.PreCheck);
     }
