@@ -174,6 +174,9 @@ public class AgentApiClient
     // Agent Commands (printer queue management)
     // -------------------------------------------------------------------------
 
+    /// <summary>True when the last commands poll was refused with 401: the backend no longer knows this agent's key.</summary>
+    public bool Unauthorized { get; private set; }
+
     /// <summary>
     /// Fetches pending agent commands from the backend.
     /// Returns (null, false) on 204/network error.
@@ -185,6 +188,7 @@ public class AgentApiClient
         try
         {
             var response = await _http.GetAsync(Url($"api/printers/agent-commands?agentKey={_agentKey}"), ct);
+            Unauthorized = response.StatusCode == HttpStatusCode.Unauthorized;
             // Every non-success status, including errors, maps to Success=false. A 2xx answer
             // whose wrapper holds null Data maps to (null, true).
             if (!response.IsSuccessStatusCode)
@@ -219,7 +223,7 @@ public class AgentApiClient
         {
             // The already-serialised JSON is wrapped as a string property, so the backend receives
             // it as an escaped string, not as a nested object.
-            var content  = JsonContent.Create(new { json = resultJson });
+            var content  = JsonContent.Create(new { resultJson });
             var response = await _http.PostAsync(Url($"api/printers/agent-scan-result?agentKey={_agentKey}"), content, ct);
             if (!response.IsSuccessStatusCode)
                 _logger.LogWarning("PostScanResult — backend returned {Status}", (int)response.StatusCode);

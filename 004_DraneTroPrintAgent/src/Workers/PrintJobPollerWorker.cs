@@ -300,7 +300,8 @@ public sealed class PrintJobPollerWorker : BackgroundService, IOfflineKitchenPri
 
     private async Task CheckCommandsAsync(CancellationToken ct)
     {
-        var (cmd, unauthorized) = await _api.GetCommandsAsync(ct);
+        var (cmd, _) = await _api.GetCommandsAsync(ct);
+        var unauthorized = _api.Unauthorized;
         // A deregistered or disconnect response clears the saved configuration, which makes
         // IsSameLink fail and ends the poll loop on its next check.
         if (unauthorized)

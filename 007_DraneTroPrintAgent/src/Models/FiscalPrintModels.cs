@@ -51,6 +51,9 @@ public class FiscalItem
     /// Total is sent as given and is not checked against UnitPrice × Quantity.
     /// </summary>
     public decimal Total { get; set; }
+    /// <summary>Nominal discounts on this line; the Posnet driver sends each as a "fundpln"
+    /// field of the line. Null when none.</summary>
+    public List<FiscalDiscountLine>? LineDiscounts { get; set; }
 }
 
 // ─── Fiscal daily report ──────────────────────────────────────────────────────

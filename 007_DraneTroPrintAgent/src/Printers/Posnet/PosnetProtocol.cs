@@ -94,7 +94,7 @@ public sealed class PosnetProtocol : IAsyncDisposable
     /// True if the response carries a non-zero error code.
     /// </summary>
     public static bool IsError(string response) =>
-        !response.Contains("#er=0") && response.Contains("#er=");
+        response.Contains("#er=") && GetField(response, "er") != "0";
 
     public static string GetError(string response)
     {

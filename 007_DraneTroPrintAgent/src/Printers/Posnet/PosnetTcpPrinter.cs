@@ -172,6 +172,9 @@ public class PosnetTcpPrinter : IFiscalPrinter
     
     // ── Helpers ───────────────────────────────────────────────────────────────
 
+    /// <summary>VAT group letter from the zero-based category, clamped to A–G as on the Elzab driver.</summary>
+    internal static string VatGroup(int vatCategory) => ((char)('A' + Math.Clamp(vatCategory, 0, 6))).ToString();
+
     /// <summary>Truncates to the 40-char Posnet line limit.</summary>
     internal static string TruncateLine(string text) => text.Length <= 40 ? text : text[..40];
 
@@ -374,12 +377,10 @@ public class PosnetTcpPrinter : IFiscalPrinter
         {
             await proto.ConnectAsync(ct);
 
-            var taxpayerData  = receipt.TaxpayerData ?? new TaxpayerData();
-            var receiptHeader = receipt.ReceiptHeader;
-
             // ── Step 1: Customer data (prninvcust) — before prinvopen ───────
-            var customerName = taxpayerData.BuyerName;
-            var customerNip  = taxpayerData.Nip;
+            // The receipt model carries the buyer's NIP only, no buyer name.
+            string? customerName = null;
+            var customerNip  = receipt.CustomerNip;
             // Customer data is sent only when a buyer name or NIP is present, and it must be sent
             // before prinvopen. A blank name is replaced by a fixed retail label. A missing NIP is
             // sent as an empty value.
@@ -409,9 +410,9 @@ public class PosnetTcpPrinter : IFiscalPrinter
             fiscalOpen = true;
 
             // ── Step 3: Cashier (operator) ───────────────────────────────────
-            var cashier = string.IsNullOrWhiteSpace(receiptHeader.WaiterNameOrId)
+            var cashier = string.IsNullOrWhiteSpace(receipt.CashierName)
                 ? "Obsługa"
-                : TruncateLine(receiptHeader.WaiterNameOrId!);
+                : TruncateLine(receipt.CashierName!);
 
             // Operator sign-on is not checked either. Only prinvopen, prnlinadd and prnfprintend
             // responses can abort the receipt.
@@ -428,7 +429,7 @@ public class PosnetTcpPrinter : IFiscalPrinter
                 {
                     "in",    TruncateLine(item.Name),                                          // item name
                     "pr",    item.UnitPrice.ToString("0.00", CultureInfo.InvariantCulture),    // unit price
-                    "vg",    item.VatGroup,                                                    // VAT group (A–F)
+                    "vg",    VatGroup(item.VatCategory),                                       // VAT group (A–G)
                     "il",    item.Quantity.ToString(CultureInfo.InvariantCulture)              // quantity
                 };
 
@@ -458,11 +459,11 @@ public class PosnetTcpPrinter : IFiscalPrinter
             }
 
             // ── Step 5: Payment methods (prnkwtot7) ──────────────────────────
-            if (receiptHeader.Payment?.Count > 0)
+            if (receipt.Payments?.Count > 0)
             {
                 // This total is only logged. Every payment, cash or not, is sent separately in the
                 // loop below.
-                var nonCashTotal = receiptHeader.Payment
+                var nonCashTotal = receipt.Payments
                     .Where(p => !p.Method.Equals("cash", StringComparison.OrdinalIgnoreCase))
                     .Sum(p => p.Amount);
 
@@ -470,7 +471,7 @@ public class PosnetTcpPrinter : IFiscalPrinter
                     "FiscalReceipt #{Number} — non-cash payments total {Amount}",
                     receipt.OrderNumber, nonCashTotal);
 
-                foreach (var payment in receiptHeader.Payment)
+                foreach (var payment in receipt.Payments)
                 {
                     // "cash" is matched ignoring case. Any other method, including unknown ones,
                     // is sent as type 1.
