@@ -2,10 +2,8 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Api;
 using DraneTro.Contracts;
-using DraneTro.Core.Models.OrderEntry;
 using DraneTro.Lib;
 using DraneTro.Lib.Helpers;
-using DraneTro.Lib.Pickers;
 
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

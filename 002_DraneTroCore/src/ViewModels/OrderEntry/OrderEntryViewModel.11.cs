@@ -30,6 +30,12 @@ public partial class OrderEntryViewModel : ObservableObject
         public static readonly PrecheckTake Stop = new(false, null, null);
     }
 
+    /// <summary>Whether a submission reports its failures to staff (<see cref="ReportError"/>).</summary>
+    private struct SubmitContext
+    {
+        public bool quiet;
+    }
+
     /// <summary>
     /// Outcome of a Check submit. An order sent to the server comes back with its id; a queued
     /// local order comes back with its local number and whether its kitchen ticket was printed.

@@ -23,8 +23,8 @@ public partial class OrderEntryViewModel : ObservableObject
         };
         // The check number is drawn before printing so the tickets and the outbox entry carry the
         // same number.
-        var checkNumber = _checkNumbers.Next();
-        var cashierName = _auth.CurrentUser is { } u
+        var checkNumber = _localOrderNumbers.Next();
+        var cashierName = _profile.CurrentUser is { } u
             ? $"{u.FirstName} {u.LastName}".Trim()
             : null;
         var local = LocalKitchenTicketBuilder.FromRequest(

@@ -6,10 +6,7 @@ using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.ViewModels.Crm;
-using DraneTro.Core.ViewModels.Shifts;
-using DraneTro.Core.ViewModels.Till;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services.Licensing;
 using DraneTro.Core.Services.Sync;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
@@ -25,7 +22,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // selected category that has subcategories. Otherwise the top-level categories are listed.
         if (_selectedCategory is { } opened && HasSubs(opened))
         {
-            cards.Add(CatalogSectionCard.Back(this, Localization["orders.back"]));
+            cards.Add(CatalogSectionCard.Back(this, _localization["orders.back"]));
             foreach (var sub in ActiveSubs(opened))
             {
                 var card = CatalogSectionCard.ForSubcategory(this, sub, AbsoluteImageUrl(sub.ImageUrl));
@@ -70,6 +67,14 @@ public partial class OrderEntryViewModel : ObservableObject
         if (merge) ApplySectionCardWidth();
         OnPropertyChanged(nameof(IsRibbonVisible));
     }
+
+    /// <summary>
+    /// Catalogue images come as paths on the server; an absolute address is kept as it is.
+    /// </summary>
+    internal string AbsoluteImageUrl(string? url) =>
+        string.IsNullOrEmpty(url) || Uri.IsWellFormedUriString(url, UriKind.Absolute)
+            ? url ?? string.Empty
+            : _config.BaseUrl.TrimEnd('/') + "/" + url.TrimStart('/');
 
     /// <summary>
     /// Categories and subcategories get prefixed keys, so equal ids of the two kinds never collide.
@@ -150,7 +155,7 @@ public partial class OrderEntryViewModel : ObservableObject
                 .OrderBy(i => i.DisplayOrder).ToList();
             // Without a selected category, favorites are shown. The header is dropped when there
             // are none.
-            header = items.Count > 0 ? Localization["orders.favorites"] : null;
+            header = items.Count > 0 ? _localization["orders.favorites"] : null;
         }
         else if (_selectedSubcategory is not null)
         {
@@ -205,7 +210,7 @@ public partial class OrderEntryViewModel : ObservableObject
     /// amount enters them.
     /// </summary>
     public decimal Subtotal => ReceiptCalculator.Subtotal(Lines, 0m);
-    public decimal Total => ReceiptCalculator.Total(Lines, 0m, features.IsTaxEnabled, features.IsTaxInclusive);
+    public decimal Total => ReceiptCalculator.Total(Lines, 0m, _modules.IsTaxEnabled, _modules.IsTaxInclusive);
 
     // ── Tax breakdown (display only) ─────────────────────────────────────────────
 
@@ -214,9 +219,9 @@ public partial class OrderEntryViewModel : ObservableObject
         get
         {
             // When tax is disabled the list is empty, so ShowTaxLines is false.
-            if (!features.IsTaxEnabled) return Array.Empty<TaxLineRow>();
-            var prefix = Localization[features.IsTaxInclusive ? "orders.receipt.summary.tax.included" : "orders.receipt.summary.tax"];
-            var groups = ReceiptCalculator.TaxGroups(Lines, features.IsTaxInclusive).ToList();
+            if (!_modules.IsTaxEnabled) return Array.Empty<TaxLineRow>();
+            var prefix = _localization[_modules.IsTaxInclusive ? "orders.receipt.summary.tax.included" : "orders.receipt.summary.tax"];
+            var groups = ReceiptCalculator.TaxGroups(Lines, _modules.IsTaxInclusive).ToList();
             var rows = new List<TaxLineRow>(groups.Count);
             for (var i = 0; i < groups.Count; i++)
                 rows.Add(new TaxLineRow($"{prefix} {(char)('A' + i)} {groups[i].Rate:0.##}%", groups[i].Amount));
@@ -228,11 +233,11 @@ public partial class OrderEntryViewModel : ObservableObject
 
     // ── Discount (cards + coupons) ───────────────────────────────────────────────
 
-    public PaymentViewModel Discount => payment;
+    public PaymentViewModel Discount => _discount;
 
     /// <summary>The discount feature: enabled in the settings AND allowed by the
     /// payment view model the dialog binds.</summary>
-    public bool IsDiscountVisible => features.IsDiscountsEnabled && Discount.CanDiscount;
+    public bool IsDiscountVisible => _modules.IsDiscountsEnabled && Discount.CanDiscount;
 
     private DiscountCardDto? SelectedCard => Discount.SelectedCardId is { } id
         ? Discount.AvailableCards?.FirstOrDefault(c => c.Id == id) : null;
@@ -325,7 +330,7 @@ public partial class OrderEntryViewModel : ObservableObject
     public bool CardSelected => Discount.CommittedCardId is not null;
     public bool CardNotFound => Discount.CardSearched && Discount.CardSearchResults.Count == 0;
     public bool HasCoupons => Discount.AppliedCoupons.Count > 0;
-    public string? CouponError => Discount.CouponErrorKey is { } key ? Localization[key] : null;
+    public string? CouponError => Discount.CouponErrorKey is { } key ? _localization[key] : null;
 
     [RelayCommand]
     private void OpenDiscount()
@@ -385,8 +390,8 @@ public partial class OrderEntryViewModel : ObservableObject
         await Discount.ApplyCouponAsync();
         // After the await, the code may resume off the UI thread. The bound collections are then
         // updated through the dispatcher.
-        if (Dispatcher.IsMainThread) RefreshAppliedCoupons();
-        else Dispatcher.BeginInvoke(RefreshAppliedCoupons);
+        if (_ui.IsMainThread) RecomputeTotalDiscount();
+        else _ui.BeginInvoke(RecomputeTotalDiscount);
     }
 
     internal void RemoveCoupon(VoucherDto voucher)
@@ -400,10 +405,10 @@ public partial class OrderEntryViewModel : ObservableObject
 
     /// <summary>Who this order is for: search + the manual create form, seeded with
     /// the attached client.</summary>
-    public ClientPickerViewModel ClientPicker => crmPicker;
+    public ClientPickerViewModel ClientPicker => _clientPicker;
 
-    public bool CanAttachClient => features.IsCrmEnabled
-        && (permissions.HasPermission(Permission.ClientSearch) || permissions.HasPermission(Permission.ClientCreate));
+    public bool CanAttachClient => _modules.IsCrmEnabled
+        && (_profile.HasPermission(Permission.ViewClients) || _profile.HasPermission(Permission.ManageClients));
 
     public OrderClientSelection? SelectedClient =>
         _tabClients.TryGetValue(_activeTabId, out var client) ? client : null;
@@ -417,13 +422,13 @@ public partial class OrderEntryViewModel : ObservableObject
     /// When order types are disabled, the chosen type counts as none, so every rule that depends on
     /// the type is false.
     /// </summary>
-    private OrderType? ChosenType => features.IsOrderTypeEnabled ? _selectedOrderType : null;
+    private OrderType? ChosenType => _modules.IsOrderTypeEnabled ? _selectedOrderType : null;
 
     public bool IsDeliveryOrder => ChosenType is { } t && OrderTypeRules.NeedsAddress(t);
 
     public bool IsClientTypeOrder => ChosenType is { } t && OrderTypeRules.NeedsClient(t);
 
-    public bool ClientRequired => IsClientTypeOrder && features.IsCrmEnabled && permissions.HasPermission(Permission.ClientCreate);
+    public bool ClientRequired => IsClientTypeOrder && _modules.IsCrmEnabled && _profile.HasPermission(Permission.ManageClients);
 
     /// <summary>Can this ticket go out to the kitchen? A client-type order also
     /// needs a client and — for delivery — a delivery address outside any excluded
@@ -440,7 +445,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
     public bool IsDeliveryClientVisible => IsClientTypeOrder && CanAttachClient && !IsPreviewMode;
 
-    public string DeliveryClientLabel => SelectedClient?.DisplayName ?? Localization["orders.more.client"];
+    public string DeliveryClientLabel => SelectedClient?.DisplayName ?? _localization["orders.more.client"];
 
     /// <summary>
     /// Delivery orders show the address. Other orders show the phone in the same slot.
@@ -507,7 +512,7 @@ public partial class OrderEntryViewModel : ObservableObject
         await ClientPicker.SearchAsync();
         if (generation != _clientSearchGeneration) return;
         // The results are rebuilt on the UI thread, because the search may complete elsewhere.
-        Dispatcher.BeginInvoke(RebuildClientResults);
+        _ui.BeginInvoke(RebuildClientResults);
     }
 
     public bool HasClientResults => ClientResults.Count > 0;
@@ -536,4 +541,9 @@ public partial class OrderEntryViewModel : ObservableObject
     /// </summary>
     public bool IsAddressListVisible => IsDeliveryOrder && HasStagedClient;
     public bool HasNoAddresses => IsAddressListVisible && ClientAddresses.Count == 0;
+
+    /// <summary>
+    /// A staged client can be applied; a delivery order also needs the address picked.
+    /// </summary>
+    public bool CanConfirmClient => StagedClient is { } c && (!IsDeliveryOrder || c.AddressId is not null);
 }

@@ -27,11 +27,11 @@ public partial class OrderEntryViewModel
     /// </summary>
     internal async Task SelectClientAsync(ClientListItemDto row)
     {
-        await aoh.SelectAsync(row);
+        await _clientPicker.SelectAsync(row);
 
         // Marshal: off a continuation, WPF's Window binds null (its source has
         // no dispatcher affinity) while iOS binds in place.
-        aon.BeginInvoke(() =>
+        _ui.BeginInvoke(() =>
         {
             RebuildClientAddresses();
             NotifyStagedClient();
@@ -41,7 +41,7 @@ public partial class OrderEntryViewModel
     /// <summary>Marks the picked address on the staged client and refreshes the list.</summary>
     internal void SelectClientAddress(Guid addressId)
     {
-        aoh.SelectAddress(addressId);
+        _clientPicker.SelectAddress(addressId);
         RebuildClientAddresses();
         NotifyStagedClient();
     }
@@ -49,7 +49,7 @@ public partial class OrderEntryViewModel
     private void RebuildClientResults()
     {
         ClientResults.Clear();
-        foreach (ClientListItemDto row in aoh.Results) ClientResults.Add(new ClientResultRow(row, this));
+        foreach (ClientListItemDto row in _clientPicker.Results) ClientResults.Add(new ClientResultRow(row, this));
 
         OnPropertyChanged(nameof(HasClientResults));
         OnPropertyChanged(nameof(ClientNotFound));
@@ -62,7 +62,7 @@ public partial class OrderEntryViewModel
     private void RebuildClientAddresses()
     {
         ClientAddresses.Clear();
-        OrderClientSelection? current = aoh.Current;
+        OrderClientSelection? current = _clientPicker.Current;
         if (current == null) return;
 
         foreach (ClientAddressDto address in current.Addresses) ClientAddresses.Add(new ClientAddressRow(address, this) { IsSelected = address.Id == current.AddressId });
@@ -88,7 +88,7 @@ public partial class OrderEntryViewModel
     {
         // Only the staged client is applied; a null staged client detaches the tab's client and
         // drops its card.
-        ApplyClient(aoh.Current);
+        ApplyClient(_clientPicker.Current);
         ClientPickerOpen = false;
     }
 
@@ -97,48 +97,48 @@ public partial class OrderEntryViewModel
     {
         // Resetting the picker clears the search, so the results, address list, staged-client
         // fields and search text are all refreshed from the emptied state.
-        aoh.Reset();
+        _clientPicker.Reset();
         RebuildClientResults();
         RebuildClientAddresses();
         NotifyStagedClient();
         OnPropertyChanged(nameof(ClientSearchText));
     }
 
-    internal string OrganizationCountryCode => aoi.CountryCode;
+    internal string OrganizationCountryCode => _modules.CountryCode;
 
     /// <summary>Whether the client column is adding rather than searching or editing.</summary>
-    public bool IsClientCreateMode => aoh.IsCreateMode;
+    public bool IsClientCreateMode => _clientPicker.IsCreateMode;
 
-    public bool IsClientAddressMode => aoh.IsAddressMode;
+    public bool IsClientAddressMode => _clientPicker.IsAddressMode;
     private bool IsClientFormMode => IsClientCreateMode || IsClientAddressMode;
     public bool IsClientFindMode => !IsClientFormMode && !HasStagedClient;
     public bool IsClientAttachedMode => !IsClientFormMode && HasStagedClient;
 
-    public string ClientPickerTitle => Localization[IsClientAddressMode ? "crm.form.addAddress" : IsClientCreateMode ? "crm.form.addTitle" : "orders.client.title"];
+    public string ClientPickerTitle => _localization[IsClientAddressMode ? "crm.form.addAddress" : IsClientCreateMode ? "crm.form.addTitle" : "orders.client.title"];
 
-    public bool CanCreateClient => aoh.CanCreate;
+    public bool CanCreateClient => _clientPicker.CanCreate;
     public bool CanAddClientAddress => CanCreateClient && IsAddressListVisible;
     public bool ShowNewClientButton => IsClientFindMode && CanCreateClient;
     public bool ShowDetachSave => IsClientFindMode && _clientPickerOpenedWithClient;
     public string? StagedClientCardName => StagedClient?.Card is { } card ? PaymentViewModel.CardNameDisplay(card) : null;
 
-    public string? StagedClientPhoneDisplay => string.IsNullOrWhiteSpace(StagedClient?.Phone) ? null : PhoneInput.Format(StagedClient.Phone, aoi.CountryCode);
+    public string? StagedClientPhoneDisplay => string.IsNullOrWhiteSpace(StagedClient?.Phone) ? null : PhoneInput.Format(StagedClient.Phone, _modules.CountryCode);
     public bool HasStagedClientPhone => StagedClientPhoneDisplay != null;
 
     // Country-prefix hint shown in the empty phone box.
-    public string ClientPhonePlaceholder => PhoneInput.Placeholder(aoi.CountryCode);
+    public string ClientPhonePlaceholder => PhoneInput.Placeholder(_modules.CountryCode);
 
     public string NewClientPhone
     {
-        get => aoh.FormPhone;
+        get => _clientPicker.FormPhone;
         set
         {
             string phone = PhoneInput.Sanitize(value);
             // The setter also raises when the typed text differs from its sanitized form, so the
             // box is redrawn with the cleaned value even when the stored phone did not change.
-            if (aoh.FormPhone == phone && value == phone) return;
+            if (_clientPicker.FormPhone == phone && value == phone) return;
 
-            aoh.FormPhone = phone;
+            _clientPicker.FormPhone = phone;
             OnPropertyChanged(nameof(NewClientPhone));
         }
     }
@@ -147,7 +147,7 @@ public partial class OrderEntryViewModel
     private void ApplyClientPhoneDialCode()
     {
         // A null result from WithDialCode becomes an empty string, so FormPhone is never null.
-        aoh.FormPhone = PhoneInput.WithDialCode(aoh.FormPhone, aoi.CountryCode) ?? string.Empty;
+        _clientPicker.FormPhone = PhoneInput.WithDialCode(_clientPicker.FormPhone, _modules.CountryCode) ?? string.Empty;
         OnPropertyChanged(nameof(NewClientPhone));
     }
 
@@ -155,29 +155,29 @@ public partial class OrderEntryViewModel
     /// The hint appears only once something is typed and no contact is given, so an untouched form
     /// shows no hint.
     /// </summary>
-    public bool ShowClientContactHint => !aoh.HasContact && (aoh.FormPhone.Length > 0 || aoh.FormEmail.Length > 0 || aoh.HasName);
-    public bool HasClientEmailError => aoh.EmailError != null;
+    public bool ShowClientContactHint => !_clientPicker.HasContact && (_clientPicker.FormPhone.Length > 0 || _clientPicker.FormEmail.Length > 0 || _clientPicker.HasName);
+    public bool HasClientEmailError => _clientPicker.EmailError != null;
 
     /// <summary>
     /// The percent is printed with up to two decimals, e.g. 7.50 shows as "7.5"; at zero the
     /// message without a percent is used.
     /// </summary>
-    public string? NewClientCardHint => aoh.FormIssueCard
-        ? aoh.FormCardDiscountPercent > 0m ? Localization.Format("orders.client.willIssueCardAt", aoh.FormCardDiscountPercent.ToString("0.##")) : Localization["orders.client.willIssueCard"]
+    public string? NewClientCardHint => _clientPicker.FormIssueCard
+        ? _clientPicker.FormCardDiscountPercent > 0m ? _localization.Format("orders.client.willIssueCardAt", _clientPicker.FormCardDiscountPercent.ToString("0.##")) : _localization["orders.client.willIssueCard"]
         : null;
 
     public bool HasNewClientCardHint => NewClientCardHint != null;
 
     /// <summary>The warning left by the last save; an empty one means the card could not be issued.</summary>
-    public string? ClientSaveWarning => aoh.SaveWarning is not { } warning ? null
-        : warning.Length > 0 ? warning : Localization["orders.client.cardIssueFailed"];
+    public string? ClientSaveWarning => _clientPicker.SaveWarning is not { } warning ? null
+        : warning.Length > 0 ? warning : _localization["orders.client.cardIssueFailed"];
 
     public bool HasClientSaveWarning => IsClientAttachedMode && ClientSaveWarning != null;
 
     [RelayCommand]
     private void BeginNewClient()
     {
-        aoh.BeginCreate();
+        _clientPicker.BeginCreate();
         OnPropertyChanged(nameof(NewClientPhone));
         NotifyClientPickerState();
     }
@@ -185,7 +185,7 @@ public partial class OrderEntryViewModel
     [RelayCommand]
     private void CancelNewClient()
     {
-        aoh.CancelCreate();
+        _clientPicker.CancelCreate();
         NotifyClientPickerState();
     }
 
@@ -195,11 +195,11 @@ public partial class OrderEntryViewModel
         // The dial code is applied before saving, so the client is stored with a full
         // international number.
         ApplyClientPhoneDialCode();
-        await aoh.CreateAsync();
+        await _clientPicker.CreateAsync();
 
         // The save is awaited off the UI thread, so the list rebuild and notifications are
         // marshalled back onto it.
-        aon.BeginInvoke(() =>
+        _ui.BeginInvoke(() =>
         {
             RebuildClientAddresses();
             NotifyStagedClient();
@@ -209,14 +209,14 @@ public partial class OrderEntryViewModel
     [RelayCommand]
     private void BeginAddClientAddress()
     {
-        aoh.BeginAddress();
+        _clientPicker.BeginAddress();
         NotifyClientPickerState();
     }
 
     [RelayCommand]
     private void CancelAddClientAddress()
     {
-        aoh.CancelAddress();
+        _clientPicker.CancelAddress();
         NotifyClientPickerState();
     }
 
@@ -224,9 +224,9 @@ public partial class OrderEntryViewModel
     private async Task SaveClientAddress()
     {
         // Same as client creation: the rebuild after the awaited save runs on the UI thread.
-        await aoh.SaveAddressAsync();
+        await _clientPicker.SaveAddressAsync();
 
-        aon.BeginInvoke(() =>
+        _ui.BeginInvoke(() =>
         {
             RebuildClientAddresses();
             NotifyStagedClient();
@@ -238,13 +238,13 @@ public partial class OrderEntryViewModel
     {
         // Dismiss backs out one level at a time: the address form first, then the create form, and
         // only then the picker itself.
-        if (aoh.IsAddressMode)
+        if (_clientPicker.IsAddressMode)
         {
             CancelAddClientAddress();
             return;
         }
 
-        if (aoh.IsCreateMode)
+        if (_clientPicker.IsCreateMode)
         {
             CancelNewClient();
             return;
@@ -286,13 +286,13 @@ public partial class OrderEntryViewModel
     {
         // Events raised on the UI thread are forwarded at once so bindings update in the same
         // pass; others are queued onto it.
-        if (aon.IsMainThread)
+        if (_ui.IsMainThread)
         {
             ForwardClientPickerChange(e.PropertyName);
             return;
         }
 
-        aon.BeginInvoke(() => ForwardClientPickerChange(e.PropertyName));
+        _ui.BeginInvoke(() => ForwardClientPickerChange(e.PropertyName));
     }
 
     private void ForwardClientPickerChange(string? propertyName)
@@ -344,16 +344,16 @@ public partial class OrderEntryViewModel
         DiscountCardDto? old = previous?.Card;
         // The payment card is removed only when it is still the one the previous client brought; a
         // card staff chose separately stays.
-        if (old != null && aog.SelectedCardId == old.Id)
+        if (old != null && _discount.SelectedCardId == old.Id)
         {
-            aog.RemoveCard();
+            _discount.RemoveCard();
             NotifyDiscount();
         }
 
         DiscountCardDto? card = selection?.Card;
         // A new client's card is applied only when the picker allows it, so a client without a
         // card, or a disallowed card, leaves the payment column as the removal left it.
-        if (card != null && aoh.CanApplyCard) ApplyClientCard(card);
+        if (card != null && _clientPicker.CanApplyCard) ApplyClientCard(card);
         NotifyClient();
 
         // Changing the client can change the delivery fee; the cart is recalculated only when the
@@ -365,9 +365,9 @@ public partial class OrderEntryViewModel
     {
         // The card is added to the available list once, matched by id, so re-attaching the same
         // client does not duplicate it.
-        aog.AvailableCards ??= [];
-        if (aog.AvailableCards.All(c => c.Id != card.Id)) aog.AvailableCards.Add(card);
-        aog.SelectCard(card.Id, PaymentViewModel.CardNameDisplay(card), PaymentViewModel.CardOwnerDisplay(card));
+        _discount.AvailableCards ??= [];
+        if (_discount.AvailableCards.All(c => c.Id != card.Id)) _discount.AvailableCards.Add(card);
+        _discount.SelectCard(card.Id, PaymentViewModel.CardNameDisplay(card), PaymentViewModel.CardOwnerDisplay(card));
         NotifyDiscount();
     }
 
@@ -387,9 +387,9 @@ public partial class OrderEntryViewModel
         OnPropertyChanged(nameof(CanPay));
     }
 
-    private IReadOnlyList<OrderType> OrderTypeChoices => aoi.OfferedOrderTypes;
+    private IReadOnlyList<OrderType> OrderTypeChoices => _modules.OfferedOrderTypes;
 
-    public bool IsOrderTypeVisible => aoi.IsOrderTypeEnabled;
+    public bool IsOrderTypeVisible => _modules.IsOrderTypeEnabled;
 
     /// <summary>Every type the settings offer that can apply here, in one fixed order, each
     /// carrying its own selection marker.</summary>
@@ -416,15 +416,32 @@ public partial class OrderEntryViewModel
     [RelayCommand]
     private void CloseOrderTypePicker() => OrderTypePickerOpen = false;
 
+    /// <summary>
+    /// The split layout opens the pickers as dropdowns beside their selector; a single pane
+    /// opens them as sheets.
+    /// </summary>
+    public bool IsOrderTypeDropdownOpen => OrderTypePickerOpen && IsSplitLayout;
+    public bool IsOrderTypeSheetOpen => OrderTypePickerOpen && !IsSplitLayout;
+    public bool IsTableDropdownOpen => TablePickerOpen && IsSplitLayout;
+    public bool IsTableSheetOpen => TablePickerOpen && !IsSplitLayout;
+    public bool IsSelectDropdownOpen => IsOrderTypeDropdownOpen || IsTableDropdownOpen;
+
+    [RelayCommand]
+    private void CloseSelectDropdowns()
+    {
+        OrderTypePickerOpen = false;
+        TablePickerOpen = false;
+    }
+
     private void BuildOrderTypes()
     {
         // A type that cannot serve this room, whatever the settings offer, is never the pick.
-        _selectedOrderType = aoi.UsableDefaultOrderType;
+        _selectedOrderType = _modules.UsableDefaultOrderType;
         OrderTypes.Clear();
 
         // Labels come from the key "orderType." plus the lower-cased enum name, so each offered
         // type needs that key in the resources.
-        foreach (OrderType type in OrderTypeChoices) OrderTypes.Add(new OrderTypeOption(type, Localization["orderType." + type.ToString().ToLowerInvariant()], this) { IsSelected = type == _selectedOrderType });
+        foreach (OrderType type in OrderTypeChoices) OrderTypes.Add(new OrderTypeOption(type, _localization["orderType." + type.ToString().ToLowerInvariant()], this) { IsSelected = type == _selectedOrderType });
 
         OnPropertyChanged(nameof(SelectedOrderTypeLabel));
     }
@@ -436,7 +453,7 @@ public partial class OrderEntryViewModel
     {
         // UsableOrderType maps the current pick to one the room can serve; it may differ from the
         // pick even when the offered list is unchanged.
-        OrderType chosen = aoi.UsableOrderType(_selectedOrderType);
+        OrderType chosen = _modules.UsableOrderType(_selectedOrderType);
         // The list counts as changed when the offered types differ in membership or in order,
         // since the selector keeps the settings' order.
         bool changed = !OrderTypes.Select(o => o.Type).SequenceEqual(OrderTypeChoices);
@@ -493,9 +510,9 @@ public partial class OrderEntryViewModel
     /// The plain table number is shown only when table rooms are off; with rooms on, the picker
     /// carries the table.
     /// </summary>
-    public bool IsTableNumberVisible => aoi.IsOrderTableEnabled && !aoi.IsTablesEnabled && !TableIsMoot;
+    public bool IsTableNumberVisible => _modules.IsOrderTableEnabled && !_modules.IsTablesEnabled && !TableIsMoot;
 
-    public bool IsPagerVisible => aoi.IsOrderPagerEnabled && !IsPreviewMode && !PagerIsMoot;
+    public bool IsPagerVisible => _modules.IsOrderPagerEnabled && !IsPreviewMode && !PagerIsMoot;
 
     /// <summary>The order summary shows once there are lines and the screen has height to spare.</summary>
     public bool IsSummaryVisible => HasLines && !IsHeightSqueezed;
@@ -509,7 +526,7 @@ public partial class OrderEntryViewModel
     [RelayCommand]
     private void StepPagerDown() => PagerText = Stepped(PagerText, up: false);
 
-    public bool IsGuestsVisible => !IsPreviewMode && aoi.IsOrderGuestsEnabled;
+    public bool IsGuestsVisible => !IsPreviewMode && _modules.IsOrderGuestsEnabled;
 
     /// <summary>
     /// Guest text parses with 1 as the fallback, so a blank or unreadable field counts as one
@@ -521,7 +538,7 @@ public partial class OrderEntryViewModel
     /// The guest count sent with the order, or null when the field is off or was never
     /// touched — the number stays null rather than silently becoming 1.
     /// </summary>
-    private int? GuestCountToSend => aoi.IsOrderGuestsEnabled && _guestsTouched ? CheckGuests : null;
+    private int? GuestCountToSend => _modules.IsOrderGuestsEnabled && _guestsTouched ? CheckGuests : null;
 
     /// <summary>
     /// Seeding writes the text under _seedingGuests so the write is told apart from a staff edit;
@@ -555,7 +572,7 @@ public partial class OrderEntryViewModel
 
         try
         {
-            ApiResult<List<OrderDto>> orders = await aob.GetByTableAsync(id);
+            ApiResult<List<OrderDto>> orders = await _orderService.GetByTableAsync(id);
             // The lookup is awaited, so by the time it returns staff may have edited the field or
             // picked another table; a stale answer is dropped instead of overwriting either.
             if (_guestsTouched || _selectedTableId != id || !orders.IsSuccess) return;
@@ -609,7 +626,7 @@ public partial class OrderEntryViewModel
     public bool IsSelectorsBarVisible => (IsTableControlVisible || IsOrderTypeVisible) && !IsPreviewMode;
 
     /// <summary>Whether a ready-by time is offered at all.</summary>
-    public bool IsReadyByVisible => aoi.IsOrderReadyByEnabled;
+    public bool IsReadyByVisible => _modules.IsOrderReadyByEnabled;
 
     /// <summary>The ready time for this cart, or null when it has none.</summary>
     public DateTime? ReadyByEffective => IsReadyByVisible && ReadyByEnabled
@@ -653,7 +670,7 @@ public partial class OrderEntryViewModel
 
         // The fetch runs after the picker is already open and loading, so an empty list shows only
         // once loading ends.
-        ApiResult<List<ModifierDto>> result = await aod.GetAllAsync();
+        ApiResult<List<ModifierDto>> result = await _modifierService.GetAllAsync();
 
         void ShowModifiers()
         {
@@ -664,12 +681,12 @@ public partial class OrderEntryViewModel
             RebuildCheckModifiers();
 
             CheckModPickerLoading = false;
-            CheckModPickerError = result.IsSuccess ? null : result.Message;
+            CheckModPickerError = result.IsSuccess ? null : result.ErrorMessage;
             OnPropertyChanged(nameof(NoCheckModResults));
         }
 
-        if (aon.IsMainThread) ShowModifiers();
-        else aon.BeginInvoke(ShowModifiers);
+        if (_ui.IsMainThread) ShowModifiers();
+        else _ui.BeginInvoke(ShowModifiers);
     }
 
     private void RebuildCheckModifiers()

@@ -2,12 +2,9 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 
 using DraneTro.Api.Core;
-using DraneTro.Contracts.Cash;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
-using DraneTro.Contracts.Table;
 using DraneTro.Core.Ordering;
-using DraneTro.Lib.Localization;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
@@ -68,7 +65,7 @@ public partial class OrderEntryViewModel
             DateTime.UtcNow,
             pendingOrder?.OrderId,
             pendingOrder?.TabId,
-            Masters.IslandSession.OrganizationSlug,
+            _profile.OrganizationSlug,
             precheckOrders is { Count: > 0 } ? precheckOrders : null,
             AbandonedForDraft,
             CarriedForDraft,
@@ -108,13 +105,13 @@ public partial class OrderEntryViewModel
             DateTime.UtcNow,
             pendingOrder?.OrderId,
             pendingOrder?.TabId,
-            Masters.IslandSession.OrganizationSlug,
+            _profile.OrganizationSlug,
             null,
             AbandonedForDraft,
             CarriedForDraft,
-            checkGuests: 1,
-            guestsTouched: false,
-            guestPartyId: null);
+            GuestCount: 1,
+            GuestsTouched: false,
+            GuestPartyId: null);
     }
 
     private static OrderDraftLine ToDraftLine(OrderCheckLine l) => new(
@@ -164,7 +161,7 @@ public partial class OrderEntryViewModel
 
         // A draft from an island that allowed a type this one doesn't must not
         // leave an unreachable selection.
-        _selectedOrderType = IslandOrderTypes.UsableOrderType(draft.OrderType);
+        _selectedOrderType = _modules.UsableOrderType(draft.OrderType);
         foreach (var o in OrderTypes)
         {
             o.IsSelected = o.Type == _selectedOrderType;
@@ -261,9 +258,9 @@ public partial class OrderEntryViewModel
             categoryId: d.CategoryId,
             subcategoryId: d.SubcategoryId,
             attributes: d.Attributes,
-            orderModifiers: d.Modifiers,
+            modifiers: d.Modifiers,
             lineId: d.LineId,
-            catalogItem: catalogItem);
+            item: catalogItem);
     }
 
     /// <summary>
@@ -306,7 +303,7 @@ public partial class OrderEntryViewModel
         {
             return Task.FromResult<OrderDraft?>(null);
         }
-        return TerminalWorkDraftStore.LoadAsync(owner);
+        return _draftStore.LoadAsync(owner);
     }
 
     private Task SaveOwnDraftAsync(OrderDraft? draft)
@@ -315,7 +312,7 @@ public partial class OrderEntryViewModel
         {
             return Task.CompletedTask;
         }
-        return TerminalWorkDraftStore.SaveAsync(owner, draft);
+        return _draftStore.SaveAsync(owner, draft);
     }
 
     /// <summary>
@@ -328,7 +325,7 @@ public partial class OrderEntryViewModel
         {
             return Task.CompletedTask;
         }
-        return TerminalWorkDraftStore.UpdateAsync(owner, edit);
+        return _draftStore.UpdateAsync(owner, edit);
     }
 
     /// <summary>
@@ -353,6 +350,23 @@ public partial class OrderEntryViewModel
     {
         SaveDraft();
     }
+
+    /// <summary>
+    /// The orders left behind with unfired kitchen items, as the draft stores them; null when
+    /// there are none.
+    /// </summary>
+    private IReadOnlyList<OrderDraftAbandoned>? AbandonedForDraft =>
+        _abandonedOrders.Count > 0 ? [.. _abandonedOrders.Values] : null;
+
+    /// <summary>The other organizations' orders this device carries; null when there are none.</summary>
+    private IReadOnlyList<OrderDraftForeign>? CarriedForDraft =>
+        _carriedLeftovers is { Count: > 0 } carried ? carried : null;
+
+    /// <summary>
+    /// Files an order as left behind. An order already filed keeps its first entry.
+    /// </summary>
+    private void Abandon(Guid orderId, DateTime? sinceUtc, LocallyPrintedDocuments? kitchenPrinted, bool handedOver = false) =>
+        _abandonedOrders.TryAdd(orderId, new OrderDraftAbandoned(orderId, sinceUtc ?? DateTime.UtcNow, kitchenPrinted, handedOver));
 
     /// <summary>
     /// The released order this terminal is waiting on, as OrderId/TabId — the paying
@@ -385,10 +399,10 @@ public partial class OrderEntryViewModel
     {
         try
         {
-            var slug = Masters.IslandSession.OrganizationSlug;
+            var slug = _profile.OrganizationSlug;
             // A missing draft stays missing. The organization slug is passed along with the tab id
             // for the removal.
-            await EditOwnDraftAsync(d => d?.WithoutSentCheck(tabId, slug));
+            await EditOwnDraftAsync(WithoutSentCheck(tabId, slug));
         }
         catch (Exception)
         {

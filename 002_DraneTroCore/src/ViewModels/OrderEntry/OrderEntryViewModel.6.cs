@@ -2,32 +2,20 @@ namespace DraneTro.Core.ViewModels.OrderEntry;
 
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using DraneTro.Api.Clients.Abstractions;
 using DraneTro.Api.Core;
 using DraneTro.Contracts.Common;
-using DraneTro.Contracts.Discount;
 using DraneTro.Contracts.Identity;
-using DraneTro.Contracts.Loyalty;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.OnlineOrdering;
-using DraneTro.Contracts.Payment;
 using DraneTro.Contracts.Printer;
-using DraneTro.Contracts.Product;
-using DraneTro.Contracts.StoreOrder;
-using DraneTro.Core.Coordinators;
-using DraneTro.Core.Messages;
-using DraneTro.Core.Navigation;
 using DraneTro.Core.Ordering;
 using DraneTro.Core.Services.Notifications;
-using DraneTro.Core.Services.OfflineOrders;
 using DraneTro.Core.Services.Printing;
-using DraneTro.Core.Services.StoreOrders;
 using DraneTro.Core.ViewModels.Crm;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DraneTro.Contracts.OpenOrders;
 using DraneTro.Core.Helpers;
 
 
@@ -41,11 +29,11 @@ public partial class OrderEntryViewModel : ObservableObject
         if (AsksCourierTender)
         {
             IReadOnlyList<OnlinePaymentChoice> choices =
-                CourierTender.Choices(_posSettings.EnabledPaymentMethods);
+                CourierTender.Choices(_modules.EnabledPaymentMethods);
             // No enabled tender a courier can collect means the order is not sent.
             if (choices.Count == 0)
             {
-                SubmitError = _translations["orders.courierTender.none"];
+                SubmitError = _localization["orders.courierTender.none"];
                 return;
             }
             // When no question is needed, the first choice goes out without asking.
@@ -56,6 +44,16 @@ public partial class OrderEntryViewModel : ObservableObject
 
         await ApplyAsync(null);
     }
+
+    /// <summary>Sending is offered outside preview; paying also needs an order type paid here.</summary>
+    public bool IsApplyVisible => !IsPreviewMode;
+
+    public bool IsPayVisible => !IsPreviewMode && !PaysInQueue;
+
+    /// <summary>A check with lines, its client in place and nothing being sent can go out.</summary>
+    public bool CanApply => IsApplyVisible && HasLines && !IsSubmitting && ClientReady;
+
+    public bool CanPay => IsPayVisible && HasLines && !IsSubmitting && ClientReady;
 
     /// <summary>True when the chosen order type asks which tender the courier collects.</summary>
     public bool AsksCourierTender => ChosenType is { } type && OrderTypeRules.AsksCourierTender(type);
@@ -189,9 +187,9 @@ public partial class OrderEntryViewModel : ObservableObject
         {
             // Only an unavailable server with offline queueing on leads to queueing. Every other
             // failure is shown as an error.
-            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
+            if (_outbox.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
             {
-                CheckSubmitOutcome queued = await QueueOfflineAsync(request);
+                CheckSubmitOutcome queued = await CheckAndSubmitAsync(request);
                 IsSubmitting = false;
                 if (queued.LocalNumber is { } n)
                 {
@@ -216,7 +214,7 @@ public partial class OrderEntryViewModel : ObservableObject
             bool paid;
             try
             {
-                paid = await _navigationCoordinator.PayAsync(created.Data.Id);
+                paid = await _navigator.PayAsync(created.Data.Id);
             }
             catch (Exception ex)
             {
@@ -271,7 +269,7 @@ public partial class OrderEntryViewModel : ObservableObject
             _kitchenPrinted = (orderId, printed);
         }
 
-        ApiResult<OrderDto> result = await _betalApi.SubmitAsync(orderId, printed);
+        ApiResult<OrderDto> result = await _orderService.SubmitAsync(orderId, printed);
         return result.IsSuccess ? null : result.ErrorMessage;
     }
 
@@ -376,7 +374,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
             case ReleaseOutcome.Unreachable:
                 // With offline queueing on, only an order printed for here or restored pending blocks.
-                if (_offline.IsEnabled
+                if (_outbox.IsEnabled
                     && _kitchenPrinted?.Orderid != stale.OrderId
                     && _restoredPendingOrderId != stale.OrderId)
                     return true;
@@ -384,7 +382,7 @@ public partial class OrderEntryViewModel : ObservableObject
         }
         // An error already set by the release is kept. Only a silent failure gets the generic
         // network message.
-        if (SubmitError == null) SubmitError = _translations["toast.networkError"];
+        if (SubmitError == null) SubmitError = _localization["toast.networkError"];
         return false;
     }
 
@@ -447,7 +445,7 @@ public partial class OrderEntryViewModel : ObservableObject
     {
         try
         {
-            ApiResult<OrderDto> read = await _betalApi.GetByIdAsync(before.Id);
+            ApiResult<OrderDto> read = await _orderService.GetByIdAsync(before.Id);
             if (read is null || !read.IsSuccess || read.Data is not { } now) return (false, null);
 
             bool printedAsTaken = PrintedFor(before.Id) is { } held;
@@ -464,6 +462,41 @@ public partial class OrderEntryViewModel : ObservableObject
         }
     }
 
+    /// <summary>
+    /// What this till already printed for an order: the last kitchen print, a held precheck or an
+    /// order left behind. Null when nothing is recorded.
+    /// </summary>
+    private LocallyPrintedDocuments? PrintedFor(Guid orderId) =>
+        _kitchenPrinted is { } kitchen && kitchen.Orderid == orderId
+            ? kitchen.Printed
+            : _precheckOrders.Values.FirstOrDefault(p => p.OrderId == orderId)?.KitchenPrinted
+              ?? (_abandonedOrders.TryGetValue(orderId, out var left) ? left.KitchenPrinted : null);
+
+    /// <summary>
+    /// Settles the orders left behind, one pass at a time: each is released as a stale check is,
+    /// and leaves the list once the server no longer holds it open for this till.
+    /// </summary>
+    private void SettleAbandonedOrdersInBackground()
+    {
+        if (_settlingAbandoned is { IsCompleted: false } || _abandonedOrders.Count == 0) return;
+        _settlingAbandoned = SettleAbandonedOrdersAsync();
+    }
+
+    private async Task SettleAbandonedOrdersAsync()
+    {
+        var settled = false;
+        // Orders already handed over to the server need nothing more from this till.
+        foreach (var left in _abandonedOrders.Values.Where(a => !a.HandedOver).ToList())
+        {
+            ReleaseOutcome outcome;
+            try { outcome = await TryReleaseOrderAsync(left.OrderId, quiet: true); }
+            catch (Exception) { continue; }
+            if (outcome is ReleaseOutcome.Deleted or ReleaseOutcome.OpenCheck)
+                settled |= _abandonedOrders.Remove(left.OrderId);
+        }
+        if (settled) SaveDraft();
+    }
+
     /// <summary>Whether an error code says the order does not exist.</summary>
     private static bool IsNotFound(ErrorCode code) => code is ErrorCode.OrderNotFound or ErrorCode.NotFound;
 
@@ -476,7 +509,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // read would.
         ApiResult<OrderDto> orderResult = known is { } backupCopy
             ? ApiResult<OrderDto>.Success(backupCopy)
-            : await _betalApi.GetByIdAsync(orderId);
+            : await _orderService.GetByIdAsync(orderId);
 
         // An order that no longer exists has nothing left to release.
         if (IsNotFound(orderResult.ErrorCode)) return ReleaseOutcome.Deleted;
@@ -498,14 +531,14 @@ public partial class OrderEntryViewModel : ObservableObject
         {
             // Submitting with the printed result, instead of deleting, keeps the tickets already
             // sent to the kitchen backed by an order.
-            ApiResult<OrderDto> confirmed = await _betalApi.SubmitAsync(orderId, printed);
+            ApiResult<OrderDto> confirmed = await _orderService.SubmitAsync(orderId, printed);
             if (confirmed.IsSuccess) return ReleaseOutcome.OpenCheck;
             if (confirmed.ErrorCode == ErrorCode.ServiceUnavailable) return ReleaseOutcome.Unreachable;
             ReportError(confirmed.ErrorMessage);
             return ReleaseOutcome.Failed;
         }
 
-        ApiResult<bool> cancel = await _betalApi.DeleteAsync(orderId);
+        ApiResult<bool> cancel = await _orderService.DeleteAsync(orderId);
         // A delete that finds the order already gone counts as deleted.
         if (cancel.IsSuccess || IsNotFound(cancel.ErrorCode)) return ReleaseOutcome.Deleted;
         if (cancel.ErrorCode == ErrorCode.ServiceUnavailable) return ReleaseOutcome.Unreachable;
@@ -540,8 +573,8 @@ public partial class OrderEntryViewModel : ObservableObject
         // Set before navigating away, after the draft is cleared.
         _checkSent = true;
         await (startOver
-            ? _navigationCoordinator.StartOverAsync()
-            : _navigationCoordinator.CloseAsync());
+            ? _navigator.StartOverAsync()
+            : _navigator.CloseAsync());
     }
 
     /// <summary>
@@ -554,7 +587,7 @@ public partial class OrderEntryViewModel : ObservableObject
         string key = outcome.KitchenPrinted
             ? (payLater ? "orders.offline.queuedNoPayment" : "orders.offline.queued")
             : (payLater ? "orders.offline.queuedNotPrintedNoPayment" : "orders.offline.queuedNotPrinted");
-        string message = _translations.Format(key, localNumber);
+        string message = _localization.Format(key, localNumber);
         SubmitNotice = message;
 
         // No toast service means the notice is only set on SubmitNotice.
@@ -568,7 +601,7 @@ public partial class OrderEntryViewModel : ObservableObject
     /// a key are left as they are.
     /// </summary>
     private CreateOrderRequest WithRequestKey(CreateOrderRequest request) =>
-        !_offline.IsEnabled || request.ClientRequestId is not null
+        !_outbox.IsEnabled || request.ClientRequestId is not null
             ? request
             : request with { ClientRequestId = Guid.NewGuid() };
 
@@ -579,11 +612,11 @@ public partial class OrderEntryViewModel : ObservableObject
     /// </summary>
     private async Task<ApiResult<OrderDto>> CreateWithinBudgetAsync(CreateOrderRequest request)
     {
-        TimeSpan? budget = _offline.IsEnabled ? _waitBudget?.ForCashierRequest() : null;
+        TimeSpan? budget = _outbox.IsEnabled ? _serverWaitBudget?.ForCashierRequest() : null;
         // No budget: wait for the server as long as it takes.
         if (budget is not { } limit)
         {
-            return await _betalApi.CreateAsync(request);
+            return await _orderService.CreateAsync(request);
         }
         // A spent budget sends no request at all and answers as unavailable at once.
         if (limit <= TimeSpan.Zero)
@@ -591,7 +624,7 @@ public partial class OrderEntryViewModel : ObservableObject
             return ApiResult<OrderDto>.Failure(ErrorCode.ServiceUnavailable, string.Empty);
         }
 
-        Task<ApiResult<OrderDto>> attempt = _betalApi.CreateAsync(request);
+        Task<ApiResult<OrderDto>> attempt = _orderService.CreateAsync(request);
         // The delay is not cancelled when the call wins. With a budget of 3 seconds and an answer
         // after 1 second, the answer is used and the timer simply runs out.
         if (await Task.WhenAny(attempt, Task.Delay(limit)) == attempt)
@@ -622,9 +655,9 @@ public partial class OrderEntryViewModel : ObservableObject
             : await CreateWithinBudgetAsync(request);
         if (!created.IsSuccess || created.Data is null)
         {
-            if (_offline.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
+            if (_outbox.IsEnabled && created.ErrorCode == ErrorCode.ServiceUnavailable)
             {
-                return await QueueOfflineAsync(request);
+                return await CheckAndSubmitAsync(request);
             }
             SubmitError = created.ErrorMessage;
             return CheckSubmitOutcome.Failed;
@@ -635,7 +668,7 @@ public partial class OrderEntryViewModel : ObservableObject
                                           ?? await PrintKitchenTicketsAsync(created.Data);
 
         ApiResult<OrderDto> submitted =
-            await _betalApi.SubmitAsync(created.Data.Id, printed, _courierTender);
+            await _orderService.SubmitAsync(created.Data.Id, printed, _courierTender);
         if (!submitted.IsSuccess)
         {
             // Hold the print answer and the check together, so the next send does not print its
@@ -661,15 +694,15 @@ public partial class OrderEntryViewModel : ObservableObject
     private async Task<LocallyPrintedDocuments> PrintKitchenTicketsAsync(OrderDto order)
     {
         // Nothing to print when local printing does not handle kitchen tickets.
-        if (!_localPrinting.HandlesKitchenTickets)
+        if (!_localPrint.HandlesKitchenTickets)
         {
             return LocallyPrintedDocuments.None;
         }
 
         // With both names empty the trimmed text is empty, and that sends no name.
-        string? cashier  = _authentication.CurrentUser is { } user
+        string? cashier  = _profile.CurrentUser is { } user
             ? $"{user.FirstName} {user.LastName}".Trim() : null;
-        LocalPrintOutcome outcome = await _localPrinting.PrintKitchenTicketsAsync(
+        LocalPrintOutcome outcome = await _localPrint.PrintKitchenTicketsAsync(
             LocalKitchenTicketBuilder.From(order, string.IsNullOrEmpty(cashier) ? null : cashier));
 
         // Stations that did not get their ticket are put in front of the cashier.
@@ -722,24 +755,21 @@ public partial class OrderEntryViewModel : ObservableObject
         return new CreateOrderRequest(
             Type: orderType,
             TableId: tableId,
-            TableNo: tableNo,
-            Pager: pager,
-            ClientId: clientId,
+            TableName: tableNo,
+            PagerNumber: pager,
+            CustomerId: clientId,
             CheckName: checkName,
+            SpecialInstructions: null,
             Items: items,
-            OrderReadyAt: readyBy,
-            KitchenTargetReadyMinutes: null,
-            ReadyByTime: null,
-            LoyaltyCardId: _discounts.SelectedCardId,
-            Coupons: _discounts.AppliedCoupons.Count > 0 ? _discounts.SelectedCouponCodes : null,
-            ReferenceNumber: null,
-            TaxInclusive: !_posSettings.IsTaxEnabled || _posSettings.IsTaxInclusive,
-            OnlineChannel: null,
-            StationId: null,
-            AddressId: addressId,
-            AddressText: addressText,
+            ReadyByTime: readyBy,
+            NotifyBeforeMinutes: null,
+            DiscountCardId: _discount.SelectedCardId,
+            VoucherCodes: _discount.AppliedCoupons.Count > 0 ? _discount.SelectedCouponCodes : null,
+            IsTaxInclusive: !_modules.IsTaxEnabled || _modules.IsTaxInclusive,
+            DeliveryAddressId: addressId,
+            DeliveryAddress: addressText,
             GuestCount: GuestCountToSend,
             GuestPartyId: _guestPartyId,
-            Guest: TillOnlineGuest.For(orderType, client, _courierTender));
+            Online: TillOnlineGuest.For(orderType, client, _courierTender));
     }
 }

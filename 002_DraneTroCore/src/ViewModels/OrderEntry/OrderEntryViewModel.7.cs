@@ -43,7 +43,7 @@ public partial class OrderEntryViewModel : ObservableObject
     }
 
     /// <summary>Shows a stock warning only when the Inventory module is enabled and the modifier is out of stock.</summary>
-    private bool ShowsStockWarning(ModifierDto m) => Modules.IsInventoryEnabled && !m.IsStockAvailable;
+    private bool ShowsStockWarning(ModifierDto m) => _modules.IsInventoryEnabled && !m.IsStockAvailable;
 
     #region Picker
 

@@ -1,10 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Contracts.Catalog;
-using DraneTro.Contracts.Checks;
-using DraneTro.Contracts.Ingredients;
-using DraneTro.Contracts.Restaurant;
-using DraneTro.Contracts.Sales;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 

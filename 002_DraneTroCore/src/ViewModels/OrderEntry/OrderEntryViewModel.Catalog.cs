@@ -28,7 +28,7 @@ public partial class OrderEntryViewModel
     /// </summary>
     private async Task LoadUnitsAsync()
     {
-        var units = await _unitService.GetAllAsync();
+        var units = await _measurementUnitService.GetAllAsync();
         if (units?.IsSuccess == true && units.Data is { } list) _units = list;
     }
 
@@ -138,7 +138,7 @@ public partial class OrderEntryViewModel
         // Captured before the await; if a newer initialisation bumps the generation meanwhile, the
         // result is dropped in Merge.
         int generation = Volatile.Read(ref _initGeneration);
-        var catalog = await _catalogService.GetAsync();
+        var catalog = await _catalogProvider.GetAsync();
         if (catalog.Units is { } units) _units = units;
         else await LoadUnitsAsync();
         // Categories without items are dropped so the section grid shows no empty tiles.
@@ -157,8 +157,8 @@ public partial class OrderEntryViewModel
 
         // Runs inline on the UI thread, otherwise it is queued there, since the collections are
         // bound to the view.
-        if (_dispatcher.IsMainThread) Merge();
-        else _dispatcher.BeginInvoke(Merge);
+        if (_ui.IsMainThread) Merge();
+        else _ui.BeginInvoke(Merge);
     }
 
     /// <summary>
@@ -185,8 +185,8 @@ public partial class OrderEntryViewModel
             ? _selectedCategory?.Subcategories.FirstOrDefault(s => s.Id == sid)
             : null;
 
-        RebuildSections(deferred: true);
-        RebuildItems(deferred: true, forceRowRefresh: forceRowRefresh);
+        RebuildSections(merge: true);
+        RebuildItems(merge: true, forceRowRefresh: forceRowRefresh);
         OnPropertyChanged(nameof(IsCatalogEmpty));
         OnPropertyChanged(nameof(IsRibbonVisible));
     }
@@ -206,16 +206,11 @@ public partial class OrderEntryViewModel
         bool unitsChanged = units is not null
             && !DraneTro.Core.Services.Sync.ContentFingerprint.Same(_units, units);
 
-        void Apply()
-        {
-            if (Volatile.Read(ref _initGeneration) != generation) return;
-            // Assigned inside Apply so a superseded refresh never overwrites the units.
-            if (unitsChanged) _units = units!;
-            MergeCatalog(cats, forceRowRefresh: false);
-        }
+        // Units are assigned inside ApplyRefresh so a superseded refresh never overwrites them.
+        void Apply() => ApplyRefresh(generation, cats, unitsChanged, units);
 
-        if (_dispatcher.IsMainThread) Apply();
-        else _dispatcher.BeginInvoke(Apply);
+        if (_ui.IsMainThread) Apply();
+        else _ui.BeginInvoke(Apply);
     }
 
     /// <summary>
@@ -245,16 +240,10 @@ public partial class OrderEntryViewModel
         try { await currencyTask; }
         catch (Exception) { return; }       // nothing landed
 
-        void Redraw()
-        {
-            if (Volatile.Read(ref _initGeneration) != generation) return;
-            foreach (var section in Sections) section.NotifyPriceChanged();
-            foreach (var item in Items)       item.NotifyPriceChanged();
-            _cartController.NotifyPriceChanged();
-        }
+        void Redraw() => RedrawPrices(generation);
 
-        if (_dispatcher.IsMainThread) Redraw();
-        else _dispatcher.BeginInvoke(Redraw);
+        if (_ui.IsMainThread) Redraw();
+        else _ui.BeginInvoke(Redraw);
     }
 
     /// <summary>
@@ -284,7 +273,7 @@ public partial class OrderEntryViewModel
             ApplyReferenceData(cards);
         }
 
-        if (_dispatcher.IsMainThread) Apply();
-        else _dispatcher.BeginInvoke(Apply);
+        if (_ui.IsMainThread) Apply();
+        else _ui.BeginInvoke(Apply);
     }
 }

@@ -27,7 +27,7 @@ public partial class OrderEntryViewModel
     /// </summary>
     internal void WarnIfShort(IReadOnlyList<Contracts.Inventory.AvailabilityCheckLine>? before = null)
     {
-        if (_inventoryCheck is null || _stockWarning is null || IsPreviewMode) return;
+        if (_stockWarnings is null || _toast is null || IsPreviewMode) return;
         var basket = DraneTro.Core.Ordering.StockWarningService.BuildBasket(Lines.Cast<DraneTro.Core.Ordering.IOrderLine>());
         if (basket.Count == 0) return;
         // Runs off the UI thread and discards the task; any exception is swallowed inside, so
@@ -39,11 +39,11 @@ public partial class OrderEntryViewModel
                 // Without a before-state the whole basket is checked; with one, only what was
                 // added.
                 var shortages = before is null
-                    ? await _inventoryCheck.CheckAsync(basket)
-                    : await _inventoryCheck.CheckAddedAsync(before, basket);
+                    ? await _stockWarnings.CheckAsync(basket)
+                    : await _stockWarnings.CheckAddedAsync(before, basket);
                 if (shortages is { Count: > 0 })
-                    _stockWarning.ShowWarning(
-                        _stockWarningText["orders.stock.short"] + " " +
+                    _toast.ShowWarning(
+                        _localization["orders.stock.short"] + " " +
                         DraneTro.Core.Ordering.StockWarningService.Summarize(shortages));
             }
             catch { /* best-effort */ }
@@ -122,7 +122,7 @@ public partial class OrderEntryViewModel
     /// The same sheet serves adding a new item and managing modifiers of an existing group; the
     /// label follows which one is open.
     /// </summary>
-    public string CustomizerConfirmText => Localization[_managePickerGroup is null ? "orders.manualPrice.add" : "orders.manageMods.apply"];
+    public string CustomizerConfirmText => _localization[_managePickerGroup is null ? "orders.manualPrice.add" : "orders.manageMods.apply"];
 
     // ── Step wizard state (OFF when a variant choice is shown) ──
 

@@ -17,7 +17,7 @@ public sealed partial class OrderEntryViewModel
 
     /// <summary>Drives the "Step 2 of 3" line.</summary>
     public string CustomizerStepLabel =>
-        Localization.Format("orders.modifier.step", CustomizerStep + 1, CustomizerStepCount);
+        _localization.Format("orders.modifier.step", CustomizerStep + 1, CustomizerStepCount);
 
     /// <summary>True while answering the variant list.</summary>
     public bool CustomizerVariantsVisible => CustomizerOnVariants;
@@ -35,7 +35,7 @@ public sealed partial class OrderEntryViewModel
 
     /// <summary>Manage modifiers footer differs from regular order.</summary>
     public string CustomizerNextText =>
-        _managePickerGroup is not null ? Localization["orders.manageMods.apply"] : Localization["orders.modifier.next"];
+        _managePickerGroup is not null ? _localization["orders.manageMods.apply"] : _localization["orders.modifier.next"];
 
     /// <summary>
     /// On a middle step, Next waits only for the current group; the variant step has no group and
@@ -117,16 +117,16 @@ public sealed partial class OrderEntryViewModel
     public bool ManageModsShown => ManageModsOpen && !CustomizerVisible;
 
     /// <summary>Applied modifiers as removable chips.</summary>
-    public ObservableCollection<ManageAppliedChip> ManageApplied { get; }
+    public ObservableCollection<ManageAppliedChip> ManageApplied { get; } = [];
 
     /// <summary>The item's modifier groups, required ones first.</summary>
-    public ObservableCollection<ManageGroupRow> ManageGroups { get; }
+    public ObservableCollection<ManageGroupRow> ManageGroups { get; } = [];
 
     /// <summary>Item-level modifiers that belong to no group.</summary>
-    public ObservableCollection<ManageModifierRow> ManageItemMods { get; }
+    public ObservableCollection<ManageModifierRow> ManageItemMods { get; } = [];
 
     /// <summary>Every other attachable modifier, filtered by the search text.</summary>
-    public ObservableCollection<ManageModifierRow> ManageAllMods { get; }
+    public ObservableCollection<ManageModifierRow> ManageAllMods { get; } = [];
 
     public bool HasManageApplied => ManageApplied.Count > 0;
     public bool NoManageApplied => ManageApplied.Count == 0;
@@ -180,36 +180,22 @@ public sealed partial class OrderEntryViewModel
         ApiResult<List<ModifierDto>>? result;
         // A thrown call is folded into a null result so the dialog shows the load error rather
         // than failing.
-        try { result = await _offerItemEndpoints.GetAllAsync(); }
+        try { result = await _modifierService.GetAllAsync(); }
         catch (Exception) { result = null; }
-        void Apply()
-        {
-            // A result that arrives after the dialog was closed or reopened bumps against a newer
-            // session number and is dropped, so rows never land in another line's dialog.
-            if (session != _manageSession || _manageLine is null) return;
-            ManageModsLoading = false;
-            if (result is null || !result.IsSuccess || result.Value is null)
-            {
-                ManageModsError = Localization["orders.manageMods.loadError"];
-                return;
-            }
-            foreach (var m in result.Value.Where(m => !shownIds.Contains(m.Id) && IsAttachableToItem(m)))
-                _manageAllRows.Add(new ManageModifierRow(m, ShowsStockWarning(m), this));
-            RebuildManageAllMods();
-        }
+        void Apply() => ApplyManageAllMods(session, result, shownIds);
         // Apply touches bound collections, so it runs on the UI thread; after the await the
         // continuation may be on a worker thread.
-        if (_dispatcher.IsMainThread)
+        if (_ui.IsMainThread)
             Apply();
         else
-            _dispatcher.BeginInvoke(new Action(Apply));
+            _ui.BeginInvoke(new Action(Apply));
     }
 
     /// <summary>
     /// Internal-use modifiers and the overpay modifier never appear in the attachable list.
     /// </summary>
     private bool IsAttachableToItem(ModifierDto m) =>
-        !m.IsInternalUsage && m.Id != _items.OverpayModifierId;
+        !m.IsInternalUsage && m.Id != _modules.OverpayModifierId;
 
     /// <summary>
     /// The rebuilt modifier carries only what the line recorded; the rest are fixed values so it
@@ -471,7 +457,7 @@ public sealed partial class OrderEntryViewModel
         if (ungrouped.Count > 0)
         {
             // The extras group uses an empty id, is optional and has no maximum.
-            var extras = new ModifierGroupRow(Guid.Empty, Localization["orders.modifier.extras"],
+            var extras = new ModifierGroupRow(Guid.Empty, _localization["orders.modifier.extras"],
                 isRequired: false, isInternalUsage: false, minSelection: 0, maxSelection: null, this);
             foreach (var m in ungrouped)
                 extras.Modifiers.Add(new ModifierOption(m, extras, ShowsStockWarning(m)));

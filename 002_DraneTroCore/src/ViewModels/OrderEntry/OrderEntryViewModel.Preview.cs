@@ -5,8 +5,6 @@ using CommunityToolkit.Mvvm.Input;
 using DraneTro.Api.Core;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Ordering;
-using DraneTro.Lib.Dispatcher;
-using DraneTro.Lib.Localization;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
@@ -47,9 +45,9 @@ public partial class OrderEntryViewModel
     public string PreviewPagerLabel =>
         string.IsNullOrWhiteSpace(PagerText) ? "—" : PagerText;
 
-    public bool IsPreviewPagerBarVisible => IsPreviewMode && IslandOrderOptions.IsOrderPagerEnabled && IsSplitLayout;
+    public bool IsPreviewPagerBarVisible => IsPreviewMode && _modules.IsOrderPagerEnabled && IsSplitLayout;
 
-    public bool HasPreviewPager => IsPreviewMode && IslandOrderOptions.IsOrderPagerEnabled && !IsSplitLayout
+    public bool HasPreviewPager => IsPreviewMode && _modules.IsOrderPagerEnabled && !IsSplitLayout
         && !string.IsNullOrWhiteSpace(PagerText);
 
     public bool IsTabAddVisible => !IsPreviewMode;
@@ -60,7 +58,7 @@ public partial class OrderEntryViewModel
     /// With more than one tab the button moves on to the next check. With a single check it starts
     /// a new bill.
     /// </summary>
-    public string PreviewExitLabel => Localization[Tabs.Count > 1 ? "orders.preview.nextCheck" : "orders.preview.newBill"];
+    public string PreviewExitLabel => _localization[Tabs.Count > 1 ? "orders.preview.nextCheck" : "orders.preview.newBill"];
 
     /// <summary>
     /// Shows the bill of a sent check. Only the ACTIVE check starts the preview; a
@@ -89,7 +87,7 @@ public partial class OrderEntryViewModel
                 SaveDraft();
                 return Task.CompletedTask;
             }
-            return FinishCheckAsync(tabId, printed: false);
+            return FinishCheckAsync(tabId, startOver: false);
         }
 
         SettleLineDialogs();
@@ -151,7 +149,7 @@ public partial class OrderEntryViewModel
         DraneTro.Api.Core.ApiResult<OrderDto> result;
         try
         {
-            result = await OrdersApi.GetByIdAsync(orderId);
+            result = await _orderService.GetByIdAsync(orderId);
         }
         catch (Exception)
         {
@@ -166,40 +164,16 @@ public partial class OrderEntryViewModel
 
         // Rows are replaced only on the UI thread, so results from a background continuation are
         // marshalled over.
-        if (DraneTroDispatcher.IsMainThread)
+        if (_ui.IsMainThread)
         {
             DeliverOrder();
         }
         else
         {
-            DraneTroDispatcher.BeginInvoke(DeliverOrder);
+            _ui.BeginInvoke(DeliverOrder);
         }
 
-        void DeliverOrder()
-        {
-            // A refetch may come back late: applying it over a different preview's
-            // rows would show one order's items on another order's screen.
-            if (preview != _previewGeneration)
-            {
-                return;
-            }
-            _previewOrder = order;
-            _lastPreviewRefreshText = DateTime.Now.ToString("HH:mm:ss");
-            OnPropertyChanged(nameof(LastPreviewRefreshText));
-            // Items that share a menu line name are merged into one row with the quantities and
-            // totals summed.
-            PreviewItems = new ObservableCollection<PreviewItemRow>(
-                order.Items
-                    .GroupBy(ItemMenuModel.MenuLineName)
-                    .Select(g => new PreviewItemRow(
-                        this,
-                        default,
-                        _previewAdjoiningSpare.Localize(Localization),
-                        null,
-                        g.Sum(x => x.TotalPrice),
-                        g.Sum(x => x.Quantity),
-                        null)));
-        }
+        void DeliverOrder() => ShowPreviewOrder(preview, order);
     }
 
     /// <summary>
@@ -220,7 +194,7 @@ public partial class OrderEntryViewModel
         try
         {
             SubmitError = null;
-            var result = await OrdersApi.SetItemStatusAsync(order.Id, itemId, OrderItemStatus.Delivered);
+            var result = await _orderService.SetItemStatusAsync(order.Id, itemId, OrderItemStatus.Delivered);
             if (result.IsSuccess)
             {
                 await RefreshPreviewOrderAsync(order.Id, preview);
@@ -243,7 +217,7 @@ public partial class OrderEntryViewModel
     {
         try
         {
-            var result = await OrdersApi.GetByIdAsync(orderId);
+            var result = await _orderService.GetByIdAsync(orderId);
             // All four conditions must hold: the order was read, it is paid, it is served, and no
             // item has a station. Any other state leaves the order open.
             if (result is { IsSuccess: true, Data: { } order }
@@ -251,7 +225,7 @@ public partial class OrderEntryViewModel
                 && order.Status == OrderStatus.Served
                 && order.Items.All(i => string.IsNullOrWhiteSpace(i.Station)))
             {
-                await OrdersApi.CompleteAsync(order.Id);
+                await _orderService.CompleteAsync(order.Id);
             }
         }
         catch (Exception)
@@ -273,7 +247,7 @@ public partial class OrderEntryViewModel
         // Another instance owns this table now: only its drafts may speak for it.
         if (_draftOwner is { } owner)
         {
-            TerminalWorkDraftStore.ReleaseLive(owner, this);
+            _draftStore.ReleaseLive(owner, this);
         }
     }
 
@@ -318,6 +292,6 @@ public partial class OrderEntryViewModel
         {
             IsPreviewMode = false;
         }
-        await FinishCheckAsync(_previewTabId, printed: true);
+        await FinishCheckAsync(_previewTabId, startOver: true);
     }
 }

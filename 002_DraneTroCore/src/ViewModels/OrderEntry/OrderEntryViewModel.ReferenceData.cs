@@ -9,6 +9,9 @@ namespace DraneTro.Core.ViewModels.OrderEntry;
 
 public partial class OrderEntryViewModel : ObservableObject
 {
+    /// <summary>Loads the screen: catalogue, drafts and reference data.</summary>
+    public Task InitializeAsync() => LoadEverythingAsync();
+
     /// <summary>
     /// Starts the table, discount and currency lookups in parallel, awaits only the catalogue and
     /// draft work, and hands the slower results to background continuations tagged with this run's
@@ -18,8 +21,8 @@ public partial class OrderEntryViewModel : ObservableObject
     {
         RefreshRows();
         // Внутренний драфт привязывается к ВОШЕДШЕМУ сотруднику ОДИН раз — на первом входе (§2).
-        if (!_draftOwnerFixed && _auth.CurrentUser?.Id is { } owner) { _draftOwner = owner; _draftOwnerFixed = true; }
-        if (_draftOwner is { } holder) _resync.HoldLive(holder, this);
+        if (!_draftOwnerFixed && _profile.CurrentUser?.Id is { } owner) { _draftOwner = owner; _draftOwnerFixed = true; }
+        if (_draftOwner is { } holder) _draftStore.HoldLive(holder, this);
         if (!_catalogReady) IsCatalogLoading = true;          // §5 «загрузка»: пустая матрица не должна появляться молча
         IsCheckPending = true;                                // стол: справки счёта ещё нет — плейсхолдер вместо «свободен» (§8)
         LoadError = null;
@@ -31,22 +34,23 @@ public partial class OrderEntryViewModel : ObservableObject
             {
                 try
                 {
-                    var checked_ = await _tableLayout.CheckStaleAsync(locationId: null).ConfigureAwait(false);
-                    // If the checked layout is not entered for this generation, a direct recheck
-                    // is returned instead; any exception yields null rather than failing the whole
-                    // load.
-                    return _tableLayout.IsEntered(generation) ? checked_ : await _tableLayout.RechkDirectAsync(null).ConfigureAwait(false);
+                    // Any exception yields null rather than failing the whole load.
+                    return await _tableLayout.GetAsync().ConfigureAwait(false);
                 }
                 catch (Exception) { return null; }
             })
             : Task.FromResult<TmsLayout?>(null);
         // Скидки — в том же параллельном пакете: плашка строится по готовности (ApplyReferenceDataWhenLoadedAsync).
         var discountsTask = IsDiscountVisible
-            ? Task.Run(() => LoadPromotionsAsync(generation))
+            ? Task.Run(_discountCards.GetAsync)
             : Task.FromResult<List<DiscountCardDto>?>(null);
         // Валюта — тоже параллельно: если не успеет за CurrencyLookupTimeout, цены перерисуются по её приходу.
-        var lookupTask = _currency is null ? Task.CompletedTask : Task.Run(() => _currency.GetCurrencyAsync());
-        var catalog = await _catalogGate.GetAsync(c => Task.Run(c.SeedAndFetchDeltaAsync));
+        var lookupTask = _organizationService is null ? Task.CompletedTask : Task.Run(() => _modules.EnsureOrgLoadedAsync(_organizationService));
+        var catalog = await _catalogProvider.GetAsync(fresh =>
+        {
+            ApplyRefreshedCatalog(fresh, generation);
+            return Task.CompletedTask;
+        });
         var unitsChanged = false;                             // каталог пришёл — единицы читаются ОТСЮДА
         if (catalog.Units is { } units)
         {
@@ -56,33 +60,40 @@ public partial class OrderEntryViewModel : ObservableObject
             _units = units;
         }
         else if (!_catalogReady) await LoadUnitsAsync();
+        // The menu the provider already has goes on screen before the drafts are read.
+        if (catalog.Categories?.Where(c => c.Items.Count > 0).ToList() is { } cached)
+        {
+            void showCached() => ShowCachedCatalog(generation, cached);
+            if (_ui.IsMainThread) showCached();
+            else _ui.BeginInvoke(showCached);
+        }
         if (_draftOwner is { } own)            // восстановление раздач этого владельца сервером
-            try { await _resync.AdoptServerLeftoversAsync(own, _auth.OrganizationSlug); }
+            try { await _draftStore.AdoptServerLeftoversAsync(own, _profile.OrganizationSlug); }
             catch (Exception) { /* адопт не выполнен — локальные регистры прошлой сессии без изменений; догонит при следующей загрузке */ }
         var draft = await LoadOwnDraftAsync();   // сохранённое состояние ЭТОГО владельца: свежий вход → пусто (§2)
         _carriedLeftovers = draft?.OtherOrganizations?.ToList() ?? new();
         // Драфт другого заведения: его раздачи переносятся в срез «чужих», сам драфт сбрасывается.
-        if (draft is not null && !draft.BelongsTo(_auth.OrganizationSlug))
+        if (draft is not null && !draft.BelongsTo(_profile.OrganizationSlug))
         {
             // Leftovers are filed under the other organisation only when its slug is known;
             // precheck orders join them as abandoned with HandedOver false.
             if (!string.IsNullOrEmpty(draft.OrganizationSlug))
-                _carriedLeftovers = _carriedLeftovers.With(draft.OrganizationSlug!, (draft.AbandonedOrders ?? Array.Empty<OrderDraftAbandoned>())
+                _carriedLeftovers = OrderDraftForeign.With(_carriedLeftovers, draft.OrganizationSlug!, (draft.AbandonedOrders ?? Array.Empty<OrderDraftAbandoned>())
                     .Concat((draft.PrecheckOrders ?? Array.Empty<OrderDraftPrecheck>())
                         .Select(p => new OrderDraftAbandoned(p.OrderId, DateTime.UtcNow, p.KitchenPrinted, false))).ToList());   // Pending в «чужих» не живёт
             // The foreign draft is replaced by a stub that keeps only the carried slices, or
             // deleted when none remain.
             await SaveOwnDraftAsync(_carriedLeftovers.Count > 0
                 ? new OrderDraft(Array.Empty<OrderDraftCheck>(), _activeTabId, _selectedOrderType, null, null, null, null, DateTime.UtcNow,
-                    OrganizationSlug: _auth.OrganizationSlug, OtherOrganizations: _carriedLeftovers, LeftoverSchemaVersion: 1)
+                    OrganizationSlug: _profile.OrganizationSlug, OtherOrganizations: _carriedLeftovers)
                 : null);
             draft = null;
         }
         var carriedCount = _carriedLeftovers.Count;
         // Slices for the current organisation are turned into local abandoned orders, then removed
         // so they are not carried twice.
-        foreach (var o in _carriedLeftovers.Where(c => string.Equals(c.StoreName, _auth.OrganizationSlug, StringComparison.OrdinalIgnoreCase)).SelectMany(c => c.Orders)) Abandon(o.OrderId, o.SinceUtc, o.KitchenPrinted, o.HandedOver);   // свои: уже пробито → Abandoned (§2)
-        _carriedLeftovers.RemoveAll(c => string.Equals(c.StoreName, _auth.OrganizationSlug, StringComparison.OrdinalIgnoreCase));   // своё перенесено
+        foreach (var o in _carriedLeftovers.Where(c => c.BelongsTo(_profile.OrganizationSlug)).SelectMany(c => c.Orders)) Abandon(o.OrderId, o.SinceUtc, o.KitchenPrinted, o.HandedOver);   // свои: уже пробито → Abandoned (§2)
+        _carriedLeftovers.RemoveAll(c => c.BelongsTo(_profile.OrganizationSlug));   // своё перенесено
         var leftoversMoved = _carriedLeftovers.Count != carriedCount;
         if (draft?.PendingOrderId is { } restoredPending)   // pending прошлой сессии
         {
@@ -111,11 +122,11 @@ public partial class OrderEntryViewModel : ObservableObject
         var cats = catalog.Categories?.Where(c => c.Items.Count > 0).ToList();   // только категории, в которых есть позиции
         void runTail()
         {
-            BroadcastUnreachableBannerIfChanged(generation);
+            FinishLoad(generation, cats, catalog, unitsChanged, draft, keepPendingOnly, leftoversMoved, restoredOutcome);
         }
         if (_ui.IsMainThread) runTail();
         else _ui.BeginInvoke(runTail);
-        ApplyReferenceDataWhenLoadedAsync(tablesTask, discountsTask, generation);
-        if (!currencyForDiscounts) RedrawPricesWhenCurrencyLandsAsync(lookupTask, generation);
+        _ = ApplyReferenceDataWhenLoadedAsync(tablesTask, discountsTask, generation);
+        if (!currencyForDiscounts) _ = RedrawPricesWhenCurrencyLandsAsync(lookupTask, generation);
     }
 }

@@ -1,11 +1,11 @@
 using System.Collections.ObjectModel;
 
-using DraneTro.Core.Masters;
-using DraneTro.Lib.Localization;
 using DraneTro.Contracts.Order;
 
 using CommunityToolkit.Mvvm.Input;
+using DraneTro.Contracts.TMS;
 using DraneTro.Core.Ordering;
+using DraneTro.Core.Services.Sync;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
@@ -13,7 +13,7 @@ public partial class OrderEntryViewModel
 {
     /// <summary>While this island has Multi-Check on (a RUNNING island query — the flag
     /// can change without showing again), the mini-menu carries a bill tab strip.</summary>
-    public bool IsMultiCheckVisible => IslandOrderOptions.IsOrderMultiCheckEnabled;
+    public bool IsMultiCheckVisible => _modules.IsOrderMultiCheckEnabled;
 
     public ObservableCollection<CheckTabRow> Tabs { get; } = [];
 
@@ -23,7 +23,7 @@ public partial class OrderEntryViewModel
     /// </summary>
     private void EnsureTabs()
     {
-        if (!IslandOrderOptions.IsOrderMultiCheckEnabled || Tabs.Count > 0)
+        if (!_modules.IsOrderMultiCheckEnabled || Tabs.Count > 0)
         {
             return;
         }
@@ -35,7 +35,7 @@ public partial class OrderEntryViewModel
 
     private string NextTabName()
     {
-        var prefix = Localization["orders.receipt"] + " ";
+        var prefix = _localization["orders.receipt"] + " ";
         // Only names of the form prefix plus a positive number count as used. Renamed tabs are
         // ignored.
         var used = Tabs
@@ -204,7 +204,64 @@ public partial class OrderEntryViewModel
     /// </summary>
     public bool IsTablePickerVisible => TablesModuleOn && !TableIsMoot;
 
-    private bool TablesModuleOn => IslandOrderOptions.IsOrderTableEnabled && IslandOrderOptions.IsTablesEnabled;
+    private bool TablesModuleOn => _modules.IsOrderTableEnabled && _modules.IsTablesEnabled;
 
     public ObservableCollection<TableRoomGroup> TableRooms { get; } = [];
+
+    public bool HasSelectedTable => _selectedTableId is not null;
+
+    public string SelectedTableLabel => _selectedTableName ?? _localization["orders.table.placeholder"];
+
+    [RelayCommand]
+    private void OpenTablePicker()
+    {
+        // Only one popover is open at a time; opening the table picker closes the type picker.
+        OrderTypePickerOpen = false;
+        TablePickerOpen = true;
+    }
+
+    [RelayCommand]
+    private void CloseTablePicker() => TablePickerOpen = false;
+
+    /// <summary>
+    /// One group per room in the rooms' order, led by a row for no table. The groups are rebuilt
+    /// only when the rooms changed.
+    /// </summary>
+    private void BuildTableRooms(IReadOnlyList<FloorPlanDto>? floorPlans)
+    {
+        var rooms = (floorPlans ?? []).OrderBy(p => p.SortOrder).ToList();
+        var fingerprint = ContentFingerprint.Of(rooms);
+        if (fingerprint != _tableRoomsFingerprint)
+        {
+            _tableRoomsFingerprint = fingerprint;
+            TableRooms.Clear();
+            var none = new TableOption(null, _localization["orders.table.placeholder"], this);
+            TableRooms.Add(new TableRoomGroup(null, [none]));
+            foreach (var room in rooms)
+                TableRooms.Add(new TableRoomGroup(room.Name,
+                    room.Tables.OrderBy(t => t.Name).Select(t => new TableOption(t.Id, t.Name, this)).ToList())
+                    { ShowHeader = rooms.Count > 1 });
+        }
+        SyncTableSelection();
+    }
+
+    /// <summary>Marks the selected table's row.</summary>
+    private void SyncTableSelection()
+    {
+        foreach (var option in TableRooms.SelectMany(g => g.Tables))
+            option.IsSelected = option.Id == _selectedTableId;
+    }
+
+    public void SelectTable(Guid? id, string? name)
+    {
+        _selectedTableId = id;
+        _selectedTableName = name;
+        OnPropertyChanged(nameof(SelectedTableLabel));
+        OnPropertyChanged(nameof(HasSelectedTable));
+        OnPropertyChanged(nameof(PreviewTableLabel));
+        SyncTableSelection();
+        TablePickerOpen = false;
+        _ = SeedGuestsFromTableAsync(id);
+        SaveDraft();
+    }
 }
