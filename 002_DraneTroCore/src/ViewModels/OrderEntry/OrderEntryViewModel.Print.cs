@@ -94,7 +94,7 @@ public partial class OrderEntryViewModel
 
         ApiResult<OrderDto> read;
         try { read = await _orderService.GetByIdAsync(hold.OrderId); }
-        catch (Exception ex) { read = ApiResult<OrderDto>.Failure(Contracts.Common.ErrorCode.ServiceUnavailable, ex.Message); }
+        catch (Exception ex) { read = ApiResult<OrderDto>.Failure(Contracts.Common.ErrorCode.NetworkUnreachable, ex.Message); }
 
         if (read is { IsSuccess: true, Data: { } order } && IsUntouched(order))
         {
