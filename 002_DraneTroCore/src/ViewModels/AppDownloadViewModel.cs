@@ -31,11 +31,11 @@ public partial class AppDownloadViewModel : ObservableObject
     private bool _hasLoaded;
 
     [ObservableProperty, NotifyPropertyChangedFor(nameof(IsWindows), nameof(ShowsQr))]
-    private AppDownloadTarget _target = AppDownloadTarget.Mobile;
+    private AppDownloadTarget _target = AppDownloadTarget.Android;
 
     public bool IsWindows => Target == AppDownloadTarget.Windows;
 
-    public bool ShowsQr => Target == AppDownloadTarget.Mobile;
+    public bool ShowsQr => Target == AppDownloadTarget.Android;
 
     public bool IsAvailable => Info is not null;
 

@@ -41,6 +41,13 @@ public enum DeliveryOrderStatus
     [Display(Name = "Błąd")] Failed = 10,
 }
 
+public static class DeliveryOrderStatusExtensions
+{
+    /// <summary>Still on the queue: every status but the three that end an order.</summary>
+    public static bool IsOpen(this DeliveryOrderStatus status) =>
+        status is not (DeliveryOrderStatus.Delivered or DeliveryOrderStatus.Rejected or DeliveryOrderStatus.Cancelled);
+}
+
 /// <summary>Actions allowed on a delivery order.</summary>
 public enum DeliveryOrderAction
 {

@@ -39,5 +39,7 @@ public record FoodCostRow(
     /// False whenever either percentage is null, so items without a cost or a target never raise
     /// the alert.
     /// </summary>
+    public bool HasCost => PlateCost.HasValue;
+
     public bool IsOverTarget => FoodCostPercent is { } pct && TargetFoodCostPercent is { } target && pct > target;
 }

@@ -39,6 +39,8 @@ public partial class ProductCategoriesViewModel : ObservableObject
     /// variant: name locked) or null for a create.</summary>
     public ProductCategoryDto? Editing => _editing;
 
+    public bool IsEditingStandard => _editing?.StandardKey.HasValue == true;
+
     [ObservableProperty]
     private bool _isLoading;
 

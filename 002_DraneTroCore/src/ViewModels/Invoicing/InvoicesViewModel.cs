@@ -103,7 +103,7 @@ public partial class InvoicesViewModel : ObservableObject
             },
             Page: Page,
             PageSize: 10,
-            AttentionOnly: AttentionOnly
+            NeedsAttention: AttentionOnly
         ));
 
         // Zmiana czynnika w trakcie zapytania przeładowuje listę od nowa i ta odpowiedź jest już

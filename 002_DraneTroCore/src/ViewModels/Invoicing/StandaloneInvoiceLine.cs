@@ -49,6 +49,9 @@ namespace DraneTro.Core.ViewModels.Invoicing
         public decimal? OnHand { get; init; }
 
         /// <summary>True only for a stock-backed row — the only kind that takes on-hand stock out.</summary>
+        /// <summary>Ready to post: a description, a positive quantity, a price that is not negative and a tax.</summary>
+        public bool IsComplete => !string.IsNullOrWhiteSpace(Description) && Quantity > 0m && UnitPrice >= 0m && TaxId.HasValue;
+
         public bool TakesStock => Source is SalesLineSource.StockProduct;
 
         /// <summary>

@@ -166,6 +166,9 @@ public partial class OnlineOrdersViewModel : ObservableObject
             ? o.KitchenStartAt
             : null;
 
+    /// <summary>Planned for later: its kitchen time has not begun yet.</summary>
+    public static bool IsLater(OnlineOrderDto o, DateTime utcNow) => KitchenStartOf(o, utcNow) is not null;
+
     /// <summary>Orders planned for later.</summary>
     public int LaterCount => Orders.Count(o => IsLater(o, DateTime.UtcNow));
 
@@ -759,6 +762,16 @@ public partial class OnlineOrdersViewModel : ObservableObject
                 ? [OnlineRejectReason.AgeNotVerified, .. RejectReasonsFor(o.Fulfillment)]
                 : RejectReasonsFor(o.Fulfillment)
             : [];
+
+    /// <summary>The reasons staff can pick; the delivery ones only for a delivery. NotAnswered is the
+    /// service's own, when nobody decides in time.</summary>
+    public static IReadOnlyList<OnlineRejectReason> RejectReasonsFor(OnlineFulfillment fulfillment) =>
+        fulfillment == OnlineFulfillment.Delivery
+            ? [OnlineRejectReason.ItemUnavailable, OnlineRejectReason.TooBusy, OnlineRejectReason.Closed,
+                OnlineRejectReason.OutOfDeliveryArea, OnlineRejectReason.DeliveryUnavailable,
+                OnlineRejectReason.CustomerUnreachable, OnlineRejectReason.Other]
+            : [OnlineRejectReason.ItemUnavailable, OnlineRejectReason.TooBusy, OnlineRejectReason.Closed,
+                OnlineRejectReason.CustomerUnreachable, OnlineRejectReason.Other];
 
     public void BeginReject(OnlineOrderDto order)
     {

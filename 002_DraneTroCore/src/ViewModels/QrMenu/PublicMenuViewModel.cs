@@ -131,7 +131,7 @@ public sealed class PublicMenuViewModel
     public Task<ApiResult<PublicMenuService.MenuBySlugResult>> LoadMenuAsync(
         string slug, string? language, bool online) =>
         _menu.GetMenuBySlugAsync(slug, language,
-            online ? PublicMenuChannel.QrOnline : PublicMenuChannel.QrTakeaway);
+            online ? PublicMenuChannel.Online : PublicMenuChannel.QrMenu);
 
     public Task<ApiResult<List<PublicTableDto>>> LoadTablesAsync(Guid organizationId)
         => _menu.GetTablesAsync(organizationId);
