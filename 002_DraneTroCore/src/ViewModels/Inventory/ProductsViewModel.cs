@@ -148,7 +148,7 @@ public partial class ProductsViewModel : ObservableObject
             ProductSort.Unit => ListView.OrderByText(rows, p => p.StockUnitAbbreviation, SortAscending),
             ProductSort.MinStock => ListView.OrderByNullsLast(rows, p => p.MinStock, SortAscending),
             ProductSort.Supplier => ListView.OrderByText(rows, p => p.DefaultSupplierName, SortAscending),
-            ProductSort.Status => ListView.OrderByNullsLast(rows, p => p.IsActive ? 0 : 1, SortAscending),
+            ProductSort.Status => ListView.OrderByNullsLast(rows, p => p.IsActive ? 0 : (int?)1, SortAscending),
             ProductSort.Category => ListView.OrderByNullsLast(rows, p => CategoryPosition(p.CategoryId), SortAscending),
             _ => ListView.OrderByText(rows, p => p.Name, SortAscending)
         };
@@ -353,6 +353,10 @@ public partial class ProductsViewModel : ObservableObject
     }
 
     partial void OnIsSubmittingChanged(bool value) => OnPropertyChanged(nameof(CanSubmit));
+
+    /// <summary>A name, a stock unit and a category, and a valid strength when alcohol is shown.</summary>
+    public bool CanSubmit => CanManage && !IsSubmitting && !string.IsNullOrWhiteSpace(FormName)
+        && FormUnitId is not null && FormCategoryId is not null && (!IsAlcoholFieldsVisible || IsAlcoholPercentValid);
 
     private ProductDto? _editing;
 

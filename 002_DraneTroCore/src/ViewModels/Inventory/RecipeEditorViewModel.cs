@@ -115,7 +115,7 @@ public partial class RecipeEditorViewModel(
         // An unknown unit in the stored recipe is not reported as a load error, so the recipe
         // still opens and the affected line is flagged by its line issue.
         if (!recipeTask.Result.IsSuccess &&
-            recipeTask.Result.ErrorCode != ApiErrorCode.RecipeUnknownUnit)
+            recipeTask.Result.ErrorCode != ErrorCode.MeasurementUnitNotFound)
         {
             Error = recipeTask.Result.ErrorMessage;
         }
@@ -435,6 +435,11 @@ public partial class RecipeEditorViewModel(
     public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
     public bool CanEditAlcohol => CanManage && _profile.HasPermission(Permission.ManageCatalogItems);
     public bool IsAlcoholForWholeItem => TargetType == RecipeTargetType.OfferItemVariant;
+    /// <summary>Shown once alcohol categories are on and the recipe's owner has loaded.</summary>
+    public bool IsAlcoholVisible => _modules.IsAlcoholCategoriesEnabled && _alcoholOwnerId is not null;
+    /// <summary>The note that an alcoholic category makes the item age-restricted.</summary>
+    public bool IsAgeNoteVisible => IsAlcoholVisible && AlcoholCategory is { } category
+        && category != DraneTro.Contracts.Common.AlcoholCategory.NonAlcoholic;
     public decimal? TargetFoodCostPercent => _modules.TargetFoodCostPercent;
     /// <summary>
     /// A recipe with no lines and no positive manual cost counts as empty. Saving it removes the
