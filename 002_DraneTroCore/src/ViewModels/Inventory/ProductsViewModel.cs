@@ -354,9 +354,9 @@ public partial class ProductsViewModel : ObservableObject
 
     partial void OnIsSubmittingChanged(bool value) => OnPropertyChanged(nameof(CanSubmit));
 
-    /// <summary>A name, a stock unit and a category, and a valid strength when alcohol is shown.</summary>
+    /// <summary>A name and a stock unit, and a valid strength when alcohol is shown.</summary>
     public bool CanSubmit => CanManage && !IsSubmitting && !string.IsNullOrWhiteSpace(FormName)
-        && FormUnitId is not null && FormCategoryId is not null && (!IsAlcoholFieldsVisible || IsAlcoholPercentValid);
+        && FormUnitId is not null && (!IsAlcoholFieldsVisible || IsAlcoholPercentValid);
 
     private ProductDto? _editing;
 

@@ -368,13 +368,13 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     // tile only appears where it would otherwise deny / show an empty state.
 
     public bool CanCreateOrder => profileService.HasPermission(DraneTro.Contracts.Common.Permission.CreateOrder);
-    public bool CanViewOrders => profileService.HasPermission(DraneTro.Contracts.Common.Permission.OrderView);
+    public bool CanViewOrders => profileService.HasPermission(DraneTro.Contracts.Common.Permission.ViewOrders);
 
     public bool CanSeeKds =>
-        moduleService.IsKdsEnabled && profileService.HasPermission(DraneTro.Contracts.Common.Permission.KdsView);
+        moduleService.IsKdsEnabled && profileService.HasPermission(DraneTro.Contracts.Common.Permission.ViewKitchenOrders);
 
-    public bool CanEditPrinters => profileService.HasPermission(DraneTro.Contracts.Common.Permission.SystemSettings);
-    public bool CanConfigureRegister => profileService.HasPermission(DraneTro.Contracts.Common.Permission.SystemSettings);
+    public bool CanEditPrinters => profileService.HasPermission(DraneTro.Contracts.Common.Permission.EditSettings);
+    public bool CanConfigureRegister => profileService.HasPermission(DraneTro.Contracts.Common.Permission.EditSettings);
 
     /// <summary>
     /// Sections without their own gate are always allowed; NavigateToAsync redirects denied targets
