@@ -60,6 +60,8 @@ public sealed class CheckRowOrder
     /// <summary>The row currently being moved; null when none.</summary>
     public Guid? ReorderTarget { get; private set; }
 
+    public bool IsReordering => ReorderTarget is not null;
+
     /// <summary>Place <paramref name="newLineId"/> right after
     /// <paramref name="afterLineId"/>. A line already in the rows keeps its
     /// place; an unknown anchor appends.</summary>

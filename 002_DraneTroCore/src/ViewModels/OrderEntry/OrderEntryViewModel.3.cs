@@ -224,7 +224,7 @@ public partial class OrderEntryViewModel : ObservableObject
             var groups = ReceiptCalculator.TaxGroups(Lines, _modules.IsTaxInclusive).ToList();
             var rows = new List<TaxLineRow>(groups.Count);
             for (var i = 0; i < groups.Count; i++)
-                rows.Add(new TaxLineRow($"{prefix} {(char)('A' + i)} {groups[i].Rate:0.##}%", groups[i].Amount));
+                rows.Add(new TaxLineRow($"{prefix} {(char)('A' + i)} {groups[i].Rate:0.##}%", groups[i].Tax));
             return rows;
         }
     }

@@ -97,7 +97,7 @@ public partial class OrderEntryViewModel
     {
         // Resetting the picker clears the search, so the results, address list, staged-client
         // fields and search text are all refreshed from the emptied state.
-        _clientPicker.Reset();
+        _clientPicker.Reset(null);
         RebuildClientResults();
         RebuildClientAddresses();
         NotifyStagedClient();

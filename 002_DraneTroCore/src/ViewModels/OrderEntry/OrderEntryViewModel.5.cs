@@ -4,6 +4,7 @@ using CommunityToolkit.Mvvm.Input;
 using DraneTro.Api.Core;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
 using DraneTro.Core.Ordering;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

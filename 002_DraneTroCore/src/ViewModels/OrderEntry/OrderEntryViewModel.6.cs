@@ -718,11 +718,11 @@ public partial class OrderEntryViewModel : ObservableObject
         DateTime? readyBy = ReadyByEffective;
         List<CreateOrderItemRequest> items = OrderLineMapper.ToItemRequests(
             lines,
-            discountAmount: 0m,
-            fixedReadyAt: readyBy,
-            alcoholLookup: AlcoholLookup,
+            lockedBaseForPercent: 0m,
+            orderReadyBy: readyBy,
+            alcohol: AlcoholLookup,
             // Courses only when the store uses them.
-            courseLookup: IsCoursesEnabled && HasCourses ? CourseOfLine : null);
+            courseOf: IsCoursesEnabled && HasCourses ? CourseOfLine : null);
 
         // A picked table or a typed table number, never both.
         Guid? tableId   = null;

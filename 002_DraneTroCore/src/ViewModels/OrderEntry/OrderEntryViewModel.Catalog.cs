@@ -4,6 +4,8 @@ using CommunityToolkit.Mvvm.Input;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Catalog;
+using DraneTro.Core.Services.Localization;
+using DraneTro.Core.Services.Modules;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
@@ -12,6 +14,21 @@ public partial class OrderEntryViewModel
     // ── Catalogue : sections / sous-catégories / plats ─────────────────
 
     public IReadOnlyList<CategoryWithItemsDto> Categories => _categories;
+
+    /// <summary>The texts and the module settings the catalogue rows read.</summary>
+    internal ILocalizationService Loc => _localization;
+
+    internal ModuleService Modules => _modules;
+
+    /// <summary>
+    /// Fills the items for a section pick, unless a newer pick was made meanwhile; that one fills
+    /// its own.
+    /// </summary>
+    private Task FillItems(int asked)
+    {
+        if (asked == _itemsAsked) RebuildItems();
+        return Task.CompletedTask;
+    }
 
     /// <summary>
     /// Returns an empty string both for a null id and for an id not found among the loaded units,
