@@ -82,7 +82,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
             Tax = preCheck.Tax,
             Total = preCheck.Total,
             Discount = preCheck.Discount,
-            TaxLines = [.. preCheck.TaxLines.Select(t => new PreCheckTaxLine { Label = t.Label, Amount = t.Amount })],
+            TaxLines = [.. preCheck.TaxLines.Select(t => new DraneTro.PrintAgent.Models.PreCheckTaxLine { Label = t.Label, Amount = t.Amount })],
             CreatedByName = preCheck.CreatedByName,
             BigOrderNumber = preCheck.BigOrderNumber,
             PagerNumber = preCheck.PagerNumber,
