@@ -1,0 +1,31 @@
+using DraneTro.Core.Services.Localization;
+
+namespace DraneTro.Tests.Core006;
+
+/// <summary>The app's strings from the English table shipped inside DraneTro.Core.</summary>
+public class LocalizationServiceTests
+{
+    [Fact]
+    public void A_key_reads_its_english_text_in_any_language_and_an_unknown_key_reads_as_itself()
+    {
+        var strings = new LocalizationService();
+        strings.SetLanguage("pl");
+
+        Assert.Equal("Sign in", strings["nav.login"]);
+        Assert.Equal("Wrong PIN. 3 attempts left.", strings.Format("mobile.pin.offline.wrong", 3));
+        Assert.Equal("no.such.key", strings["no.such.key"]);
+    }
+
+    [Fact]
+    public void A_supplement_overrides_the_table_for_its_language_only()
+    {
+        var strings = new LocalizationService();
+        strings.SetLanguage("de");
+        strings.AddSupplement("de", new Dictionary<string, string> { ["nav.login"] = "Anmelden" });
+
+        var german = strings["nav.login"];
+        strings.SetLanguage("it");
+
+        Assert.Equal(("Anmelden", "Sign in"), (german, strings["nav.login"]));
+    }
+}
