@@ -3,7 +3,6 @@ using System.Text;
 using System.Text.Json;
 using Microsoft.Maui.Storage;
 using DraneTro.Contracts.Identity;
-using DraneTro.Core.Services.Connectivity;
 
 namespace DraneTro.Core.Services.Auth;
 

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Storage;
 using DraneTro.Contracts.Identity;
-using DraneTro.Core.Services.Connectivity;
 
 namespace DraneTro.Core.Services.Auth;
 

@@ -1,4 +1,3 @@
-using DraneTro.Core.Services.Connectivity;
 using DraneTro.Contracts.Identity;
 
 namespace DraneTro.Core.Services.Auth;
