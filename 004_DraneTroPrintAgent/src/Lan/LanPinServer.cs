@@ -123,7 +123,7 @@ public sealed class LanPinServer(
                 if (Refused(request, request?.SentAt, request?.Id, now)) return null;
                 var tickets = request!.Tickets ?? [];
                 var result = kitchenPrinter is null
-                    ? OfflineKitchenPrintResult.Failed(tickets.Select(t => KitchenStations.Label(t.StationName)))
+                    ? OfflineKitchenPrintResult.Failed(tickets.Select(t => KitchenStations.Label(t.StationName!)))
                     : await kitchenPrinter.PrintOfflineKitchenAsync(request.OrderKey, tickets, ct);
                 return LanPinProtocol.Seal(key, LanMessageKind.KitchenPrintResponse,
                     new LanKitchenPrintResponse(request.Id, result.Printed, result.FailedStations));
