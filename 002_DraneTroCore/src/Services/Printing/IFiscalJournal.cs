@@ -9,8 +9,8 @@ public interface IFiscalJournal
     /// <summary>The attempt for the order whose outcome is not settled yet, if any.</summary>
     Task<FiscalAttempt?> GetOpenAsync(Guid orderId);
     Task<FiscalAttempt> BeginAsync(Guid orderId, Guid? receiptId, decimal total);
-    Task MarkPrintedAsync(Guid attemptId, string fiscalNumber);
-    Task MarkFailedAsync(Guid attemptId, string error);
-    Task MarkUnknownAsync(Guid attemptId, string error);
+    Task MarkPrintedAsync(Guid attemptId, string? fiscalNumber);
+    Task MarkFailedAsync(Guid attemptId, string? error);
+    Task MarkUnknownAsync(Guid attemptId, string? error);
     Task MarkReportedAsync(Guid attemptId);
 }
