@@ -9,7 +9,7 @@ namespace DraneTro.Mobile.ViewModels.Base;
 /// Encapsula esa variancia para asignarse a `IBaseShellViewModel` sin
 /// añadir a cada call site `?.` por separado.
 /// </summary>
-public interface IBaseShellViewModel : IBaseViewModel, IDisposable
+public partial interface IBaseShellViewModel : IBaseViewModel, IDisposable
 {
     /// <summary>
     /// WeakReference a la view del esqueleto XAML; se asigna en el ctor de la view.

@@ -3,13 +3,8 @@ namespace DraneTro.Mobile.ViewModels.Base;
 /// <summary>
 /// Marker for the shell — the root that hosts the workspaces.
 /// </summary>
-public interface IBaseShellViewModel : IBaseViewModel
+public partial interface IBaseShellViewModel : IBaseViewModel
 {
-    /// <summary>
-    /// A modal sub-view (detail, cart, settings) is displacing the base
-    /// surface.
-    /// </summary>
-    bool IsModalOpen { get; }
 }
 
 /// <summary>

@@ -1,3 +1,6 @@
+// MAUI also has a ShellSection type: the app's own enum is meant wherever the name is written.
+global using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
+
 namespace DraneTro.Mobile.ViewModels.Main;
 
 /// <summary>

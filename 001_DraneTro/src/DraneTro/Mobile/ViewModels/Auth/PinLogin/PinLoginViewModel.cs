@@ -233,9 +233,9 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
                 return;
             }
 
-            // Both the fingerprint route and the online PIN report firstTime true. Every offline
+            // Both the fingerprint route and the online PIN report online true. Every offline
             // route reports false.
-            await Coordinator.Instance.SignedInAsync(firstTime: true);
+            await Coordinator.Instance.SignedInAsync(online: true);
         }
         finally
         {
@@ -338,7 +338,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
             var result = await _authenticationService.PinScreenLoginAsync(StaffId, _pin);
             if (result.IsSuccess)
             {
-                await Coordinator.Instance.SignedInAsync(firstTime: true);
+                await Coordinator.Instance.SignedInAsync(online: true);
 
                 return;
             }
@@ -413,7 +413,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
             var local = await _authenticationService.OfflineStaffSignInAsync(StaffId, _pin, false);
             if (local.IsSuccess)
             {
-                await Coordinator.Instance.SignedInAsync(firstTime: false);
+                await Coordinator.Instance.SignedInAsync(online: false);
                 return true;
             }
 
@@ -430,7 +430,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var agent = await _authenticationService.AgentStaffSignInAsync(StaffId, _pin, !skipSearch);
         if (agent.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 
@@ -445,7 +445,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var listed = await _authenticationService.OfflineStaffSignInAsync(StaffId, _pin, true);
         if (listed.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 
@@ -474,7 +474,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var unlocked = await _authenticationService.OfflineUnlockAsync(StaffId, _pin);
         if (unlocked.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 

@@ -1,0 +1,6 @@
+using DraneTro.Mobile.ViewModels.Base;
+
+namespace DraneTro.Mobile.ViewModels.Main;
+
+/// <summary>The main shell's view model.</summary>
+public interface IMainViewModel : IBaseViewModel;

@@ -1,0 +1,6 @@
+using DraneTro.Mobile.ViewModels.Base;
+
+namespace DraneTro.Mobile.ViewModels.Shell.Kds;
+
+/// <summary>The kitchen display view model.</summary>
+public interface IKdsViewModel : IBaseShellViewModel;
