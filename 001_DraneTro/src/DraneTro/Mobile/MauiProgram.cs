@@ -6,7 +6,9 @@ using Microsoft.Maui.Hosting;
 using Microsoft.Maui.LifecycleEvents;
 using DraneTro.Api.Core.Handlers;
 using DraneTro.Mobile.Controls;
+#if WINDOWS
 using DraneTro.Mobile.Handlers;
+#endif
 using DraneTro.Mobile.Infrastructure.Services.Offline;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
 using DraneTro.Mobile.Services.Auth;
@@ -83,6 +85,7 @@ public static class MauiProgram
         builderServices.AddSingleton<PrinterFactory, MobileAgentPrinterFactory>();
         builderServices.AddSingleton<IPrintAgentServiceHost, WindowsPrintAgentServiceHost>();
 
+#if WINDOWS
         // Platform handler overrides.
         builder.ConfigureMauiHandlers(handlers =>
         {
@@ -94,11 +97,13 @@ public static class MauiProgram
 
         // Uniform text-entry chrome for every Entry/Editor in the app.
         EntryChrome.Apply();
+#endif
         // Uniform button tap feedback.
         TapFeedback.EnableForAllButtons();
         // Counts text typed as user activity.
         TextInputActivity.Enable();
 
+#if WINDOWS
         // Capture user activity on every created window.
         builder.ConfigureLifecycleEvents(events =>
         {
@@ -106,6 +111,7 @@ public static class MauiProgram
             // not only the first.
             events.AddWindows(windows => windows.OnWindowCreated(WindowActivityCapture.Attach));
         });
+#endif
 
         // After Build, no further services can be registered. Everything below only resolves.
         var mauiApp = builder.Build();
