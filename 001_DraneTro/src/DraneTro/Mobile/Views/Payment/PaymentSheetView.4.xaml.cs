@@ -7,11 +7,6 @@ namespace DraneTro.Mobile.Views.Payment;
 
 public partial class PaymentSheetView : ContentView
 {
-    public PaymentSheetView()
-    {
-        InitializeComponent();
-    }
-
     private void OnBackdropTap(object sender, EventArgs e)
     {
         // The null-conditional keeps taps harmless before a PaymentSheetViewModel is set as the
