@@ -42,6 +42,31 @@ public partial class MainPage : BasePage<MainViewModel>, IMainPage, IShellHost, 
     }
 
     /// <summary>
+    /// Folds a pinned panel between its rail and expanded widths. Folding in starts at once; folding
+    /// out first widens the panel and its slot behind a clip at the old width, and the fold is queued
+    /// until the section column has been laid out at the new width.
+    /// </summary>
+    private void AnimateFold(bool rail)
+    {
+        var slotTo = rail ? PinnedRailWidth : PinnedExpandedWidth;
+        var from = SidebarPanel.Width > 0 ? SidebarPanel.Width : SidebarPanel.WidthRequest;
+        var to = slotTo - 1;
+        var height = SidebarPanel.Height > 0 ? SidebarPanel.Height : Height;
+        // The column is held where it stands until the fold moves it.
+        _sectionLeft = SectionColumn.X;
+        if (rail)
+        {
+            FoldSidebarPanel(height, from, to, slotTo);
+            return;
+        }
+
+        _panelClip.Rect = new Rect(0, 0, from, height);
+        SidebarPanel.WidthRequest = to;
+        PinnedSidebarSlot.WidthRequest = slotTo;
+        _pendingFold = () => FoldSidebarPanel(height, from, to, slotTo);
+    }
+
+    /// <summary>
     /// Binds <see cref="_sidebarSettled"/> for the whole slide. This tail
     /// never nulls a slot out from under a newer slide's scope.
     /// </summary>

@@ -18,6 +18,8 @@ namespace DraneTro.Mobile.Views.Auth.SignUp
 {
     public partial class SignUpPage : BasePage<SignUpHostViewModel>, ISignUpPage, IBasePage, System.IDisposable
     {
+        private ScrollView FormScroll;
+
         /// <summary>
         /// Promises the compiler that FormScroll is non-null on return; the method assigns it
         /// before building the rest.

@@ -5,6 +5,7 @@ using Microsoft.Maui.Controls.Xaml;
 using DraneTro.Mobile.Controls.IconActionButton;
 using DraneTro.Mobile.Controls.TintedImage;
 using DraneTro.Mobile.Localization;
+using DraneTro.Mobile.Resources.Styles;
 
 namespace DraneTro.Mobile.Views.Shell.VirtualRegister
 {
@@ -29,11 +30,7 @@ namespace DraneTro.Mobile.Views.Shell.VirtualRegister
                 Padding = new Thickness(0, 8, 0, 0)
             };
             queuedStatus.SetBinding(Label.TextProperty, new Binding("QueuedStatus"));
-            queuedStatus.SetBinding(Label.TextColorProperty, new AppThemeBinding
-            {
-                Light = LookupResource("LpWarningLight"),
-                Dark = LookupResource("LpWarningDark")
-            });
+            queuedStatus.SetBinding(Label.TextColorProperty, ThemeBinding.For(LookupResource("LpWarningLight"), LookupResource("LpWarningDark")));
             queuedPanel.Children.Add(queuedStatus);
             var offlineHint = new Label
             {
@@ -264,11 +261,7 @@ namespace DraneTro.Mobile.Views.Shell.VirtualRegister
             courseWaiting.Setters.Add(new Setter
             {
                 Property = Label.TextColorProperty,
-                Value = new AppThemeBinding
-                {
-                    Light = LookupResource("LpMutedLight"),
-                    Dark = LookupResource("LpMutedDark")
-                }
+                Value = ThemeBinding.For(LookupResource("LpMutedLight"), LookupResource("LpMutedDark"))
             });
             course.Triggers.Add(courseWaiting);
             details.Children.Add(course);
@@ -283,11 +276,7 @@ namespace DraneTro.Mobile.Views.Shell.VirtualRegister
             rejection.SetBinding(Label.TextProperty, new Binding("RejectionText"));
             rejection.Style = GetStyle("OaMeta");
             rejection.SetBinding(VisualElement.IsVisibleProperty, new Binding("HasRejectionNote"));
-            rejection.SetBinding(Label.TextColorProperty, new AppThemeBinding
-            {
-                Light = LookupResource("LpDangerTextLight"),
-                Dark = LookupResource("LpDangerTextDark")
-            });
+            rejection.SetBinding(Label.TextColorProperty, ThemeBinding.For(LookupResource("LpDangerTextLight"), LookupResource("LpDangerTextDark")));
             details.Children.Add(rejection);
             row.Children.Add(details);
 
@@ -319,11 +308,7 @@ namespace DraneTro.Mobile.Views.Shell.VirtualRegister
             discounted.Setters.Add(new Setter
             {
                 Property = Label.TextColorProperty,
-                Value = new AppThemeBinding
-                {
-                    Light = LookupResource("LpMutedLight"),
-                    Dark = LookupResource("LpMutedDark")
-                }
+                Value = ThemeBinding.For(LookupResource("LpMutedLight"), LookupResource("LpMutedDark"))
             });
             totalPrice.Triggers.Add(discounted);
             prices.Children.Add(totalPrice);
