@@ -13,12 +13,6 @@ namespace DraneTro.Mobile.Views.Shell.RegisterConfiguration;
 public partial class RegisterConfigurationView : BaseShellView<RegisterConfigurationViewModel>, IRegisterConfigurationView
 {
     /// <summary>
-    /// The view model goes to the base view before InitializeComponent loads the XAML.
-    /// </summary>
-    public RegisterConfigurationView(RegisterConfigurationViewModel viewModel) : base(viewModel)
-        => InitializeComponent();
-
-    /// <summary>
     /// Paths are strings resolved against the binding context, so renaming a Config property breaks
     /// the binding silently. The error label shows only when PreCheckPrinterError is neither null
     /// nor empty.

@@ -1,6 +1,5 @@
 using CommunityToolkit.Maui.Views;
 using DraneTro.Mobile.Views.Base;
-using DraneTro.Mobile.Interfaces.Services;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 
 namespace DraneTro.Mobile.Views.Shell.RegisterConfiguration
