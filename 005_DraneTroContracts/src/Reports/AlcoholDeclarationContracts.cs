@@ -111,6 +111,9 @@ public enum AlcoholFeeStatus
 
     /// <summary>A sale cannot be attributed to one permit.</summary>
     AttributionUnresolved = 5,
+
+    /// <summary>No sales and no permit in the category.</summary>
+    NotInvolved = 6,
 }
 
 /// <summary>
