@@ -1,5 +1,4 @@
 using DraneTro.Core;
-using DraneTro.Mobile.Coordinators;
 using DraneTro.Mobile.Services.Auth;
 using DraneTro.Mobile.Services.Theme;
 using DraneTro.Mobile.Views;

@@ -1,4 +1,3 @@
-using DraneTro.Mobile.Navigation;
 using DraneTro.Mobile.ViewModels.Main;
 
 namespace DraneTro.Mobile.Services.Auth;

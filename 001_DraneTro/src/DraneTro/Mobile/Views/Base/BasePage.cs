@@ -3,7 +3,7 @@ using DraneTro.Core.Helpers;
 using DraneTro.Core.Utilities.Tracker;
 using DraneTro.Lib.Extensions;
 using DraneTro.Lib.Helpers;
-using DraneTro.Mobile.Services.Themes;
+using DraneTro.Mobile.Services.Theme;
 using DraneTro.Mobile.ViewModels.Base;
 
 namespace DraneTro.Mobile.Views.Base;
