@@ -39,6 +39,7 @@ using DraneTro.Mobile.Views.Auth.Welcome;
 using DraneTro.Mobile.Views.Launch;
 using DraneTro.Mobile.Views.Main;
 using DraneTro.Mobile.Views.Shell.Kds;
+using DraneTro.Mobile.Views.Shell.OrderEntry;
 using DraneTro.Mobile.Views.Shell.OrderHistory;
 using DraneTro.Mobile.Views.Shell.RegisterConfiguration;
 using DraneTro.Mobile.Views.Shell.Settings;
@@ -159,6 +160,7 @@ public static class DependencyContainer
 
         // -- Order entry: the shell-hosted port of the web app's new-order page --
         builderServices.AddTransient<IOrderEntryViewModel, OrderEntryHostViewModel>();
+        builderServices.AddTransient<IOrderEntryView, OrderEntryView>();
 
         // -- Auth entry flow: slug-auth login, welcome, sign-up, PIN login, launch --
         builderServices.AddTransient<ISlugLoginPage, SlugLoginPage>();

@@ -10,6 +10,7 @@ using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Lib.Extensions;
 using DraneTro.Lib.Services;
 using DraneTro.Mobile.ViewModels.Base;
+using DraneTro.Mobile.Views.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.Services.Payment;
 using Microsoft.Maui.ApplicationModel;
@@ -58,6 +59,20 @@ public sealed class OrderEntryHostViewModel : BaseShellViewModel, IOrderEntryVie
     private bool _paymentsReady;
     private bool _checkLoaded;
     private bool _needsNewCheck;
+
+    /// <summary>
+    /// The view is the shell's order entry view; the order, payment and payment-sheet models are
+    /// the first check's, and the provider hands out fresh ones for every later check.
+    /// </summary>
+    public OrderEntryHostViewModel(IOrderEntryView view, IServiceProvider serviceProvider,
+        OrderEntryViewModel order, OrdersActiveViewModel payments, PaymentViewModel payment)
+        : base(view)
+    {
+        sp = serviceProvider;
+        _order = order;
+        _payments = payments;
+        _paySheet = new PaymentSheetViewModel(payments, payment);
+    }
 
     public OrderEntryViewModel Order => _order;
 
