@@ -513,17 +513,6 @@ public partial class OrderEntryView: global::DraneTro.Mobile.Views.Base.BaseShel
         return label;
     }
 
-    private BoxView CreateDivider()
-    {
-        var divider = new BoxView
-        {
-            HeightRequest = 1,
-            HorizontalOptions = LayoutOptions.Fill,
-        };
-        SetThemeResource(divider, BoxView.ColorProperty, "LpBorderLight", "LpBorderDark");
-        return divider;
-    }
-
     private void SetThemeResource(BindableObject target, BindableProperty property, string lightKey, string darkKey)
     {
         // Both theme variants are resolved right away through LookupResource. A missing light or
@@ -544,23 +533,4 @@ public partial class OrderEntryView: global::DraneTro.Mobile.Views.Base.BaseShel
         return (Style)LookupResource(key);
     }
 
-    /// <summary>
-    /// Looks in this view's own resources first and then in the application's, so a key defined on
-    /// the view overrides an app-wide one. A missing key throws KeyNotFoundException instead of
-    /// returning null, and that happens while a template builds its tree. One misspelled style or
-    /// brush key therefore breaks the whole dialog or item template, not just one control.
-    /// </summary>
-    private object LookupResource(string key)
-    {
-        // Resources can be null on the view, so it is checked before the lookup instead of
-        // assuming a dictionary exists.
-        if (Resources != null && Resources.TryGetValue(key, out var value))
-            return value;
-        var application = global::Microsoft.Maui.Controls.Application.Current;
-        // Application.Current can be null, so it is checked before falling back to the app-level
-        // dictionary.
-        if (application != null && application.Resources.TryGetValue(key, out value))
-            return value;
-        throw new KeyNotFoundException($"Resource '{key}' not found.");
-    }
 }

@@ -131,19 +131,6 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
     }
 
     /// <summary>
-    /// Page resources win over application resources for the same key; an unknown key yields null,
-    /// so the style or brush is simply left unset.
-    /// </summary>
-    private object LookupResource(string key)
-    {
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-        if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-            return value;
-        return null;
-    }
-
-    /// <summary>
     /// Gives a localized text binding for use in code, where the markup extension has no XAML
     /// service provider, hence the null.
     /// </summary>

@@ -117,17 +117,5 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
             throw new KeyNotFoundException($"StaticResource not found for key {key}");
         }
 
-        /// <summary>
-        /// Wraps the localization extension so code-built controls get the same text binding that
-        /// markup would produce.
-        /// </summary>
-        private static BindingBase Translate(string key)
-        {
-            TrExtension extension = new TrExtension();
-            extension.Key = key;
-            // No service provider is passed, so the extension receives null here instead of a
-            // markup context.
-            return ((IMarkupExtension<BindingBase>)extension).ProvideValue(null!);
-        }
     }
 }

@@ -246,11 +246,4 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
 
         throw new KeyNotFoundException($"Resource '{key}' was not found.");
     }
-
-    void SetThemeResource(BindableObject target, BindableProperty property, string lightKey, string darkKey)
-    {
-        // Both theme keys are resolved immediately, so a missing light or dark resource throws
-        // even if that theme is never shown.
-        target.SetAppTheme(property, ResolveStaticResource(lightKey), ResolveStaticResource(darkKey));
-    }
 }

@@ -10,8 +10,6 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry;
 
 public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IOrderEntryView
 {
-    public OrderEntryView() => InitializeComponent();
-
     private DataTemplate CreateStarBadgeTemplate() => new(() =>
     {
         var icon = new TintedImage
@@ -84,15 +82,4 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         return badge;
     });
 
-    private object FindStaticResource(string key)
-    {
-        // Looks in the view's own resources before the application's, so a key defined here
-        // overrides an app-wide one of the same name. A key found in neither returns null.
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-
-        // A missing Application.Current or a missing key both give null, which then lands as the
-        // style, tint or background.
-        return Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
-    }
 }

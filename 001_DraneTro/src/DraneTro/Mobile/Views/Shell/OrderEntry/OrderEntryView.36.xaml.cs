@@ -204,17 +204,4 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         });
     }
 
-    /// <summary>
-    /// Looks in this view's resources first, then the application's; returns null when neither has
-    /// the key, so the casts at call sites yield a null style or converter rather than throwing.
-    /// </summary>
-    private object? LookupResource(string key)
-    {
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-
-        // Comparing with true folds a missing Application.Current and a missing key into the same
-        // null result.
-        return Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
-    }
 }

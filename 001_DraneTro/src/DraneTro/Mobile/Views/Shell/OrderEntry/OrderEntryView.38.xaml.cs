@@ -176,9 +176,9 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
             return new Binding("Color", converter: (IValueConverter)Resource("HexColorConverter"), converterParameter: converterParameter);
         }
 
-        private AppThemeBinding ThemeBinding(string lightKey, string darkKey)
+        private BindingBase ThemeBinding(string lightKey, string darkKey)
         {
-            return new AppThemeBinding { Light = Resource(lightKey), Dark = Resource(darkKey) };
+            return DraneTro.Mobile.Resources.Styles.ThemeBinding.For(Resource(lightKey), Resource(darkKey));
         }
 
         private static DataTrigger WhenTrue(Type targetType, string path)

@@ -57,7 +57,7 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
                 trigger.Setters.Add(new Setter
                 {
                     Property = DashedRule.ColorProperty,
-                    Value = new AppThemeBinding { Light = Resource("LpMutedLight"), Dark = Resource("LpMutedDark") },
+                    Value = DraneTro.Mobile.Resources.Styles.ThemeBinding.For(Resource("LpMutedLight"), Resource("LpMutedDark")),
                 });
 
                 var rule = new DashedRule { Style = (Style)Resource("CheckCourseRule") };
@@ -74,7 +74,7 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
                     Style = (Style)Resource("LineActionIcon"),
                 };
                 icon.SetBinding(TintedImage.TintColorProperty,
-                    new AppThemeBinding { Light = Resource(lightTintKey), Dark = Resource(darkTintKey) });
+                    DraneTro.Mobile.Resources.Styles.ThemeBinding.For(Resource(lightTintKey), Resource(darkTintKey)));
 
                 var frame = new Border
                 {

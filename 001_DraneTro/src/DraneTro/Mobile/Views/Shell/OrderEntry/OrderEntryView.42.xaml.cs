@@ -38,14 +38,5 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
             return grid;
         }
 
-        private object LookupResource(string key)
-        {
-            if (Resources.TryGetValue(key, out var value))
-                return value;
-            // Keys not defined on this view fall back to the application dictionary; the indexer
-            // throws if the key is there too missing, so a misspelt key fails when the template is
-            // built.
-            return Application.Current.Resources[key];
-        }
     }
 }

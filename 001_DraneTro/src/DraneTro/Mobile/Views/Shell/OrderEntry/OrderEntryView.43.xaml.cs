@@ -11,11 +11,6 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry;
 
 public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IOrderEntryView
 {
-	public OrderEntryView()
-	{
-		InitializeComponent();
-	}
-
 	private Grid CreateSelectOptionItem()
 	{
 		var grid = new Grid
@@ -74,13 +69,6 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
 
 		return grid;
 	}
-
-	/// <summary>
-	/// Keys found in this view's resources take precedence; otherwise the application resources are
-	/// used, and a key missing from both throws.
-	/// </summary>
-	private object LookupResource(string key) =>
-		Resources.TryGetValue(key, out var value) ? value : Application.Current?.Resources[key];
 
 	private static BindingBase CreateThemeBinding(Setter setter, object light, object dark)
 	{

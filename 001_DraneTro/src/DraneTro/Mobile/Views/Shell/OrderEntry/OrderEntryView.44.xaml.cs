@@ -11,25 +11,6 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry;
 
 public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IOrderEntryView
 {
-    public OrderEntryView()
-    {
-        Initialize<OrderEntryHostViewModel>(viewModel =>
-        {
-            InitializeComponent();
-#if DEBUG
-            var bindings = new global::DraneTro.Mobile.BindingsChecker.BindingsPageChecker<OrderEntryHostViewModel>();
-            bindings.UseTopMostBindingContext = false;
-            var bindings2 = bindings.GetMissingBindings(this);
-            foreach (string item in bindings2)
-            {
-                System.Diagnostics.Debug.WriteLine(item);
-            }
-#endif
-
-            BindingContext = viewModel;
-        });
-    }
-
     private object CreateCustomerSuggestionItem()
     {
         var grid = new Grid
@@ -93,21 +74,6 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         grid.Children.Add(selectButton);
 
         return grid;
-    }
-
-    private object FindStaticResource(string key)
-    {
-        if (Resources.TryGetValue(key, out var value))
-        {
-            return value;
-        }
-
-        if (Application.Current?.Resources.TryGetValue(key, out value) == true)
-        {
-            return value;
-        }
-
-        return null;
     }
 
 }

@@ -26,6 +26,7 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
     public OrderEntryView()
     {
         InitializeComponent();
+        AddCodeBuiltTemplates();
     }
 
     protected override bool KeepsInHost => true;

@@ -1,0 +1,17 @@
+namespace DraneTro.Mobile.Views.Shell.OrderEntry;
+
+public partial class OrderEntryView
+{
+    /// <summary>
+    /// The dialogs this view builds in code, under the template keys its hosts are filled from
+    /// (the rest of the templates are in its XAML).
+    /// </summary>
+    private void AddCodeBuiltTemplates()
+    {
+        Resources["CustomizerTemplate"] = CreateCustomizerDialogTemplate();
+        Resources["ManageModsTemplate"] = CreateManageModifiersDialogTemplate();
+        Resources["OrderTypePickerTemplate"] = CreateOrderTypePickerTemplate();
+        Resources["CourierTenderPickerTemplate"] = CreateCourierTenderPickerTemplate();
+        Resources["CheckModPickerTemplate"] = CreateCheckModifierPickerTemplate();
+    }
+}
