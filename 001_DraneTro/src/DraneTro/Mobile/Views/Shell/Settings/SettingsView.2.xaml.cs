@@ -40,7 +40,7 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
         root.Children.Add(CreateDeferredView("IsChangePasswordVisible", CreateChangePasswordDialog));
         root.Children.Add(CreateDeferredView("IsChangePinVisible", CreateChangePinDialog));
         root.Children.Add(CreatePinSavedDialog());
-        root.Children.Add(CreateDeferredView("IsPrinterConfigVisible", CreatePrinterConfigDialog));
+        root.Children.Add(CreateDeferredView("IsPrinterConfigVisible", new DialogTemplates().CreatePrinterConfigDialog));
 
         Content = root;
     }

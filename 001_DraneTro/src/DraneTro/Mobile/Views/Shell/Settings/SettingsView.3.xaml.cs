@@ -7,11 +7,6 @@ namespace DraneTro.Mobile.Views.Shell.Settings;
 
 public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsView
 {
-	public SettingsView()
-	{
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Every binding here uses the path only, so it resolves against the BindingContext that the
 	/// returned layout inherits from this view.

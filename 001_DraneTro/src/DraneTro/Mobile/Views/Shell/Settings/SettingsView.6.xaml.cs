@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Converters;
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Core.Extensions;
-using DraneTro.Infrastructure.Localization;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
 using DraneTro.Mobile.Views.Base;
 
@@ -9,36 +8,6 @@ namespace DraneTro.Mobile.Views.Shell.Settings;
 
 public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsView
 {
-    public SettingsView()
-    {
-        InitializeComponent();
-        // Handles culture changes raised by the manager so the shell title follows the current
-        // language.
-        Manager.CultureChanged += OnCultureChanged;
-
-        Manager.SubscribeToApplicationCulture(() =>
-        {
-            ForceResourceLoaderEvaluation();
-            ForceResourceLoaderEvaluationOn(CustomerDemandDialog);
-            ForceResourceLoaderEvaluationOn(ReturnRecoveryDialog);
-            // The view model is captured before the binding context is cleared, because it is
-            // needed to restore it afterwards.
-            var vm = ViewModel;
-            // Setting the binding context to null and back to the same object makes every binding
-            // re-read its source, so text resolved under the previous culture is refreshed.
-            BindingContext = null;
-            BindingContext = vm;
-            // The shell title is not bound, so it is set again by hand each time the culture
-            // changes.
-            OnCultureChanged();
-        }, ErrorHandlingOptions.ApplyDefaultBehavior(this));
-    }
-
-    private void OnCultureChanged()
-    {
-        Microsoft.Maui.Controls.Shell.Current.Title = Manager.Format(Strings.Settings_Title);
-    }
-
     internal View CreateFiscalPrinterSection()
     {
         var vendorPicker = new Picker();

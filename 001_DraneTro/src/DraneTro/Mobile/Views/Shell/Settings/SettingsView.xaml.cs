@@ -1,6 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using DraneTro.Contracts.Services;
-using DraneTro.Core.Interfaces;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
 using DraneTro.Mobile.Views.Base;
 
