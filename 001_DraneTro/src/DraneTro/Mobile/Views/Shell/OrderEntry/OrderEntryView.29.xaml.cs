@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using DraneTro.Mobile.Localization;
-using DraneTro.Mobile.Resources.Theming;
 using DraneTro.Mobile.ViewModels.Shell;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.Views.Base;

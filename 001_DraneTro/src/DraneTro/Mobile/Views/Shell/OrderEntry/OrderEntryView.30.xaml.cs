@@ -1,5 +1,4 @@
 using DraneTro.Mobile.Localization;
-using DraneTro.Mobile.ViewModels.Identity.Login;
 using DraneTro.Mobile.ViewModels.Shell;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.Workspace;

@@ -2,7 +2,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using DraneTro.Mobile.Controls;
-using DraneTro.Mobile.Controls.Search;
 using DraneTro.Mobile.Controls.TintedImage;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.Views.Base;
