@@ -1,0 +1,54 @@
+using DraneTro.Core;
+using DraneTro.Core.Services.Localization;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.Dispatching;
+
+namespace DraneTro.Tests.Mobile;
+
+/// <summary>
+/// The app's resources and services as the pages see them: the app's own registrations
+/// (DependencyContainer) with the localization they translate through, the dispatcher a platform
+/// would install, and the application with its merged dictionaries.
+/// </summary>
+public static class MobileApp
+{
+    private static readonly Lazy<(IServiceCollection Services, DraneTro.Mobile.DraneTroApp App)> Instance = new(() =>
+    {
+        DispatcherProvider.SetCurrent(new InlineDispatcherProvider());
+        var services = new ServiceCollection();
+        DraneTro.Mobile.DependencyContainer.Initialize(services);
+        services.AddSingleton<ILocalizationService, LocalizationService>();
+        DependencyResolver.Initialize(services.BuildServiceProvider());
+        return (services, new DraneTro.Mobile.DraneTroApp());
+    });
+
+    public static IServiceCollection Services => Instance.Value.Services;
+
+    public static DraneTro.Mobile.DraneTroApp App => Instance.Value.App;
+
+    private sealed class InlineDispatcherProvider : IDispatcherProvider
+    {
+        private readonly InlineDispatcher _dispatcher = new();
+
+        public IDispatcher GetForCurrentThread() => _dispatcher;
+    }
+
+    private sealed class InlineDispatcher : IDispatcher
+    {
+        public bool IsDispatchRequired => false;
+
+        public bool Dispatch(Action action)
+        {
+            action();
+            return true;
+        }
+
+        public bool DispatchDelayed(TimeSpan delay, Action action)
+        {
+            _ = Task.Delay(delay).ContinueWith(_ => action());
+            return true;
+        }
+
+        public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
+    }
+}
