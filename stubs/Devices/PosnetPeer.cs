@@ -11,9 +11,13 @@ namespace DraneTro.Devices;
 
 public sealed class PosnetPeer(int port = 0, string? outputFolder = null, int lastReportNumber = 0) : TcpDevice(port, outputFolder)
 {
-    static PosnetPeer() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+    private static readonly Encoding Cp1250;
 
-    private static readonly Encoding Cp1250 = Encoding.GetEncoding(1250);
+    static PosnetPeer()
+    {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        Cp1250 = Encoding.GetEncoding(1250);
+    }
     private int _reportNumber = lastReportNumber;
 
     /// <summary>The commands of each connection, as sent.</summary>
