@@ -159,7 +159,7 @@ public static class PrintRoutes
         });
         app.MapPost("/api/printers/agent-scan-result", async (HttpContext ctx) =>
         {
-            var json = (string?)(await Body(ctx))?["json"];
+            var json = (string?)(await Body(ctx))?["resultJson"];
             lock (state.Gate) OrgOf(ctx)!.ScanResult = json;
             return Ok(true);
         });
