@@ -1,4 +1,3 @@
-using DraneTro.Core.Extensions;
 using DraneTro.Core.Helpers;
 using DraneTro.Core.Utilities.Tracker;
 using DraneTro.Lib.Extensions;

@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.ApplicationModel;
 using DraneTro.Core;
 using DraneTro.Core.Formatting;
-using DraneTro.Core.Services.Api;
 using DraneTro.Core.Services.Auth;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Core.ViewModels;

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using CommunityToolkit.Mvvm.ComponentModel;
 using DraneTro.Core;
-using DraneTro.Core.Extensions;
 using DraneTro.Core.Services;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Modules;
