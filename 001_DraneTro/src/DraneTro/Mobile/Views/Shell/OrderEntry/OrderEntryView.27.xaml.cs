@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using global::Microsoft.Maui;
 using global::Microsoft.Maui.Controls;
-using global::Microsoft.Maui.Controls.Primitives;
 using global::Microsoft.Maui.Controls.Shapes;
 using global::Microsoft.Maui.Controls.Xaml;
 using global::Microsoft.Maui.Graphics;
