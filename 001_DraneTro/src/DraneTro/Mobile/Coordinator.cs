@@ -473,6 +473,10 @@ public class Coordinator
 		await BackToLoginAsync();
 	}
 
+	// Lib's helper is an extension method, which the static import does not make callable by its
+	// name alone.
+	private static Task SafeInvokeOnMainThread(Func<Task> action) => action.SafeInvokeOnMainThread();
+
 	// On demand restart
 	public Task RestartShellAsync(ShellSection section) => SafeInvokeOnMainThread(async () =>
 	{

@@ -101,7 +101,7 @@ public static class DependencyContainer
         builderServices.AddTransient<ILoginPage, LoginPage>();
         // Pages and their ViewModels are transient, so each navigation gets fresh state. Nothing
         // from an earlier visit carries over unless it lives in a singleton.
-        builderServices.AddTransient<ILoginViewModel, LoginViewModel>();
+        builderServices.AddTransient<ILoginViewModel, DraneTro.Mobile.ViewModels.Login.LoginViewModel>();
         // Main page (pure chrome host) + ViewModel
         builderServices.AddTransient<IMainPage, MainPage>();
         // Transient pairs like this one register a view or page and its ViewModel side by side.
@@ -160,7 +160,7 @@ public static class DependencyContainer
 
         // -- Order entry: the shell-hosted port of the web app's new-order page --
         builderServices.AddTransient<IOrderEntryViewModel, OrderEntryHostViewModel>();
-        builderServices.AddTransient<IOrderEntryView, OrderEntryView>();
+        builderServices.AddTransient<IOrderEntryView, DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>();
 
         // -- Auth entry flow: slug-auth login, welcome, sign-up, PIN login, launch --
         builderServices.AddTransient<ISlugLoginPage, SlugLoginPage>();

@@ -38,7 +38,7 @@ public class WrapLayout : Layout
 
     protected override ILayoutManager CreateLayoutManager() => new WrapLayoutManager(this);
 
-    private sealed class WrapLayoutManager(WrapLayout layout) : LayoutManager
+    private sealed class WrapLayoutManager(WrapLayout layout) : LayoutManager(layout)
     {
         public override Size Measure(double widthConstraint, double heightConstraint)
         {

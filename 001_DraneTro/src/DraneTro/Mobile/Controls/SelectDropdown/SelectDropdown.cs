@@ -158,7 +158,7 @@ public partial class SelectDropdown : ContentView
         // Compared without the border's 2, so a list exactly at the cap stays unscrolled and is
         // not wrapped in a ScrollView.
         var scrolls = items.Count * RowHeight > MaxListHeight;
-        VisualElement rows = scrolls ? new ScrollView { Content = column, HeightRequest = MaxListHeight } : column;
+        View rows = scrolls ? new ScrollView { Content = column, HeightRequest = MaxListHeight } : column;
         var list = new Border
         {
             Style = Resource<Style>("UiSelectDropdown"),

@@ -188,7 +188,7 @@ private async Task<CatalogResult> GetInternalAsync(
         {
             // Without units the categories are still returned, but nothing is cached, since a
             // stored bundle must hold both lists.
-            return new CatalogResult(categoriesResult.Data);
+            return new CatalogResult(categoriesResult.Data, null);
         }
 
         var bundle = new CatalogCacheBundle(version ?? 0, categoriesResult.Data, units);

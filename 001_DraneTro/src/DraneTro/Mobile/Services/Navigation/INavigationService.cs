@@ -21,16 +21,16 @@ public interface INavigationService
     /// el caché del shell y se conmuta por visibilidad; nada se destruye
     /// hasta que un shell exterior reemplaza el contenido y la recoge el GC.
     /// <para>
-    /// <paramref name="isReset"/> vacía el historial antes de empujar Page
+    /// <paramref name="redirect"/> vacía el historial antes de empujar Page
     /// (caso típico: tras login, Sidebar Back vuelve sólo a Main).
     /// </para>
     /// </summary>
-    Task<IBaseViewModel> OpenPageAsync<TVm, TIntent>(TIntent intent, bool isReset = false)
+    Task<IBaseViewModel> OpenPageAsync<TVm, TIntent>(TIntent intent, bool redirect = false)
         where TVm : IBaseViewModel
         where TIntent : IBaseIntent;
 
     /// <summary>Overload de conveniencia para entradas sin intent.</summary>
-    Task<IBaseViewModel> OpenPageAsync<TVm>(bool isReset = false) where TVm : IBaseViewModel;
+    Task<IBaseViewModel> OpenPageAsync<TVm>(bool redirect = false) where TVm : IBaseViewModel;
 
     /// <summary>
     /// Vuelve a la página anterior. Deja el paso siguiente precalentado.

@@ -19,6 +19,9 @@ namespace DraneTro.Mobile.ViewModels.Base;
 /// </summary>
 public class BaseViewModel : BaseVm, IDisposableFlag, IBaseViewModel
 {
+    /// <summary>A service from the app's container, for the view models' lazy service properties.</summary>
+    protected static T GetService<T>() => DependencyResolver.GetService<T>();
+
     /// <summary>
     /// Lazy-loaded navigation service
     /// </summary>
@@ -123,7 +126,7 @@ public class BaseViewModel : BaseVm, IDisposableFlag, IBaseViewModel
     /// </summary>
     ~BaseViewModel()
     {
-        this.TrackMethod(status: TrackEventStatus.None);
+        this.TrackMethod(eventStatus: TrackEventStatus.None);
         // GetAndSet marks the instance disposed and returns the old flag, so the finalizer and
         // Dispose run the clean-up at most once between them.
         if (_isDisposed.GetAndSet()) return;
@@ -212,7 +215,7 @@ public class BaseViewModel : BaseVm, IDisposableFlag, IBaseViewModel
     protected async Task OpenPageInsteadAsync<TVm>() where TVm : IBaseViewModel
     {
         // Replaces the current page rather than pushing a new one on top.
-        await TasksExtensions.SafeInvokeOnMainThread(() => NavigationService.OpenPageAsync<TVm>(replaceCurrentPage: true));
+        await TasksExtensions.SafeInvokeOnMainThread(() => NavigationService.OpenPageAsync<TVm>(redirect: true));
     }
     
     /// <summary>
@@ -231,7 +234,7 @@ public class BaseViewModel : BaseVm, IDisposableFlag, IBaseViewModel
     /// <typeparam name="TVm">The type of ViewModel to navigate to</typeparam>
     protected void OpenPageInstead<TVm>() where TVm : IBaseViewModel
     {
-        TasksExtensions.BeginSafeInvokeOnMainThread(() => NavigationService.OpenPageAsync<TVm>(replaceCurrentPage: true));
+        TasksExtensions.BeginSafeInvokeOnMainThread(() => NavigationService.OpenPageAsync<TVm>(redirect: true));
     }
 }
 

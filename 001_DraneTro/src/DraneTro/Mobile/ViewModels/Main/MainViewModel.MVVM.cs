@@ -1,7 +1,9 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Core;
+using DraneTro.Core.Services;
 using DraneTro.Core.Services.Auth;
+using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Core.Services.Settings;
@@ -26,6 +28,19 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     private IUserActivityService userActivity;
     private IDeviceSettingsService deviceSettings;
     private bool _isLocked;
+
+    /// <summary>The page is the shell it drives; the services are the ones it holds directly.</summary>
+    public MainViewModel(IMainPage page, IProfileService profileService, IAuthenticationService authenticationService,
+        ModuleService moduleService, IUserActivityService userActivity, IDeviceSettingsService deviceSettings)
+        : base(page)
+    {
+        mainPage = page;
+        this.profileService = profileService;
+        this.authenticationService = authenticationService;
+        this.moduleService = moduleService;
+        this.userActivity = userActivity;
+        this.deviceSettings = deviceSettings;
+    }
 
     private DraneTro.Mobile.Services.Navigation.ShellLock? shellLock;
     /// <summary>
@@ -92,7 +107,8 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     /// <summary>
     /// Owned by this view-model and disposed in Dispose.
     /// </summary>
-    public DraneTro.Mobile.ViewModels.Main.Toasts.ToastHostViewModel Toasts { get; } = new();
+    public DraneTro.Mobile.ViewModels.Main.Toasts.ToastHostViewModel Toasts { get; } = new(
+        GetService<IToastService>(), GetService<IUiThread>(), GetService<ILocalizationService>());
 
     /// <summary>
     /// False when no user is signed in.

@@ -32,7 +32,7 @@ public class BasePage<T> : ContentPage, IBasePage where T : IBaseViewModel
     /// </summary>
     ~BasePage()
     {
-        this.TrackMethod(status: TrackEventStatus.InternalCallback);
+        this.TrackMethod(eventStatus: TrackEventStatus.InternalCallback);
         if (_isDisposed.GetAndSet()) return;
         Dispose(disposing: false);
     }
@@ -44,7 +44,7 @@ public class BasePage<T> : ContentPage, IBasePage where T : IBaseViewModel
     {
         // GetAndSet lets exactly one caller through even when Dispose and the finalizer race.
         if (_isDisposed.GetAndSet()) return;
-        this.TrackMethod(status: TrackEventStatus.InternalCallback);
+        this.TrackMethod(eventStatus: TrackEventStatus.InternalCallback);
         this.WatchForLeak();
         Dispose(disposing: true);
     }

@@ -36,7 +36,7 @@ public class BaseShellView<T> : ContentView, IBaseShellView where T : IBaseShell
 
     ~BaseShellView()
     {
-        this.TrackMethod(status: TrackEventStatus.InternalCallback);
+        this.TrackMethod(eventStatus: TrackEventStatus.InternalCallback);
         if (_isDisposed.GetAndSet()) return;
         Dispose(disposing: false);
     }
@@ -47,7 +47,7 @@ public class BaseShellView<T> : ContentView, IBaseShellView where T : IBaseShell
 	public void Dispose()
     {
         if (_isDisposed.GetAndSet()) return;
-        this.TrackMethod(status: TrackEventStatus.InternalCallback);
+        this.TrackMethod(eventStatus: TrackEventStatus.InternalCallback);
 
         // Removed from the parent layout before leak watching, since the parent would otherwise
         // keep it reachable.

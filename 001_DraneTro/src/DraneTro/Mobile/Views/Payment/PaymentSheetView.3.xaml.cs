@@ -9,7 +9,7 @@ public partial class PaymentSheetView : ContentView
 {
     // Shared by every keypad key button.
     internal static BindingBase CreatePressKeyBinding() =>
-        Binding.Create(static (PaymentSheetViewModel vm) => vm.PressKeyCommand);
+        Binding.Create(static System.Windows.Input.ICommand (PaymentSheetViewModel vm) => vm.PressKeyCommand);
 
     internal static BindingBase CreateSideTilesBinding() =>
         Binding.Create(static (PaymentSheetViewModel vm) => vm.SideTiles);
@@ -66,5 +66,5 @@ public partial class PaymentSheetView : ContentView
         Binding.Create(static (PaymentSheetViewModel vm) => vm.SplitStarted);
 
     internal static BindingBase CreateOpenSplitsBinding() =>
-        Binding.Create(static (PaymentSheetViewModel vm) => vm.OpenSplitsCommand);
+        Binding.Create(static System.Windows.Input.ICommand (PaymentSheetViewModel vm) => vm.OpenSplitsCommand);
 }

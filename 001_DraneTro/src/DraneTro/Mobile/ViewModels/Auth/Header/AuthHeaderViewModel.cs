@@ -18,6 +18,9 @@ public partial class AuthHeaderViewModel : BaseVm
 {
     #region Properties
 
+    /// <summary>A service from the app's container.</summary>
+    private static T dep<T>() => DependencyResolver.GetService<T>();
+
     private IThemeService ThemeService => dep<IThemeService>();
     private ILocalizationService Localization => dep<ILocalizationService>();
     private IDeviceSettingsService DeviceSettings => dep<IDeviceSettingsService>();

@@ -185,7 +185,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
     {
         // The fingerprint is offered only when coming from a stored session or the login page. The
         // lock screen and offline start never see it.
-        if (Intent?.Mode is not (PinLoginMode.FromStoredSession or PinLoginMode.FromLoginPage)) return;
+        if (Intent?.Mode is not (PinLoginMode.FromStoredSession or PinLoginMode.FromLogin)) return;
 
         var staffId = DeviceSettings.BiometricUnlockStaffId;
         if (string.IsNullOrEmpty(staffId)) return;
@@ -369,7 +369,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
     private async Task BackToLogin()
     {
         // These modes hold a signed-in session, so going back signs out first.
-        if (Intent?.Mode is PinLoginMode.FromStoredSession or PinLoginMode.FromLoginPage)
+        if (Intent?.Mode is PinLoginMode.FromStoredSession or PinLoginMode.FromLogin)
         {
             // Backing out of a stored session means signing out, not just
             // moving on.

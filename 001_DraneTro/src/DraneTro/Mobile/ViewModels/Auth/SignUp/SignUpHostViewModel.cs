@@ -217,7 +217,7 @@ public partial class SignUpHostViewModel : BaseViewModel, ISignUpHostViewModel
                     new DemoPresetRow(null, this.Localization["signup.demoType.none"])
                 }
                 .Concat(SignUpPresets.Options
-                    .Select(o => new DemoPresetRow(o.Preset, Localization[o.Key]))
+                    .Select(o => new DemoPresetRow(o.Preset, Localization[o.LabelKey]))
                     .OrderBy(r => r.Label, StringComparer.Create(Localization.Culture, ignoreCase: true)))
                 .ToList();
         }

@@ -53,6 +53,19 @@ public sealed partial class ToastHostViewModel : ObservableObject, IDisposable
         else _ui.BeginInvoke(Sync);
     }
 
+    /// <summary>
+    /// Rebuilds the rows from the service's toasts, in the service's order, so a dismissed toast
+    /// leaves and a new one appears; HasToasts follows.
+    /// </summary>
+    private void Sync()
+    {
+        if (_disposed) return;
+        Items.Clear();
+        foreach (var item in _toasts.Toasts)
+            Items.Add(new ToastRow(item, MessageFor(item), _toasts.Dismiss));
+        HasToasts = Items.Count > 0;
+    }
+
     /// <summary>Localisation enters here, not in the view or the service.</summary>
     private string MessageFor(ToastItem item) => item.Type switch
     {

@@ -32,6 +32,9 @@ public partial class PrinterRow(LocalPrinterTarget target) : ObservableObject
         _ => string.Empty,
     };
 
+    /// <summary>A printer the server supplies carries the id of its server configuration.</summary>
+    public bool IsFromServer => Target.ServerPrinterConfigId is not null;
+
     /// <summary>
     /// Configuration is offered only for printers not supplied by the server.
     /// </summary>

@@ -27,6 +27,8 @@ using DraneTro.Mobile.ViewModels.Base;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.PrintAgent.Models;
 
+using DraneTro.Mobile.Views.Shell.Settings;
+
 namespace DraneTro.Mobile.ViewModels.Shell.Settings;
 
 
@@ -40,6 +42,12 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     private bool _isShown;
     private Guid? _shownFor;
+
+    /// <summary>The view is the settings shell view; the profile model is the app's registered one.</summary>
+    public SettingsViewModel(ISettingsView view, ProfileViewModel profile) : base(view)
+    {
+        Profile = profile;
+    }
 
     protected override void Dispose(bool disposing) {
         Modules.StateChanged -= OnModuleSettingsChanged;
@@ -965,7 +973,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     partial void OnFiscalPortChanged(string value) => PersistPrintingToggles();
 
-    public ProfileViewModel Profile { get; } = ProfileViewModel.FromState();
+    public ProfileViewModel Profile { get; }
 
     public bool IsProfileDialogOpen => IsEditProfileVisible || IsChangePasswordVisible || IsChangePinVisible || IsPinSavedVisible;
 

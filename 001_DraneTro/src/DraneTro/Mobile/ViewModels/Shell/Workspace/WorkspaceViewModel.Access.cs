@@ -1,7 +1,13 @@
+using DraneTro.Mobile.Views.Shell.Workspace;
+
 namespace DraneTro.Mobile.ViewModels.Shell.Workspace;
 
 public partial class WorkspaceViewModel
 {
+    public WorkspaceViewModel(IWorkspaceView view) : base(view)
+    {
+    }
+
     /// <summary>
     /// Reads what the user may see, and raises the board's access-bound properties when that
     /// changed. Until the user picks a scope, one who may choose starts on the venue and any other

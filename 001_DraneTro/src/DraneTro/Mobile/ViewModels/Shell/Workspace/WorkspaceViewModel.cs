@@ -36,9 +36,9 @@ public partial class WorkspaceViewModel : BaseShellViewModel, IWorkspaceViewMode
     //beat of the same clock.
     private const int SalesEveryTicks = 4;
 
-    private IProfileService Auth { get; } = DependencyResolver.Resolve<IProfileService>();
-    private OrderService Orders { get; } = DependencyResolver.Resolve<OrderService>();
-    private OrganizationService Organization { get; } = DependencyResolver.Resolve<OrganizationService>();
+    private IProfileService Auth { get; } = DependencyResolver.GetService<IProfileService>();
+    private OrderService Orders { get; } = DependencyResolver.GetService<OrderService>();
+    private OrganizationService Organization { get; } = DependencyResolver.GetService<OrganizationService>();
 
     [AllowNull, MaybeNull]
     private ILocalizationService Localization { get => DependencyResolver.GetService(ref field); }
@@ -167,9 +167,9 @@ public partial class WorkspaceViewModel : BaseShellViewModel, IWorkspaceViewMode
     //The panes that replace the two dashboard lists. Where the kitchen is shown the first pane is
     //what is ready to take and the second is the rest of what is in the kitchen; for a cashier
     //the first pane is what is still to be paid and the second is empty.
-    public WorkspaceListPanel Primary { get; } = new();
+    public WorkspaceListPanel Primary { get; } = new(GetService<ILocalizationService>());
 
-    public WorkspaceListPanel Secondary { get; } = new();
+    public WorkspaceListPanel Secondary { get; } = new(GetService<ILocalizationService>());
 
     public bool HasSecondary => _access.ShowKitchen;
 

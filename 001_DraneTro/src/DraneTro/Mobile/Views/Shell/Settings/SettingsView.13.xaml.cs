@@ -43,10 +43,10 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 		errorLabel.SetBinding(Label.TextProperty, static (SettingsViewModel source) => source.PrinterConfigError);
 
 		var cancelButton = new Button();
-		cancelButton.SetBinding(Button.CommandProperty, static (SettingsViewModel source) => source.CancelPrinterConfigCommand);
+		cancelButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel source) => source.CancelPrinterConfigCommand);
 
 		var saveButton = new Button();
-		saveButton.SetBinding(Button.CommandProperty, static (SettingsViewModel source) => source.SavePrinterConfigCommand);
+		saveButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel source) => source.SavePrinterConfigCommand);
 
 		// Two star columns split the row evenly between cancel and save.
 		var buttons = new Grid

@@ -57,7 +57,7 @@ namespace DraneTro.Mobile.Views.Shell.Settings
 					// the nearest ancestor whose context is a SettingsViewModel.
 					add.SetBinding(Button.CommandProperty,
 						new Binding(nameof(SettingsViewModel.AddDiscoveredPrinterCommand),
-							source: new RelativeSource(RelativeSourceMode.FindAncestorBindingContext, typeof(SettingsViewModel))));
+							source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(SettingsViewModel))));
 					// Passing the row itself as the parameter hands the command the whole
 					// DiscoveredPrinterRow, not just its name.
 					add.SetBinding(Button.CommandParameterProperty, new Binding("."));

@@ -25,7 +25,7 @@ public partial class SettingsView
         Binding.Create(static (SettingsViewModel source) => source.IsProfileDetailsOpen);
 
     internal static BindingBase CreateOpenEditProfileCommandBinding() =>
-        Binding.Create(static (SettingsViewModel source) => source.OpenEditProfileCommand);
+        Binding.Create(static System.Windows.Input.ICommand (SettingsViewModel source) => source.OpenEditProfileCommand);
 
     internal static BindingBase CreateIsProfileDetailsOpenBinding2() =>
         Binding.Create(static (SettingsViewModel source) => source.IsProfileDetailsOpen);
@@ -43,10 +43,10 @@ public partial class SettingsView
         Binding.Create(static (SettingsViewModel source) => source.Profile?.RoleName);
 
     internal static BindingBase CreateOpenChangePasswordCommandBinding() =>
-        Binding.Create(static (SettingsViewModel source) => source.OpenChangePasswordCommand);
+        Binding.Create(static System.Windows.Input.ICommand (SettingsViewModel source) => source.OpenChangePasswordCommand);
 
     internal static BindingBase CreateOpenChangePinCommandBinding() =>
-        Binding.Create(static (SettingsViewModel source) => source.OpenChangePinCommand);
+        Binding.Create(static System.Windows.Input.ICommand (SettingsViewModel source) => source.OpenChangePinCommand);
 
     /// <summary>
     /// OneWay is set explicitly here and below, so edits in the target never write back to the view
