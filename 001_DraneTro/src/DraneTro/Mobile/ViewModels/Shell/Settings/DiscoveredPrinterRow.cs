@@ -13,13 +13,13 @@ public partial class DiscoveredPrinterRow(DiscoveredPrinter printer) : Observabl
     /// Every non-network kind, unknown ones included, falls back to the address, or to empty when
     /// it is null.
     /// </summary>
-    public string Detail => Printer.Kind == PrinterTransportKind.Network
+    public string Detail => Printer.Kind == PrinterTransportKind.Tcp
         ? $"{Printer.Host}:{Printer.Port}"
         : Printer.Address ?? string.Empty;
 
     public string KindLabel => Printer.Kind switch
     {
-        PrinterTransportKind.Network => "Wi-Fi",
+        PrinterTransportKind.Tcp => "Wi-Fi",
         PrinterTransportKind.Bluetooth => "Bluetooth",
         PrinterTransportKind.Usb => "USB",
         _ => string.Empty,

@@ -18,7 +18,7 @@ public partial class PrinterRow(LocalPrinterTarget target) : ObservableObject
 
     public string Detail => Target.Kind switch
     {
-        PrinterTransportKind.Network => $"{Target.Host}:{Target.Port}",
+        PrinterTransportKind.Tcp => $"{Target.Host}:{Target.Port}",
         PrinterTransportKind.Bluetooth => Target.Address ?? string.Empty,
         PrinterTransportKind.Usb => Target.Address ?? string.Empty,
         _ => string.Empty,
@@ -26,7 +26,7 @@ public partial class PrinterRow(LocalPrinterTarget target) : ObservableObject
 
     public string KindLabel => Target.Kind switch
     {
-        PrinterTransportKind.Network => "Wi-Fi",
+        PrinterTransportKind.Tcp => "Wi-Fi",
         PrinterTransportKind.Bluetooth => "Bluetooth",
         PrinterTransportKind.Usb => "USB",
         _ => string.Empty,

@@ -825,7 +825,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
         // The status counts only network printers in the merged list, not just the ones newly
         // added.
-        var network = updated.PrinterList.Count(p => p.Kind == PrinterTransportKind.Network);
+        var network = updated.PrinterList.Count(p => p.Kind == PrinterTransportKind.Tcp);
         PrintingStatus = network > 0
             ? Localization.Format("mobile.settings.printing.status.synced", network)
             : Localization.Format("mobile.settings.printing.status.syncedNone");
@@ -954,7 +954,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         // Network printers match by host and all others by address, both ignoring case; the kinds
         // must be equal first.
         return configured.Kind == found.Kind && found.Kind switch {
-            PrinterTransportKind.Network => string.Equals(configured.Host, found.Host, StringComparison.OrdinalIgnoreCase),
+            PrinterTransportKind.Tcp => string.Equals(configured.Host, found.Host, StringComparison.OrdinalIgnoreCase),
             _ => string.Equals(configured.Address, found.Address, StringComparison.OrdinalIgnoreCase)
         };
     }
