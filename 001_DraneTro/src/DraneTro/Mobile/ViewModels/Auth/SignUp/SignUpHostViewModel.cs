@@ -6,7 +6,6 @@ using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.ApplicationModel;
 using DraneTro.Core;
 using DraneTro.Core.Formatting;
-using DraneTro.Core.Services.Api;
 using DraneTro.Core.Services.Auth;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Core.ViewModels;
@@ -218,7 +217,7 @@ public partial class SignUpHostViewModel : BaseViewModel, ISignUpHostViewModel
                     new DemoPresetRow(null, this.Localization["signup.demoType.none"])
                 }
                 .Concat(SignUpPresets.Options
-                    .Select(o => new DemoPresetRow(o.Preset, Localization[o.Key]))
+                    .Select(o => new DemoPresetRow(o.Preset, Localization[o.LabelKey]))
                     .OrderBy(r => r.Label, StringComparer.Create(Localization.Culture, ignoreCase: true)))
                 .ToList();
         }
