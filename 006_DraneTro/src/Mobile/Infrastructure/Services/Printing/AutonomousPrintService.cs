@@ -256,7 +256,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
         try
         {
             // The fiscal path has no retry, so an uncertain attempt is never sent a second time.
-            var outcome = await printer.PrintFiscalReceiptAsync(data, new OrgPrintProfile(), null, ct);
+            var outcome = await printer.PrintFiscalReceiptAsync(data, new OrgPrintProfile(), new PrintFooter(), ct);
             if (outcome.Success)
             {
                 _logger.LogInformation("Fiscal receipt for order #{Number} printed, fiscal nr {FiscalNumber}",
