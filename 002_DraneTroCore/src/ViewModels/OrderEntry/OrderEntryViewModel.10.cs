@@ -1,9 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DraneTro.Api;
-using DraneTro.Contracts;
-using DraneTro.Lib;
-using DraneTro.Lib.Helpers;
 
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

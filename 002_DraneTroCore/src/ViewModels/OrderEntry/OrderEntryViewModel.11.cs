@@ -1,11 +1,6 @@
-using DraneTro.Api.Core;
 using CommunityToolkit.Mvvm.ComponentModel;
-using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
-using DraneTro.Contracts.TMS;
-using DraneTro.Core.Services;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services.Printing;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 

@@ -1,11 +1,7 @@
 #nullable enable
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DraneTro.Contracts.Catalog;
-using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Printer;
 using DraneTro.Contracts.Order;
-using DraneTro.Core.Services.Offline;
 using DraneTro.Core.Services.Printing;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

@@ -5,7 +5,6 @@ using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.CRM;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Formatting;
-using DraneTro.Core.Ordering;
 using DraneTro.Core.ViewModels.Crm;
 
 using CommunityToolkit.Mvvm.Input;

@@ -1,9 +1,5 @@
-using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
 
-using DraneTro.Api.Core;
 using DraneTro.Contracts.Catalog;
-using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
 using DraneTro.Core.Ordering;
 

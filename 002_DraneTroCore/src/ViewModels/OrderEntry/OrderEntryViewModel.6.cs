@@ -4,19 +4,16 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Api.Core;
 using DraneTro.Contracts.Common;
-using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Printer;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services.Notifications;
 using DraneTro.Core.Services.Printing;
 using DraneTro.Core.ViewModels.Crm;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DraneTro.Core.Helpers;
 
 
 public partial class OrderEntryViewModel : ObservableObject

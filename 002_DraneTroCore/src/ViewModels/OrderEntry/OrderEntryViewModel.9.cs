@@ -1,6 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DraneTro.Contracts.Catalog;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 

@@ -1,5 +1,3 @@
-using System.Threading;
-using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 
 using CommunityToolkit.Mvvm.Input;
 
-using DraneTro.Api.Core;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Ordering;
 

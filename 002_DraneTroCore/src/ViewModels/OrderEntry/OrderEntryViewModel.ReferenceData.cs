@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services.Catalog;
 using DraneTro.Core.Services.Sync;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
 
-using DraneTro.Contracts.Order;
 
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Contracts.TMS;
-using DraneTro.Core.Ordering;
 using DraneTro.Core.Services.Sync;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;

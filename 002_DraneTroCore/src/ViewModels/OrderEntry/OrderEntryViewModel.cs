@@ -1,24 +1,12 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DraneTro.Api.Services;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
 using DraneTro.Contracts.TMS;
-using DraneTro.Core.Helpers;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services;
-using DraneTro.Core.Services.Catalog;
-using DraneTro.Core.Services.Localization;
-using DraneTro.Core.Services.Modules;
-using DraneTro.Core.Services.Offline;
-using DraneTro.Core.Services.Printing;
-using DraneTro.Core.Services.Profile;
-using DraneTro.Core.Services.Sync;
 using DraneTro.Core.ViewModels.Crm;
-using DraneTro.Lib.Services;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
