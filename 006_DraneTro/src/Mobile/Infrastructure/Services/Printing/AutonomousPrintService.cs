@@ -82,7 +82,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
             Tax = preCheck.Tax,
             Total = preCheck.Total,
             Discount = preCheck.Discount,
-            TaxLines = [.. preCheck.TaxLines.Select(t => new PreCheckTaxLine { Label = t.Label, Amount = t.Amount })],
+            TaxLines = [.. preCheck.TaxLines.Select(t => new DraneTro.PrintAgent.Models.PreCheckTaxLine { Label = t.Label, Amount = t.Amount })],
             CreatedByName = preCheck.CreatedByName,
             BigOrderNumber = preCheck.BigOrderNumber,
             PagerNumber = preCheck.PagerNumber,
@@ -102,7 +102,7 @@ public sealed class AutonomousPrintService : IAutonomousPrintService, ILocalPrin
 
         var layout = await _layouts.GetAsync(ct);
         var outcome = await PrintPreCheckAsync(data, layout.Header, layout.Footer, ct);
-        // Only the PreChecks flag is read, so a failure that the agent will still handle comes
+        // Only the PreCheck flag is read, so a failure that the agent will still handle comes
         // back as false here.
         return outcome.Printed.HasFlag(LocallyPrintedDocuments.PreCheck);
     }
