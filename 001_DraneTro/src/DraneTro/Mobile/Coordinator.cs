@@ -427,7 +427,7 @@ public class Coordinator
 	private async Task<bool> HasUnsentCheckAsync()
 	{
 		// Users without permission to create orders are never sent back to a draft.
-		if (!ProfileService.HasPermission(Permission.OrderCreate))
+		if (!ProfileService.HasPermission(Permission.CreateOrder))
 			return false;
 
 		if (ProfileService.CurrentUser?.Id is not { } userId)
@@ -472,6 +472,10 @@ public class Coordinator
 		ShellResume.Section = null;
 		await BackToLoginAsync();
 	}
+
+	// Lib's helper is an extension method, which the static import does not make callable by its
+	// name alone.
+	private static Task SafeInvokeOnMainThread(Func<Task> action) => action.SafeInvokeOnMainThread();
 
 	// On demand restart
 	public Task RestartShellAsync(ShellSection section) => SafeInvokeOnMainThread(async () =>

@@ -39,6 +39,7 @@ using DraneTro.Mobile.Views.Auth.Welcome;
 using DraneTro.Mobile.Views.Launch;
 using DraneTro.Mobile.Views.Main;
 using DraneTro.Mobile.Views.Shell.Kds;
+using DraneTro.Mobile.Views.Shell.OrderEntry;
 using DraneTro.Mobile.Views.Shell.OrderHistory;
 using DraneTro.Mobile.Views.Shell.RegisterConfiguration;
 using DraneTro.Mobile.Views.Shell.Settings;
@@ -100,7 +101,7 @@ public static class DependencyContainer
         builderServices.AddTransient<ILoginPage, LoginPage>();
         // Pages and their ViewModels are transient, so each navigation gets fresh state. Nothing
         // from an earlier visit carries over unless it lives in a singleton.
-        builderServices.AddTransient<ILoginViewModel, LoginViewModel>();
+        builderServices.AddTransient<ILoginViewModel, DraneTro.Mobile.ViewModels.Login.LoginViewModel>();
         // Main page (pure chrome host) + ViewModel
         builderServices.AddTransient<IMainPage, MainPage>();
         // Transient pairs like this one register a view or page and its ViewModel side by side.
@@ -159,6 +160,7 @@ public static class DependencyContainer
 
         // -- Order entry: the shell-hosted port of the web app's new-order page --
         builderServices.AddTransient<IOrderEntryViewModel, OrderEntryHostViewModel>();
+        builderServices.AddTransient<IOrderEntryView, DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>();
 
         // -- Auth entry flow: slug-auth login, welcome, sign-up, PIN login, launch --
         builderServices.AddTransient<ISlugLoginPage, SlugLoginPage>();

@@ -105,18 +105,18 @@ public partial class ProductsViewModel : ObservableObject
     public string AdultAgeLabel => _modules.AdultAgeLabel;
 
     public bool CanView
-        => _profile.HasPermission(Permission.ProductsView) || CanManage;
+        => _profile.HasPermission(Permission.ViewInventory) || CanManage;
 
     public bool CanManage
-        => _profile.HasPermission(Permission.ProductsManage);
+        => _profile.HasPermission(Permission.ManageProducts);
 
     public bool IsAlcoholVisible => Alcohol.IsVisible;
 
     public bool IsAlcoholFieldsVisible => IsAlcoholVisible && FormIsAlcohol;
 
-    public bool CanEditMenu => _profile.HasPermission(Permission.MenuEdit);
+    public bool CanEditMenu => _profile.HasPermission(Permission.ManageCatalogItems);
 
-    public bool CanViewReports => _profile.HasPermission(Permission.ReportView);
+    public bool CanViewReports => _profile.HasPermission(Permission.ViewReports);
 
     public static IReadOnlyList<AlcoholCategory> AlcoholCategories
         => AlcoholCategoryEditor.Categories;
@@ -148,7 +148,7 @@ public partial class ProductsViewModel : ObservableObject
             ProductSort.Unit => ListView.OrderByText(rows, p => p.StockUnitAbbreviation, SortAscending),
             ProductSort.MinStock => ListView.OrderByNullsLast(rows, p => p.MinStock, SortAscending),
             ProductSort.Supplier => ListView.OrderByText(rows, p => p.DefaultSupplierName, SortAscending),
-            ProductSort.Status => ListView.OrderByNullsLast(rows, p => p.IsActive ? 0 : 1, SortAscending),
+            ProductSort.Status => ListView.OrderByNullsLast(rows, p => p.IsActive ? 0 : (int?)1, SortAscending),
             ProductSort.Category => ListView.OrderByNullsLast(rows, p => CategoryPosition(p.CategoryId), SortAscending),
             _ => ListView.OrderByText(rows, p => p.Name, SortAscending)
         };
@@ -225,7 +225,7 @@ public partial class ProductsViewModel : ObservableObject
     /// </summary>
     private Guid? DefaultCategoryId =>
         Categories.FirstOrDefault(c =>
-                c.StandardKey == StandardProductCategory.Uncategorized && c.IsActive)?.Id
+                c.StandardKey == StandardProductCategory.Other && c.IsActive)?.Id
         ?? Categories.FirstOrDefault(c => c.IsActive)?.Id;
 
     public AlcoholCategoryEditor Alcohol { get; }
@@ -353,6 +353,10 @@ public partial class ProductsViewModel : ObservableObject
     }
 
     partial void OnIsSubmittingChanged(bool value) => OnPropertyChanged(nameof(CanSubmit));
+
+    /// <summary>A name and a stock unit, and a valid strength when alcohol is shown.</summary>
+    public bool CanSubmit => CanManage && !IsSubmitting && !string.IsNullOrWhiteSpace(FormName)
+        && FormUnitId is not null && (!IsAlcoholFieldsVisible || IsAlcoholPercentValid);
 
     private ProductDto? _editing;
 

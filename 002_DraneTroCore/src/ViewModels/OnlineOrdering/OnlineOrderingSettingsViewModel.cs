@@ -54,7 +54,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
     public bool CanView => _modules.IsOnlineOrderingEnabled
-                           && _profile.HasPermission(Permission.OnlineOrderingManage);
+                           && _profile.HasPermission(Permission.ManageOnlineOrdering);
     public string Slug => _profile.OrganizationSlug;
     public string CountryCode => _modules.CountryCode;
     public int AdultAge => _modules.AdultAge;
@@ -81,7 +81,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
     [ObservableProperty] private List<OnlinePaymentChoice> _pickupPayments = new();
     [ObservableProperty] private List<OnlinePaymentChoice> _deliveryPayments = new();
     public static IReadOnlyList<OnlinePaymentChoice> AllPayments { get; } =
-        new[] { OnlinePaymentChoice.Cash, OnlinePaymentChoice.Terminal, OnlinePaymentChoice.Online };
+        new[] { OnlinePaymentChoice.Cash, OnlinePaymentChoice.Card, OnlinePaymentChoice.Online };
     [ObservableProperty] private decimal _pickupMinimumOrder;
 
     /// <summary>§26 Absatz 1: Vorbereitungszeit für Vorbestellungen ohne eigenen Wert.</summary>
@@ -275,7 +275,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
             Math.Max(0m, PickupMinimumOrder),
             Math.Clamp(DefaultPrepMinutes, MinPrepMinutes, MaxPrepMinutes),
             Math.Clamp(AcceptDeadlineMinutes, MinAcceptDeadlineMinutes, MaxAcceptDeadlineMinutes),
-            TotalItemsAhead: 0,
+            ScheduleAheadDays: 0,
             AllowedEmbedDomains: EmbedDomains.ToList(),
             TermsUrl: string.IsNullOrWhiteSpace(TermsUrl) ? null : TermsUrl.Trim(),
             PrivacyUrl: string.IsNullOrWhiteSpace(PrivacyUrl) ? null : PrivacyUrl.Trim(),
@@ -287,7 +287,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
                 ? fromMinutes : 0,
             LastOrderMinutesBeforeClosing: Math.Clamp(LastOrderMinutes, 0, MaxLastOrderMinutes),
             VenueLocation: VenueLocation,
-            SmsNotify: SmsDto());
+            Sms: SmsDto());
 
     /// <summary>§17 Absatz 1: die Änderungen werden gemerkt, *Zuletzt gespeichert* ist nicht mehr wahr (§14 Absatz 2).</summary>
     private void Touch()
@@ -506,7 +506,7 @@ public partial class OnlineOrderingSettingsViewModel : ObservableObject
             var found = result.IsSuccess ? result.Data : null;
             // A failed call or an empty result is shown as Failed; the current location is kept
             // unless a point was found.
-            VenueFindStatus = found?.Status ?? GeocodeStatus.Failed;
+            VenueFindStatus = found?.Status ?? GeocodeStatus.Unavailable;
             if (found?.Point is { } point)
                 VenueLocation = point;
         }

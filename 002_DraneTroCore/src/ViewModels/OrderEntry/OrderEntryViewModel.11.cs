@@ -1,11 +1,6 @@
-using DraneTro.Api.Core;
 using CommunityToolkit.Mvvm.ComponentModel;
-using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Order;
-using DraneTro.Contracts.TMS;
-using DraneTro.Core.Services;
 using DraneTro.Core.Ordering;
-using DraneTro.Core.Services.Printing;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
 
@@ -28,6 +23,12 @@ public partial class OrderEntryViewModel : ObservableObject
         /// reading them.
         /// </summary>
         public static readonly PrecheckTake Stop = new(false, null, null);
+    }
+
+    /// <summary>Whether a submission reports its failures to staff (<see cref="ReportError"/>).</summary>
+    private struct SubmitContext
+    {
+        public bool quiet;
     }
 
     /// <summary>

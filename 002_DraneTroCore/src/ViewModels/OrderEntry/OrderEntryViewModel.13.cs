@@ -1,11 +1,7 @@
 #nullable enable
 using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DraneTro.Contracts.Catalog;
-using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Printer;
 using DraneTro.Contracts.Order;
-using DraneTro.Core.Services.Offline;
 using DraneTro.Core.Services.Printing;
 
 namespace DraneTro.Core.ViewModels.OrderEntry;
@@ -23,8 +19,8 @@ public partial class OrderEntryViewModel : ObservableObject
         };
         // The check number is drawn before printing so the tickets and the outbox entry carry the
         // same number.
-        var checkNumber = _checkNumbers.Next();
-        var cashierName = _auth.CurrentUser is { } u
+        var checkNumber = _localOrderNumbers.Next();
+        var cashierName = _profile.CurrentUser is { } u
             ? $"{u.FirstName} {u.LastName}".Trim()
             : null;
         var local = LocalKitchenTicketBuilder.FromRequest(
@@ -46,7 +42,7 @@ public partial class OrderEntryViewModel : ObservableObject
 
         // Only the KitchenLan flag is tested, so a thermal result that printed other documents
         // still lets the agent run.
-        if (!printed.HasFlag(LocallyPrintedDocuments.KitchenLan))
+        if (!printed.HasFlag(LocallyPrintedDocuments.KitchenOrder))
         {
             var agent = _venueAgentPrint;
             if (agent is not null && agent.IsEnabled)
@@ -70,7 +66,7 @@ public partial class OrderEntryViewModel : ObservableObject
             return CheckSubmitOutcome.Failed;
         }
 
-        return CheckSubmitOutcome.Queued(checkNumber, printed.HasFlag(LocallyPrintedDocuments.KitchenLan));
+        return CheckSubmitOutcome.Queued(checkNumber, printed.HasFlag(LocallyPrintedDocuments.KitchenOrder));
     }
 
     private enum ReleaseOutcome

@@ -1,7 +1,9 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DraneTro.Core;
+using DraneTro.Core.Services;
 using DraneTro.Core.Services.Auth;
+using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Core.Services.Settings;
@@ -26,6 +28,19 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     private IUserActivityService userActivity;
     private IDeviceSettingsService deviceSettings;
     private bool _isLocked;
+
+    /// <summary>The page is the shell it drives; the services are the ones it holds directly.</summary>
+    public MainViewModel(IMainPage page, IProfileService profileService, IAuthenticationService authenticationService,
+        ModuleService moduleService, IUserActivityService userActivity, IDeviceSettingsService deviceSettings)
+        : base(page)
+    {
+        mainPage = page;
+        this.profileService = profileService;
+        this.authenticationService = authenticationService;
+        this.moduleService = moduleService;
+        this.userActivity = userActivity;
+        this.deviceSettings = deviceSettings;
+    }
 
     private DraneTro.Mobile.Services.Navigation.ShellLock? shellLock;
     /// <summary>
@@ -92,7 +107,8 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     /// <summary>
     /// Owned by this view-model and disposed in Dispose.
     /// </summary>
-    public DraneTro.Mobile.ViewModels.Main.Toasts.ToastHostViewModel Toasts { get; } = new();
+    public DraneTro.Mobile.ViewModels.Main.Toasts.ToastHostViewModel Toasts { get; } = new(
+        GetService<IToastService>(), GetService<IUiThread>(), GetService<ILocalizationService>());
 
     /// <summary>
     /// False when no user is signed in.
@@ -367,14 +383,14 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     // ---- Menu visibility, mirroring each section's own permission gate so a
     // tile only appears where it would otherwise deny / show an empty state.
 
-    public bool CanCreateOrder => profileService.HasPermission(DraneTro.Contracts.Common.Permission.OrderCreate);
-    public bool CanViewOrders => profileService.HasPermission(DraneTro.Contracts.Common.Permission.OrderView);
+    public bool CanCreateOrder => profileService.HasPermission(DraneTro.Contracts.Common.Permission.CreateOrder);
+    public bool CanViewOrders => profileService.HasPermission(DraneTro.Contracts.Common.Permission.ViewOrders);
 
     public bool CanSeeKds =>
-        moduleService.IsKdsEnabled && profileService.HasPermission(DraneTro.Contracts.Common.Permission.KdsView);
+        moduleService.IsKdsEnabled && profileService.HasPermission(DraneTro.Contracts.Common.Permission.ViewKitchenOrders);
 
-    public bool CanEditPrinters => profileService.HasPermission(DraneTro.Contracts.Common.Permission.SystemSettings);
-    public bool CanConfigureRegister => profileService.HasPermission(DraneTro.Contracts.Common.Permission.SystemSettings);
+    public bool CanEditPrinters => profileService.HasPermission(DraneTro.Contracts.Common.Permission.EditSettings);
+    public bool CanConfigureRegister => profileService.HasPermission(DraneTro.Contracts.Common.Permission.EditSettings);
 
     /// <summary>
     /// Sections without their own gate are always allowed; NavigateToAsync redirects denied targets

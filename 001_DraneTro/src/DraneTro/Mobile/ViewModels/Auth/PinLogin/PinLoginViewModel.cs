@@ -185,7 +185,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
     {
         // The fingerprint is offered only when coming from a stored session or the login page. The
         // lock screen and offline start never see it.
-        if (Intent?.Mode is not (PinLoginMode.FromStoredSession or PinLoginMode.FromLoginPage)) return;
+        if (Intent?.Mode is not (PinLoginMode.FromStoredSession or PinLoginMode.FromLogin)) return;
 
         var staffId = DeviceSettings.BiometricUnlockStaffId;
         if (string.IsNullOrEmpty(staffId)) return;
@@ -233,9 +233,9 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
                 return;
             }
 
-            // Both the fingerprint route and the online PIN report firstTime true. Every offline
+            // Both the fingerprint route and the online PIN report online true. Every offline
             // route reports false.
-            await Coordinator.Instance.SignedInAsync(firstTime: true);
+            await Coordinator.Instance.SignedInAsync(online: true);
         }
         finally
         {
@@ -338,7 +338,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
             var result = await _authenticationService.PinScreenLoginAsync(StaffId, _pin);
             if (result.IsSuccess)
             {
-                await Coordinator.Instance.SignedInAsync(firstTime: true);
+                await Coordinator.Instance.SignedInAsync(online: true);
 
                 return;
             }
@@ -369,7 +369,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
     private async Task BackToLogin()
     {
         // These modes hold a signed-in session, so going back signs out first.
-        if (Intent?.Mode is PinLoginMode.FromStoredSession or PinLoginMode.FromLoginPage)
+        if (Intent?.Mode is PinLoginMode.FromStoredSession or PinLoginMode.FromLogin)
         {
             // Backing out of a stored session means signing out, not just
             // moving on.
@@ -413,7 +413,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
             var local = await _authenticationService.OfflineStaffSignInAsync(StaffId, _pin, false);
             if (local.IsSuccess)
             {
-                await Coordinator.Instance.SignedInAsync(firstTime: false);
+                await Coordinator.Instance.SignedInAsync(online: false);
                 return true;
             }
 
@@ -430,7 +430,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var agent = await _authenticationService.AgentStaffSignInAsync(StaffId, _pin, !skipSearch);
         if (agent.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 
@@ -445,7 +445,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var listed = await _authenticationService.OfflineStaffSignInAsync(StaffId, _pin, true);
         if (listed.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 
@@ -474,7 +474,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
         var unlocked = await _authenticationService.OfflineUnlockAsync(StaffId, _pin);
         if (unlocked.IsSuccess)
         {
-            await Coordinator.Instance.SignedInAsync(firstTime: false);
+            await Coordinator.Instance.SignedInAsync(online: false);
             return true;
         }
 

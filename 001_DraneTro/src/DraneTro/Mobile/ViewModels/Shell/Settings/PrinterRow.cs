@@ -18,7 +18,7 @@ public partial class PrinterRow(LocalPrinterTarget target) : ObservableObject
 
     public string Detail => Target.Kind switch
     {
-        PrinterTransportKind.Network => $"{Target.Host}:{Target.Port}",
+        PrinterTransportKind.Tcp => $"{Target.Host}:{Target.Port}",
         PrinterTransportKind.Bluetooth => Target.Address ?? string.Empty,
         PrinterTransportKind.Usb => Target.Address ?? string.Empty,
         _ => string.Empty,
@@ -26,11 +26,14 @@ public partial class PrinterRow(LocalPrinterTarget target) : ObservableObject
 
     public string KindLabel => Target.Kind switch
     {
-        PrinterTransportKind.Network => "Wi-Fi",
+        PrinterTransportKind.Tcp => "Wi-Fi",
         PrinterTransportKind.Bluetooth => "Bluetooth",
         PrinterTransportKind.Usb => "USB",
         _ => string.Empty,
     };
+
+    /// <summary>A printer the server supplies carries the id of its server configuration.</summary>
+    public bool IsFromServer => Target.ServerPrinterConfigId is not null;
 
     /// <summary>
     /// Configuration is offered only for printers not supplied by the server.

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using DraneTro.Mobile.Localization;
-using DraneTro.Mobile.Resources.Theming;
 using DraneTro.Mobile.ViewModels.Shell;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.Views.Base;
@@ -128,19 +127,6 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
             item.Children.Add(selectButton);
             return item;
         });
-    }
-
-    /// <summary>
-    /// Page resources win over application resources for the same key; an unknown key yields null,
-    /// so the style or brush is simply left unset.
-    /// </summary>
-    private object LookupResource(string key)
-    {
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-        if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-            return value;
-        return null;
     }
 
     /// <summary>
