@@ -45,13 +45,13 @@ public partial class OrdersActiveViewModel
     public decimal TotalCardDiscount(OrderDto check)
         => CommittedOrderCalculator.TotalCardDiscount(check, CardForCheck(check));
 
-    public IEnumerable<(decimal Rate, decimal Net)> TaxGroups(OrderDto check)
+    public IEnumerable<(decimal Rate, decimal TaxAmount)> TaxGroups(OrderDto check)
         => TaxGroupsWith(check, Array.Empty<VoucherDto>());
 
     public decimal DisplayTotal(OrderDto check)
         => DisplayTotalWith(check, Array.Empty<VoucherDto>());
 
-    public IEnumerable<(decimal Rate, decimal Net)> TaxGroupsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
+    public IEnumerable<(decimal Rate, decimal TaxAmount)> TaxGroupsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
         => CommittedOrderCalculator.TaxGroupsNet(check, CardForCheck(check), check.IsTaxInclusive, true,
             i => ItemCouponDiscountWith(check, i, dialogCoupons));
 
