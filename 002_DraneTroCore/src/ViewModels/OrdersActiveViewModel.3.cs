@@ -162,6 +162,62 @@ public partial class OrdersActiveViewModel
     /// </summary>
     public Func<Guid, Task<string?>>? SubmitCreatedOrder { get; set; }
 
+    /// <summary>
+    /// Pays the opened order in full: a draft is submitted first, this till prints its fiscal
+    /// receipt, and the payment is confirmed with what was printed. A discount card or coupons go
+    /// on one receipt for the amount still due. A receipt already on paper is not printed again.
+    /// </summary>
+    public async Task<PayOutcome> PayAsync(
+        PaymentMethod method, Guid? cardId, IReadOnlyList<VoucherDto> dialogCoupons, string? nip)
+    {
+        if (TillPayErrors.HasRejectedItems(PayingOrder))
+            return RejectedItems();
+
+        var submitError = await SubmitIfCreatedAsync(PayingOrderId);
+        if (submitError is not null) return new PayOutcome(null, null, submitError);
+
+        // A retry after a printed but unconfirmed payment goes on with the receipt it printed.
+        var receiptId = (await _fiscal.OpenAttemptAsync(PayingOrderId))?.ReceiptId;
+        var couponCodes = EffectiveCouponCodes(dialogCoupons);
+        if (receiptId is null && (cardId is not null || couponCodes.Count > 0))
+        {
+            var paidShares = PayingOrder?.Receipts.Where(r => r.PaymentStatus == PaymentStatus.Paid).Sum(r => r.Total) ?? 0m;
+            var receipt = await _orderService.CreateReceiptAsync(
+                PayingOrderId,
+                new CreateReceiptRequest(
+                    PayingOrderId,
+                    (PayingOrder?.Total ?? PayingTotal) - paidShares,
+                    null,
+                    null,
+                    null,
+                    cardId,
+                    couponCodes.Count > 0 ? couponCodes : null));
+            if (!receipt.IsSuccess) return new PayOutcome(null, null, receipt.ErrorMessage);
+            receiptId = receipt.Data!.Id;
+        }
+
+        var fiscal = await PrintFiscalReceiptAsync(receiptId, method, nip);
+        // An attempt whose outcome is unknown blocks the payment until a cashier settles it.
+        if (fiscal.Status == TerminalFiscalStatus.Blocked) return FiscalUncertain();
+
+        if (receiptId is { } id)
+        {
+            var paid = await _orderService.ProcessReceiptPaymentAsync(PayingOrderId, id,
+                new ProcessReceiptPaymentRequest(method, nip, Printed(fiscal), fiscal.FiscalNumber));
+            if (!paid.IsSuccess) return PaymentNotConfirmed(fiscal, paid.ErrorMessage, paid.ErrorCode);
+        }
+        else
+        {
+            var paid = await _orderService.ProcessPaymentAsync(PayingOrderId,
+                new ProcessPaymentRequest(method, nip, Printed(fiscal), fiscal.FiscalNumber));
+            if (!paid.IsSuccess) return PaymentNotConfirmed(fiscal, paid.ErrorMessage, paid.ErrorCode);
+        }
+
+        await ConfirmReportedAsync(fiscal);
+        await LoadDataAsync();
+        return new PayOutcome(PayingOrderId, receiptId);
+    }
+
     public async Task<PayOutcome> SplitPayAsync(
         decimal amount, PaymentMethod method, Guid? cardId,
         IReadOnlyList<VoucherDto> dialogCoupons, string? customerNip)

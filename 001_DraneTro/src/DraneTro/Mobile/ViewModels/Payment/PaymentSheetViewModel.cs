@@ -992,7 +992,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
 
         BeginPaying(method);
         var outcome = await _active.SplitPayAsync(amountToCharge, method, _pay.SelectedCardId, _pay.AppliedCoupons,
-            nip: NipForParagon);
+            customerNip: NipForParagon);
         EndPaying();
         if (outcome.Error != null)
         {
@@ -1042,7 +1042,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     /// </summary>
     private async Task FinishSplitsAsync(Guid? orderId, PaymentMethod method)
     {
-        var outcome = await _active.AllSplitsPaidAsync(orderId, method, nip: NipForParagon);
+        var outcome = await _active.AllSplitsPaidAsync(orderId, method, customerNip: NipForParagon);
         if (outcome.Error != null)
         {
             // Kept so the next method tile retries the close alone — re-showing the
