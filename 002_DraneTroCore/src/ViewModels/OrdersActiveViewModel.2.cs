@@ -45,13 +45,13 @@ public partial class OrdersActiveViewModel
     public decimal TotalCardDiscount(OrderDto check)
         => CommittedOrderCalculator.TotalCardDiscount(check, CardForCheck(check));
 
-    public IEnumerable<(decimal, decimal)> TaxGroups(OrderDto check)
+    public IEnumerable<(decimal Rate, decimal TaxAmount)> TaxGroups(OrderDto check)
         => TaxGroupsWith(check, Array.Empty<VoucherDto>());
 
     public decimal DisplayTotal(OrderDto check)
         => DisplayTotalWith(check, Array.Empty<VoucherDto>());
 
-    public IEnumerable<(decimal, decimal)> TaxGroupsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
+    public IEnumerable<(decimal Rate, decimal TaxAmount)> TaxGroupsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
         => CommittedOrderCalculator.TaxGroupsNet(check, CardForCheck(check), check.IsTaxInclusive, true,
             i => ItemCouponDiscountWith(check, i, dialogCoupons));
 
@@ -174,10 +174,10 @@ public partial class OrdersActiveViewModel
         return CouponItemMap(check).TryGetValue(item.Id, out var amount) ? amount : 0m;
     }
 
-    public IReadOnlyList<(string, decimal)> CouponRows(OrderDto check)
+    public IReadOnlyList<(string Name, decimal Amount)> CouponRows(OrderDto check)
         => OrderCouponView.SummaryRows(check, AllVouchers, GrossFor(check));
 
-    public IReadOnlyList<(string, decimal)> CouponRowsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
+    public IReadOnlyList<(string Name, decimal Amount)> CouponRowsWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
     {
         // Coupons already applied on the server take precedence: the dialog's choice is then
         // ignored.

@@ -468,8 +468,8 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             }
 
             OutboxError = null;
-            // force: true asks for a drain now rather than waiting for the outbox's own schedule.
-            await Outbox.DrainAsync(force: true);
+            // includeOthers: true asks for a drain now, of every queued order, rather than waiting for the outbox's own schedule.
+            await Outbox.DrainAsync(includeOthers: true);
             await LoadOutboxAsync();
         }
         finally {
@@ -866,11 +866,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             Id: Guid.NewGuid().ToString("N"),
             Name: row.Printer.Name,
             Kind: row.Printer.Kind,
-            StationId: null,
             Host: row.Printer.Host,
             Port: row.Printer.Port,
-            Address: row.Printer.Address,
-            MacAddress: row.Printer.MacAddress);
+            Address: row.Printer.Address);
 
         var updated = settings with {
             Printers = settings.PrinterList.Append(printer).ToList(),
