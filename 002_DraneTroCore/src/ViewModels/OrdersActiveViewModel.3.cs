@@ -168,7 +168,7 @@ public partial class OrdersActiveViewModel
     /// on one receipt for the amount still due. A receipt already on paper is not printed again.
     /// </summary>
     public async Task<PayOutcome> PayAsync(
-        PaymentMethod method, Guid? cardId, IReadOnlyList<VoucherDto> dialogCoupons, string? nip)
+        PaymentMethod method, Guid? cardId, IReadOnlyList<VoucherDto> dialogCoupons, string? customerNip)
     {
         if (TillPayErrors.HasRejectedItems(PayingOrder))
             return RejectedItems();
@@ -196,20 +196,20 @@ public partial class OrdersActiveViewModel
             receiptId = receipt.Data!.Id;
         }
 
-        var fiscal = await PrintFiscalReceiptAsync(receiptId, method, nip);
+        var fiscal = await PrintFiscalReceiptAsync(receiptId, method, customerNip);
         // An attempt whose outcome is unknown blocks the payment until a cashier settles it.
         if (fiscal.Status == TerminalFiscalStatus.Blocked) return FiscalUncertain();
 
         if (receiptId is { } id)
         {
             var paid = await _orderService.ProcessReceiptPaymentAsync(PayingOrderId, id,
-                new ProcessReceiptPaymentRequest(method, nip, Printed(fiscal), fiscal.FiscalNumber));
+                new ProcessReceiptPaymentRequest(method, customerNip, Printed(fiscal), fiscal.FiscalNumber));
             if (!paid.IsSuccess) return PaymentNotConfirmed(fiscal, paid.ErrorMessage, paid.ErrorCode);
         }
         else
         {
             var paid = await _orderService.ProcessPaymentAsync(PayingOrderId,
-                new ProcessPaymentRequest(method, nip, Printed(fiscal), fiscal.FiscalNumber));
+                new ProcessPaymentRequest(method, customerNip, Printed(fiscal), fiscal.FiscalNumber));
             if (!paid.IsSuccess) return PaymentNotConfirmed(fiscal, paid.ErrorMessage, paid.ErrorCode);
         }
 

@@ -818,7 +818,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     {
         BeginPaying(method);
         var outcome = await _active.PayAsync(method, _pay.SelectedCardId, _pay.AppliedCoupons,
-            nip: NipForParagon);
+            customerNip: NipForParagon);
         EndPaying();
         if (outcome.Error != null)
         {
