@@ -1,18 +1,21 @@
 using DraneTro.Core.Services.Localization;
+using DraneTro.Mobile.Infrastructure.Localization;
 
 namespace DraneTro.Tests.Core006;
 
-/// <summary>The app's strings from the English table shipped inside DraneTro.Core.</summary>
+/// <summary>The app's strings from the English tables shipped inside DraneTro.Core: its own and the mobile overlay.</summary>
 public class LocalizationServiceTests
 {
     [Fact]
     public void A_key_reads_its_english_text_in_any_language_and_an_unknown_key_reads_as_itself()
     {
         var strings = new LocalizationService();
+        MobileStringSupplement.Apply(strings);
         strings.SetLanguage("pl");
 
         Assert.Equal("Sign in", strings["nav.login"]);
         Assert.Equal("Wrong PIN. 3 attempts left.", strings.Format("mobile.pin.offline.wrong", 3));
+        Assert.Equal("Step 2 of 3", strings.Format("orders.modifier.step", 2, 3));
         Assert.Equal("no.such.key", strings["no.such.key"]);
     }
 
