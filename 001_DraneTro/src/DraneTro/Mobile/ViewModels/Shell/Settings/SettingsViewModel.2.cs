@@ -27,6 +27,8 @@ using DraneTro.Mobile.ViewModels.Base;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.PrintAgent.Models;
 
+using DraneTro.Mobile.Views.Shell.Settings;
+
 namespace DraneTro.Mobile.ViewModels.Shell.Settings;
 
 
@@ -40,6 +42,12 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     private bool _isShown;
     private Guid? _shownFor;
+
+    /// <summary>The view is the settings shell view; the profile model is the app's registered one.</summary>
+    public SettingsViewModel(ISettingsView view, ProfileViewModel profile) : base(view)
+    {
+        Profile = profile;
+    }
 
     protected override void Dispose(bool disposing) {
         Modules.StateChanged -= OnModuleSettingsChanged;
@@ -817,7 +825,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
         // The status counts only network printers in the merged list, not just the ones newly
         // added.
-        var network = updated.PrinterList.Count(p => p.Kind == PrinterTransportKind.Network);
+        var network = updated.PrinterList.Count(p => p.Kind == PrinterTransportKind.Tcp);
         PrintingStatus = network > 0
             ? Localization.Format("mobile.settings.printing.status.synced", network)
             : Localization.Format("mobile.settings.printing.status.syncedNone");
@@ -946,7 +954,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         // Network printers match by host and all others by address, both ignoring case; the kinds
         // must be equal first.
         return configured.Kind == found.Kind && found.Kind switch {
-            PrinterTransportKind.Network => string.Equals(configured.Host, found.Host, StringComparison.OrdinalIgnoreCase),
+            PrinterTransportKind.Tcp => string.Equals(configured.Host, found.Host, StringComparison.OrdinalIgnoreCase),
             _ => string.Equals(configured.Address, found.Address, StringComparison.OrdinalIgnoreCase)
         };
     }
@@ -965,7 +973,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     partial void OnFiscalPortChanged(string value) => PersistPrintingToggles();
 
-    public ProfileViewModel Profile { get; } = ProfileViewModel.FromState();
+    public ProfileViewModel Profile { get; }
 
     public bool IsProfileDialogOpen => IsEditProfileVisible || IsChangePasswordVisible || IsChangePinVisible || IsPinSavedVisible;
 
