@@ -66,7 +66,7 @@ public class NavigationService : INavigationService
             await ResetStackToAsync(nav, page);
         // Reported only after the push and any reset have finished.
         MemoryService.ReportNavigation(
-            isReset ? MemoryNavigationAction.PushReset : MemoryNavigationAction.Push,
+            isReset ? MemoryNavigationAction.ResetStack : MemoryNavigationAction.PushPage,
             typeof(TVm).Name);
         return vm;
     }
@@ -92,7 +92,7 @@ public class NavigationService : INavigationService
         if (isReset)
             await ResetStackToAsync(nav, page);
         MemoryService.ReportNavigation(
-            isReset ? MemoryNavigationAction.PushReset : MemoryNavigationAction.Push,
+            isReset ? MemoryNavigationAction.ResetStack : MemoryNavigationAction.PushPage,
             typeof(TVm).Name);
         return vm;
     }
@@ -126,7 +126,7 @@ public class NavigationService : INavigationService
         closedPage?.Dispose();
         // The Shell view under the closed page is told it is showing again.
         _currentShellView?.OnAppearing();
-        MemoryService.ReportNavigation(MemoryNavigationAction.Pop, closedPage?.GetTypeName());
+        MemoryService.ReportNavigation(MemoryNavigationAction.ClosePage, closedPage?.GetTypeName());
     }
 
     public async Task<IBaseViewModel?> OpenModalPageAsync<TVm, TIntent>(TIntent intent) where TVm : IBaseViewModel
@@ -152,7 +152,7 @@ public class NavigationService : INavigationService
 
         // Modals are pushed and popped without animation.
         await nav.PushModalAsync(page, false);
-        MemoryService.ReportNavigation(MemoryNavigationAction.Push, typeof(TVm).Name);
+        MemoryService.ReportNavigation(MemoryNavigationAction.PushPage, typeof(TVm).Name);
         return vm;
     }
 
@@ -163,7 +163,7 @@ public class NavigationService : INavigationService
             return;
         var closed = await nav.PopModalAsync(false);
         (closed as IBasePage)?.Dispose();
-        MemoryService.ReportNavigation(MemoryNavigationAction.Pop, closed?.GetTypeName());
+        MemoryService.ReportNavigation(MemoryNavigationAction.ClosePage, closed?.GetTypeName());
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ public class NavigationService : INavigationService
             return false;
         nav.RemovePage(page as Page);
         page.Dispose();
-        MemoryService.ReportNavigation(MemoryNavigationAction.Remove, typeof(TVm).Name);
+        MemoryService.ReportNavigation(MemoryNavigationAction.RemovePage, typeof(TVm).Name);
         return true;
     }
 
@@ -281,7 +281,7 @@ public class NavigationService : INavigationService
         _currentShellView = null;
         _shellHost?.SetShellContent(null);
         _shellHost = null;
-        MemoryService.ReportNavigation(MemoryNavigationAction.ShellClose, closedView);
+        MemoryService.ReportNavigation(MemoryNavigationAction.CloseShellView, closedView);
     }
 
     /// <summary>
@@ -401,7 +401,7 @@ public class NavigationService : INavigationService
         if (KeptViewModelOf(current) is { CanStayHidden: true } && current is View content)
             content.IsVisible = false;
         Release(current);
-        MemoryService.ReportNavigation(MemoryNavigationAction.ShellClose,
+        MemoryService.ReportNavigation(MemoryNavigationAction.CloseShellView,
             current.GetTypeName());
     }
 
@@ -412,7 +412,7 @@ public class NavigationService : INavigationService
         _shellHost?.SetShellContent(null);
         Release(_currentShellView);
         _currentShellView = null;
-        MemoryService.ReportNavigation(MemoryNavigationAction.ShellClose, closedView);
+        MemoryService.ReportNavigation(MemoryNavigationAction.CloseShellView, closedView);
         return Task.CompletedTask;
     }
 
@@ -454,7 +454,7 @@ public class NavigationService : INavigationService
         if (!ReferenceEquals(displaced, view))
             Release(displaced);
         view.OnAppearing();
-        MemoryService.ReportNavigation(MemoryNavigationAction.ShellOpen, viewModel.GetTypeName());
+        MemoryService.ReportNavigation(MemoryNavigationAction.OpenShellView, viewModel.GetTypeName());
         return Task.FromResult<IBaseShellViewModel?>(viewModel);
     }
 

@@ -55,14 +55,14 @@ public class LaunchViewModel : BaseViewModel, ILaunchViewModel
             // instead. Every other outcome merely failed to reach the server
             // and says nothing about the slug's validity, so the remembered
             // org is kept as-is.
-            if (lookup.Outcome == AuthOutcome.OrganizationNotFound)
+            if (lookup.Outcome == AuthOutcome.NotFound)
                 _authenticationService.ForgetOrganization();
 
             // Started offline, with a remembered organization — provided the
             // authentication service allows an offline start, the user lands
             // on the login screen. Never the normal path: online launches keep
             // the organization picker.
-            bool offline = lookup.Outcome == AuthOutcome.Offline;
+            bool offline = lookup.Outcome == AuthOutcome.NetworkError;
             // Only an Offline outcome asks the service; every other failure keeps offline false.
             if (offline) offline = await _authenticationService.PrepareOfflineStartAsync();
 

@@ -166,7 +166,7 @@ public partial class LoginViewModel(
             // Offline wins over the failure copy: an outage reads as
             // wrong credentials and sends the caller retyping a
             // password that was never at fault.
-            LoginError = result.Outcome == AuthOutcome.Offline
+            LoginError = result.Outcome == AuthOutcome.NetworkError
                 ? LocalizationService["orgLogin.networkErrorDesc"]
                 : result.ErrorMessage ?? LocalizationService["mobile.login.error"];
         }

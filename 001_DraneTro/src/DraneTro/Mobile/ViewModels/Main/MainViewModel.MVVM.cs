@@ -448,7 +448,7 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
         {
             switch (action)
             {
-                case InactivityAction.PinLock:
+                case InactivityAction.Lock:
                     await Lock();
                     break;
                 case InactivityAction.Logout:

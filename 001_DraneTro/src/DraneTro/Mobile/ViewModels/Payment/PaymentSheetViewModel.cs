@@ -510,8 +510,8 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
             // The NIP tile is off above the configured maximum amount and once splitting has
             // begun.
             _nipTile.IsEnabled = !IsBusy && _pay.Total <= Modules.NipMaxAmount && !SplitStarted;
-            _nipTile.Kind = NipMode || NipForParagon is not null ? PaymentTileKind.Nip
-                : _pay.NipErrorKey is not null ? PaymentTileKind.NipError
+            _nipTile.Kind = NipMode || NipForParagon is not null ? PaymentTileKind.Accent
+                : _pay.NipErrorKey is not null ? PaymentTileKind.Danger
                 : PaymentTileKind.Neutral;
         }
         PrecheckTile.IsEnabled = !IsBusy && !NipMode && !SplitStarted;
@@ -1214,6 +1214,15 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
 
     [RelayCommand]
     private void DismissPrecheck() => PrecheckOpen = false;
+
+    /// <summary>A tap on the dimmed backdrop closes the sheet, as its close button does.</summary>
+    public void OnBackdropTap()
+    {
+        if (CloseCommand.CanExecute(null)) CloseCommand.Execute(null);
+    }
+
+    /// <summary>A tap on the discount line opens the discount editor, where a card is scanned or typed.</summary>
+    public void TryOpenDiscountScan() => OpenDiscountAsync();
 
     /// <summary>
     /// Owns the discount only while it is being edited: opening copies the host's

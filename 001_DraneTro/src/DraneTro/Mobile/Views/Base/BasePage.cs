@@ -21,7 +21,7 @@ public class BasePage<T> : ContentPage, IBasePage where T : IBaseViewModel
     public BasePage()
     {
         this.TrackMethod();
-        this.TrackInstance(DraneTro.Lib.Services.Memory.MemoryObjectKind.BasePage);
+        this.TrackInstance(DraneTro.Lib.Services.Memory.MemoryObjectKind.Page);
 
         NavigationPage.SetHasNavigationBar(this, false);
     }

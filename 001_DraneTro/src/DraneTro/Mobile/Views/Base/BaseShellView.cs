@@ -31,7 +31,7 @@ public class BaseShellView<T> : ContentView, IBaseShellView where T : IBaseShell
     public BaseShellView()
     {
         this.TrackMethod();
-        this.TrackInstance(DraneTro.Lib.Services.Memory.MemoryObjectKind.BaseShellView);
+        this.TrackInstance(DraneTro.Lib.Services.Memory.MemoryObjectKind.ShellView);
     }
 
     ~BaseShellView()

@@ -345,7 +345,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
 
             // No network is not a wrong PIN: without the server, the offline
             // routes are the only ones left to try.
-            if (result.Outcome == AuthOutcome.Unreachable && await TryOfflineUnlockAsync())
+            if (result.Outcome == AuthOutcome.NetworkError && await TryOfflineUnlockAsync())
                 return;
 
             // Only the PIN is cleared; the staff id stays for the retry.
@@ -353,7 +353,7 @@ public partial class PinLoginViewModel : BaseViewModel<PinLoginIntent>, IPinLogi
             ActiveField = Field.Pin;
             // An offline message takes precedence over the online one, because it speaks for the
             // last route actually tried.
-            ErrorMessage = _offlineError ?? (result.Outcome == AuthOutcome.Unreachable
+            ErrorMessage = _offlineError ?? (result.Outcome == AuthOutcome.NetworkError
                 ? LocalizationService["orgLogin.networkErrorDesc"]
                 : result.ErrorMessage ?? LocalizationService["pinLogin.error"]);
             // Cleared after use so the next failed attempt does not show this one's message.

@@ -175,7 +175,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
     }
 
     public IReadOnlyList<AutoLockModeOption> AutoLockModeOptions { get; } = [
-        new(DeviceAutoLockMode.UseOrganizationPolicy, "mobile.settings.lock.usePolicy"),
+        new(DeviceAutoLockMode.Organization, "mobile.settings.lock.usePolicy"),
         new(DeviceAutoLockMode.Custom, "mobile.settings.lock.custom"),
         new(DeviceAutoLockMode.Never, "mobile.settings.lock.never"),
     ];
@@ -231,9 +231,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
     }
 
     public IReadOnlyList<ThemeOption> ThemeOptions { get; } = [
-        new(ThemePreference.System, "mobile.settings.theme.system"),
-        new(ThemePreference.Light, "mobile.settings.theme.light"),
-        new(ThemePreference.Dark, "mobile.settings.theme.dark"),
+        new(AppTheme.Unspecified, "mobile.settings.theme.system"),
+        new(AppTheme.Light, "mobile.settings.theme.light"),
+        new(AppTheme.Dark, "mobile.settings.theme.dark"),
     ];
 
     public ThemeOption SelectedThemeOption {
@@ -442,7 +442,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         // Confirmed orders are left out; the list holds pending and failed ones. PendingOrderCount
         // counts only those still pending.
         var orders = (await Outbox.GetAllAsync())
-            .Where(o => o.State != OutboxOrderState.Confirmed)
+            .Where(o => o.State != OutboxOrderState.Synced)
             .ToList();
 
         OutboxOrders.Clear();
