@@ -795,7 +795,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
                 Host = target.Host,
                 Port = target.Port,
                 AgentDeviceName = DeviceIdProvider.GetDeviceId()
-            });
+            }, CancellationToken.None);
 
             FiscalTestResult = result.Success
                 ? Localization.Format("mobile.settings.printing.test.ok")
@@ -929,7 +929,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
                 Host = row.Target.Host,
                 Port = row.Target.Port,
                 AgentDeviceName = DeviceIdProvider.GetDeviceId()
-            });
+            }, CancellationToken.None);
 
             row.TestResult = result.Success
                 ? Localization.Format("mobile.settings.printing.test.ok")
