@@ -1,0 +1,99 @@
+using DraneTro.Api.Services;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
+using DraneTro.Core.Services.Offline;
+using DraneTro.Devices;
+using DraneTro.Mobile.Infrastructure.Services.Offline;
+using DraneTro.Mobile.Infrastructure.Services.Printing;
+
+namespace DraneTro.Tests.OrderEntry;
+
+/// <summary>Order entry at the till: the menu, the check, sending it, the offline outbox and the guest check.</summary>
+public sealed class OrderEntryTests
+{
+    static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    static void Pick(Till till, string section, string item)
+    {
+        till.Order.Sections.Single(s => s.Name == section).SelectCommand.Execute(null);
+        till.Order.Items.Single(r => r.Item.Name == item).AddCommand.Execute(null);
+    }
+
+    static async Task<List<OrderDto>> ServerOrders(Till till) => (await till.Get<OrderService>().GetTodaysAsync()).Data ?? [];
+
+    [Fact]
+    public async Task A_dish_picked_with_a_modifier_lands_on_the_check_with_its_price_in_the_total()
+    {
+        await using var till = await Till.StartAsync();
+
+        Pick(till, "Mains", "Burger");
+        till.Order.CustomizerGroups.SelectMany(g => g.Modifiers).Single(m => m.Modifier.Name == "Bacon").ToggleCommand.Execute(null);
+        till.Order.ConfirmCustomizerCommand.Execute(null);
+        Pick(till, "Drinks", "Lemonade");
+
+        Assert.Equal(["Burger", "Lemonade"], till.Order.Lines.Select(l => l.Name));
+        Assert.Equal(["Bacon"], till.Order.Lines[0].OrderModifiers.Select(m => m.Name));
+        Assert.Equal(32m + 6m + 12m, till.Order.Total);
+    }
+
+    [Fact]
+    public async Task A_sent_check_is_an_order_on_the_server_with_its_kitchen_ticket_queued()
+    {
+        await using var till = await Till.StartAsync();
+        Pick(till, "Mains", "Pierogi");
+
+        await till.Order.ApplyOrderCommand.ExecuteAsync(null);
+
+        var order = Assert.Single(await ServerOrders(till));
+        var jobs = (await till.Get<PrinterService>().GetJobsByOrderAsync(order.Id)).Data!;
+        Assert.Null(till.Order.SubmitError);
+        Assert.Equal((OrderStatus.Submitted, "Pierogi"), (order.Status, order.Items.Single().Name));
+        Assert.Equal([PrintJobType.KitchenOrder], jobs.Select(j => j.Type));
+        Assert.True(till.Order.IsPreviewMode);
+    }
+
+    [Fact]
+    public async Task A_check_sent_while_the_server_is_down_waits_in_the_outbox_and_reaches_it_once_back()
+    {
+        await using var till = await Till.StartAsync();
+        Pick(till, "Desserts", "Cheesecake");
+        await till.StopServerAsync();
+
+        await till.Order.ApplyOrderCommand.ExecuteAsync(null);
+        var waiting = await till.Get<IOrderOutbox>().PendingCountAsync();
+        await till.StartServerAsync();
+        await till.SignInAsync();
+        till.Get<OutboxDrainCoordinator>().OnSignedIn();
+        var deadline = DateTime.UtcNow + Wait;
+        List<OrderDto> sent;
+        while ((sent = await ServerOrders(till)).Count == 0 && DateTime.UtcNow < deadline) await Task.Delay(100);
+
+        Assert.Equal(1, waiting);
+        Assert.NotNull(till.Order.SubmitNotice);
+        Assert.Equal("Cheesecake", Assert.Single(sent).Items.Single().Name);
+        Assert.Equal(0, await till.Get<IOrderOutbox>().PendingCountAsync());
+    }
+
+    [Fact]
+    public async Task A_guest_check_prints_and_books_the_order_that_sending_the_check_then_takes()
+    {
+        await using var printer = new EscPosSink();
+        await using var till = await Till.StartAsync("order.precheck.bignumber");
+        till.Get<IAutonomousPrintSettingsStore>().Save(new AutonomousPrintSettings(
+            Enabled: true,
+            EnabledDocuments: LocallyPrintedDocuments.PreCheck,
+            Printers: [new LocalPrinterTarget("front", "Front printer", PrinterTransportKind.Tcp, Host: "127.0.0.1", Port: printer.Port)],
+            DefaultPrinterId: "front"));
+        Pick(till, "Drinks", "Lemonade");
+
+        await till.Order.PrintPreCheckCommand.ExecuteAsync(null);
+        var booked = Assert.Single(await ServerOrders(till));
+        Assert.True(printer.Jobs.TryTake(out var ticket, Wait));
+        await till.Order.ApplyOrderCommand.ExecuteAsync(null);
+
+        Assert.Null(till.Order.SubmitError);
+        Assert.Contains("Lemonade", EscPosSink.TextOf(ticket));
+        var sent = Assert.Single(await ServerOrders(till));
+        Assert.Equal((booked.Id, OrderStatus.Submitted), (sent.Id, sent.Status));
+    }
+}
