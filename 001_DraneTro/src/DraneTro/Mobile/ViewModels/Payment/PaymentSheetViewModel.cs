@@ -818,7 +818,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     {
         BeginPaying(method);
         var outcome = await _active.PayAsync(method, _pay.SelectedCardId, _pay.AppliedCoupons,
-            nip: NipForParagon);
+            customerNip: NipForParagon);
         EndPaying();
         if (outcome.Error != null)
         {
@@ -992,7 +992,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
 
         BeginPaying(method);
         var outcome = await _active.SplitPayAsync(amountToCharge, method, _pay.SelectedCardId, _pay.AppliedCoupons,
-            nip: NipForParagon);
+            customerNip: NipForParagon);
         EndPaying();
         if (outcome.Error != null)
         {
@@ -1042,7 +1042,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     /// </summary>
     private async Task FinishSplitsAsync(Guid? orderId, PaymentMethod method)
     {
-        var outcome = await _active.AllSplitsPaidAsync(orderId, method, nip: NipForParagon);
+        var outcome = await _active.AllSplitsPaidAsync(orderId, method, customerNip: NipForParagon);
         if (outcome.Error != null)
         {
             // Kept so the next method tile retries the close alone — re-showing the
@@ -1197,19 +1197,19 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
         return new PreCheckJobData(
             OrderNumber: order.OrderNumber.ToString(),
             TableName: order.TableName,
-            SubTotal: order.SubTotal,
-            TaxTotal: taxGroups.Sum(g => g.TaxAmount),
-            GrandTotal: _active.DisplayTotalWith(order, coupons),
+            Subtotal: order.SubTotal,
+            Tax: taxGroups.Sum(g => g.TaxAmount),
+            Total: _active.DisplayTotalWith(order, coupons),
             Items: order.Items.Select(i => new PreCheckJobItem(
                 i.Name, i.Quantity, i.UnitPrice, i.TotalPrice,
                 i.Modifiers.Select(m => new PreCheckJobModifier(m.Name, m.PriceAdjustment)).ToList())).ToList(),
-            Waiter: string.IsNullOrEmpty(waiter) ? null : waiter,
+            CreatedByName: string.IsNullOrEmpty(waiter) ? null : waiter,
             TaxLines: taxGroups.Count > 0
                 ? taxGroups.Select(g => new PreCheckTaxLine($"VAT {g.Rate:0.##}%", g.TaxAmount)).ToList() : null,
             PagerNumber: Modules.IsOrderPagerEnabled ? order.PagerNumber : null,
-            DiscountTotal: discounts.Sum(d => d.Amount),
-            Discounts: discounts.Count > 0 ? discounts : null,
-            BigNumber: Modules.IsPreCheckBigNumberEnabled);
+            Discount: discounts.Sum(d => d.Amount),
+            DiscountLines: discounts.Count > 0 ? discounts : null,
+            BigOrderNumber: Modules.IsPreCheckBigNumberEnabled);
     }
 
     [RelayCommand]

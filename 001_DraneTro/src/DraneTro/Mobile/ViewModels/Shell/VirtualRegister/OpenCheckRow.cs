@@ -84,7 +84,7 @@ public partial class OpenCheckRow : ObservableObject
         !Modules.IsTaxEnabled ? new List<CheckSummaryLine>()
         : _active.TaxGroups(Check)
                .Select(t => new CheckSummaryLine(
-                   $"{Localization[Check.IsTaxInclusive ? "orders.receipt.summary.tax.included" : "orders.receipt.summary.tax"]} ({t.Rate}%)", t.Net))
+                   $"{Localization[Check.IsTaxInclusive ? "orders.receipt.summary.tax.included" : "orders.receipt.summary.tax"]} ({t.Rate}%)", t.TaxAmount))
                .ToList();
 
     // Chip NIP gdy rachunek ma przypisany NIP nabywcy.
