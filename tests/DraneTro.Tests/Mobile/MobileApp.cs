@@ -1,7 +1,7 @@
 using DraneTro.Core;
-using DraneTro.Core.Services.Localization;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Hosting;
 
 namespace DraneTro.Tests.Mobile;
 
@@ -15,9 +15,14 @@ public static class MobileApp
     private static readonly Lazy<(IServiceCollection Services, DraneTro.Mobile.DraneTroApp App)> Instance = new(() =>
     {
         DispatcherProvider.SetCurrent(new InlineDispatcherProvider());
+        // The toolkit is set up before anything inflates XAML, as MauiProgram does.
+        CommunityToolkit.Maui.AppBuilderExtensions.UseMauiCommunityToolkit(MauiApp.CreateBuilder());
+        // The containers in MauiProgram's order; the app's own registrations come last and win.
         var services = new ServiceCollection();
+        DraneTro.Lib.DependencyContainer.Initialize(services);
+        DraneTro.Api.DependencyContainer.Initialize(services, _ => { });
+        DraneTro.Core.DependencyContainer.Initialize(services);
         DraneTro.Mobile.DependencyContainer.Initialize(services);
-        services.AddSingleton<ILocalizationService, LocalizationService>();
         DependencyResolver.Initialize(services.BuildServiceProvider());
         return (services, new DraneTro.Mobile.DraneTroApp());
     });
