@@ -33,11 +33,13 @@ public partial class ProductCategoriesViewModel : ObservableObject
     public int AdultAge => _modules.AdultAge;
 
     /// <summary>Can the current role manage the list?</summary>
-    public bool CanManage => _profile.HasPermission(Permission.ProductCategoriesManage);
+    public bool CanManage => _profile.HasPermission(Permission.ManageProducts);
 
     /// <summary>The category being edited (drives the dialog's standard
     /// variant: name locked) or null for a create.</summary>
     public ProductCategoryDto? Editing => _editing;
+
+    public bool IsEditingStandard => _editing?.StandardKey.HasValue == true;
 
     [ObservableProperty]
     private bool _isLoading;

@@ -34,7 +34,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     /// line and then sums the lines.
     /// </summary>
     private static readonly ITaxEngine Engine = new TaxEngine();
-    private static readonly RoundingPolicy Policy = new("PL-HU-RATE-PROV", RoundingMode.PerLineThenSummed, VatRoundingLevel.PerLine, 6);
+    private static readonly RoundingPolicy Policy = new("PL-HU-RATE-PROV", RoundingMode.HalfUp, VatRoundingLevel.PerLine, 6);
 
     [ObservableProperty] private bool _isLoading;
     [ObservableProperty] private string? _error;
@@ -71,7 +71,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public List<StandaloneInvoiceLine> Lines { get; } = [];
 
     public bool IsLoggedIn => _profile.IsLoggedIn;
-    public bool CanView => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.InvoicingIssue);
+    public bool CanView => _modules.IsInvoicingEnabled && _profile.HasPermission(Permission.IssueInvoices);
     public bool CanUseStock => _modules.IsInventoryEnabled;     // stock pickers/fill follow the Inventory module toggle (D-061)
 
     /// <summary>The buyer card — the composer's single source of truth for Business/Consumer, tax-ID format and
@@ -155,7 +155,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public StandaloneInvoiceLine AddMenuItem(OfferItemDto item, OfferItemVariantDto? variant = null, decimal quantity = 1m)
         => Add(new StandaloneInvoiceLine
         {
-            Source = SalesLineSource.MenuItem,
+            Source = SalesLineSource.CatalogItem,
             SourceId = item.Id,
             VariantId = variant?.Id,
             Description = variant is null ? item.Name : $"{item.Name} — {variant.Name}",
@@ -168,7 +168,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     public StandaloneInvoiceLine AddProduct(ProductStockDto product)
         => Add(new StandaloneInvoiceLine
         {
-            Source = SalesLineSource.Product,
+            Source = SalesLineSource.StockProduct,
             SourceId = product.ProductId,
             OnHand = product.OnHand,
             Description = product.ProductName,
@@ -232,7 +232,7 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
     {
         // Non-variant targets match a menu item by id. Variant targets scan each item's variants,
         // and the first match wins.
-        if (line.TargetType != RecipeTargetType.MenuItemVariant)
+        if (line.TargetType != RecipeTargetType.OfferItemVariant)
             return (MenuItems.FirstOrDefault(i => i.Id == line.TargetId), null);
         foreach (var item in MenuItems)
         {
@@ -286,14 +286,14 @@ public partial class StandaloneInvoiceViewModel : ObservableObject
                 TaxList.Select(t => new TaxRuleRow(t.Id.ToString("N"), t.Id.ToString("N"), t.Value,
                     t.Value == 0m ? RateKind.Exempt : RateKind.Standard)).ToList());
             var request = new TaxRequest(
-                CountryCode: "PL",
-                SaleDate: SaleDate ?? DateOnly.FromDateTime(DateTime.Today),
-                CurrencyCode: "PLN",
-                Precision: 2,
-                PriceMode: PricesIncludeTax ? PriceBasis.Gross : PriceBasis.Net,
-                Channel: "OnPremise",
-                BuyerType: Buyer.IsBusiness ? "Business" : "Consumer",
-                BuyerTaxGroupValid: true,
+                Jurisdiction: "PL",
+                TaxPointDate: SaleDate ?? DateOnly.FromDateTime(DateTime.Today),
+                Currency: "PLN",
+                MinorUnits: 2,
+                Basis: PricesIncludeTax ? PriceBasis.Gross : PriceBasis.Net,
+                SupplyType: "OnPremise",
+                BuyerKind: Buyer.IsBusiness ? "Business" : "Consumer",
+                SellerVatRegistered: true,
                 Lines: [.. Lines.Select((l, i) => new TaxLine($"L{i}", null, l.TaxId!.Value.ToString("N"), l.Quantity, l.UnitPrice))],
                 Discounts: []);
             Preview = Engine.Calculate(request, ruleSet, Policy);
