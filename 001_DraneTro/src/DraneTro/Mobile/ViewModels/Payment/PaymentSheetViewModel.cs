@@ -1181,7 +1181,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
     private PreCheckJobData BuildPreCheck(OrderDto order)
     {
         var coupons = _pay.AppliedCoupons;
-        var taxGroups = _active.TaxGroupsWith(order, coupons).ToList();
+        List<(decimal Rate, decimal TaxAmount)> taxGroups = [.. _active.TaxGroupsWith(order, coupons)];
 
         var discounts = new List<PreCheckDiscountLine>();
         var cardDiscount = _active.TotalCardDiscount(order);

@@ -468,8 +468,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             }
 
             OutboxError = null;
-            // force: true asks for a drain now rather than waiting for the outbox's own schedule.
-            await Outbox.DrainAsync(force: true);
+            await Outbox.DrainAsync();
             await LoadOutboxAsync();
         }
         finally {
@@ -866,11 +865,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             Id: Guid.NewGuid().ToString("N"),
             Name: row.Printer.Name,
             Kind: row.Printer.Kind,
-            StationId: null,
             Host: row.Printer.Host,
             Port: row.Printer.Port,
-            Address: row.Printer.Address,
-            MacAddress: row.Printer.MacAddress);
+            Address: row.Printer.Address);
 
         var updated = settings with {
             Printers = settings.PrinterList.Append(printer).ToList(),

@@ -78,12 +78,12 @@ public partial class OpenCheckRow : ObservableObject
     /// <summary>Wiersze slipu per aplikacja kuponu.</summary>
     public IReadOnlyList<CheckSummaryLine> CouponLines => field ??=
         _active.CouponRows(Check)
-               .Select(r => new CheckSummaryLine(Localization["orders.receipt.summary.couponDiscount"] + " · " + r.Name, r.Amount))
+               .Select(((string Name, decimal Amount) r) => new CheckSummaryLine(Localization["orders.receipt.summary.couponDiscount"] + " · " + r.Name, r.Amount))
                .ToList();
     public IReadOnlyList<CheckSummaryLine> TaxLines => field ??=
         !Modules.IsTaxEnabled ? new List<CheckSummaryLine>()
         : _active.TaxGroups(Check)
-               .Select(t => new CheckSummaryLine(
+               .Select(((decimal Rate, decimal TaxAmount) t) => new CheckSummaryLine(
                    $"{Localization[Check.IsTaxInclusive ? "orders.receipt.summary.tax.included" : "orders.receipt.summary.tax"]} ({t.Rate}%)", t.TaxAmount))
                .ToList();
 

@@ -1,6 +1,8 @@
 namespace DraneTro.Mobile.Views.Shell.OrderEntry;
 
 using Microsoft.Maui.Controls;
+using DraneTro.Contracts.Catalog;
+using DraneTro.Core.ViewModels.OrderEntry;
 
 /// <summary>
 /// Selects the correct DataTemplate for a menu item tag row based on Type.
@@ -25,22 +27,14 @@ public class CatalogItemTagTemplateSelector : DataTemplateSelector
     public DataTemplate? Modifiers { get; set; }
 
     /// <summary>
-    /// Any item that is not a CatalogMenuItemTagDto, or whose Type matches none of the three cases,
-    /// gets a null template.
+    /// The catalog row lists its tags as allergens and variant/modifier chips; anything else gets
+    /// a null template, as does a kind whose template property was never set.
     /// </summary>
-    protected override DataTemplate? OnSelectTemplate(object item, BindableObject container)
+    protected override DataTemplate? OnSelectTemplate(object item, BindableObject container) => item switch
     {
-        if (item is CatalogMenuItemTagDto tag)
-        {
-            // Returns null for a known Type whose template property was never set.
-            return tag.Type switch
-            {
-                CatalogMenuItemTagTypes.Allergen => Allergen,
-                CatalogMenuItemTagTypes.Variants => Variants,
-                CatalogMenuItemTagTypes.Modifiers => Modifiers,
-                _ => null
-            };
-        }
-        return null;
-    }
+        AllergenDto => Allergen,
+        CatalogItemChip { Kind: CatalogItemChipKind.Variants } => Variants,
+        CatalogItemChip { Kind: CatalogItemChipKind.Modifiers } => Modifiers,
+        _ => null
+    };
 }
