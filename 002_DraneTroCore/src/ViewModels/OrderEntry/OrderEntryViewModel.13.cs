@@ -40,7 +40,7 @@ public partial class OrderEntryViewModel : ObservableObject
             printed = thermalOutcome.Printed;
         }
 
-        // Only the KitchenLan flag is tested, so a thermal result that printed other documents
+        // Only the KitchenOrder flag is tested, so a thermal result that printed other documents
         // still lets the agent run.
         if (!printed.HasFlag(LocallyPrintedDocuments.KitchenOrder))
         {

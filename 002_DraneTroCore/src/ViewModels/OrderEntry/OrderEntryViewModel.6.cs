@@ -511,7 +511,7 @@ public partial class OrderEntryViewModel : ObservableObject
         // An order that no longer exists has nothing left to release.
         if (IsNotFound(orderResult.ErrorCode)) return ReleaseOutcome.Deleted;
 
-        // Any failed read other than not-found lands here. Only ServiceUnavailable counts as
+        // Any failed read other than not-found lands here. Only NetworkUnreachable counts as
         // Unreachable.
         if (orderResult is not { IsSuccess: true, Data: { } order })
         {
