@@ -32,4 +32,6 @@ public enum TrackEventStatus
     Error = 2,
     Warning = 3,
     Breadcrumb = 4,
+    /// <summary>A call the framework makes on its own, such as a finalizer or Dispose.</summary>
+    InternalCallback = 5,
 }
