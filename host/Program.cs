@@ -18,8 +18,12 @@ DeviceStandIns.Install(dataFolder, typeof(MauiProgram).Assembly);
 await ui.DispatchAsync(() =>
 {
     var app = MauiProgram.CreateMauiApp();
-    var window = app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(new MauiContext(app.Services)));
-    PagePrinter.Watch((Window)window);
+    var application = app.Services.GetRequiredService<IApplication>();
+    ((Application)application).PageAppearing += (_, page) =>
+    {
+        if (page is not NavigationPage) Console.WriteLine($"[page] {page.GetType().FullName}");
+    };
+    var window = application.CreateWindow(new ActivationState(new MauiContext(app.Services)));
     window.Created();
     window.Activated();
 });
