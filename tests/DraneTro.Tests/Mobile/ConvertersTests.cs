@@ -7,6 +7,7 @@ using Microsoft.Maui.Controls;
 
 namespace DraneTro.Tests.Mobile;
 
+[Collection(nameof(MobileApp))]
 public class ConvertersTests
 {
     private static readonly CultureInfo Culture = CultureInfo.InvariantCulture;

@@ -6,6 +6,13 @@ using Microsoft.Maui.Hosting;
 namespace DraneTro.Tests.Mobile;
 
 /// <summary>
+/// The app's tests set the app-wide service locator (DependencyResolver), so they run on their own,
+/// after the tests that run side by side.
+/// </summary>
+[CollectionDefinition(nameof(MobileApp), DisableParallelization = true)]
+public sealed class MobileAppCollection;
+
+/// <summary>
 /// The app's resources and services as the pages see them: the app's own registrations
 /// (DependencyContainer) with the localization they translate through, the dispatcher a platform
 /// would install, and the application with its merged dictionaries.

@@ -2,6 +2,7 @@ using DraneTro.Mobile.Views.Base;
 
 namespace DraneTro.Tests.Mobile;
 
+[Collection(nameof(MobileApp))]
 public class PagesTests
 {
     /// <summary>
