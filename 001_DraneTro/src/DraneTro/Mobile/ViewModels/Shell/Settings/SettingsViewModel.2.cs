@@ -468,7 +468,8 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             }
 
             OutboxError = null;
-            await Outbox.DrainAsync();
+            // includeOthers: true asks for a drain now, of every queued order, rather than waiting for the outbox's own schedule.
+            await Outbox.DrainAsync(includeOthers: true);
             await LoadOutboxAsync();
         }
         finally {
