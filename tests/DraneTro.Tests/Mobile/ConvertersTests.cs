@@ -24,6 +24,29 @@ public class ConvertersTests
         Assert.Equal("Course 2", new TrFormatConverter().Convert(2, typeof(string), "tests.course", Culture));
     }
 
+    /// <summary>With no currency set for the venue, amounts show as plain two-decimal numbers.</summary>
+    [Fact]
+    public void Price_converters_format_amounts_adjustments_and_modifier_values()
+    {
+        _ = MobileApp.App;
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        try
+        {
+            Assert.Equal("12.50", new PriceConverter().Convert(12.5m, typeof(string), null, Culture));
+            Assert.Equal("+2.00", new PriceAdjustmentConverter().Convert(2m, typeof(string), null, Culture));
+            Assert.Equal("-2.00", new PriceAdjustmentConverter().Convert(-2m, typeof(string), null, Culture));
+            var modifier = new ModifierValueConverter();
+            Assert.Equal("+10%", modifier.Convert([10m, true], typeof(string), null, Culture));
+            Assert.Equal("+2.00", modifier.Convert([2m, false], typeof(string), null, Culture));
+            Assert.Equal("—", modifier.Convert([0m, false], typeof(string), null, Culture));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public void Order_line_status_picks_its_own_style_or_the_plain_one()
     {
