@@ -36,6 +36,7 @@ public static class StandIn
         AuthRoutes.Map(app, state);
         OrderRoutes.Map(app, state);
         PrintRoutes.Map(app, state);
+        InventoryRoutes.Map(app, state);
         StoreRoutes.Map(app, state);
         app.MapHub<NotificationHub>("/hubs/notifications");
         await app.StartAsync();

@@ -64,6 +64,9 @@ public static class DependencyContainer
         // Scoped, so resolving it from the root provider yields one shared instance; use
         // DependencyResolver.GetServiceWithScope for a per-scope instance.
         builderServices.AddScoped<VenueCity>();
+        // Back-office helpers the inventory and invoicing view models take; scoped like the Api services they call.
+        builderServices.AddScoped<DraneTro.Core.Inventory.RecipeAlcoholIndex>();
+        builderServices.AddScoped<InvoicePrinter>();
         builderServices.AddSingleton<IUserActivityService, UserActivityService>();
         builderServices.AddSingleton<IDeviceSettingsService, DeviceSettingsService>();
         builderServices.AddSingleton<IToastService, ToastService>();
