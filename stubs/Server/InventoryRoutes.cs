@@ -1,8 +1,9 @@
 // Stand-in for the DraneTro server (see Program.cs): the inventory routes whose answers are worked out rather than
 // stored as sent. Products, suppliers and categories get the fields the server fills in; stock is kept in lots that
 // receipts open and consumption and waste draw down oldest first, each change a movement; a receipt is a delivery;
-// a stocktake counts the products against what is on hand and books the difference. The rest of /api/inventory
-// goes to the generic store, where a collection nobody stored yet reads as empty.
+// a stocktake counts the products against what is on hand and books the difference. Recipes are costed from their
+// ingredients' last prices, an invoice's lines are matched to the supplier's items or products by name and received,
+// a supply plan draws its dishes' recipes against stock. The rest of /api/inventory goes to the generic store.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using DraneTro.Contracts.Catalog;
@@ -18,8 +19,9 @@ public static class InventoryRoutes
 
     public static void Map(WebApplication app, State state)
     {
-        foreach (var path in new[] { "/categories", "/suppliers", "/recipes", "/supply-plans" })
+        foreach (var path in new[] { "/categories", "/suppliers" })
             app.MapGet(Base + path, (HttpContext ctx) => { lock (state.Gate) return Ok(state.Store.GetValueOrDefault(State.Key(OrgOf(ctx), Base + path))?.DeepClone() ?? new JsonArray()); });
+        MapRecipesAndPurchases(app, state);
         app.MapGet(Base + "/units", (HttpContext ctx) => { lock (state.Gate) return Ok(Units(state, OrgOf(ctx)!)); });
 
         app.MapPost(Base + "/suppliers", (HttpContext ctx, JsonObject body) => AddWithDefaults(state, ctx, "/suppliers", body, new() { ["isActive"] = true }));
@@ -144,6 +146,292 @@ public static class InventoryRoutes
         }));
     }
 
+    /// <summary>Recipes costed from their ingredients' last prices, supplier items, invoice entry, supply plans, shortfalls and settings.</summary>
+    static void MapRecipesAndPurchases(WebApplication app, State state)
+    {
+        app.MapGet(Base + "/settings", (HttpContext ctx) =>
+        {
+            lock (state.Gate) return Ok(state.Store.GetValueOrDefault(State.Key(OrgOf(ctx), Base + "/settings"))?.DeepClone()
+                ?? JsonSerializer.SerializeToNode(new InventorySettingsDto(false, false), State.Json));
+        });
+
+        app.MapGet(Base + "/recipes", (HttpContext ctx) => { lock (state.Gate) return Ok(Recipes(state, OrgOf(ctx)!)); });
+        app.MapGet(Base + "/recipes/{type}/{targetId:guid}", (HttpContext ctx, RecipeTargetType type, Guid targetId) =>
+        {
+            // A target without a recipe is no error: the answer is empty.
+            lock (state.Gate) return Ok(Recipes(state, OrgOf(ctx)!).FirstOrDefault(r => r.TargetType == type && r.TargetId == targetId));
+        });
+        app.MapDelete(Base + "/recipes/{type}/{targetId:guid}", (HttpContext ctx, RecipeTargetType type, Guid targetId) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var recipes = Recipes(state, org);
+                if (recipes.RemoveAll(r => r.TargetType == type && r.TargetId == targetId) == 0) return NotFound();
+                Write(state, org, "/recipes", recipes);
+                return Ok(true);
+            }
+        });
+        app.MapPost(Base + "/recipes", (HttpContext ctx, UpsertRecipeRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var products = Products(state, org);
+                if (r.Lines.FirstOrDefault(l => products.All(p => p.Id != l.ProductId)) is not null) return NotFound();
+                var recipes = Recipes(state, org);
+                var old = recipes.FirstOrDefault(x => x.TargetType == r.TargetType && x.TargetId == r.TargetId);
+                recipes.Remove(old!);
+                var recipe = Cost(state, org, new RecipeDto(old?.Id ?? Guid.NewGuid(), r.TargetType, r.TargetId, r.IsActive, true,
+                    [.. r.Lines.Select(l => new RecipeLineDto(Guid.NewGuid(), l.ProductId, "", l.Quantity, l.UnitId, "", l.WastePercent, 0, true))],
+                    ManualCost: r.ManualCost, UseManualCost: r.UseManualCost));
+                Write(state, org, "/recipes", [.. recipes, recipe]);
+                return Ok(recipe);
+            }
+        });
+
+        app.MapGet(Base + "/supplier-items", (HttpContext ctx, Guid? productId) =>
+        {
+            lock (state.Gate) return Ok(SupplierItems(state, OrgOf(ctx)!).Where(i => productId is null || i.ProductId == productId).OrderBy(i => i.Name).ToList());
+        });
+        app.MapPut(Base + "/supplier-items/{id:guid}", (HttpContext ctx, Guid id, UpdateSupplierItemRequest r) => ChangeSupplierItem(state, ctx, id, (org, item) =>
+        {
+            var supplier = state.List<SupplierDto>(org, Base + "/suppliers").FirstOrDefault(s => s.Id == r.SupplierId);
+            return item with { Name = r.Name, SupplierSku = r.SupplierSku, SupplierId = supplier?.Id, SupplierName = supplier?.Name ?? "", UnitId = r.UnitId,
+                UnitAbbreviation = Units(state, org).FirstOrDefault(u => u.Id == r.UnitId)?.Abbreviation ?? "", PackQuantity = r.PackQuantity, PackLabel = r.PackLabel, IsActive = r.IsActive };
+        }));
+        app.MapPost(Base + "/supplier-items/{id:guid}/move", (HttpContext ctx, Guid id, MoveSupplierItemRequest r) => ChangeSupplierItem(state, ctx, id, (org, item) =>
+            Products(state, org).Any(p => p.Id == r.ProductId) ? item with { ProductId = r.ProductId } : null));
+        app.MapPost(Base + "/supplier-items/{id:guid}/split", (HttpContext ctx, Guid id, SplitSupplierItemRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                if (SupplierItems(state, org).FirstOrDefault(i => i.Id == id) is not { } item) return NotFound();
+                var from = Products(state, org).First(p => p.Id == item.ProductId);
+                var product = NewProduct(state, org, r.Name ?? item.Name, r.Sku, r.CategoryId ?? from.CategoryId, from.StockUnitId, from.ShelfLifeDays);
+                ChangeSupplierItem(state, ctx, id, (_, i) => i with { ProductId = product.Id });
+                return Ok(product);
+            }
+        });
+        app.MapGet(Base + "/supplier-items/{id:guid}/similar-products", (HttpContext ctx, Guid id) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                if (SupplierItems(state, org).FirstOrDefault(i => i.Id == id) is not { } item) return NotFound();
+                var root = Units(state, org).FirstOrDefault(u => u.Id == item.UnitId)?.RootUnitId;
+                return Ok(Matches(state, org, item.Name).Where(m => m.ProductId != item.ProductId).Select(m => m with { UnitCompatible = Products(state, org).First(p => p.Id == m.ProductId).RootUnitId == root }).ToList());
+            }
+        });
+        app.MapDelete(Base + "/supplier-items/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var items = SupplierItems(state, org);
+                if (items.RemoveAll(i => i.Id == id) == 0) return NotFound();
+                Write(state, org, "/supplier-items", items);
+                return Ok(true);
+            }
+        });
+
+        // Invoice lines are matched by name: the supplier's own item first, then a product of that name.
+        app.MapPost(Base + "/invoices/analyze", (HttpContext ctx, AnalyzeInvoiceRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var items = SupplierItems(state, org);
+                return Ok(new AnalyzeInvoiceResponse([.. r.Lines.Select((line, index) =>
+                {
+                    var name = line.Name?.Trim() ?? "";
+                    if (items.FirstOrDefault(i => i.SupplierId == r.SupplierId && string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase)) is { } item)
+                        return new InvoiceLineAnalysis(index, InvoiceMatchKind.SupplierItem, InvoiceRecommendation.ProductMatchKnownSupplier, item.Id, item.ProductId, [], item.UnitId, item.PackQuantity, item.PackLabel);
+                    var matches = Matches(state, org, name);
+                    var best = matches.FirstOrDefault(m => m.Score >= 1m);
+                    var known = best is not null && items.Any(i => i.ProductId == best.ProductId && i.SupplierId == r.SupplierId);
+                    return new InvoiceLineAnalysis(index, InvoiceMatchKind.Product,
+                        best is null ? InvoiceRecommendation.NeedsSupplierItem : known ? InvoiceRecommendation.ProductMatchKnownSupplier : InvoiceRecommendation.ProductMatchNewSupplier,
+                        null, best?.ProductId, matches, best is null ? null : Products(state, org).First(p => p.Id == best.ProductId).StockUnitId, null, null);
+                })]));
+            }
+        });
+        app.MapPost(Base + "/invoices/receive", (HttpContext ctx, ReceiveInvoiceRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var supplier = state.List<SupplierDto>(org, Base + "/suppliers").FirstOrDefault(s => s.Id == r.SupplierId);
+                var (created, positions) = (0, 0);
+                var lines = new List<(ProductDto, decimal, decimal, ReceiveStockRequest)>();
+                foreach (var line in r.Lines)
+                {
+                    var items = SupplierItems(state, org);
+                    var item = line.Action == InvoiceLineAction.UsePosition ? items.FirstOrDefault(i => i.Id == line.SupplierItemId) : null;
+                    var product = line.Action == InvoiceLineAction.CreateProduct && line.NewProduct is { } fields
+                        ? NewProduct(state, org, fields.Name, fields.Sku, fields.CategoryId, fields.StockUnitId ?? line.UnitId, fields.ShelfLifeDays)
+                        : Products(state, org).FirstOrDefault(p => p.Id == (item?.ProductId ?? line.ProductId));
+                    if (product is null) return NotFound();
+                    created += line.Action == InvoiceLineAction.CreateProduct ? 1 : 0;
+                    if (item is null)
+                    {
+                        positions++;
+                        item = new SupplierItemDto(Guid.NewGuid(), product.Id, supplier?.Id, supplier?.Name ?? "", line.SupplierSku, line.Name, line.UnitId,
+                            Units(state, org).FirstOrDefault(u => u.Id == line.UnitId)?.Abbreviation ?? "", line.PackQuantity, line.PackLabel, null, null, true, 0);
+                        items.Add(item);
+                    }
+                    var index = items.FindIndex(i => i.Id == item.Id);
+                    items[index] = item with { LastUnitPrice = line.UnitPrice, LastReceivedAt = r.OccurredAt ?? DateTime.UtcNow, LotCount = item.LotCount + 1 };
+                    Write(state, org, "/supplier-items", items);
+                    var quantity = line.Quantity * (line.PackQuantity ?? 1m) * ToStock(state, org, product, line.UnitId);
+                    lines.Add((product, quantity, quantity == 0 ? 0 : line.Quantity * line.UnitPrice / quantity,
+                        new ReceiveStockRequest(product.Id, line.Quantity, line.UnitId, line.UnitPrice, supplier?.Id, line.ExpiryDate, line.LotNumber, r.DocumentNumber, r.OccurredAt)));
+                }
+                var lots = Book(state, ctx, lines, StockMovementType.Receipt);
+                return Ok(new ReceiveInvoiceResponse(lots[0].ReceiptBatchId!.Value, lots.Count, created, positions));
+            }
+        });
+
+        app.MapGet(Base + "/supply-plans", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(state.List<SupplyPlanDto>(OrgOf(ctx)!, Base + "/supply-plans").OrderByDescending(p => p.CreatedAt)
+                    .Select(p => new SupplyPlanSummaryDto(p.Id, p.Name, p.TargetFrom, p.TargetTo, p.Lines.Count, p.CreatedAt, p.InvoicedDocumentId, p.InvoiceNumber)).ToList());
+        });
+        app.MapGet(Base + "/supply-plans/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+                return state.List<SupplyPlanDto>(org, Base + "/supply-plans").FirstOrDefault(p => p.Id == id) is { } plan
+                    ? Ok(plan with { Result = Plan(state, org, [.. plan.Lines.Select(l => new SupplyPlanLineRequest(l.TargetType, l.TargetId, l.TargetName, l.Quantity, l.ModifierIds, l.ComponentOfferItemIds))], plan.RespectMinStock) })
+                    : NotFound();
+        });
+        app.MapPost(Base + "/supply-plans", (HttpContext ctx, UpsertSupplyPlanRequest r) => SavePlan(state, ctx, null, r));
+        app.MapPut(Base + "/supply-plans/{id:guid}", (HttpContext ctx, Guid id, UpsertSupplyPlanRequest r) => SavePlan(state, ctx, id, r));
+        app.MapPost(Base + "/supply-plans/preview", (HttpContext ctx, SupplyPlanPreviewRequest r) =>
+        {
+            lock (state.Gate) return Ok(Plan(state, OrgOf(ctx)!, r.Lines, r.RespectMinStock));
+        });
+
+        // Shortfalls are stored as the sales that ran short recorded them; a resolve closes one.
+        app.MapGet(Base + "/shortfalls", (HttpContext ctx, bool? includeResolved) =>
+        {
+            lock (state.Gate) return Ok(state.List<StockShortfallDto>(OrgOf(ctx)!, Base + "/shortfalls").Where(s => includeResolved == true || !s.IsResolved).OrderByDescending(s => s.OccurredAt).ToList());
+        });
+        app.MapPost(Base + "/shortfalls/{id:guid}/resolve", (HttpContext ctx, Guid id, ResolveShortfallRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var all = state.List<StockShortfallDto>(org, Base + "/shortfalls");
+                var index = all.FindIndex(s => s.Id == id);
+                if (index < 0) return NotFound();
+                all[index] = all[index] with { IsResolved = true, ResolvedAt = DateTime.UtcNow, ResolutionNote = r.Note };
+                Write(state, org, "/shortfalls", all);
+                return Ok(all[index]);
+            }
+        });
+    }
+
+    /// <summary>A recipe's lines priced at each product's last cost, in the product's stock unit; the plate cost when every line has a price.</summary>
+    static RecipeDto Cost(State state, Org org, RecipeDto recipe)
+    {
+        var products = Products(state, org);
+        var lots = Lots(state, org);
+        var lines = recipe.Lines.Select(l =>
+        {
+            var product = products.FirstOrDefault(p => p.Id == l.ProductId);
+            if (product is null) return l with { IsAvailable = false };
+            var effective = l.Quantity * (1 + (l.WastePercent ?? 0m) / 100m);
+            var inStock = effective * ToStock(state, org, product, l.UnitId);
+            return l with { ProductName = product.Name, UnitAbbreviation = Units(state, org).FirstOrDefault(u => u.Id == l.UnitId)?.Abbreviation ?? "",
+                EffectiveQuantity = effective, IsAvailable = lots.Where(x => x.ProductId == product.Id && !x.IsClosed).Sum(x => x.RemainingQuantity) >= inStock,
+                UnitCost = product.UnitCost, LineCost = product.UnitCost is { } cost ? Math.Round(inStock * cost, 2) : null, IsCostEstimated = product.IsCostEstimated };
+        }).ToList();
+        decimal? calculated = lines.Count > 0 && lines.All(l => l.LineCost is not null) ? lines.Sum(l => l.LineCost!.Value) : null;
+        var plate = recipe.UseManualCost ? recipe.ManualCost : calculated;
+        return recipe with { Lines = lines, IsAvailable = lines.All(l => l.IsAvailable), PlateCost = plate,
+            CostSource = plate is null ? PlateCostSource.None : recipe.UseManualCost ? PlateCostSource.Manual : PlateCostSource.Calculated,
+            IsCostEstimated = lines.Any(l => l.IsCostEstimated) };
+    }
+
+    /// <summary>What the planned sales draw through their recipes (and their components'), against what is on hand.</summary>
+    static SupplyPlanResultDto Plan(State state, Org org, IReadOnlyList<SupplyPlanLineRequest> lines, bool respectMinStock)
+    {
+        var recipes = Recipes(state, org);
+        var required = new Dictionary<Guid, decimal>();
+        var withoutIngredients = new List<string>();
+        foreach (var line in lines)
+        {
+            var drawn = new[] { (line.TargetType, line.TargetId) }.Concat((line.ComponentOfferItemIds ?? []).Select(id => (RecipeTargetType.OfferItem, id)))
+                .Select(t => recipes.FirstOrDefault(r => r.TargetType == t.Item1 && r.TargetId == t.Item2)).OfType<RecipeDto>().SelectMany(r => r.Lines).ToList();
+            if (drawn.Count == 0) withoutIngredients.Add(line.TargetName);
+            foreach (var l in drawn)
+                if (Products(state, org).FirstOrDefault(p => p.Id == l.ProductId) is { } product)
+                    required[product.Id] = required.GetValueOrDefault(product.Id) + l.EffectiveQuantity * ToStock(state, org, product, l.UnitId) * line.Quantity;
+        }
+        var lots = Lots(state, org);
+        var requirements = Products(state, org).Where(p => required.ContainsKey(p.Id)).Select(p =>
+        {
+            var onHand = lots.Where(l => l.ProductId == p.Id && !l.IsClosed).Sum(l => l.RemainingQuantity);
+            var toBuy = Math.Max(0m, required[p.Id] + (respectMinStock ? p.MinStock ?? 0m : 0m) - onHand);
+            return new SupplyPlanRequirementDto(p.Id, p.Name, p.Sku, p.StockUnitAbbreviation, required[p.Id], onHand, p.MinStock, toBuy, p.UnitCost,
+                p.UnitCost is { } cost ? Math.Round(toBuy * cost, 2) : null, p.IsCostEstimated, p.DefaultSupplierId, p.DefaultSupplierName);
+        }).ToList();
+        var bought = requirements.Where(r => r.ToBuy > 0).ToList();
+        return new SupplyPlanResultDto(requirements, bought.Sum(r => r.EstimatedCost ?? 0m), bought.Any(r => r.EstimatedCost is null), withoutIngredients);
+    }
+
+    static IResult SavePlan(State state, HttpContext ctx, Guid? id, UpsertSupplyPlanRequest r)
+    {
+        var org = OrgOf(ctx)!;
+        lock (state.Gate)
+        {
+            var plans = state.List<SupplyPlanDto>(org, Base + "/supply-plans");
+            var old = plans.FirstOrDefault(p => p.Id == id);
+            if (id is not null && old is null) return NotFound();
+            if (r.TargetTo < r.TargetFrom) return Fail(400, ErrorCode.ValidationError, "The plan ends before it starts.");
+            var plan = new SupplyPlanDto(old?.Id ?? Guid.NewGuid(), r.Name, r.TargetFrom, r.TargetTo, r.Notes, r.RespectMinStock, old?.CreatedAt ?? DateTime.UtcNow,
+                [.. r.Lines.Select(l => new SupplyPlanLineDto(Guid.NewGuid(), l.TargetType, l.TargetId, l.TargetName, l.Quantity, l.ModifierIds ?? [], l.ComponentOfferItemIds ?? []))],
+                Plan(state, org, r.Lines, r.RespectMinStock), old?.InvoicedDocumentId, old?.InvoiceNumber);
+            plans.Remove(old!);
+            Write(state, org, "/supply-plans", [.. plans, plan]);
+            return Ok(plan);
+        }
+    }
+
+    static IResult ChangeSupplierItem(State state, HttpContext ctx, Guid id, Func<Org, SupplierItemDto, SupplierItemDto?> change)
+    {
+        var org = OrgOf(ctx)!;
+        lock (state.Gate)
+        {
+            var items = SupplierItems(state, org);
+            var index = items.FindIndex(i => i.Id == id);
+            if (index < 0 || change(org, items[index]) is not { } changed) return NotFound();
+            items[index] = changed;
+            Write(state, org, "/supplier-items", items);
+            return Ok(changed);
+        }
+    }
+
+    static ProductDto NewProduct(State state, Org org, string name, string? sku, Guid? categoryId, Guid unitId, int? shelfLifeDays)
+    {
+        var unit = Units(state, org).First(u => u.Id == unitId);
+        var product = new ProductDto(Guid.NewGuid(), name, sku ?? "", unit.Id, unit.Abbreviation, unit.RootUnitId, unit.FactorToRoot, null, null, shelfLifeDays, null, true,
+            DateTime.UtcNow, CategoryId: categoryId ?? Guid.Empty);
+        Write(state, org, "/products", [.. Products(state, org), product]);
+        return product;
+    }
+
+    /// <summary>Products whose name matches the text: 1 for the same name, less where one holds the other.</summary>
+    static List<ProductMatchDto> Matches(State state, Org org, string text) =>
+        [.. Products(state, org).Where(p => p.IsActive).Select(p => new ProductMatchDto(p.Id, p.Name,
+                string.Equals(p.Name, text, StringComparison.OrdinalIgnoreCase) ? 1m
+                : text.Length > 0 && (p.Name.Contains(text, StringComparison.OrdinalIgnoreCase) || text.Contains(p.Name, StringComparison.OrdinalIgnoreCase)) ? 0.6m : 0m,
+                "name", true))
+            .Where(m => m.Score > 0).OrderByDescending(m => m.Score)];
+
     static IResult AddWithDefaults(State state, HttpContext ctx, string path, JsonObject body, JsonObject defaults)
     {
         var org = OrgOf(ctx)!;
@@ -186,7 +474,7 @@ public static class InventoryRoutes
         foreach (var r in requests)
         {
             if (products.FirstOrDefault(p => p.Id == r.ProductId) is not { } product) return null;
-            var factor = ToStock(state, ctx, product, r.UnitId);
+            var factor = ToStock(state, OrgOf(ctx)!, product, r.UnitId);
             lines.Add((product, r.Quantity * factor, r.UnitPrice / factor, r));
         }
         return Book(state, ctx, lines, StockMovementType.Receipt);
@@ -223,7 +511,7 @@ public static class InventoryRoutes
         var org = OrgOf(ctx)!;
         if (Products(state, org).FirstOrDefault(p => p.Id == productId) is not { } product) return NotFound(ErrorCode.NotFound);
         var count = state.List<StockMovementDto>(org, Base + "/movements").Count;
-        var stockQuantity = quantity * ToStock(state, ctx, product, unitId);
+        var stockQuantity = quantity * ToStock(state, OrgOf(ctx)!, product, unitId);
         var onHand = Lots(state, org).Where(l => l.ProductId == productId && !l.IsClosed).Sum(l => l.RemainingQuantity);
         if (stockQuantity > onHand) return Fail(400, ErrorCode.ValidationError, $"Only {onHand} {product.StockUnitAbbreviation} on hand.");
         Draw(state, ctx, product, stockQuantity, type, reason, note, at, quantity);
@@ -278,8 +566,8 @@ public static class InventoryRoutes
     }
 
     /// <summary>How many of the product's stock unit one of the given unit makes (1 for the stock unit or an unknown unit).</summary>
-    static decimal ToStock(State state, HttpContext ctx, ProductDto product, Guid unitId) =>
-        Units(state, OrgOf(ctx)!).FirstOrDefault(u => u.Id == unitId) is { } unit && unit.RootUnitId == product.RootUnitId && product.StockUnitFactorToRoot != 0
+    static decimal ToStock(State state, Org org, ProductDto product, Guid unitId) =>
+        Units(state, org).FirstOrDefault(u => u.Id == unitId) is { } unit && unit.RootUnitId == product.RootUnitId && product.StockUnitFactorToRoot != 0
             ? unit.FactorToRoot / product.StockUnitFactorToRoot : 1m;
 
     static string UserName(HttpContext ctx) => SessionOf(ctx).User.Dto is var u ? $"{u.FirstName} {u.LastName}".Trim() : "";
@@ -287,6 +575,8 @@ public static class InventoryRoutes
     static List<MeasurementUnitDto> Units(State state, Org org) => state.List<MeasurementUnitDto>(org, "/api/measurement-units");
     static List<ProductDto> Products(State state, Org org) => state.List<ProductDto>(org, Base + "/products");
     static List<StockLotDto> Lots(State state, Org org) => state.List<StockLotDto>(org, Base + "/lots");
+    static List<RecipeDto> Recipes(State state, Org org) => [.. state.List<RecipeDto>(org, Base + "/recipes").Select(r => Cost(state, org, r))];
+    static List<SupplierItemDto> SupplierItems(State state, Org org) => state.List<SupplierItemDto>(org, Base + "/supplier-items");
     static List<DeliveryDto> Deliveries(State state, Org org) => state.List<DeliveryDto>(org, Base + "/deliveries");
 
     static void Write<T>(State state, Org org, string path, List<T> items) =>

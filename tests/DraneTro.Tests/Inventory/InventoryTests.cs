@@ -13,6 +13,12 @@ public class InventoryTests
     static async Task<ProductDto> ProductAsync(BackOffice office, string name) =>
         (await office.Get<ProductService>().CreateAsync(new CreateProductRequest(name, Piece, Sku: name[..3].ToUpperInvariant()))).Data!;
 
+    /// <summary>The seeded Burger (32.00).</summary>
+    static readonly Guid Burger = Guid.Parse("00000000-0000-4000-8000-000000000051");
+
+    static Task RecipeAsync(BackOffice office, ProductDto product, decimal quantity) =>
+        office.Get<RecipeService>().UpsertAsync(new UpsertRecipeRequest(RecipeTargetType.OfferItem, Burger, [new RecipeLineRequest(product.Id, quantity, Piece)]));
+
     static Task ReceiveAsync(BackOffice office, ProductDto product, decimal quantity, decimal price, string? document = null) =>
         office.Get<StockService>().ReceiveAsync(new ReceiveStockRequest(product.Id, quantity, Piece, price, DocumentNumber: document));
 
@@ -142,5 +148,147 @@ public class InventoryTests
         Assert.Null(stocktake.Open);
         Assert.Equal(-4m, stocktake.Detail!.TotalCostImpact);
         Assert.Equal(8m, (await office.Get<StockService>().GetOnHandAsync()).Data!.Single().OnHand);
+    }
+
+    [Fact]
+    public async Task The_inventory_configuration_keeps_a_food_cost_target()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var configuration = office.Create<InventoryConfigurationViewModel>();
+        await configuration.LoadAsync();
+
+        var saved = await configuration.SetTargetFoodCostPercentAsync(30);
+        var reopened = office.Create<InventoryConfigurationViewModel>();
+        await reopened.LoadAsync();
+
+        Assert.True(saved);
+        Assert.Equal((30m, false), (reopened.TargetFoodCostPercent, reopened.HideInsufficient));
+    }
+
+    [Fact]
+    public async Task A_recipe_saved_in_the_editor_gives_the_dish_its_plate_cost()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await ReceiveAsync(office, beef, 10, 4);
+        var editor = office.Create<RecipeEditorViewModel>();
+        await editor.OpenAsync(RecipeTargetType.OfferItem, Burger, "Burger", 32);
+        editor.AddLine();
+        editor.Lines[0].Quantity = 2;
+        editor.LineChanged();
+
+        var saved = await editor.SaveAsync();
+        var hint = office.Create<FoodCostHintViewModel>();
+        await hint.LoadAsync(RecipeTargetType.OfferItem, Burger);
+
+        Assert.True(saved);
+        Assert.Equal((8m, PlateCostSource.Calculated), (hint.PlateCost, hint.CostSource));
+        Assert.Equal(25m, hint.FoodCostPercentFor(32));
+    }
+
+    [Fact]
+    public async Task Food_cost_lists_each_dish_against_its_price()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await ReceiveAsync(office, beef, 10, 4);
+        await RecipeAsync(office, beef, 2);
+        var foodCost = office.Create<FoodCostViewModel>();
+
+        await foodCost.LoadAsync();
+
+        Assert.Null(foodCost.Error);
+        var burger = foodCost.Dishes.Single(d => d.TargetId == Burger);
+        Assert.Equal((8m, 25m), (burger.PlateCost, burger.FoodCostPercent));
+        Assert.False(foodCost.Dishes.Single(d => d.Name == "Pierogi").HasCost);
+    }
+
+    [Fact]
+    public async Task A_supply_plan_buys_what_its_dishes_need_beyond_stock()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await ReceiveAsync(office, beef, 10, 4);
+        await RecipeAsync(office, beef, 2);
+        var planning = office.Create<SupplyPlanningViewModel>();
+        await planning.LoadAsync();
+        planning.NewName = "Weekend";
+        var id = await planning.CreateAsync();
+        var editor = office.Create<SupplyPlanEditorViewModel>();
+        await editor.LoadAsync(id!.Value);
+        editor.AddLine(editor.Targets.Single(t => t.TargetId == Burger), 10);
+
+        await editor.RefreshAsync();
+        var saved = await editor.SaveAsync();
+        await planning.LoadAsync();
+
+        Assert.True(saved);
+        var beefToBuy = Assert.Single(editor.ToBuy);
+        Assert.Equal((20m, 10m, 10m, 40m), (beefToBuy.Required, beefToBuy.OnHand, beefToBuy.ToBuy, beefToBuy.EstimatedCost));
+        Assert.Equal(("Weekend", 1), (planning.PlansList.Single().Name, planning.PlansList.Single().LineCount));
+    }
+
+    [Fact]
+    public async Task An_invoice_creates_its_product_once_and_the_next_one_uses_the_suppliers_item()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var mill = (await office.Get<SupplierService>().CreateAsync(new CreateSupplierRequest("Mill & Co"))).Data!;
+        async Task<ReceiveInvoiceResponse?> EnterAsync(string document)
+        {
+            var entry = office.Create<InvoiceEntryViewModel>();
+            await entry.LoadAsync();
+            entry.SupplierId = mill.Id;
+            entry.DocumentNumber = document;
+            var line = entry.Lines.Single();
+            (line.Name, line.Quantity, line.UnitId, line.UnitPrice) = ("Flour T550", 2, Piece, 10);
+            await entry.AnalyzeAsync();
+            return await entry.SaveAsync();
+        }
+
+        var first = await EnterAsync("FV/1");
+        var second = await EnterAsync("FV/2");
+
+        Assert.Equal((1, 1, 1), (first!.Lots, first.ProductsCreated, first.PositionsCreated));
+        Assert.Equal((1, 0, 0), (second!.Lots, second.ProductsCreated, second.PositionsCreated));
+        var stock = (await office.Get<StockService>().GetOnHandAsync()).Data!.Single();
+        Assert.Equal(("Flour T550", 4m, 40m), (stock.ProductName, stock.OnHand, stock.Value));
+    }
+
+    [Fact]
+    public async Task A_suppliers_item_takes_its_pack_size()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var flour = await ProductAsync(office, "Flour");
+        await office.Get<InvoiceService>().ReceiveAsync(new ReceiveInvoiceRequest(null, "FV/1", null,
+            [new ReceiveInvoiceLine("Flour 1kg", null, 2, Piece, null, null, 3, InvoiceLineAction.LinkToProduct, ProductId: flour.Id)]));
+        var items = office.Create<SupplierItemsViewModel>();
+        await items.OpenAsync(flour);
+        items.BeginEdit(items.Items.Single());
+        items.FormPackQuantity = 6;
+        items.FormPackLabel = "6 x 1kg";
+
+        var saved = await items.SubmitEditAsync();
+
+        Assert.True(saved);
+        var item = Assert.Single(items.Items);
+        Assert.Equal(("Flour 1kg", 6m, "6 x 1kg", 3m), (item.Name, item.PackQuantity, item.PackLabel, item.LastUnitPrice));
+    }
+
+    [Fact]
+    public async Task A_shortfall_is_resolved_off_the_queue()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await office.Get<DraneTro.Api.Core.IApiClient>().PostAsync<StockShortfallDto>("/api/inventory/shortfalls",
+            new StockShortfallDto(Guid.NewGuid(), beef.Id, "Beef", 2, 0, 2, "pcs", null, null, DateTime.UtcNow, false, null));
+        var shortfalls = office.Create<ShortfallsViewModel>();
+        await shortfalls.LoadAsync();
+
+        var resolved = await shortfalls.ResolveAsync(shortfalls.Shortfalls.Single().Id, "counted again");
+
+        Assert.True(resolved);
+        Assert.Empty(shortfalls.Shortfalls);
+        await shortfalls.ToggleShowResolvedAsync(true);
+        Assert.Equal("counted again", Assert.Single(shortfalls.Shortfalls).ResolutionNote);
     }
 }
