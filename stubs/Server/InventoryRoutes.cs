@@ -6,9 +6,14 @@
 // a supply plan draws its dishes' recipes against stock. The rest of /api/inventory goes to the generic store.
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using DraneTro.Contracts.Billing;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Inventory;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
+using DraneTro.Contracts.Tax;
 using static DraneTro.ServerStandIn.StandIn;
 
 namespace DraneTro.ServerStandIn;
@@ -22,6 +27,7 @@ public static class InventoryRoutes
         foreach (var path in new[] { "/categories", "/suppliers" })
             app.MapGet(Base + path, (HttpContext ctx) => { lock (state.Gate) return Ok(state.Store.GetValueOrDefault(State.Key(OrgOf(ctx), Base + path))?.DeepClone() ?? new JsonArray()); });
         MapRecipesAndPurchases(app, state);
+        InvoicingRoutes.Map(app, state);
         app.MapGet(Base + "/units", (HttpContext ctx) => { lock (state.Gate) return Ok(Units(state, OrgOf(ctx)!)); });
 
         app.MapPost(Base + "/suppliers", (HttpContext ctx, JsonObject body) => AddWithDefaults(state, ctx, "/suppliers", body, new() { ["isActive"] = true }));
@@ -288,7 +294,7 @@ public static class InventoryRoutes
                     lines.Add((product, quantity, quantity == 0 ? 0 : line.Quantity * line.UnitPrice / quantity,
                         new ReceiveStockRequest(product.Id, line.Quantity, line.UnitId, line.UnitPrice, supplier?.Id, line.ExpiryDate, line.LotNumber, r.DocumentNumber, r.OccurredAt)));
                 }
-                var lots = Book(state, ctx, lines, StockMovementType.Receipt);
+                var lots = Book(state, ctx, lines, StockMovementType.Receipt, [.. r.Lines.Select(l => (string?)l.Name)]);
                 return Ok(new ReceiveInvoiceResponse(lots[0].ReceiptBatchId!.Value, lots.Count, created, positions));
             }
         });
@@ -312,6 +318,44 @@ public static class InventoryRoutes
         app.MapPost(Base + "/supply-plans/preview", (HttpContext ctx, SupplyPlanPreviewRequest r) =>
         {
             lock (state.Gate) return Ok(Plan(state, OrgOf(ctx)!, r.Lines, r.RespectMinStock));
+        });
+
+        // A supplier's correction returns quantities from the delivery's lots and reprices them, once per source document.
+        app.MapPost(Base + "/deliveries/supplier-correction", (HttpContext ctx, SupplierCorrectionRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var booked = state.Store.GetValueOrDefault(State.Key(org, Base + "/supplier-corrections")) as JsonObject ?? [];
+                if (r.SourceDocumentId is { } source && booked[source.ToString()] is { } earlier)
+                    return Ok(earlier.Deserialize<SupplierCorrectionResponse>(State.Json)! with { AlreadyBooked = true });
+                if (Deliveries(state, org).FirstOrDefault(d => d.Id == r.ReceiptBatchId) is not { } delivery) return NotFound();
+                if (r.Lines.Any(l => delivery.Lines.All(x => x.LotId != l.LotId))) return Fail(400, ErrorCode.ValidationError, "A lot is not on this delivery.");
+                var products = Products(state, org);
+                var (returned, repriced) = (0, 0);
+                foreach (var line in r.Lines)
+                {
+                    if (line.NewUnitPrice is { } price)
+                    {
+                        var lots = Lots(state, org);
+                        var index = lots.FindIndex(l => l.Id == line.LotId);
+                        lots[index] = lots[index] with { UnitCost = price, RemainingValue = Math.Round(lots[index].RemainingQuantity * price, 2) };
+                        Write(state, org, "/lots", lots);
+                        repriced++;
+                    }
+                    if (line.ReturnQuantity > 0)
+                    {
+                        var lot = Lots(state, org).First(l => l.Id == line.LotId);
+                        if (line.ReturnQuantity > lot.RemainingQuantity) return Fail(400, ErrorCode.ValidationError, $"Only {lot.RemainingQuantity} left in lot {lot.LotNumber}.");
+                        Draw(state, ctx, products.First(p => p.Id == lot.ProductId), line.ReturnQuantity, StockMovementType.Return, null, r.DocumentNumber, r.OccurredAt, lotId: lot.Id);
+                        returned++;
+                    }
+                }
+                var response = new SupplierCorrectionResponse(Guid.NewGuid(), returned, repriced);
+                if (r.SourceDocumentId is { } id) booked[id.ToString()] = JsonSerializer.SerializeToNode(response, State.Json);
+                state.Store[State.Key(org, Base + "/supplier-corrections")] = booked;
+                return Ok(response);
+            }
         });
 
         // Shortfalls are stored as the sales that ran short recorded them; a resolve closes one.
@@ -480,7 +524,8 @@ public static class InventoryRoutes
         return Book(state, ctx, lines, StockMovementType.Receipt);
     }
 
-    static List<StockLotDto> Book(State state, HttpContext ctx, List<(ProductDto Product, decimal Quantity, decimal UnitCost, ReceiveStockRequest Request)> lines, StockMovementType type)
+    static List<StockLotDto> Book(State state, HttpContext ctx, List<(ProductDto Product, decimal Quantity, decimal UnitCost, ReceiveStockRequest Request)> lines, StockMovementType type,
+        List<string?>? itemNames = null)
     {
         var org = OrgOf(ctx)!;
         var first = lines[0].Request;
@@ -501,8 +546,9 @@ public static class InventoryRoutes
         Write(state, org, "/products", products);
         if (type == StockMovementType.Receipt)
             Write(state, org, "/deliveries", [.. Deliveries(state, org), new DeliveryDto(batch, at, supplier?.Id, supplier?.Name, first.DocumentNumber, opened.Sum(l => l.RemainingValue),
-                opened.Sum(l => l.RemainingValue), [.. opened.Select(l => new DeliveryLineDto(l.Id, l.ProductId, l.ProductName, products.First(p => p.Id == l.ProductId).Sku,
-                    l.LotNumber, l.InitialQuantity, l.RemainingQuantity, l.UnitAbbreviation, l.UnitCost, l.RemainingValue, l.ExpiryDate, false))])]);
+                opened.Sum(l => l.RemainingValue), [.. opened.Select((l, i) => new DeliveryLineDto(l.Id, l.ProductId, l.ProductName, products.First(p => p.Id == l.ProductId).Sku,
+                    l.LotNumber, l.InitialQuantity, l.RemainingQuantity, l.UnitAbbreviation, l.UnitCost, l.RemainingValue, l.ExpiryDate, false, itemNames?[i],
+                    lines[i].Request.Quantity, Units(state, org).FirstOrDefault(u => u.Id == lines[i].Request.UnitId)?.Abbreviation, lines[i].Request.UnitPrice))])]);
         return opened;
     }
 
@@ -518,14 +564,15 @@ public static class InventoryRoutes
         return Ok(state.List<StockMovementDto>(org, Base + "/movements").Skip(count).ToList());
     }
 
-    /// <summary>Takes a quantity from the product's open lots, oldest first, a movement per lot; returns the cost taken.</summary>
-    static decimal Draw(State state, HttpContext ctx, ProductDto product, decimal quantity, StockMovementType type, WasteReason? reason, string? note, DateTime? at, decimal? entered = null)
+    /// <summary>Takes a quantity from the product's open lots (or the one lot given), oldest first, a movement per lot; returns the cost taken.</summary>
+    static decimal Draw(State state, HttpContext ctx, ProductDto product, decimal quantity, StockMovementType type, WasteReason? reason, string? note, DateTime? at,
+        decimal? entered = null, Guid? lotId = null)
     {
         var org = OrgOf(ctx)!;
         var lots = Lots(state, org);
         var movements = state.List<StockMovementDto>(org, Base + "/movements");
         var cost = 0m;
-        foreach (var lot in lots.Where(l => l.ProductId == product.Id && !l.IsClosed).OrderBy(l => l.ReceivedAt).ToList())
+        foreach (var lot in lots.Where(l => l.ProductId == product.Id && !l.IsClosed && (lotId is null || l.Id == lotId)).OrderBy(l => l.ReceivedAt).ToList())
         {
             if (quantity <= 0) break;
             var taken = Math.Min(quantity, lot.RemainingQuantity);
@@ -580,5 +627,323 @@ public static class InventoryRoutes
     static List<DeliveryDto> Deliveries(State state, Org org) => state.List<DeliveryDto>(org, Base + "/deliveries");
 
     static void Write<T>(State state, Org org, string path, List<T> items) =>
+        state.Store[State.Key(org, Base + path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
+}
+
+/// <summary>
+/// Stand-in for the DraneTro server's invoicing (see Program.cs): numbering by the organization's series, totals by the
+/// contracts' own tax engine, invoices from paid orders or typed lines, corrections against what is left on a line, the
+/// printout the print agent prints, and the purchase register. KSeF, the tax authority's system, can't be had: a
+/// document of a KSeF country is accepted with a number of the stand-in's making when the environment has a credential
+/// saved, and held for a missing one otherwise; purchase invoices are the ones stored in the register.
+/// </summary>
+public static class InvoicingRoutes
+{
+    const string Base = "/api/billing";
+    static readonly TaxEngine Engine = new();
+    static readonly RoundingPolicy Rounding = new("PL-HU-RATE-PROV", RoundingMode.HalfUp, VatRoundingLevel.PerLine, 6);
+
+    public static void Map(WebApplication app, State state)
+    {
+        app.MapGet(Base + "/series", (HttpContext ctx) => { lock (state.Gate) return Ok(state.List<NumberSeriesDto>(OrgOf(ctx)!, Base + "/series")); });
+        app.MapPut(Base + "/series", (HttpContext ctx, SetNumberSeriesRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            if (!r.Format.Contains("{seq", StringComparison.Ordinal) || r.StartValue < 1) return Fail(400, ErrorCode.InvoiceNumberFormatInvalid, "The format needs {seq} and a start of 1 or more.");
+            lock (state.Gate)
+            {
+                var all = state.List<NumberSeriesDto>(org, Base + "/series");
+                var old = all.FirstOrDefault(s => s.Environment == r.Environment && s.Kind == r.Kind);
+                all.Remove(old!);
+                var series = new NumberSeriesDto(old?.Id ?? Guid.NewGuid(), r.Environment, r.Kind, r.Format, r.ResetPolicy, Period(r.ResetPolicy, DateTime.UtcNow), r.StartValue);
+                Save(state, org, "/series", [.. all, series]);
+                return Ok(series);
+            }
+        });
+
+        app.MapGet(Base + "/ksef/credentials", (HttpContext ctx) => { lock (state.Gate) return Ok(state.List<KsefCredentialDto>(OrgOf(ctx)!, Base + "/ksef/credentials")); });
+        app.MapPut(Base + "/ksef/credentials", (HttpContext ctx, SaveKsefCredentialRequest r) =>
+            SaveCredential(state, ctx, new KsefCredentialDto(r.Environment, "…" + r.Token[^Math.Min(4, r.Token.Length)..], DateTime.UtcNow, null)));
+        app.MapPut(Base + "/ksef/credentials/certificate", (HttpContext ctx, SaveKsefCertificateRequest r) =>
+            SaveCredential(state, ctx, new KsefCredentialDto(r.Environment, "certificate", DateTime.UtcNow, null, KsefCredentialKind.Certificate)));
+        app.MapDelete(Base + "/ksef/credentials/{environment}", (HttpContext ctx, InvoiceEnvironment environment) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var all = state.List<KsefCredentialDto>(org, Base + "/ksef/credentials");
+                if (all.RemoveAll(c => c.Environment == environment) == 0) return NotFound();
+                Save(state, org, "/ksef/credentials", all);
+                return Ok(true);
+            }
+        });
+        app.MapPost(Base + "/ksef/credentials/{environment}/test", (HttpContext ctx, InvoiceEnvironment environment) =>
+        {
+            lock (state.Gate)
+            {
+                var saved = Credential(state, OrgOf(ctx)!, environment) is not null;
+                return Ok(new KsefConnectionTestDto(environment, saved, saved ? null : "No credential is saved for this environment.", DateTime.UtcNow));
+            }
+        });
+
+        app.MapGet(Base + "/invoiceable-orders", (HttpContext ctx, DateOnly from, DateOnly to, string? search, int? page, int? pageSize) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var invoiced = Documents(state, org).Where(d => d.Kind == SalesDocumentKind.Invoice).SelectMany(d => d.OrderIds).ToHashSet();
+                var orders = org.Orders.Where(o => o.PaymentStatus == PaymentStatus.Paid && o.PaidAt is { } paid && DateOnly.FromDateTime(paid) >= from
+                        && DateOnly.FromDateTime(paid) <= to && !invoiced.Contains(o.Id)
+                        && (string.IsNullOrWhiteSpace(search) || o.OrderNumber.ToString() == search.Trim() || (o.CustomerNip ?? "").Contains(search.Trim())))
+                    .OrderByDescending(o => o.PaidAt)
+                    .Select(o => new InvoiceableOrderDto(o.Id, o.OrderNumber, o.PaidAt!.Value, o.Total, o.Type, o.TableName, o.CheckName, o.CustomerNip, o.IsFiscalPrinted));
+                return Ok(Page(orders, page, pageSize));
+            }
+        });
+
+        app.MapGet(Base + "/invoices", (HttpContext ctx, int? page, int? pageSize, DateOnly? from, DateOnly? to, string? search, SalesDocumentKind? kind,
+            Guid? orderId, bool? attention, Guid? corrects) =>
+        {
+            lock (state.Gate)
+                return Ok(Page(Documents(state, OrgOf(ctx)!)
+                    .Where(d => (from is null || d.IssueDate >= from) && (to is null || d.IssueDate <= to) && (kind is null || d.Kind == kind)
+                        && (orderId is null || d.OrderIds.Contains(orderId.Value)) && (corrects is null || d.CorrectsDocumentId == corrects)
+                        && (attention != true || NeedsAttention(d))
+                        && (string.IsNullOrWhiteSpace(search) || $"{d.Number} {d.Buyer.Name} {d.Buyer.TaxId}".Contains(search.Trim(), StringComparison.OrdinalIgnoreCase)))
+                    .OrderByDescending(d => d.IssuedAt)
+                    .Select(d => new SalesDocumentSummaryDto(d.Id, d.Kind, d.Environment, d.Number, d.IssueDate, d.Buyer.Name ?? "", d.Buyer.TaxId ?? "", d.GrossTotal,
+                        d.Currency, d.CorrectsDocumentId, d.Ksef?.State, d.Ksef?.HoldReason, d.Ksef?.KsefNumber, false, d.IsLocal)), page, pageSize));
+        });
+        app.MapGet(Base + "/invoices/attention-count", (HttpContext ctx) => { lock (state.Gate) return Ok(Documents(state, OrgOf(ctx)!).Count(NeedsAttention)); });
+        app.MapGet(Base + "/invoices/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate) return Documents(state, OrgOf(ctx)!).FirstOrDefault(d => d.Id == id) is { } d ? Ok(d) : NotFound(ErrorCode.InvoiceNotFound);
+        });
+        app.MapPost(Base + "/invoices/from-orders", (HttpContext ctx, IssueInvoiceFromOrdersRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                if (Repeat(state, org, r.IdempotencyKey) is { } repeat) return Ok(repeat);
+                var orders = r.OrderIds.Select(id => org.Orders.FirstOrDefault(o => o.Id == id)).ToList();
+                if (orders.Count == 0 || orders.Any(o => o is not { PaymentStatus: PaymentStatus.Paid }))
+                    return Fail(400, ErrorCode.InvoiceOrderNotInvoiceable, "An order is missing or not paid.");
+                if (Documents(state, org).Any(d => d.Kind == SalesDocumentKind.Invoice && d.OrderIds.Intersect(r.OrderIds).Any()))
+                    return Fail(409, ErrorCode.OrderAlreadyInvoiced, "An order is on an invoice already.");
+                var taxes = state.List<TaxDto>(org, "/api/taxes");
+                var lines = orders.SelectMany(o => o!.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).Select(i => (
+                    Description: i.VariantName is null ? i.Name : $"{i.Name} — {i.VariantName}", Quantity: (decimal)i.Quantity,
+                    UnitPrice: i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, Rate: i.TaxRate ?? taxes.FirstOrDefault(t => t.Id == i.TaxId)?.Value ?? 0m,
+                    Source: SalesLineSource.OrderItem, SourceId: (Guid?)i.Id, SourceOrderId: (Guid?)o.Id, Unit: (string?)null))).ToList();
+                return Issue(state, ctx, SalesDocumentKind.Invoice, r.Buyer, lines, orders[0]!.IsTaxInclusive, DateOnly.FromDateTime(orders.Max(o => o!.PaidAt!.Value)),
+                    r.IdempotencyKey, null, r.OrderIds, null);
+            }
+        });
+        app.MapPost(Base + "/invoices/standalone", (HttpContext ctx, IssueStandaloneInvoiceRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                if (Repeat(state, org, r.IdempotencyKey) is { } repeat) return Ok(repeat);
+                var taxes = state.List<TaxDto>(org, "/api/taxes");
+                if (r.Lines.Count == 0 || r.Lines.Any(l => l.Quantity <= 0 || l.UnitPrice < 0 || taxes.All(t => t.Id != l.TaxId)))
+                    return Fail(400, ErrorCode.ValidationError, "Every line needs a quantity, a price and a known tax.");
+                var lines = r.Lines.Select(l => (l.Description, l.Quantity, l.UnitPrice, taxes.First(t => t.Id == l.TaxId).Value, l.Source, l.SourceId, (Guid?)null, l.Unit)).ToList();
+                return Issue(state, ctx, SalesDocumentKind.Invoice, r.Buyer, lines, r.PricesIncludeTax, r.SaleDate ?? DateOnly.FromDateTime(DateTime.UtcNow),
+                    r.IdempotencyKey, null, [], r.SupplyPlanId);
+            }
+        });
+        app.MapPost(Base + "/invoices/{id:guid}/corrections", (HttpContext ctx, Guid id, CorrectInvoiceRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                if (Repeat(state, org, r.IdempotencyKey) is { } repeat) return Ok(repeat);
+                var documents = Documents(state, org);
+                if (documents.FirstOrDefault(d => d.Id == id && d.Kind == SalesDocumentKind.Invoice) is not { } original) return NotFound(ErrorCode.InvoiceNotFound);
+                // What is left on each line after the corrections booked before.
+                var current = original.Lines.ToDictionary(l => l.LineNo, l => l.Quantity);
+                foreach (var l in documents.Where(d => d.CorrectsDocumentId == id).SelectMany(d => d.Lines))
+                    if (l.CorrectsLineNo is { } no && current.ContainsKey(no)) current[no] += l.Quantity;
+                var changes = r.FullReversal ? [.. current.Select(c => new CorrectionLineRequest(c.Key, 0))] : r.Lines ?? [];
+                var lines = changes.Where(c => current.ContainsKey(c.LineNo) && c.NewQuantity >= 0 && c.NewQuantity != current[c.LineNo])
+                    .Select(c => original.Lines.First(l => l.LineNo == c.LineNo) is var l
+                        ? (l.Description, c.NewQuantity - current[c.LineNo], l.UnitPrice, l.RatePercent, l.Source, l.SourceId, l.SourceOrderId, l.Unit, (int?)l.LineNo) : default)
+                    .ToList();
+                if (string.IsNullOrWhiteSpace(r.Reason) || lines.Count == 0 || changes.Any(c => !current.ContainsKey(c.LineNo) || c.NewQuantity < 0))
+                    return Fail(400, ErrorCode.InvoiceCorrectionInvalid, "A correction needs a reason and a changed line.");
+                return Issue(state, ctx, SalesDocumentKind.Correction, original.Buyer, [.. lines.Select(l => (l.Description, l.Item2, l.UnitPrice, l.RatePercent, l.Source, l.SourceId, l.SourceOrderId, l.Unit))],
+                    original.PricesIncludeTax, original.SaleDate, r.IdempotencyKey, original, original.OrderIds, null, [.. lines.Select(l => l.Item9)]);
+            }
+        });
+        app.MapPost(Base + "/invoices/{id:guid}/ksef/retry", (HttpContext ctx, Guid id) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var documents = Documents(state, org);
+                var index = documents.FindIndex(d => d.Id == id);
+                if (index < 0 || documents[index].Ksef is not { } ksef) return NotFound(ErrorCode.InvoiceNotFound);
+                documents[index] = documents[index] with { Ksef = Submit(state, org, documents[index].Environment, ksef.Attempts) };
+                Save(state, org, "/invoices", documents);
+                return Ok(documents[index].Ksef);
+            }
+        });
+
+        app.MapGet(Base + "/purchases", (HttpContext ctx, PurchaseInvoiceStatus? status, DateOnly? from, DateOnly? to, string? search, int? page, int? pageSize) =>
+        {
+            lock (state.Gate)
+                return Ok(Page(state.List<PurchaseInvoiceDto>(OrgOf(ctx)!, Base + "/purchases").Select(p => p.Summary)
+                    .Where(p => (status is null || p.Status == status) && (from is null || p.IssueDate >= from) && (to is null || p.IssueDate <= to)
+                        && (string.IsNullOrWhiteSpace(search) || $"{p.InvoiceNumber} {p.SellerName} {p.SellerNip}".Contains(search.Trim(), StringComparison.OrdinalIgnoreCase)))
+                    .OrderByDescending(p => p.IssueDate), page, pageSize));
+        });
+        app.MapGet(Base + "/purchases/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate)
+            {
+                var all = state.List<PurchaseInvoiceDto>(OrgOf(ctx)!, Base + "/purchases");
+                // A correction names the invoice it corrects; the register links it when it holds that one.
+                return all.FirstOrDefault(p => p.Summary.Id == id) is { } purchase
+                    ? Ok(purchase with { CorrectedPurchase = all.FirstOrDefault(p => p.Summary.SellerNip == purchase.Summary.SellerNip && p.Summary.Id != id
+                        && (p.Summary.KsefNumber == purchase.CorrectedKsefNumber || p.Summary.InvoiceNumber == purchase.CorrectedInvoiceNumber))?.Summary })
+                    : NotFound(ErrorCode.InvoiceNotFound);
+            }
+        });
+        app.MapPut(Base + "/purchases/{id:guid}/status", (HttpContext ctx, Guid id, SetPurchaseInvoiceStatusRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var all = state.List<PurchaseInvoiceDto>(org, Base + "/purchases");
+                var index = all.FindIndex(p => p.Summary.Id == id);
+                if (index < 0) return NotFound(ErrorCode.InvoiceNotFound);
+                all[index] = all[index] with { Summary = all[index].Summary with { Status = r.Status, ReceiptBatchId = r.Status == PurchaseInvoiceStatus.New ? null : r.ReceiptBatchId ?? all[index].Summary.ReceiptBatchId } };
+                Save(state, org, "/purchases", all);
+                return Ok(all[index].Summary);
+            }
+        });
+        app.MapPost(Base + "/purchases/sync", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+            {
+                var org = OrgOf(ctx)!;
+                var environment = Environment(state, org);
+                // There is no KSeF to fetch from: the register holds what was stored in it.
+                return Credential(state, org, environment) is null
+                    ? Ok(new PurchaseSyncResultDto(environment, 0, null, null, "No credential is saved for this environment."))
+                    : Ok(new PurchaseSyncResultDto(environment, 0, DateTime.UtcNow, null, null));
+            }
+        });
+    }
+
+    /// <summary>Numbers, totals, submits and stores a document and its printout.</summary>
+    static IResult Issue(State state, HttpContext ctx, SalesDocumentKind kind, InvoiceBuyerDto buyer,
+        List<(string Description, decimal Quantity, decimal UnitPrice, decimal Rate, SalesLineSource Source, Guid? SourceId, Guid? SourceOrderId, string? Unit)> lines,
+        bool pricesIncludeTax, DateOnly saleDate, Guid key, SalesDocumentDto? corrects, IReadOnlyList<Guid> orderIds, Guid? supplyPlanId, List<int?>? correctsLines = null)
+    {
+        var org = OrgOf(ctx)!;
+        if (buyer.Kind == InvoiceBuyerKind.Business && (string.IsNullOrWhiteSpace(buyer.Name) || string.IsNullOrWhiteSpace(buyer.TaxId)))
+            return Fail(400, ErrorCode.InvoiceBuyerInvalid, "A business buyer needs a name and a tax id.");
+        if (string.IsNullOrWhiteSpace(org.Dto.Nip) || string.IsNullOrWhiteSpace(org.Dto.Address))
+            return Fail(400, ErrorCode.InvoiceSellerIncomplete, "The organization's tax id or address is missing.");
+        var environment = corrects?.Environment ?? Environment(state, org);
+        var now = DateTime.UtcNow;
+        var allSeries = state.List<NumberSeriesDto>(org, Base + "/series");
+        if (allSeries.FirstOrDefault(s => s.Environment == environment && s.Kind == kind) is not { } series)
+            return Fail(409, ErrorCode.InvoiceSeriesMissing, "No number series for this document kind.");
+        var period = Period(series.ResetPolicy, now);
+        var sequence = series.Period == period ? series.NextValue : 1;
+        var number = System.Text.RegularExpressions.Regex.Replace(series.Format, @"\{seq(?::(\d+))?\}", m => sequence.ToString().PadLeft(m.Groups[1].Success ? int.Parse(m.Groups[1].Value) : 0, '0'))
+            .Replace("{yyyy}", now.ToString("yyyy")).Replace("{yy}", now.ToString("yy")).Replace("{mm}", now.ToString("MM")).Replace("{dd}", now.ToString("dd"));
+        Save(state, org, "/series", [.. allSeries.Select(s => s.Id == series.Id ? s with { Period = period, NextValue = sequence + 1 } : s)]);
+
+        var rates = lines.Select(l => l.Rate).Distinct().ToList();
+        var rules = new TaxRuleSetVersion("invoice", 1, DateOnly.MinValue, null, "invoice",
+            [.. rates.Select(r => new TaxRuleRow(Code(r), Code(r), r, r == 0m ? RateKind.Exempt : RateKind.Standard))]);
+        var result = Engine.Calculate(new TaxRequest(org.Dto.CountryCode, saleDate, org.Dto.Currency, 2, pricesIncludeTax ? PriceBasis.Gross : PriceBasis.Net, "OnPremise",
+            buyer.Kind == InvoiceBuyerKind.Business ? "Business" : "Consumer", true,
+            [.. lines.Select((l, i) => new TaxLine($"L{i}", null, Code(l.Rate), Math.Abs(l.Quantity), l.UnitPrice))], []), rules, Rounding);
+        if (!result.IsUsable) return Fail(400, ErrorCode.ValidationError, result.Issues[0].Message);
+        // A correction's lines take quantities back: the engine prices what moves, the sign says which way.
+        var priced = lines.Select((l, i) => result.Lines[i] is var x && l.Quantity < 0 ? x with { AllocatedDiscount = -x.AllocatedDiscount, Net = -x.Net, Tax = -x.Tax, Gross = -x.Gross } : x).ToList();
+        var isLocal = !KsefScope.AppliesTo(org.Dto.CountryCode);
+        var document = new SalesDocumentDto(Guid.NewGuid(), kind, SalesDocumentStatus.Issued, environment, number, DateOnly.FromDateTime(now), saleDate, org.Dto.Currency,
+            pricesIncludeTax, new SellerDto(org.Dto.Name, org.Dto.Nip, org.Dto.CountryCode, org.Dto.Address), buyer,
+            [.. lines.Select((l, i) => priced[i] is var x ? new SalesDocumentLineDto(i + 1, l.Description, l.Quantity, l.UnitPrice, l.Rate, x.AllocatedDiscount, x.Net, x.Tax, x.Gross,
+                l.SourceOrderId, correctsLines?[i], l.Source, l.SourceId, l.Unit) : null!)],
+            [.. priced.GroupBy(x => x.RatePercent).Select(g => new SalesDocumentTaxTotalDto(g.Key, g.Sum(x => x.Net), g.Sum(x => x.Tax), g.Sum(x => x.Gross)))],
+            priced.Sum(x => x.Net), priced.Sum(x => x.Tax), priced.Sum(x => x.Gross),
+            result.InputHash, result.RoundingPolicyId, corrects?.Id, orderIds, now, isLocal ? null : Submit(state, org, environment, 0), SupplyPlanId: supplyPlanId, IsLocal: isLocal);
+        Save(state, org, "/invoices", [.. Documents(state, org), document]);
+        var keys = state.Store.GetValueOrDefault(State.Key(org, Base + "/idempotency")) as JsonObject ?? [];
+        keys[key.ToString()] = document.Id.ToString();
+        state.Store[State.Key(org, Base + "/idempotency")] = keys;
+        state.Store[State.Key(org, $"{Base}/invoices/{document.Id}/printout")] = JsonSerializer.SerializeToNode(Printout(document), State.Json)!;
+        return Ok(document);
+    }
+
+    static InvoicePrintoutJobData Printout(SalesDocumentDto d) => new(
+        d.Kind == SalesDocumentKind.Correction ? "FAKTURA KORYGUJĄCA" : "FAKTURA", d.Number, [],
+        [new("Data wystawienia", d.IssueDate.ToString("yyyy-MM-dd")), new("Data sprzedaży", d.SaleDate.ToString("yyyy-MM-dd"))],
+        new("Sprzedawca", d.Seller.Name, [.. new[] { d.Seller.Address, d.Seller.TaxId is null ? null : "NIP " + d.Seller.TaxId }.OfType<string>()]),
+        new("Nabywca", d.Buyer.Name ?? "", [.. new[] { d.Buyer.Address, d.Buyer.TaxId is null ? null : "NIP " + d.Buyer.TaxId }.OfType<string>()]),
+        [.. d.Lines.Select(l => new InvoicePrintoutLine(l.Description, $"{l.Quantity:0.###} x {l.UnitPrice:0.00} ({l.RatePercent:0.##}%)", $"{l.Gross:0.00}"))],
+        [.. d.TaxTotals.Select(t => new InvoicePrintoutPair($"VAT {t.RatePercent:0.##}%", $"{t.Tax:0.00}"))],
+        new("Razem", $"{d.GrossTotal:0.00} {d.Currency}"), d.Ksef?.KsefNumber ?? "", d.Ksef?.KsefNumber, "", "Nie jest dokumentem fiskalnym");
+
+    /// <summary>Hands a document to KSeF: accepted where the environment has a credential, held for a missing one otherwise.</summary>
+    static KsefSubmissionDto Submit(State state, Org org, InvoiceEnvironment environment, int attempts)
+    {
+        var now = DateTime.UtcNow;
+        return Credential(state, org, environment) is null
+            ? new KsefSubmissionDto(KsefSubmissionState.OnHold, KsefHoldReason.CredentialMissing, null, null, null, null, attempts + 1, now)
+            : new KsefSubmissionDto(KsefSubmissionState.Accepted, null, $"{org.Dto.Nip}-{now:yyyyMMdd}-{Guid.NewGuid():N}"[..35].ToUpperInvariant(), now, null, null, attempts + 1, now, true);
+    }
+
+    static IResult SaveCredential(State state, HttpContext ctx, KsefCredentialDto credential)
+    {
+        var org = OrgOf(ctx)!;
+        lock (state.Gate)
+        {
+            Save(state, org, "/ksef/credentials", [.. state.List<KsefCredentialDto>(org, Base + "/ksef/credentials").Where(c => c.Environment != credential.Environment), credential]);
+            return Ok(credential);
+        }
+    }
+
+    static KsefCredentialDto? Credential(State state, Org org, InvoiceEnvironment environment) =>
+        state.List<KsefCredentialDto>(org, Base + "/ksef/credentials").FirstOrDefault(c => c.Environment == environment);
+
+    /// <summary>The organization's invoicing environment: Production outside KSeF, else its setting, Test until one is made.</summary>
+    static InvoiceEnvironment Environment(State state, Org org) =>
+        !KsefScope.AppliesTo(org.Dto.CountryCode) ? InvoiceEnvironment.Production
+        : Enum.TryParse<InvoiceEnvironment>(state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == "invoicing.environment")?.Value, true, out var e)
+            && Enum.IsDefined(e) ? e : InvoiceEnvironment.Test;
+
+    static SalesDocumentDto? Repeat(State state, Org org, Guid key) =>
+        (state.Store.GetValueOrDefault(State.Key(org, Base + "/idempotency")) as JsonObject)?[key.ToString()]?.ToString() is { } id
+            ? Documents(state, org).FirstOrDefault(d => d.Id.ToString() == id) : null;
+
+    static bool NeedsAttention(SalesDocumentDto d) => d.Ksef?.State is KsefSubmissionState.OnHold or KsefSubmissionState.Rejected;
+
+    static string Period(NumberResetPolicy policy, DateTime at) => policy switch
+    {
+        NumberResetPolicy.Yearly => at.ToString("yyyy"),
+        NumberResetPolicy.Monthly => at.ToString("yyyy-MM"),
+        _ => "",
+    };
+
+    static string Code(decimal rate) => rate.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+
+    static PagedResult<T> Page<T>(IEnumerable<T> items, int? page, int? pageSize)
+    {
+        var all = items.ToList();
+        var (p, size) = (Math.Max(1, page ?? 1), Math.Max(1, pageSize ?? 50));
+        return new PagedResult<T>([.. all.Skip((p - 1) * size).Take(size)], p, size, all.Count);
+    }
+
+    static List<SalesDocumentDto> Documents(State state, Org org) => state.List<SalesDocumentDto>(org, Base + "/invoices");
+
+    static void Save<T>(State state, Org org, string path, List<T> items) =>
         state.Store[State.Key(org, Base + path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
 }
