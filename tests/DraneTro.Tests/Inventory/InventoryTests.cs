@@ -101,6 +101,22 @@ public class InventoryTests
     }
 
     [Fact]
+    public async Task Withdrawing_more_than_is_on_hand_is_cut_to_what_is_there()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await ReceiveAsync(office, await ProductAsync(office, "Flour"), 10, 2);
+        var stock = office.Create<StockViewModel>();
+        await stock.LoadAsync();
+        stock.BeginWithdraw(stock.Stock.Single(), isWaste: false);
+
+        stock.WithdrawQuantity = 15;
+        var consumed = await stock.SubmitWithdrawAsync();
+
+        Assert.True(consumed);
+        Assert.Equal(0m, stock.Stock.Single().OnHand);
+    }
+
+    [Fact]
     public async Task Movements_list_the_receipt_and_the_waste()
     {
         await using var office = await BackOffice.StartAsync();

@@ -106,6 +106,37 @@ public class InvoicingTests
     }
 
     [Fact]
+    public async Task Without_a_ksef_credential_the_invoice_is_held_and_not_printed()
+    {
+        await using var office = await ReadyAsync();
+        await office.Get<SalesInvoiceService>().DeleteCredentialAsync(InvoiceEnvironment.Test);
+        var issue = office.Create<IssueInvoiceViewModel>();
+        await issue.StartAsync((await PaidOrderAsync(office)).Id);
+        FillBuyer(issue);
+
+        await issue.IssueAndPrintAsync();
+
+        Assert.Equal(QuickInvoiceStage.Problem, issue.Stage);
+        Assert.Equal(KsefHoldReason.CredentialMissing, issue.Issued!.Ksef!.HoldReason);
+        Assert.Null(issue.Preview);
+    }
+
+    [Fact]
+    public async Task An_order_on_an_invoice_already_gets_no_second_one()
+    {
+        await using var office = await ReadyAsync();
+        var order = await PaidOrderAsync(office);
+        var first = await InvoiceAsync(office, order);
+        var issue = office.Create<IssueInvoiceViewModel>();
+
+        await issue.StartAsync(order.Id);
+        FillBuyer(issue);
+
+        Assert.Equal(first.Id, issue.ExistingInvoice!.Id);
+        Assert.False(issue.CanSubmit);
+    }
+
+    [Fact]
     public async Task The_invoice_list_shows_an_issued_invoice_and_sends_its_printout_to_the_printer()
     {
         await using var office = await ReadyAsync();
