@@ -3,7 +3,9 @@
 // receipts open and consumption and waste draw down oldest first, each change a movement; a receipt is a delivery;
 // a stocktake counts the products against what is on hand and books the difference. Recipes are costed from their
 // ingredients' last prices, an invoice's lines are matched to the supplier's items or products by name and received,
-// a supply plan draws its dishes' recipes against stock. The rest of /api/inventory goes to the generic store.
+// a supply plan draws its dishes' recipes against stock, a supplier's correction returns goods from a delivery's lots.
+// Shortfalls are those stored by the sales that ran short. Invoicing (/api/billing) is InvoicingRoutes, at the end.
+// The rest of /api/inventory goes to the generic store.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using DraneTro.Contracts.Billing;
