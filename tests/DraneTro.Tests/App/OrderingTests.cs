@@ -1,8 +1,12 @@
+using DraneTro.Api.Services;
+using DraneTro.Contracts.Identity;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
+using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
+using DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
 namespace DraneTro.Tests.App;
@@ -52,5 +56,47 @@ public class OrderingTests
         Assert.True(app.EscPos.Jobs.TryTake(out var ticket, TimeSpan.FromSeconds(30)));
         Assert.Contains("Burger", EscPosSink.TextOf(ticket));
         Assert.Contains("Bacon", EscPosSink.TextOf(ticket));
+    }
+
+    /// <summary>Takes pierogi and a lemonade (40.00) in a new order and sends it.</summary>
+    static async Task SendOrderAsync(AppRun app)
+    {
+        var order = (await OpenAsync<OrderEntryHostViewModel>(app, ShellSection.NewOrder)).Order;
+        await PickAsync(app, order, "Mains", "Pierogi");
+        await PickAsync(app, order, "Drinks", "Lemonade");
+        await app.RunAsync(order.ApplyOrderCommand);
+        Assert.Null(order.SubmitError);
+    }
+
+    static async Task TapAsync(AppRun app, PaymentSheetViewModel sheet, Func<PaymentMethodOption, bool> tile, params string[] keys)
+    {
+        foreach (var key in keys) await app.RunAsync(sheet.PressKeyCommand, key);
+        await app.RunAsync(sheet.SideTiles.Single(tile).ChooseCommand);
+        await app.RunAsync(sheet.ConfirmPayCommand);
+    }
+
+    /// <summary>Job 8: the open check in the register, paid in two parts, 15.00 by card and the rest in cash; the fiscal receipt prints.</summary>
+    [Fact]
+    public async Task The_register_splits_an_open_check_between_card_and_cash_and_its_fiscal_receipt_prints()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await SendOrderAsync(app);
+        await app.Resolve<SettingsService>().UpsertOrganizationSettingsAsync([new UpsertSettingRequest("order.splitreceipt.enabled", "true")]);
+        var main = await app.ViewModelAsync<MainViewModel>();
+        await app.RunAsync(main.NavigateCommand, ShellSection.VirtualRegister.ToString());
+        var register = await app.ViewModelAsync<VirtualRegisterViewModel>();
+
+        var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(), "the open check");
+        await app.RunAsync(check.ToggleCommand);
+        await app.RunAsync(check.Single.PayCommand);
+        var sheet = register.PaySheet;
+        await app.WaitUntilAsync(() => sheet.IsOpen && sheet.SplitMode, "the payment sheet in split mode");
+        await TapAsync(app, sheet, t => t.IsWash, "1", "5", "0", "0");
+        var left = await app.OnUi(() => sheet.Remaining);
+        await TapAsync(app, sheet, t => t.IsCash);
+
+        Assert.Equal(25m, left);
+        Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
+        Assert.Contains(receipt, c => c.Contains("Pierogi"));
     }
 }
