@@ -37,6 +37,7 @@ public static class StandIn
         OrderRoutes.Map(app, state);
         PrintRoutes.Map(app, state);
         InventoryRoutes.Map(app, state);
+        ReportRoutes.Map(app, state);
         StoreRoutes.Map(app, state);
         app.MapHub<NotificationHub>("/hubs/notifications");
         await app.StartAsync();

@@ -1,5 +1,6 @@
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Identity;
+using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Lib.Services;
@@ -27,7 +28,7 @@ public sealed class BackOffice : IAsyncDisposable
         DraneTro.Core.DependencyContainer.Initialize(services);
         services.AddSingleton<IConfigService>(device).AddSingleton<IDeviceIdProvider>(device).AddSingleton<IPageOriginProvider>(device)
             .AddSingleton<IToastService>(device).AddSingleton<ITrackerService>(device).AddSingleton<ITokenProvider>(device.Tokens)
-            .AddSingleton<IStorageService, Preferences>();
+            .AddSingleton<IStorageService, Preferences>().AddSingleton<ILocalizationService, LocalizationService>();
         _services = services.BuildServiceProvider();
     }
 
@@ -44,8 +45,8 @@ public sealed class BackOffice : IAsyncDisposable
 
     public T Get<T>() where T : notnull => _services.GetRequiredService<T>();
 
-    /// <summary>A view model as a page would get it: its services from the container.</summary>
-    public T Create<T>() => ActivatorUtilities.CreateInstance<T>(_services.CreateScope().ServiceProvider);
+    /// <summary>A view model as a page would get it: its services from the container, and the parts the app's container adds given.</summary>
+    public T Create<T>(params object[] parts) => ActivatorUtilities.CreateInstance<T>(_services.CreateScope().ServiceProvider, parts);
 
     public IReadOnlyList<ToastItem> Toasts => _device.Toasts;
 

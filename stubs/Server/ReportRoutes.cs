@@ -1,0 +1,212 @@
+// Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
+// routes whose answers are worked out rather than stored as sent. The rush-hour report is counted from the
+// organization's orders; the notification grid is the contracts' default rules under what was saved; CRM clients
+// get the ids, tags and dates the server fills in, one phone number a client; an app download is stamped with its
+// caller and time; the organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the user that signs in.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using DraneTro.Contracts.CRM;
+using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Identity;
+using DraneTro.Contracts.Notifications;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Reports;
+using DraneTro.Contracts.TMS;
+using static DraneTro.ServerStandIn.StandIn;
+
+namespace DraneTro.ServerStandIn;
+
+public static class ReportRoutes
+{
+    const string Clients = "/api/crm/clients", Downloads = "/api/app-downloads", Rules = "/api/notification-settings";
+
+    public static void Map(WebApplication app, State state)
+    {
+        MapProfile(app, state);
+        MapClients(app, state);
+
+        app.MapPost(Downloads, (HttpContext ctx, RecordAppDownloadRequest r) =>
+        {
+            var s = SessionOf(ctx);
+            lock (state.Gate)
+            {
+                var row = new AppDownloadDto(Guid.NewGuid(), s.Org.Dto.Id, s.Org.Dto.Name, s.User.Dto.Id, s.User.Dto.UserName, r.Version, r.Build, r.Source, r.Platform, DateTime.UtcNow);
+                Save(state, null, Downloads, state.List<AppDownloadDto>(null!, Downloads).Append(row));
+                return Ok(row);
+            }
+        });
+        app.MapGet(Downloads, () => { lock (state.Gate) return Ok(state.List<AppDownloadDto>(null!, Downloads)); });
+
+        app.MapGet(Rules, (HttpContext ctx) => { lock (state.Gate) return Ok(NotificationGrid(state, SessionOf(ctx).Org)); });
+        app.MapPut(Rules, (HttpContext ctx, UpdateNotificationSettingsRequest r) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                Save(state, org, Rules, state.List<UpdateNotificationRuleItem>(org, Rules).Where(x => r.Rules.All(n => n.Event != x.Event)).Concat(r.Rules));
+                return Ok(NotificationGrid(state, org));
+            }
+        });
+
+        app.MapPut("/api/organizations/me/adult-age", (HttpContext ctx, UpdateAdultAgeRequest r) =>
+        {
+            var org = SessionOf(ctx).Org;
+            if (!AdultAgePolicy.IsValid(r.AdultAge)) return Fail(400, ErrorCode.ValidationError, "Not an adult age.");
+            lock (state.Gate) return Ok(org.Dto = org.Dto with { AdultAge = r.AdultAge });
+        });
+
+        app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate) return Ok(RushHour(org, from.ToUniversalTime(), to.ToUniversalTime(), metric ?? RushHourMetric.Orders, orderType));
+        });
+    }
+
+    static void Save<T>(State state, Org? org, string path, IEnumerable<T> items) =>
+        state.Store[State.Key(org, path)] = JsonSerializer.SerializeToNode(items.ToList(), State.Json)!;
+
+    // ---- Profile -------------------------------------------------------------------------------
+
+    static void MapProfile(WebApplication app, State state)
+    {
+        app.MapPut("/api/users/{id:guid}", (HttpContext ctx, Guid id, UpdateUserRequest r) =>
+        {
+            lock (state.Gate)
+            {
+                if (UserOf(state, ctx, id) is not { } user) return NotFound();
+                user.Dto = user.Dto with { UserName = r.UserName, FirstName = r.FirstName, LastName = r.LastName };
+                return Ok(user.Dto);
+            }
+        });
+        app.MapPost("/api/users/{id:guid}/change-password", (HttpContext ctx, Guid id, ChangePasswordRequest r) =>
+        {
+            lock (state.Gate)
+            {
+                if (UserOf(state, ctx, id) is not { } user) return NotFound();
+                if (user.PasswordHash is null || !BCrypt.Net.BCrypt.Verify(r.CurrentPassword, user.PasswordHash))
+                    return Fail(400, ErrorCode.InvalidCredentials, "The current password is wrong.");
+                user.PasswordHash = BCrypt.Net.BCrypt.HashPassword(r.NewPassword);
+                return Ok(true);
+            }
+        });
+        app.MapPost("/api/users/me/pin", (HttpContext ctx, SetPinRequest r) =>
+        {
+            lock (state.Gate)
+            {
+                var user = SessionOf(ctx).User;
+                if (r.Pin.Length != 4 || !r.Pin.All(char.IsAsciiDigit)) return Fail(400, ErrorCode.ValidationError, "A PIN is four digits.");
+                user.PinHash = BCrypt.Net.BCrypt.HashPassword(r.Pin);
+                user.Dto = user.Dto with { HasPin = true };
+                return Ok(true);
+            }
+        });
+    }
+
+    static User? UserOf(State state, HttpContext ctx, Guid id) =>
+        state.Users.FirstOrDefault(u => u.Org == SessionOf(ctx).Org && u.User.Dto.Id == id).User;
+
+    // ---- CRM clients ---------------------------------------------------------------------------
+
+    static void MapClients(WebApplication app, State state)
+    {
+        app.MapGet(Clients, (HttpContext ctx, string? search, Guid? tag, bool? includeInactive) =>
+        {
+            lock (state.Gate)
+                return Ok(state.List<ClientDto>(SessionOf(ctx).Org, Clients)
+                    .Where(c => (c.IsActive || includeInactive == true) && (tag is null || c.Tags.Any(t => t.Id == tag))
+                        && (string.IsNullOrWhiteSpace(search) || new[] { c.FirstName, c.LastName, c.Email, c.CompanyName }.Concat(c.Phones.Select(p => p.Number))
+                            .Any(v => v?.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase) == true)))
+                    .Select(c => new ClientListItemDto(c.Id, c.FirstName, c.LastName, (c.Phones.FirstOrDefault(p => p.IsPrimary) ?? c.Phones.FirstOrDefault())?.Number,
+                        c.Email, c.Tags, c.IsActive, c.CreatedAt, c.CompanyName, c.TaxId))
+                    .ToList());
+        });
+        app.MapGet(Clients + "/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate) return state.List<ClientDto>(SessionOf(ctx).Org, Clients).FirstOrDefault(c => c.Id == id) is { } c ? Ok(c) : NotFound(ErrorCode.ClientNotFound);
+        });
+        app.MapPost(Clients, (HttpContext ctx, UpdateClientRequest r) => SaveClient(state, SessionOf(ctx).Org, null, r));
+        app.MapPut(Clients + "/{id:guid}", (HttpContext ctx, Guid id, UpdateClientRequest r) => SaveClient(state, SessionOf(ctx).Org, id, r));
+        app.MapDelete(Clients + "/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                var clients = state.List<ClientDto>(org, Clients);
+                if (clients.RemoveAll(c => c.Id == id) == 0) return NotFound(ErrorCode.ClientNotFound);
+                Save(state, org, Clients, clients);
+                return Ok(true);
+            }
+        });
+    }
+
+    /// <summary>A create reads as an update that is active; a phone number already on another client is refused.</summary>
+    static IResult SaveClient(State state, Org org, Guid? id, UpdateClientRequest r)
+    {
+        lock (state.Gate)
+        {
+            var clients = state.List<ClientDto>(org, Clients);
+            var old = clients.FirstOrDefault(c => c.Id == id);
+            if (id is not null && old is null) return NotFound(ErrorCode.ClientNotFound);
+            var phones = r.Phones ?? [];
+            if (clients.Any(c => c.Id != id && c.Phones.Any(p => phones.Any(n => n.Number == p.Number))))
+                return Fail(409, ErrorCode.DuplicateClientPhone, "A client with this phone exists.");
+            var tags = state.List<ClientTagDto>(org, Clients + "/tags");
+            var client = new ClientDto(old?.Id ?? Guid.NewGuid(), r.FirstName, r.LastName ?? "", r.Email, r.Notes, r.IsActive,
+                [.. phones.Select(p => new ClientPhoneDto(Guid.NewGuid(), p.Number, p.Description, p.IsPrimary))],
+                [.. (r.Addresses ?? []).Select(a => new ClientAddressDto(Guid.NewGuid(), a.Label, a.Street, a.HouseNumber, a.Flat, a.EntryInfo, a.City ?? "",
+                    a.Region, a.PostalCode, a.CountryCode ?? org.Dto.CountryCode, a.Notes, a.IsPrimary))],
+                [.. tags.Where(t => r.TagIds?.Contains(t.Id) == true)], old?.CreatedAt ?? DateTime.UtcNow, old is null ? null : DateTime.UtcNow,
+                r.CompanyName, r.TaxId, r.SendInvoiceCopies, r.InvoiceEmail);
+            clients.Remove(old!);
+            clients.Add(client);
+            Save(state, org, Clients, clients);
+            return Ok(client);
+        }
+    }
+
+    // ---- Notification settings -----------------------------------------------------------------
+
+    /// <summary>Every event of the catalog with its saved rule, else the default one; the roles are those the staff hold.</summary>
+    static NotificationSettingsDto NotificationGrid(State state, Org org)
+    {
+        var staff = state.Users.Where(u => u.Org == org && u.User.Dto.RoleId is not null).Select(u => u.User.Dto).ToList();
+        var roles = staff.GroupBy(u => u.RoleId!.Value).Select(g => new NotificationRoleDto(g.Key, g.First().RoleName ?? "", g.First().RoleLevel)).ToList();
+        var saved = state.List<UpdateNotificationRuleItem>(org, Rules);
+        var rules = NotificationCatalog.All.Select(e =>
+        {
+            var shape = NotificationCatalog.Shape(e);
+            var rule = NotificationDefaults.For(e);
+            return saved.FirstOrDefault(x => x.Event == e) is { } s
+                ? new NotificationRuleDto(e, shape.Category, shape.Priority, s.IsEnabled, s.Channels, s.Audience, s.RoleIds, false)
+                : new NotificationRuleDto(e, shape.Category, shape.Priority, rule.IsEnabled, rule.Channels, rule.Audience,
+                    [.. staff.Where(u => (u.Permissions & rule.RolePermissions) != 0).Select(u => u.RoleId!.Value).Distinct()], true);
+        }).ToList();
+        return new NotificationSettingsDto(rules, roles, PushTransportReady: false);
+    }
+
+    // ---- Rush hour -----------------------------------------------------------------------------
+
+    /// <summary>
+    /// The orders placed in the range (cancelled ones left out), by weekday and hour of the venue's clock; each
+    /// day's busiest hour under the metric is a window, busiest first.
+    /// </summary>
+    static RushHourReportDto RushHour(Org org, DateTime from, DateTime to, RushHourMetric metric, OrderType? type)
+    {
+        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var orders = org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt < to && o.Status != OrderStatus.Cancelled && (type is null || o.Type == type))
+            .Select(o => (Order: o, At: TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(o.CreatedAt, DateTimeKind.Unspecified), zone))).ToList();
+        static int Items(OrderDto o) => o.Items.Where(i => !i.IsModifierLine).Sum(i => i.Quantity);
+        var cells = orders.GroupBy(x => (x.At.DayOfWeek, x.At.Hour)).Select(g => new RushHourCellDto(g.Key.DayOfWeek, g.Key.Hour,
+            g.Select(x => x.At.Date).Distinct().Count(), g.Count(), g.Sum(x => Items(x.Order)), g.Sum(x => x.Order.Total),
+            g.Select(x => x.Order.TableId).OfType<Guid>().Distinct().Count(), g.Sum(x => x.Order.GuestCount ?? 0))).ToList();
+        decimal Value(RushHourCellDto c) => metric switch { RushHourMetric.Items => c.Items, RushHourMetric.Revenue => c.Revenue, _ => c.Orders };
+        var windows = cells.GroupBy(c => c.Day).Select(g => g.OrderByDescending(Value).First()).OrderByDescending(Value).Select(c => new RushHourWindowDto(
+            c.Day, c.Hour, c.Hour + 1, c.Days, c.Orders, c.Items, c.Revenue, c.Orders == 0 ? 0 : c.Revenue / c.Orders, c.PeakTables, c.PeakGuests,
+            [.. orders.Where(x => x.At.DayOfWeek == c.Day && x.At.Hour == c.Hour).SelectMany(x => x.Order.Items).Where(i => !i.IsModifierLine)
+                .GroupBy(i => (i.OfferItemId, i.Name)).Select(i => new RushHourItemDto(i.Key.OfferItemId, i.Key.Name, i.Sum(x => x.Quantity), i.Sum(x => x.TotalPrice)))
+                .OrderByDescending(i => i.Quantity)])).ToList();
+        var revenue = orders.Sum(x => x.Order.Total);
+        return new RushHourReportDto(metric, type, new RushHourTotalsDto(orders.Count, orders.Sum(x => Items(x.Order)), revenue,
+            orders.Count == 0 ? 0 : revenue / orders.Count, orders.Sum(x => x.Order.GuestCount ?? 0)), cells, windows, new FloorCapacityDto(0, 0), zone.Id);
+    }
+}
