@@ -1,6 +1,7 @@
 // Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
 // routes whose answers are worked out rather than stored as sent. The rush-hour report is counted from the
-// organization's orders; the notification grid is the contracts' default rules under what was saved; CRM clients
+// organization's orders, the best sellers and the cost of goods sold (stock movements, recipes' plate costs) from
+// the orders and the stock; the notification grid is the contracts' default rules under what was saved; CRM clients
 // get the ids, tags and dates the server fills in, one phone number a client; an app download is stamped with its
 // caller and time; the organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the user that signs in.
 using System.Text.Json;
@@ -8,6 +9,7 @@ using System.Text.Json.Nodes;
 using DraneTro.Contracts.CRM;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
+using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Notifications;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
@@ -53,6 +55,16 @@ public static class ReportRoutes
             var org = SessionOf(ctx).Org;
             if (!AdultAgePolicy.IsValid(r.AdultAge)) return Fail(400, ErrorCode.ValidationError, "Not an adult age.");
             lock (state.Gate) return Ok(org.Dto = org.Dto with { AdultAge = r.AdultAge });
+        });
+
+        app.MapGet("/api/reports/orders/top-items", (HttpContext ctx, DateTime from, DateTime to, int? limit) =>
+        {
+            lock (state.Gate) return Ok(TopItems(Sold(SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()), limit ?? 20));
+        });
+        app.MapGet("/api/inventory/reports/cogs", (HttpContext ctx, DateTime from, DateTime to) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate) return Ok(Cogs(state, org, from.ToUniversalTime(), to.ToUniversalTime()));
         });
 
         app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
@@ -182,6 +194,38 @@ public static class ReportRoutes
                     [.. staff.Where(u => (u.Permissions & rule.RolePermissions) != 0).Select(u => u.RoleId!.Value).Distinct()], true);
         }).ToList();
         return new NotificationSettingsDto(rules, roles, PushTransportReady: false);
+    }
+
+    // ---- Sales and their cost -----------------------------------------------------------------
+
+    /// <summary>The lines of the orders placed in the range, cancelled orders and modifier lines left out.</summary>
+    static List<OrderItemDto> Sold(Org org, DateTime from, DateTime to) =>
+        [.. org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt <= to && o.Status != OrderStatus.Cancelled).SelectMany(o => o.Items).Where(i => !i.IsModifierLine)];
+
+    static List<TopItemDto> TopItems(List<OrderItemDto> sold, int limit)
+    {
+        var revenue = sold.Sum(i => i.TotalPrice);
+        return [.. sold.GroupBy(i => i.OfferItemId).Select(g => new TopItemDto(g.Key, g.First().Name, "", g.Sum(i => i.Quantity), g.Sum(i => i.TotalPrice),
+            revenue == 0 ? 0 : (double)(g.Sum(i => i.TotalPrice) / revenue * 100))).OrderByDescending(t => t.TotalRevenue).Take(limit)];
+    }
+
+    /// <summary>
+    /// What the stock movements of the range cost (consumption and sales, waste, refunds put back), and each dish sold
+    /// costed at its recipe's plate cost.
+    /// </summary>
+    static CogsReportDto Cogs(State state, Org org, DateTime from, DateTime to)
+    {
+        var moves = state.List<StockMovementDto>(org, "/api/inventory/movements").Where(m => m.OccurredAt >= from && m.OccurredAt <= to).ToList();
+        static bool Used(StockMovementDto m) => m.Type is StockMovementType.Consumption or StockMovementType.Sale;
+        decimal Cost(Func<StockMovementDto, bool> kind) => moves.Where(kind).Sum(m => Math.Abs(m.CostAmount));
+        var products = moves.Where(m => Used(m) || m.Type == StockMovementType.Waste).GroupBy(m => m.ProductId).Select(g => new ProductCogsDto(g.Key,
+            g.First().ProductName, g.First().UnitAbbreviation ?? "", g.Where(Used).Sum(m => Math.Abs(m.Quantity)), g.Where(Used).Sum(m => Math.Abs(m.CostAmount)),
+            g.Where(m => m.Type == StockMovementType.Waste).Sum(m => Math.Abs(m.Quantity)), g.Where(m => m.Type == StockMovementType.Waste).Sum(m => Math.Abs(m.CostAmount)))).ToList();
+        var recipes = state.List<RecipeDto>(org, "/api/inventory/recipes").Where(r => r.TargetType == RecipeTargetType.OfferItem && r.IsActive).ToList();
+        var dishes = Sold(org, from, to).GroupBy(i => (i.OfferItemId, i.VariantId)).SelectMany(g =>
+            recipes.FirstOrDefault(r => r.TargetId == g.Key.OfferItemId) is { } r && (r.UseManualCost ? r.ManualCost : r.PlateCost) is { } plate
+                ? [new MenuItemCogsDto(g.Key.OfferItemId, g.Key.VariantId, g.Sum(i => i.Quantity), plate * g.Sum(i => i.Quantity))] : Array.Empty<MenuItemCogsDto>()).ToList();
+        return new CogsReportDto(from, to, Cost(Used), Cost(m => m.Type == StockMovementType.Waste), Cost(m => m.Type == StockMovementType.RefundRestock), products, dishes);
     }
 
     // ---- Rush hour -----------------------------------------------------------------------------

@@ -1,4 +1,5 @@
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
 using DraneTro.Core.ViewModels.Reports;
@@ -11,9 +12,12 @@ public class ReportsTests
 {
     static readonly TimeZoneInfo Venue = TimeZoneInfo.FindSystemTimeZoneById("Europe/Warsaw");
 
-    static Task OrderAsync(BackOffice office, OrderType type, int quantity) =>
+    /// <summary>The seeded Burger (32.00) and unit "pcs".</summary>
+    static readonly Guid Burger = Guid.Parse("00000000-0000-4000-8000-000000000051"), Piece = Guid.Parse("00000000-0000-4000-8000-000000000021");
+
+    static Task OrderAsync(BackOffice office, OrderType type, int quantity, Guid? item = null) =>
         office.Get<OrderService>().CreateAsync(new CreateOrderRequest(type, null, null, null, null, null, null,
-            [new CreateOrderItemRequest(Guid.NewGuid(), "Soup", 12m, quantity, "Kitchen", [])]));
+            [new CreateOrderItemRequest(item ?? Guid.NewGuid(), item is null ? "Soup" : "Burger", item is null ? 12m : 32m, quantity, "Kitchen", [])]));
 
     [Fact]
     public async Task Rush_hour_counts_this_hours_dine_in_orders()
@@ -33,5 +37,23 @@ public class ReportsTests
         Assert.Equal((2, 3), (rush.Report!.Totals.Orders, rush.Report.Totals.Items));
         Assert.Equal((now.DayOfWeek, now.Hour), (rush.Busiest!.Day, rush.Busiest.StartHour));
         Assert.Equal(3m, rush.ValueAt(now.DayOfWeek, now.Hour));
+    }
+
+    [Fact]
+    public async Task Cogs_costs_the_burgers_sold_at_their_recipe_and_counts_the_waste()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var bun = (await office.Get<ProductService>().CreateAsync(new CreateProductRequest("Bun", Piece, Sku: "BUN"))).Data!;
+        await office.Get<StockService>().ReceiveAsync(new ReceiveStockRequest(bun.Id, 10, Piece, 2m));
+        await office.Get<RecipeService>().UpsertAsync(new UpsertRecipeRequest(RecipeTargetType.OfferItem, Burger, [new RecipeLineRequest(bun.Id, 2, Piece)]));
+        await office.Get<StockService>().WasteAsync(new WasteStockRequest(bun.Id, 1, Piece));
+        await OrderAsync(office, OrderType.DineIn, 3, Burger);
+        var cogs = office.Create<CogsViewModel>();
+
+        await cogs.LoadAsync();
+
+        var burger = Assert.Single(cogs.MenuItems);
+        Assert.Equal(("Burger", 3, 12m, 96m), (burger.Name, burger.TimesSold, burger.Cost, burger.Revenue));
+        Assert.Equal((2m, 84m), (cogs.WasteCost, cogs.GrossMargin));
     }
 }
