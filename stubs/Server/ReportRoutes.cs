@@ -1,7 +1,7 @@
 // Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
 // routes whose answers are worked out rather than stored as sent. The rush-hour report is counted from the
-// organization's orders, the best sellers and the cost of goods sold (stock movements, recipes' plate costs) from
-// the orders and the stock; the notification grid is the contracts' default rules under what was saved; CRM clients
+// organization's orders, the best sellers and the cost of goods sold (stock movements, recipes' plate costs), the
+// stock value and the usage from the orders and the stock; the notification grid is the contracts' default rules under what was saved; CRM clients
 // get the ids, tags and dates the server fills in, one phone number a client; an app download is stamped with its
 // caller and time; the organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the user that signs in.
 using System.Text.Json;
@@ -65,6 +65,11 @@ public static class ReportRoutes
         {
             var org = SessionOf(ctx).Org;
             lock (state.Gate) return Ok(Cogs(state, org, from.ToUniversalTime(), to.ToUniversalTime()));
+        });
+        app.MapGet("/api/inventory/reports/stock-value", (HttpContext ctx) => { lock (state.Gate) return Ok(StockValue(state, SessionOf(ctx).Org)); });
+        app.MapGet("/api/inventory/reports/usage", (HttpContext ctx, DateTime from, DateTime to) =>
+        {
+            lock (state.Gate) return Ok(Usage(state, SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
         });
 
         app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
@@ -226,6 +231,42 @@ public static class ReportRoutes
             recipes.FirstOrDefault(r => r.TargetId == g.Key.OfferItemId) is { } r && (r.UseManualCost ? r.ManualCost : r.PlateCost) is { } plate
                 ? [new MenuItemCogsDto(g.Key.OfferItemId, g.Key.VariantId, g.Sum(i => i.Quantity), plate * g.Sum(i => i.Quantity))] : Array.Empty<MenuItemCogsDto>()).ToList();
         return new CogsReportDto(from, to, Cost(Used), Cost(m => m.Type == StockMovementType.Waste), Cost(m => m.Type == StockMovementType.RefundRestock), products, dishes);
+    }
+
+    // ---- Inventory reports ---------------------------------------------------------------------
+
+    const int ExpiryWindowDays = 7;
+
+    /// <summary>Each product's open lots: what is on hand and its value, the lots that expire within the window, the oldest lot's age.</summary>
+    static StockValueReportDto StockValue(State state, Org org)
+    {
+        var now = DateTime.UtcNow;
+        var soon = DateOnly.FromDateTime(now).AddDays(ExpiryWindowDays);
+        var lots = state.List<StockLotDto>(org, "/api/inventory/lots").Where(l => !l.IsClosed).ToList();
+        return new StockValueReportDto(now, ExpiryWindowDays, [.. state.List<ProductDto>(org, "/api/inventory/products").Select(p =>
+        {
+            var open = lots.Where(l => l.ProductId == p.Id).ToList();
+            var expiring = open.Where(l => l.ExpiryDate <= soon).ToList();
+            var onHand = open.Sum(l => l.RemainingQuantity);
+            return new ProductStockValueDto(p.Id, p.Name, p.CategoryId, p.StockUnitAbbreviation, p.IsActive, onHand, open.Sum(l => l.RemainingValue), p.MinStock,
+                p.MinStock is { } min && onHand < min, expiring.Count, expiring.Sum(l => l.RemainingValue), open.Count == 0 ? null : (int)(now - open.Min(l => l.ReceivedAt)).TotalDays);
+        })]);
+    }
+
+    /// <summary>What each product consumed and wasted in the range, the waste also by reason and by who booked it.</summary>
+    static UsageReportDto Usage(State state, Org org, DateTime from, DateTime to)
+    {
+        var category = state.List<ProductDto>(org, "/api/inventory/products").ToDictionary(p => p.Id, p => p.CategoryId);
+        var moves = state.List<StockMovementDto>(org, "/api/inventory/movements")
+            .Where(m => m.OccurredAt >= from && m.OccurredAt <= to && m.Type is StockMovementType.Consumption or StockMovementType.Sale or StockMovementType.Waste).ToList();
+        var waste = moves.Where(m => m.Type == StockMovementType.Waste).ToList();
+        Guid CategoryOf(StockMovementDto m) => category.GetValueOrDefault(m.ProductId);
+        return new UsageReportDto(from, to,
+            [.. moves.GroupBy(m => m.ProductId).Select(g => new ProductUsageDto(g.Key, g.First().ProductName, CategoryOf(g.First()), g.First().UnitAbbreviation ?? "",
+                g.Where(m => m.Type != StockMovementType.Waste).Sum(m => Math.Abs(m.Quantity)), g.Where(m => m.Type != StockMovementType.Waste).Sum(m => Math.Abs(m.CostAmount)),
+                g.Where(m => m.Type == StockMovementType.Waste).Sum(m => Math.Abs(m.Quantity)), g.Where(m => m.Type == StockMovementType.Waste).Sum(m => Math.Abs(m.CostAmount))))],
+            [.. waste.GroupBy(m => (m.Reason, CategoryOf(m))).Select(g => new WasteByReasonDto(g.Key.Reason, g.Key.Item2, g.Sum(m => Math.Abs(m.CostAmount)), g.Count()))],
+            [.. waste.GroupBy(m => (m.UserId, CategoryOf(m))).Select(g => new WasteByUserDto(g.Key.UserId, g.First().UserName ?? "", g.Key.Item2, g.Sum(m => Math.Abs(m.CostAmount)), g.Count()))]);
     }
 
     // ---- Rush hour -----------------------------------------------------------------------------

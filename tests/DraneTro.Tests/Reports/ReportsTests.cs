@@ -56,4 +56,21 @@ public class ReportsTests
         Assert.Equal(("Burger", 3, 12m, 96m), (burger.Name, burger.TimesSold, burger.Cost, burger.Revenue));
         Assert.Equal((2m, 84m), (cogs.WasteCost, cogs.GrossMargin));
     }
+
+    [Fact]
+    public async Task The_inventory_report_values_the_stock_left_and_the_waste_by_reason()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var milk = (await office.Get<ProductService>().CreateAsync(new CreateProductRequest("Milk", Piece, Sku: "MLK"))).Data!;
+        await office.Get<StockService>().ReceiveAsync(new ReceiveStockRequest(milk.Id, 10, Piece, 3m));
+        await office.Get<StockService>().WasteAsync(new WasteStockRequest(milk.Id, 2, Piece, WasteReason.Expired));
+        var report = office.Create<InventoryReportViewModel>();
+
+        await report.LoadAsync(InventoryReportTab.StockValue);
+        await report.LoadAsync(InventoryReportTab.Usage);
+
+        Assert.Equal((24m, 8m), (report.StockTotalValue, Assert.Single(report.StockRows).OnHand));
+        Assert.Equal((6m, 100m), (report.UsageWasteCost, report.WastePercent));
+        Assert.Equal(WasteReason.Expired, Assert.Single(report.WasteByReason).Reason);
+    }
 }
