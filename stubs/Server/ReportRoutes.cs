@@ -1,9 +1,11 @@
 // Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
-// routes whose answers are worked out rather than stored as sent. The rush-hour report is counted from the
-// organization's orders, the best sellers and the cost of goods sold (stock movements, recipes' plate costs), the
-// stock value and the usage from the orders and the stock; the notification grid is the contracts' default rules under what was saved; CRM clients
-// get the ids, tags and dates the server fills in, one phone number a client; an app download is stamped with its
-// caller and time; the organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the user that signs in.
+// routes whose answers are worked out rather than stored as sent. From the organization's orders and stock: the
+// rush-hour report, the best sellers, the cost of goods sold (stock movements, recipes' plate costs), the stock
+// value, the usage, and the alcohol sales by permit category (declarations are not prepared here). The
+// notification grid is the contracts' default rules under what was saved; CRM clients get the ids, tags and dates
+// the server fills in, one phone number a client; an app download is stamped with its caller and time; the
+// organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the
+// user that signs in.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using DraneTro.Contracts.CRM;
@@ -70,6 +72,10 @@ public static class ReportRoutes
         app.MapGet("/api/inventory/reports/usage", (HttpContext ctx, DateTime from, DateTime to) =>
         {
             lock (state.Gate) return Ok(Usage(state, SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
+        });
+        app.MapGet("/api/reports/orders/alcohol-sales", (HttpContext ctx, DateTime from, DateTime to) =>
+        {
+            lock (state.Gate) return Ok(AlcoholSales(SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
         });
 
         app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
@@ -231,6 +237,19 @@ public static class ReportRoutes
             recipes.FirstOrDefault(r => r.TargetId == g.Key.OfferItemId) is { } r && (r.UseManualCost ? r.ManualCost : r.PlateCost) is { } plate
                 ? [new MenuItemCogsDto(g.Key.OfferItemId, g.Key.VariantId, g.Sum(i => i.Quantity), plate * g.Sum(i => i.Quantity))] : Array.Empty<MenuItemCogsDto>()).ToList();
         return new CogsReportDto(from, to, Cost(Used), Cost(m => m.Type == StockMovementType.Waste), Cost(m => m.Type == StockMovementType.RefundRestock), products, dishes);
+    }
+
+    /// <summary>The alcohol lines sold in the range by permit category, refunds taken off; nothing is kept per item or recounted here.</summary>
+    static AlcoholSalesReportDto AlcoholSales(Org org, DateTime from, DateTime to)
+    {
+        var lines = org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt <= to && o.Status != OrderStatus.Cancelled)
+            .SelectMany(o => o.Items.Where(i => i.AlcoholCategory is { } c && c != AlcoholCategory.NonAlcoholic).Select(i => (Refund: o.Type == OrderType.Refund, Item: i))).ToList();
+        return new AlcoholSalesReportDto([.. lines.GroupBy(l => l.Item.AlcoholCategory!.Value).Select(g =>
+            {
+                var (gross, returned) = (g.Where(l => !l.Refund).Sum(l => l.Item.TotalPrice), g.Where(l => l.Refund).Sum(l => Math.Abs(l.Item.TotalPrice)));
+                return new AlcoholCategoryTotalDto(g.Key, g.Where(l => !l.Refund).Sum(l => l.Item.Quantity), gross, returned, gross - returned, null, null);
+            })], [], [], lines.Count, StockUnavailable: true, [], 0, RefundAnomalies: [], Channels: [], Period: new AlcoholReportPeriodDto(from, to, org.Dto.TimeZone),
+            DiscountReconciliation: []);
     }
 
     // ---- Inventory reports ---------------------------------------------------------------------

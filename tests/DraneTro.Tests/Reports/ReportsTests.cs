@@ -1,7 +1,9 @@
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
+using DraneTro.Core.Services.Modules;
 using DraneTro.Core.ViewModels.Reports;
 using DraneTro.Tests.Inventory;
 
@@ -72,5 +74,32 @@ public class ReportsTests
         Assert.Equal((24m, 8m), (report.StockTotalValue, Assert.Single(report.StockRows).OnHand));
         Assert.Equal((6m, 100m), (report.UsageWasteCost, report.WastePercent));
         Assert.Equal(WasteReason.Expired, Assert.Single(report.WasteByReason).Reason);
+    }
+
+    [Fact]
+    public async Task A_beer_permit_saved_prices_the_years_beer_sales_and_a_permit_ending_before_it_starts_is_refused()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await office.Get<OrderService>().CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, null, null, null, null, null,
+            [new CreateOrderItemRequest(Guid.NewGuid(), "Lager", 15m, 4, "Bar", [], AlcoholCategory: AlcoholCategory.A)]));
+        var alcohol = office.Create<AlcoholReportViewModel>();
+        alcohol.BeginEditDeclaration();
+        alcohol.HolderName = "Demo Bistro";
+        var beer = alcohol.PermitDrafts.First(d => d.Category == AlcoholCategory.A);
+        (beer.IsHeld, beer.Number, beer.ValidTo) = (true, "A/1/2026", beer.ValidFrom.AddDays(-1));
+
+        var backwards = await alcohol.SaveDeclarationAsync();
+        beer.ValidTo = beer.ValidFrom.AddYears(3);
+        var saved = await alcohol.SaveDeclarationAsync();
+        await office.Get<ModuleService>().ReloadAsync(office.Get<SettingsService>());
+        var year = office.Create<AlcoholReportViewModel>();
+        (year.From, year.To) = (new DateTime(DateTime.Today.Year, 1, 1), new DateTime(DateTime.Today.Year, 12, 31));
+        await year.LoadAsync();
+
+        Assert.False(backwards);
+        Assert.True(saved);
+        Assert.Equal("A/1/2026", Assert.Single(year.Declaration.Permits).Number);
+        Assert.Equal(60m, year.CategoryRows.Single(r => r.Category == AlcoholCategory.A).NetValue);
+        Assert.NotNull(year.FeePlan);
     }
 }
