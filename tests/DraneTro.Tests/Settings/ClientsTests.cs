@@ -57,7 +57,7 @@ public class ClientsTests
     public async Task A_download_recorded_is_listed_with_its_organization()
     {
         await using var office = await BackOffice.StartAsync();
-        await office.Get<AppDownloadTrackingService>().RecordAsync(new RecordAppDownloadRequest("2.4.0", 240, AppDownloadSource.Profile, DevicePlatform.Android));
+        await office.Get<AppDownloadTrackingService>().RecordAsync(new RecordAppDownloadRequest("2.4.0", 240, AppDownloadSource.Profile, DraneTro.Contracts.Identity.DevicePlatform.Android));
         var downloads = office.Create<AppDownloadsViewModel>();
 
         await downloads.LoadAsync();
