@@ -1,11 +1,11 @@
 // Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
 // routes whose answers are worked out rather than stored as sent. From the organization's orders and stock: the
 // rush-hour report, the best sellers, the cost of goods sold (stock movements, recipes' plate costs), the stock
-// value, the usage, and the alcohol sales by permit category (declarations are not prepared here). The
-// notification grid is the contracts' default rules under what was saved; CRM clients get the ids, tags and dates
-// the server fills in, one phone number a client; an app download is stamped with its caller and time; the
-// organization's adult age is checked against the policy; a user's own names, password and PIN are changed on the
-// user that signs in.
+// value, the usage, the alcohol sales by permit category (declarations are not prepared here), and the online
+// orders report from the online orders kept by OnlineRoutes. The notification grid is the contracts' default rules
+// under what was saved; CRM clients get the ids, tags and dates the server fills in, one phone number a client; an
+// app download is stamped with its caller and time; the organization's adult age is checked against the policy; a
+// user's own names, password and PIN are changed on the user that signs in.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using DraneTro.Contracts.CRM;
@@ -13,6 +13,7 @@ using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Notifications;
+using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
 using DraneTro.Contracts.TMS;
@@ -76,6 +77,11 @@ public static class ReportRoutes
         app.MapGet("/api/reports/orders/alcohol-sales", (HttpContext ctx, DateTime from, DateTime to) =>
         {
             lock (state.Gate) return Ok(AlcoholSales(SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
+        });
+        app.MapGet("/api/reports/orders/online", (HttpContext ctx, DateTime from, DateTime to, OnlineFulfillment? fulfillment, OnlineOrderOrigin? origin) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate) return Ok(Online(state, org, from.ToUniversalTime(), to.ToUniversalTime(), fulfillment, origin));
         });
 
         app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
@@ -250,6 +256,45 @@ public static class ReportRoutes
                 return new AlcoholCategoryTotalDto(g.Key, g.Where(l => !l.Refund).Sum(l => l.Item.Quantity), gross, returned, gross - returned, null, null);
             })], [], [], lines.Count, StockUnavailable: true, [], 0, RefundAnomalies: [], Channels: [], Period: new AlcoholReportPeriodDto(from, to, org.Dto.TimeZone),
             DiscountReconciliation: []);
+    }
+
+    /// <summary>
+    /// The online orders placed in the range, by outcome: served, refused, never answered, expired, not collected and
+    /// not delivered (closed after the courier left); the acceptance times, the promises kept, the money, the heat map,
+    /// the origins, fulfilments, refusal reasons and couriers. An order keeps no delivery zone and the queue no paused or
+    /// busy time here, so those parts stay empty.
+    /// </summary>
+    static OnlineOrdersReportDto Online(State state, Org org, DateTime from, DateTime to, OnlineFulfillment? fulfillment, OnlineOrderOrigin? origin)
+    {
+        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var orders = state.List<OnlineOrderDto>(org, "/api/online-orders").Where(o => o.CreatedAt >= from && o.CreatedAt <= to
+            && (fulfillment is null || o.Fulfillment == fulfillment) && (origin is null || o.Origin == origin)).ToList();
+        var done = orders.Where(o => o.State == OnlineOrderState.Completed).ToList();
+        var accept = orders.Where(o => o.AcceptedAt is not null).Select(o => (o.AcceptedAt!.Value - o.CreatedAt).TotalMinutes).Order().ToList();
+        double? Rank(double share) => accept.Count == 0 ? null : accept[(int)Math.Ceiling(share * accept.Count) - 1];
+        bool Measured(OnlineOrderDto o) => o.State == OnlineOrderState.Completed && o.EstimatedReadyAt is not null && (o.ReadyAt ?? o.DeliveredAt) is not null;
+        bool OnTime(OnlineOrderDto o) => Measured(o) && (o.ReadyAt ?? o.DeliveredAt) <= o.EstimatedReadyAt;
+        var revenue = done.Sum(o => o.Total);
+        var totals = new OnlineReportTotalsDto(orders.Count, orders.Count(o => o.AcceptedAt is not null), done.Count,
+            orders.Count(o => o.State == OnlineOrderState.Rejected && o.RejectReason != OnlineRejectReason.NotAnswered),
+            orders.Count(o => o.State == OnlineOrderState.Expired), orders.Count(o => o.State == OnlineOrderState.Rejected && o.RejectReason == OnlineRejectReason.NotAnswered),
+            orders.Count(o => o.State == OnlineOrderState.NotCollected && o.OutForDeliveryAt is null), orders.Count(o => o.State == OnlineOrderState.NotCollected && o.OutForDeliveryAt is not null),
+            orders.Count(o => o.State is < OnlineOrderState.Completed), orders.Count(o => o.Payment == OnlinePaymentChoice.Online),
+            orders.Count(o => o.Payment == OnlinePaymentChoice.Online && o.PaidOnline > 0), Rank(0.5), Rank(0.9), orders.Count(Measured), orders.Count(OnTime),
+            revenue, done.Count == 0 ? 0 : revenue / done.Count, done.Sum(o => o.DeliveryFee), orders.Sum(o => o.RefundedAmount), done.Sum(o => o.CouponDiscount + o.CardDiscount));
+        return new OnlineOrdersReportDto(totals,
+            [.. orders.GroupBy(o => TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(o.CreatedAt, DateTimeKind.Unspecified), zone) is var at ? (at.DayOfWeek, at.Hour) : default)
+                .Select(g => new OnlineReportHeatCellDto(g.Key.DayOfWeek, g.Key.Hour, g.Count()))],
+            [.. orders.GroupBy(o => o.Origin).Select(g => new OnlineReportOriginDto(g.Key, g.Count(), g.Count(o => o.State == OnlineOrderState.Completed),
+                g.Where(o => o.State == OnlineOrderState.Completed).Sum(o => o.Total)))],
+            [.. orders.GroupBy(o => o.Fulfillment).Select(g => new OnlineReportFulfillmentDto(g.Key, g.Count(), g.Count(o => o.State == OnlineOrderState.Completed),
+                g.Where(o => o.State == OnlineOrderState.Completed).Sum(o => o.Total), g.Count(Measured), g.Count(OnTime)))],
+            [], [.. orders.Where(o => o.State == OnlineOrderState.Rejected && o.RejectReason is not null).GroupBy(o => o.RejectReason!.Value)
+                .Select(g => new OnlineReportRejectReasonDto(g.Key, g.Count()))],
+            [.. done.Where(o => o.CourierId is not null).GroupBy(o => o.CourierId!.Value).Select(g => new OnlineReportCourierDto(g.Key, g.First().CourierName ?? "", g.Count(),
+                g.Where(o => o.OutForDeliveryAt is not null && o.DeliveredAt is not null).Select(o => (o.DeliveredAt!.Value - o.OutForDeliveryAt!.Value).TotalMinutes)
+                    .DefaultIfEmpty().Average()))],
+            new OnlineStateTimeDto(0, 0), zone.Id);
     }
 
     // ---- Inventory reports ---------------------------------------------------------------------
