@@ -45,8 +45,8 @@ public sealed class BackOffice : IAsyncDisposable
 
     public T Get<T>() where T : notnull => _services.GetRequiredService<T>();
 
-    /// <summary>A view model as a page would get it: its services from the container, and the parts the app's container adds given.</summary>
-    public T Create<T>(params object[] parts) => ActivatorUtilities.CreateInstance<T>(_services.CreateScope().ServiceProvider, parts);
+    /// <summary>A view model as a page would get it: its services from the container, and what the page hands in.</summary>
+    public T Create<T>(params object[] handedIn) => ActivatorUtilities.CreateInstance<T>(_services.CreateScope().ServiceProvider, handedIn);
 
     public IReadOnlyList<ToastItem> Toasts => _device.Toasts;
 
