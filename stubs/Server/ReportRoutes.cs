@@ -87,7 +87,7 @@ public static class ReportRoutes
         app.MapGet("/api/reports/orders/rush-hour", (HttpContext ctx, DateTime from, DateTime to, RushHourMetric? metric, OrderType? orderType) =>
         {
             var org = SessionOf(ctx).Org;
-            lock (state.Gate) return Ok(RushHour(org, from.ToUniversalTime(), to.ToUniversalTime(), metric ?? RushHourMetric.Orders, orderType));
+            lock (state.Gate) return Ok(RushHour(state, org, from.ToUniversalTime(), to.ToUniversalTime(), metric ?? RushHourMetric.Orders, orderType));
         });
     }
 
@@ -337,9 +337,9 @@ public static class ReportRoutes
 
     /// <summary>
     /// The orders placed in the range (cancelled ones left out), by weekday and hour of the venue's clock; each
-    /// day's busiest hour under the metric is a window, busiest first.
+    /// day's busiest hour under the metric is a window, busiest first. The capacity is the floor plans' tables and seats.
     /// </summary>
-    static RushHourReportDto RushHour(Org org, DateTime from, DateTime to, RushHourMetric metric, OrderType? type)
+    static RushHourReportDto RushHour(State state, Org org, DateTime from, DateTime to, RushHourMetric metric, OrderType? type)
     {
         var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
         var orders = org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt < to && o.Status != OrderStatus.Cancelled && (type is null || o.Type == type))
@@ -355,7 +355,8 @@ public static class ReportRoutes
                 .GroupBy(i => (i.OfferItemId, i.Name)).Select(i => new RushHourItemDto(i.Key.OfferItemId, i.Key.Name, i.Sum(x => x.Quantity), i.Sum(x => x.TotalPrice)))
                 .OrderByDescending(i => i.Quantity)])).ToList();
         var revenue = orders.Sum(x => x.Order.Total);
+        var tables = state.List<FloorPlanDto>(org, "/api/tms/floor-plans").SelectMany(p => state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{p.Id}/tables")).ToList();
         return new RushHourReportDto(metric, type, new RushHourTotalsDto(orders.Count, orders.Sum(x => Items(x.Order)), revenue,
-            orders.Count == 0 ? 0 : revenue / orders.Count, orders.Sum(x => x.Order.GuestCount ?? 0)), cells, windows, new FloorCapacityDto(0, 0), zone.Id);
+            orders.Count == 0 ? 0 : revenue / orders.Count, orders.Sum(x => x.Order.GuestCount ?? 0)), cells, windows, new FloorCapacityDto(tables.Count, tables.Sum(t => t.Guests)), zone.Id);
     }
 }
