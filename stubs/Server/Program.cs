@@ -34,6 +34,7 @@ public static class StandIn
         app.UseWebSockets();
         app.Use((ctx, next) => Authenticate(ctx, next, state));
         AuthRoutes.Map(app, state);
+        OnlineRoutes.Map(app, state);
         OrderRoutes.Map(app, state);
         PrintRoutes.Map(app, state);
         StoreRoutes.Map(app, state);

@@ -61,6 +61,9 @@ public static class DependencyContainer
         builderServices.AddSingleton<IModuleSettingsCache, ModuleSettingsCache>();
         builderServices.AddSingleton<ModuleService>();
         builderServices.AddSingleton<OnlineOrderingAccess>();
+        builderServices.AddSingleton<OnlineOrderBadge>();
+        builderServices.AddSingleton<OnlineOrderCounter>();
+        builderServices.AddSingleton<GuestStorage>();
         // Scoped, so resolving it from the root provider yields one shared instance; use
         // DependencyResolver.GetServiceWithScope for a per-scope instance.
         builderServices.AddScoped<VenueCity>();

@@ -1,0 +1,192 @@
+// Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
+// and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
+// zones are matched by postal code or city (there is no geocoder here); payment links are not made.
+using System.Security.Cryptography;
+using System.Text.Json;
+using DraneTro.Contracts.Catalog;
+using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Identity;
+using DraneTro.Contracts.OnlineOrdering;
+using DraneTro.Contracts.Order;
+using static DraneTro.ServerStandIn.StandIn;
+
+namespace DraneTro.ServerStandIn;
+
+public static class OnlineRoutes
+{
+    const string Public = "/api/public/online-orders/by-slug/{slug}";
+
+    public static void Map(WebApplication app, State state)
+    {
+        app.MapGet(Public + "/config", (string slug) => Guest(state, slug, org => Ok(Config(state, org))));
+        app.MapPost(Public + "/delivery-check", (string slug, DeliveryCheckRequest req) =>
+            Guest(state, slug, org => Ok(Check(Settings(state, org), req.PostalCode, req.City))));
+        app.MapPost(Public, (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Place(state, org, req)));
+        app.MapGet(Public + "/status/{token}", (string slug, string token) => Guest(state, slug, org =>
+            ByToken(state, org, t => t == token) is { } o ? Ok(Status(state, org, o)) : NotFound(ErrorCode.OnlineOrderNotFound)));
+        // A short link's code is the start of the order's status token.
+        app.MapGet(Public + "/s/{code}", (string slug, string code) => Guest(state, slug, org =>
+            Tokens(state, org).Keys.FirstOrDefault(t => code.Length >= 6 && t.StartsWith(code, StringComparison.Ordinal)) is { } token
+                ? Ok(new PublicShortLinkDto(token)) : NotFound(ErrorCode.OnlineOrderNotFound)));
+
+        app.MapGet("/api/online-orders", (HttpContext ctx) => Staff(state, ctx, orders => Ok(orders.Where(o => OnlineOrderingRules.IsOpen(o.State)).ToList())));
+        app.MapGet("/api/online-orders/counts", (HttpContext ctx) => Staff(state, ctx, orders => Ok(OnlineOrderingRules.Count(orders, courierOnly: false))));
+        app.MapGet("/api/online-orders/history", (HttpContext ctx, DateTime from, DateTime to) => Staff(state, ctx, orders =>
+            Ok(orders.Where(o => !OnlineOrderingRules.IsOpen(o.State) && o.CreatedAt >= from.ToUniversalTime() && o.CreatedAt <= to.ToUniversalTime())
+                .OrderByDescending(o => o.CreatedAt).ToList())));
+        app.MapPost("/api/online-orders/{id:guid}/accept", (HttpContext ctx, Guid id, AcceptOnlineOrderRequest req) =>
+            Act(state, ctx, id, OnlineOrderState.AwaitingAcceptance, o => o with
+            {
+                State = OnlineOrderState.Accepted, OrderStatus = OrderStatus.InProgress, AcceptedAt = DateTime.UtcNow,
+                EstimatedReadyAt = DateTime.UtcNow.AddMinutes(req.PrepMinutes), AcceptedBy = SessionOf(ctx).User.Dto.Id,
+                AcceptedByName = SessionOf(ctx).User.Dto.FirstName,
+            }));
+        app.MapPost("/api/online-orders/{id:guid}/reject", (HttpContext ctx, Guid id, RejectOnlineOrderRequest req) =>
+            Act(state, ctx, id, OnlineOrderState.AwaitingAcceptance, o => o with
+            {
+                State = OnlineOrderState.Rejected, OrderStatus = OrderStatus.Cancelled, RejectReason = req.Reason, RejectNote = req.Note, BalanceDue = 0,
+            }));
+        app.MapPost("/api/online-orders/{id:guid}/ready", (HttpContext ctx, Guid id) =>
+            Act(state, ctx, id, OnlineOrderState.Accepted, o => o with { State = OnlineOrderState.Ready, OrderStatus = OrderStatus.Ready, ReadyAt = DateTime.UtcNow }));
+        app.MapPost("/api/online-orders/{id:guid}/out-for-delivery", (HttpContext ctx, Guid id, SendOutOnlineOrderRequest req) =>
+            Act(state, ctx, id, OnlineOrderState.Ready, o => o.Fulfillment != OnlineFulfillment.Delivery ? null : o with
+            {
+                State = OnlineOrderState.OutForDelivery, CourierId = req.CourierId, CourierName = req.CourierName, OutForDeliveryAt = DateTime.UtcNow,
+            }));
+        app.MapPost("/api/online-orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
+            Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery
+                ? o with { State = OnlineOrderState.Completed, OrderStatus = OrderStatus.Completed, DeliveredAt = DateTime.UtcNow } : null));
+    }
+
+    // ---- Guest side ----------------------------------------------------------------------------
+
+    static IResult Guest(State state, string slug, Func<Org, IResult> then)
+    {
+        lock (state.Gate) return state.OrgBySlug(slug) is { } org ? then(org) : NotFound(ErrorCode.OrganizationNotFound);
+    }
+
+    static OnlineOrderingSettingsDto Settings(State state, Org org) => OnlineOrderingSettingsJson.ParseOrDefault(Setting(state, org, "online.ordering"));
+
+    static string? Setting(State state, Org org, string key) =>
+        state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == key)?.Value;
+
+    static PublicOnlineOrderingConfigDto Config(State state, Org org)
+    {
+        var s = Settings(state, org);
+        var paused = string.Equals(Setting(state, org, "online.paused"), "true", StringComparison.OrdinalIgnoreCase);
+        OnlineClosedReason? closed = !s.Enabled ? OnlineClosedReason.Disabled : paused ? OnlineClosedReason.Paused : null;
+        var d = org.Dto;
+        return new(d.Id, d.Name, d.LogoUrl, d.Currency, d.CountryCode, closed is null, closed, d.WorkingHours, d.TimeZone, s.PickupEnabled,
+            s.DeliveryEnabled, s.PickupPayments, s.DeliveryPayments, s.Zones, s.PickupMinimumOrder, s.DefaultPrepMinutes, s.ScheduleAheadDays,
+            s.AllowedEmbedDomains, s.TermsUrl, s.PrivacyUrl, s.RequireTermsAcceptance, s.TermsText,
+            OrdersFromMinutesBeforeOpening: s.OrdersFromMinutesBeforeOpening, LastOrderMinutesBeforeClosing: s.LastOrderMinutesBeforeClosing,
+            DeliveryFeeCharged: OnlineOrderingRules.ChargesDeliveryFee(s));
+    }
+
+    static DeliveryCheckDto Check(OnlineOrderingSettingsDto s, string? postalCode, string? city)
+    {
+        if (string.IsNullOrWhiteSpace(postalCode) && string.IsNullOrWhiteSpace(city))
+            return new(DeliveryCheckStatus.AddressNotFound, "", 0, 0, null, 0);
+        return OnlineOrderingRules.FindZone(s.Zones, postalCode, city, null, s.VenueLocation) is { } z
+            ? new(DeliveryCheckStatus.InZone, z.Name, z.Fee, z.MinimumOrder, z.FreeDeliveryFrom, z.EstimatedMinutes, postalCode, city)
+            : new(DeliveryCheckStatus.OutsideArea, "", 0, 0, null, 0, postalCode, city);
+    }
+
+    static IResult Place(State state, Org org, PlaceOnlineOrderRequest req)
+    {
+        var s = Settings(state, org);
+        if (Config(state, org).ClosedReason is not null) return Fail(409, ErrorCode.OnlineOrderingClosed, "Online ordering is closed.");
+        if (req.Items.Count == 0) return Fail(400, ErrorCode.OnlineOrderEmpty, "The basket is empty.");
+        if (s.RequireTermsAcceptance && !req.AcceptedTerms) return Fail(400, ErrorCode.OnlineOrderTermsNotAccepted, "The terms were not accepted.");
+        var catalog = state.List<OfferItemDto>(org, "/api/offer-items");
+        var lines = new List<OnlineOrderLineDto>();
+        foreach (var item in req.Items)
+        {
+            if (catalog.FirstOrDefault(i => i.Id == item.OfferItemId && i.IsAvailable) is not { } offer)
+                return Fail(409, ErrorCode.OnlineOrderItemUnavailable, "An item is not available.");
+            lines.Add(new(Guid.NewGuid(), offer.Id, item.VariantId, offer.Name, null, item.Quantity, offer.Price, offer.Price * item.Quantity,
+                OrderItemStatus.Pending, [], item.Notes, false));
+        }
+        var subtotal = lines.Sum(l => l.LineTotal);
+        decimal fee = 0, minimum = s.PickupMinimumOrder;
+        if (req.Fulfillment == OnlineFulfillment.Delivery)
+        {
+            if (!s.DeliveryEnabled || req.Address is null) return Fail(400, ErrorCode.OnlineOrderOutsideDeliveryArea, "No delivery to this address.");
+            var check = Check(s, req.Address.PostalCode, req.Address.City);
+            if (OnlineOrderingRules.ZoneOf(check) is not { } zone)
+                return Fail(400, ErrorCode.OnlineOrderOutsideDeliveryArea, "The address is outside every delivery zone.");
+            (fee, minimum) = (OnlineOrderingRules.ChargesDeliveryFee(s) ? OnlineOrderingRules.DeliveryFee(zone, subtotal) : 0, zone.MinimumOrder);
+        }
+        if (subtotal < minimum) return Fail(400, ErrorCode.OnlineOrderBelowMinimum, "The order is below the minimum.");
+
+        var orders = Orders(state, org);
+        var now = DateTime.UtcNow;
+        var number = orders.Select(o => o.OrderNumber).Concat(org.Orders.Select(o => o.OrderNumber)).DefaultIfEmpty().Max() + 1;
+        var order = new OnlineOrderDto(Guid.NewGuid(), number,
+            req.Payment == OnlinePaymentChoice.Online ? OnlineOrderState.AwaitingPayment : OnlineOrderState.AwaitingAcceptance,
+            OrderStatus.Created, req.Fulfillment, req.Payment, PaymentStatus.Pending, null, req.Customer.Name.Trim(), req.Customer.Phone,
+            req.Customer.Email, req.Address, req.Notes, req.PickupNote, now, req.RequestedFor, now.AddMinutes(s.AcceptDeadlineMinutes), null, null,
+            org.Dto.Currency, subtotal + fee, fee, 0, 0, subtotal + fee, null, null, null, req.Origin, req.EmbedHost, lines, [], [],
+            MinimumOrder: minimum, AcceptClockStartsAt: now);
+        orders.Add(order);
+        Save(state, org, orders);
+        var token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+        var tokens = Tokens(state, org);
+        tokens[token] = order.Id;
+        state.Store[State.Key(org, "/online-order-tokens")] = JsonSerializer.SerializeToNode(tokens, State.Json)!;
+        return Ok(new PlaceOnlineOrderResponse(token, number, null));
+    }
+
+    static Dictionary<string, Guid> Tokens(State state, Org org) =>
+        state.Store.TryGetValue(State.Key(org, "/online-order-tokens"), out var node) ? node.Deserialize<Dictionary<string, Guid>>(State.Json)! : [];
+
+    static OnlineOrderDto? ByToken(State state, Org org, Func<string, bool> match) =>
+        Tokens(state, org).FirstOrDefault(t => match(t.Key)) is { Key: not null } found ? Orders(state, org).FirstOrDefault(o => o.Id == found.Value) : null;
+
+    static PublicOnlineOrderStatusDto Status(State state, Org org, OnlineOrderDto o) =>
+        new(o.OrderNumber, org.Dto.Name, org.Dto.Slug, o.State, o.Fulfillment, o.Payment, o.PaymentStatus == PaymentStatus.Paid || o.BalanceDue <= 0,
+            o.CreatedAt, o.RequestedFor, o.EstimatedReadyAt, o.Currency, o.Total, o.DeliveryFee, o.RefundedAmount, o.BalanceDue, o.RejectReason,
+            o.RejectNote, false, [.. o.Lines.Select(l => new PublicOnlineOrderLineDto(l.Name, l.VariantName ?? "", l.Quantity, l.LineTotal, l.Modifiers,
+                l.OfferItemId, l.VariantId))], org.Dto.TimeZone, Settings(state, org).AllowedEmbedDomains);
+
+    // ---- Staff side ----------------------------------------------------------------------------
+
+    static List<OnlineOrderDto> Orders(State state, Org org) =>
+        [.. state.List<OnlineOrderDto>(org, "/api/online-orders").Select(o => o with { AllowedActions = Actions(o) })];
+
+    static void Save(State state, Org org, List<OnlineOrderDto> orders) =>
+        state.Store[State.Key(org, "/api/online-orders")] = JsonSerializer.SerializeToNode(orders, State.Json)!;
+
+    static IReadOnlyList<OnlineOrderAction> Actions(OnlineOrderDto o) => o.State switch
+    {
+        OnlineOrderState.AwaitingAcceptance => [OnlineOrderAction.Accept, OnlineOrderAction.Reject],
+        OnlineOrderState.Accepted => [OnlineOrderAction.MarkReady],
+        OnlineOrderState.Ready when o.Fulfillment == OnlineFulfillment.Delivery => [OnlineOrderAction.OutForDelivery],
+        OnlineOrderState.Ready or OnlineOrderState.OutForDelivery => [OnlineOrderAction.Complete],
+        _ => [],
+    };
+
+    static IResult Staff(State state, HttpContext ctx, Func<List<OnlineOrderDto>, IResult> then)
+    {
+        lock (state.Gate) return then(Orders(state, SessionOf(ctx).Org));
+    }
+
+    /// <summary>Moves one order on, from the state given (any, if null); a change that doesn't apply is refused.</summary>
+    static IResult Act(State state, HttpContext ctx, Guid id, OnlineOrderState? from, Func<OnlineOrderDto, OnlineOrderDto?> change)
+    {
+        var org = SessionOf(ctx).Org;
+        lock (state.Gate)
+        {
+            var orders = Orders(state, org);
+            var i = orders.FindIndex(o => o.Id == id);
+            if (i < 0) return NotFound(ErrorCode.OnlineOrderNotFound);
+            if ((from is null || orders[i].State == from) && change(orders[i]) is { } changed)
+            {
+                orders[i] = changed with { AllowedActions = Actions(changed) };
+                Save(state, org, orders);
+                return Ok(orders[i]);
+            }
+            return Fail(409, ErrorCode.OnlineOrderActionNotAllowed, "Not allowed in this state.");
+        }
+    }
+}

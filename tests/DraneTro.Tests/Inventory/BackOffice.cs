@@ -1,0 +1,70 @@
+using DraneTro.Api.Services;
+using DraneTro.Contracts.Identity;
+using DraneTro.Core.Services.Modules;
+using DraneTro.Core.Services.Profile;
+using DraneTro.Lib.Services;
+using DraneTro.Tests.Server;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace DraneTro.Tests.Inventory;
+
+/// <summary>
+/// A back-office device signed in as the owner: the Lib, Api and Core containers as the app runs them, the
+/// server stand-in on a free loopback port, and the device's own settings, tokens and preferences (what the
+/// host's OS would hand in) from the test side. View models are built from that container.
+/// </summary>
+public sealed class BackOffice : IAsyncDisposable
+{
+    readonly SignedInDevice _device;
+    readonly ServiceProvider _services;
+
+    BackOffice(SignedInDevice device)
+    {
+        _device = device;
+        var services = new ServiceCollection();
+        DraneTro.Lib.DependencyContainer.Initialize(services);
+        DraneTro.Api.DependencyContainer.Initialize(services);
+        DraneTro.Core.DependencyContainer.Initialize(services);
+        services.AddSingleton<IConfigService>(device).AddSingleton<IDeviceIdProvider>(device).AddSingleton<IPageOriginProvider>(device)
+            .AddSingleton<IToastService>(device).AddSingleton<ITrackerService>(device).AddSingleton<ITokenProvider>(device.Tokens)
+            .AddSingleton<IStorageService, Preferences>();
+        _services = services.BuildServiceProvider();
+    }
+
+    /// <summary>Starts the stand-in and signs in by PIN as the app's sign-in does: session kept, profile set, modules loaded.</summary>
+    public static async Task<BackOffice> StartAsync(string staffId = "1", string pin = "1111")
+    {
+        var office = new BackOffice(await SignedInDevice.StartAsync());
+        var signIn = await office.Get<AuthService>().PinLoginAsync(new PinLoginRequest(SignedInDevice.Slug, staffId, pin));
+        office._device.Keep(signIn.Data!);
+        office.Get<IProfileService>().SetUser(signIn.Data!.User, SignedInDevice.Slug);
+        await office.Get<ModuleService>().EnsureLoadedAsync(office.Get<SettingsService>());
+        return office;
+    }
+
+    public T Get<T>() where T : notnull => _services.GetRequiredService<T>();
+
+    /// <summary>A view model as a page would get it: its services from the container.</summary>
+    public T Create<T>() => ActivatorUtilities.CreateInstance<T>(_services.CreateScope().ServiceProvider);
+
+    public IReadOnlyList<ToastItem> Toasts => _device.Toasts;
+
+    public async ValueTask DisposeAsync()
+    {
+        await _services.DisposeAsync();
+        await _device.DisposeAsync();
+    }
+
+    sealed class Preferences : IStorageService
+    {
+        readonly Dictionary<string, string> _values = [];
+        public string? GetString(string key, string? defaultValue = null) => _values.GetValueOrDefault(key, defaultValue!);
+        public void SetString(string key, string value) => _values[key] = value;
+        public bool GetBool(string key, bool defaultValue = false) => _values.TryGetValue(key, out var v) ? bool.Parse(v) : defaultValue;
+        public void SetBool(string key, bool value) => _values[key] = value.ToString();
+        public int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
+        public void SetInt(string key, int value) => _values[key] = value.ToString();
+        public bool Contains(string key) => _values.ContainsKey(key);
+        public void Remove(string key) => _values.Remove(key);
+    }
+}

@@ -1,0 +1,188 @@
+using DraneTro.Contracts.OnlineOrdering;
+using DraneTro.Core.Services.Profile;
+using DraneTro.Core.ViewModels.OnlineOrdering;
+using DraneTro.Tests.Inventory;
+
+namespace DraneTro.Tests.OnlineOrdering;
+
+/// <summary>
+/// Online ordering: the venue's settings, the guest's checkout and status page at the public link, and the staff
+/// queue, widget and history, each view model built from Core's container and run against the server stand-in.
+/// </summary>
+public class OnlineOrderingTests
+{
+    static readonly Guid Burger = Guid.Parse("00000000-0000-4000-8000-000000000051");
+
+    /// <summary>Switches online ordering on, with pickup and delivery to one postal-code zone, as the settings screen saves it.</summary>
+    static async Task<OnlineOrderingSettingsViewModel> OpenOnlineOrderingAsync(BackOffice office)
+    {
+        var settings = office.Create<OnlineOrderingSettingsViewModel>();
+        await settings.LoadAsync();
+        settings.Enabled = true;
+        settings.DeliveryEnabled = true;
+        settings.BeginAddZone();
+        settings.SetZoneKind(settings.EditingZone!, DeliveryZoneKind.PostalCodes);
+        settings.EditingZone!.Name = "Centre";
+        settings.EditingZone.PostalCodes = "00-001";
+        settings.EditingZone.MinimumOrder = 40;
+        settings.ApplyZoneEdit();
+        await settings.SaveAsync();
+        return settings;
+    }
+
+    /// <summary>A guest at the venue's link orders burgers to pick up, paying cash.</summary>
+    static async Task<(PublicOnlineCheckoutViewModel Checkout, PlaceOnlineOrderResponse? Placed)> OrderAsync(BackOffice office, int burgers = 2)
+    {
+        var checkout = office.Create<PublicOnlineCheckoutViewModel>();
+        await checkout.LoadAsync(Slug(office));
+        checkout.Name = "Ewa";
+        checkout.SetPhone("+48 600 100 200");
+        checkout.Email = "ewa@example.com";
+        checkout.AcceptedTerms = true;
+        var placed = await checkout.PlaceAsync(Slug(office), [new OnlineOrderLineRequest(Burger, null, burgers, [])], 32m * burgers,
+            OnlineOrderOrigin.Direct, null, "en");
+        return (checkout, placed?.Data);
+    }
+
+    static string Slug(BackOffice office) => office.Get<IProfileService>().OrganizationSlug!;
+
+    [Fact]
+    public async Task A_zone_saved_in_the_settings_comes_back_on_the_next_load()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var saved = await OpenOnlineOrderingAsync(office);
+
+        var reopened = office.Create<OnlineOrderingSettingsViewModel>();
+        await reopened.LoadAsync();
+
+        Assert.True(saved.SavedOnce);
+        Assert.True(reopened.Enabled);
+        var zone = Assert.Single(reopened.Zones);
+        Assert.Equal(("Centre", "00-001", 40m), (zone.Name, zone.PostalCodes, zone.MinimumOrder));
+    }
+
+    [Fact]
+    public async Task A_guest_places_a_pickup_order_at_the_venue_link()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+
+        var (checkout, placed) = await OrderAsync(office);
+
+        Assert.True(checkout.IsAcceptingOrders);
+        Assert.NotNull(placed);
+        Assert.Null(checkout.PlaceError);
+        Assert.False(string.IsNullOrEmpty(placed.StatusToken));
+    }
+
+    [Fact]
+    public async Task A_delivery_address_outside_every_zone_keeps_the_guest_on_the_address_step()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        var checkout = office.Create<PublicOnlineCheckoutViewModel>();
+        await checkout.LoadAsync(Slug(office));
+        (checkout.Name, checkout.Email, checkout.AcceptedTerms) = ("Ewa", "ewa@example.com", true);
+        checkout.SetPhone("+48 600 100 200");
+        checkout.Fulfillment = OnlineFulfillment.Delivery;
+        (checkout.Street, checkout.HouseNumber, checkout.PostalCode, checkout.City) = ("Długa", "5", "30-001", "Kraków");
+
+        var placed = await checkout.PlaceAsync(Slug(office), [new OnlineOrderLineRequest(Burger, null, 2, [])], 64m,
+            OnlineOrderOrigin.Direct, null, "en");
+
+        Assert.Null(placed);
+        Assert.Equal(CheckoutStep.Address, checkout.Step);
+        Assert.Contains(CheckoutProblem.OutsideDeliveryArea, checkout.Problems(1, 64m));
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        Assert.Empty(queue.Orders);
+    }
+
+    [Fact]
+    public async Task A_new_online_order_is_accepted_from_the_queue()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        await OrderAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        var order = Assert.Single(queue.Orders);
+        var waiting = queue.CountOf(OnlineQueueTab.New);
+
+        queue.BeginAccept(order);
+        var accepted = await queue.ConfirmAcceptAsync();
+
+        Assert.Equal(1, waiting);
+        Assert.True(accepted);
+        Assert.Equal(OnlineOrderState.Accepted, Assert.Single(queue.Orders).State);
+        Assert.Equal(1, queue.CountOf(OnlineQueueTab.Preparing));
+    }
+
+    [Fact]
+    public async Task The_guest_status_page_follows_the_order_the_staff_accepted()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        var (_, placed) = await OrderAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        queue.BeginAccept(queue.Orders[0]);
+        await queue.ConfirmAcceptAsync();
+
+        var status = office.Create<PublicOnlineOrderStatusViewModel>();
+        await status.LoadAsync(Slug(office), placed!.StatusToken);
+
+        Assert.Equal(OnlineOrderState.Accepted, status.Status!.State);
+        Assert.Equal((placed.OrderNumber, 64m), (status.Status.OrderNumber, status.Status.Total));
+        Assert.False(status.IsFinal);
+    }
+
+    [Fact]
+    public async Task A_short_link_leads_to_the_order_status_page()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        var (_, placed) = await OrderAsync(office);
+        var link = office.Create<OnlineOrderShortLinkViewModel>();
+
+        var path = await link.ResolveAsync(Slug(office), placed!.StatusToken[..8]);
+        var unknown = await office.Create<OnlineOrderShortLinkViewModel>().ResolveAsync(Slug(office), "zzzzzzzz");
+
+        Assert.Contains(placed.StatusToken, path);
+        Assert.Null(unknown);
+    }
+
+    [Fact]
+    public async Task The_widget_counts_the_orders_waiting_for_acceptance()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        await OrderAsync(office);
+        await OrderAsync(office, burgers: 3);
+        var widget = office.Create<OnlineOrdersWidgetViewModel>();
+
+        await widget.LoadAsync();
+
+        Assert.Equal(2, widget.Waiting);
+    }
+
+    [Fact]
+    public async Task A_picked_up_order_is_in_the_history()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        await OrderAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        queue.BeginAccept(queue.Orders[0]);
+        await queue.ConfirmAcceptAsync();
+        await queue.ActAsync(queue.Orders[0], OnlineOrderAction.MarkReady);
+        await queue.ActAsync(queue.Orders[0], OnlineOrderAction.Complete);
+        var history = office.Create<OnlineOrderHistoryViewModel>();
+
+        await history.LoadAsync();
+
+        var done = Assert.Single(history.Orders);
+        Assert.Equal((OnlineOrderState.Completed, "Ewa"), (done.State, done.CustomerName));
+    }
+}
