@@ -34,6 +34,15 @@ public static class OnlineRoutes
         app.MapGet("/api/online-orders/history", (HttpContext ctx, DateTime from, DateTime to) => Staff(state, ctx, orders =>
             Ok(orders.Where(o => !OnlineOrderingRules.IsOpen(o.State) && o.CreatedAt >= from.ToUniversalTime() && o.CreatedAt <= to.ToUniversalTime())
                 .OrderByDescending(o => o.CreatedAt).ToList())));
+        // Couriers: the venue's active staff who may deliver online orders; the owner is marked.
+        app.MapGet("/api/users/couriers", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(state.Users.Where(u => u.Org == SessionOf(ctx).Org && u.User.Dto.Status == UserStatus.Active
+                        && u.User.Dto.Permissions.HasFlag(Permission.DeliverOnlineOrders))
+                    .Select(u => new CourierDto(u.User.Dto.Id, $"{u.User.Dto.FirstName} {u.User.Dto.LastName}".Trim(), u.User.Dto.RoleName == "Owner"))
+                    .ToList());
+        });
         app.MapPost("/api/online-orders/{id:guid}/accept", (HttpContext ctx, Guid id, AcceptOnlineOrderRequest req) =>
             Act(state, ctx, id, OnlineOrderState.AwaitingAcceptance, o => o with
             {

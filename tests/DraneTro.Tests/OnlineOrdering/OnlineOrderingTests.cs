@@ -30,8 +30,9 @@ public class OnlineOrderingTests
         return settings;
     }
 
-    /// <summary>A guest at the venue's link orders burgers to pick up, paying cash.</summary>
-    static async Task<(PublicOnlineCheckoutViewModel Checkout, PlaceOnlineOrderResponse? Placed)> OrderAsync(BackOffice office, int burgers = 2)
+    /// <summary>A guest at the venue's link orders burgers, paying cash: to pick up, or delivered to a street at the postal code given.</summary>
+    static async Task<(PublicOnlineCheckoutViewModel Checkout, PlaceOnlineOrderResponse? Placed)> OrderAsync(BackOffice office, int burgers = 2,
+        string? postalCode = null)
     {
         var checkout = office.Create<PublicOnlineCheckoutViewModel>();
         await checkout.LoadAsync(Slug(office));
@@ -39,6 +40,11 @@ public class OnlineOrderingTests
         checkout.SetPhone("+48 600 100 200");
         checkout.Email = "ewa@example.com";
         checkout.AcceptedTerms = true;
+        if (postalCode is not null)
+        {
+            checkout.Fulfillment = OnlineFulfillment.Delivery;
+            (checkout.Street, checkout.HouseNumber, checkout.PostalCode) = ("Długa", "5", postalCode);
+        }
         var placed = await checkout.PlaceAsync(Slug(office), [new OnlineOrderLineRequest(Burger, null, burgers, [])], 32m * burgers,
             OnlineOrderOrigin.Direct, null, "en");
         return (checkout, placed?.Data);
@@ -80,18 +86,12 @@ public class OnlineOrderingTests
     {
         await using var office = await BackOffice.StartAsync();
         await OpenOnlineOrderingAsync(office);
-        var checkout = office.Create<PublicOnlineCheckoutViewModel>();
-        await checkout.LoadAsync(Slug(office));
-        (checkout.Name, checkout.Email, checkout.AcceptedTerms) = ("Ewa", "ewa@example.com", true);
-        checkout.SetPhone("+48 600 100 200");
-        checkout.Fulfillment = OnlineFulfillment.Delivery;
-        (checkout.Street, checkout.HouseNumber, checkout.PostalCode, checkout.City) = ("Długa", "5", "30-001", "Kraków");
 
-        var placed = await checkout.PlaceAsync(Slug(office), [new OnlineOrderLineRequest(Burger, null, 2, [])], 64m,
-            OnlineOrderOrigin.Direct, null, "en");
+        var (checkout, placed) = await OrderAsync(office, postalCode: "30-001");
 
         Assert.Null(placed);
         Assert.Equal(CheckoutStep.Address, checkout.Step);
+        Assert.Equal(DeliveryCheckStatus.OutsideArea, checkout.AddressCheck!.Status);
         Assert.Contains(CheckoutProblem.OutsideDeliveryArea, checkout.Problems(1, 64m));
         var queue = office.Create<OnlineOrdersViewModel>();
         await queue.LoadAsync();
@@ -184,5 +184,28 @@ public class OnlineOrderingTests
 
         var done = Assert.Single(history.Orders);
         Assert.Equal((OnlineOrderState.Completed, "Ewa"), (done.State, done.CustomerName));
+    }
+
+    [Fact]
+    public async Task A_delivery_sent_out_with_its_courier_is_on_the_courier_s_run()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        await OrderAsync(office, postalCode: "00-001");
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        queue.BeginAccept(queue.Orders[0]);
+        await queue.ConfirmAcceptAsync();
+        await queue.ActAsync(queue.Orders[0], OnlineOrderAction.MarkReady);
+
+        await queue.BeginSendOutAsync(queue.Orders[0]);
+        var sent = await queue.ConfirmSendOutAsync();
+
+        Assert.True(sent);
+        var drive = Assert.Single(queue.MyDeliveries);
+        Assert.Equal((OnlineOrderState.OutForDelivery, "Anna Nowak"), (drive.State, drive.CourierName));
+        Assert.True(queue.HasRouteMap(OnlineQueueTab.InDelivery));
+        // The stand-in has no geocoder, so the drive has no pin: it waits below the map with a link that searches its address.
+        Assert.Contains("D%C5%82uga", Assert.Single(queue.UnplacedDeliveries).DirectionsLink);
     }
 }
