@@ -1,6 +1,7 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
-// zones are matched by postal code or city (there is no geocoder here); payment links are not made.
+// zones are matched by postal code or city (there is no geocoder here); payment links are not made. The QR menu:
+// the public menu and tables from the venue's catalog and floor plans, and the guest's order at a table.
 using System.Security.Cryptography;
 using System.Text.Json;
 using DraneTro.Contracts.Catalog;
@@ -8,6 +9,8 @@ using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Public;
+using DraneTro.Contracts.TMS;
 using static DraneTro.ServerStandIn.StandIn;
 
 namespace DraneTro.ServerStandIn;
@@ -28,6 +31,47 @@ public static class OnlineRoutes
         app.MapGet(Public + "/s/{code}", (string slug, string code) => Guest(state, slug, org =>
             Tokens(state, org).Keys.FirstOrDefault(t => code.Length >= 6 && t.StartsWith(code, StringComparison.Ordinal)) is { } token
                 ? Ok(new PublicShortLinkDto(token)) : NotFound(ErrorCode.OnlineOrderNotFound)));
+
+        // The QR menu: the catalog as guests see it, on the channel asked for, and the tables of every floor plan.
+        app.MapGet("/api/public/menu/slug/{slug}", (string slug, PublicMenuChannel? channel) => Guest(state, slug, org => Ok(Menu(state, org, channel))));
+        app.MapGet("/api/public/tables/{organizationId:guid}", (Guid organizationId) =>
+        {
+            lock (state.Gate)
+                return state.Orgs.FirstOrDefault(o => o.Dto.Id == organizationId) is { } org
+                    ? Ok(FloorPlans(state, org).SelectMany(p => p.Tables.Select(t => new PublicTableDto(t.Id, t.Name, p.Id, p.Name))).ToList())
+                    : NotFound(ErrorCode.OrganizationNotFound);
+        });
+        app.MapGet("/api/tms/floor-plans", (HttpContext ctx) => { lock (state.Gate) return Ok(FloorPlans(state, SessionOf(ctx).Org)); });
+        app.MapPost("/api/tms/floor-plans/{id:guid}/tables", (HttpContext ctx, Guid id, CreateTableRequest req) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                var tables = state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{id}/tables");
+                var table = new FloorTableDto(Guid.NewGuid(), id, req.Name, req.Guests, req.Shape, req.X, req.Y);
+                tables.Add(table);
+                state.Store[State.Key(org, $"/api/tms/floor-plans/{id}/tables")] = JsonSerializer.SerializeToNode(tables, State.Json)!;
+                return Ok(table);
+            }
+        });
+        // A guest's order from the QR menu: priced from the catalog, not from what the guest's page sent.
+        app.MapPost("/api/public/orders", (CreateAnonymousOrderRequest req) =>
+        {
+            lock (state.Gate)
+            {
+                if (state.Orgs.FirstOrDefault(o => o.Dto.Id == req.OrganizationId) is not { } org) return NotFound(ErrorCode.OrganizationNotFound);
+                var catalog = state.List<OfferItemDto>(org, "/api/offer-items");
+                if (req.Items.Count == 0 || req.Items.Any(i => catalog.All(c => c.Id != i.OfferItemId || !c.IsAvailable)))
+                    return Fail(400, ErrorCode.ValidationError, "An item is not on the menu.");
+                var items = OrderRoutes.Items(state, org, req.Items.Select(i => catalog.First(c => c.Id == i.OfferItemId) is var c
+                    ? i with { Name = c.Name, UnitPrice = c.Price, TaxId = c.TaxId } : i));
+                var order = OrderRoutes.Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(o => o.OrderNumber).DefaultIfEmpty().Max() + 1,
+                    req.TableId, req.TableName, null, null, null, OrderStatus.Created, req.Type, null, req.SpecialInstructions, 0, 0, 0, 0,
+                    PaymentStatus.Pending, null, null, null, DateTime.UtcNow, null, items, []));
+                org.Orders.Add(order);
+                return Ok(order);
+            }
+        });
 
         app.MapGet("/api/online-orders", (HttpContext ctx) => Staff(state, ctx, orders => Ok(orders.Where(o => OnlineOrderingRules.IsOpen(o.State)).ToList())));
         app.MapGet("/api/online-orders/counts", (HttpContext ctx) => Staff(state, ctx, orders => Ok(OnlineOrderingRules.Count(orders, courierOnly: false))));
@@ -157,6 +201,40 @@ public static class OnlineRoutes
             o.CreatedAt, o.RequestedFor, o.EstimatedReadyAt, o.Currency, o.Total, o.DeliveryFee, o.RefundedAmount, o.BalanceDue, o.RejectReason,
             o.RejectNote, false, [.. o.Lines.Select(l => new PublicOnlineOrderLineDto(l.Name, l.VariantName ?? "", l.Quantity, l.LineTotal, l.Modifiers,
                 l.OfferItemId, l.VariantId))], org.Dto.TimeZone, Settings(state, org).AllowedEmbedDomains);
+
+    static object Menu(State state, Org org, PublicMenuChannel? channel)
+    {
+        var settings = state.List<SettingDto>(org, "/api/settings/organization");
+        string? Value(string key) => settings.FirstOrDefault(s => s.Key == key)?.Value;
+        bool On(string key) => !string.Equals(Value(key), "false", StringComparison.OrdinalIgnoreCase);
+        var adult = channel switch { PublicMenuChannel.QrMenu => On("qrmenu.show.adult"), PublicMenuChannel.Online => On("online.show.adult"), _ => true };
+        var items = state.List<OfferItemDto>(org, "/api/offer-items").Where(i => i.Status == OfferItemStatus.Active && (adult || i.AlcoholCategory is null))
+            .OrderBy(i => i.DisplayOrder).ToList();
+        var categories = state.List<CategoryDto>(org, "/api/categories").Where(c => c.IsActive).OrderBy(c => c.DisplayOrder).ToList();
+        PublicMenuItemDto Item(OfferItemDto i) => new(i.Id, i.Name, i.Description ?? "", i.Price, i.ImageUrl ?? "", i.IsAvailable, i.IsFavorite,
+            i.IsVegan, i.SpicyLevel, i.Calories, i.MeasurementValue, null, null, i.SubcategoryId, null, null, null, null, [], [], [], [],
+            IsAgeRestricted: i.AlcoholCategory is not null);
+        return new
+        {
+            OrganizationId = org.Dto.Id, org.Dto.Currency,
+            Categories = categories.Select(c => new PublicMenuCategoryDto(c.Id, c.Name, c.Description, c.ImageUrl, c.DisplayOrder, c.Color,
+                [.. items.Where(i => i.CategoryId == c.Id).Select(Item)])).ToList(),
+            UncategorizedItems = items.Where(i => categories.All(c => c.Id != i.CategoryId)).Select(Item).ToList(),
+            QrMenuSettings = new
+            {
+                DefaultTheme = Value("qrmenu.theme.default") ?? "light", Languages = Value("qrmenu.languages") ?? "en",
+                DefaultLanguage = Value("qrmenu.language.default") ?? "en", ShowAllergens = On("qrmenu.show.allergens"),
+                ShowCalories = On("qrmenu.show.calories"), ShowPrepTime = On("qrmenu.show.preptime"), ShowAdultItems = On("qrmenu.show.adult"),
+                ShowAdultItemsOnline = On("online.show.adult"),
+            },
+        };
+    }
+
+    static List<FloorPlanDto> FloorPlans(State state, Org org) =>
+        [.. state.List<FloorPlanDto>(org, "/api/tms/floor-plans").Select(p => p with
+        {
+            Tables = state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{p.Id}/tables"), Decors = p.Decors ?? [],
+        })];
 
     // ---- Staff side ----------------------------------------------------------------------------
 

@@ -186,7 +186,7 @@ public static class OrderRoutes
         }
     }
 
-    static List<OrderItemDto> Items(State state, Org org, IEnumerable<CreateOrderItemRequest> items)
+    internal static List<OrderItemDto> Items(State state, Org org, IEnumerable<CreateOrderItemRequest> items)
     {
         var taxes = state.List<TaxDto>(org, "/api/taxes");
         return items.Select((i, n) => new OrderItemDto(Guid.NewGuid(), i.OfferItemId, i.Name, i.UnitPrice, i.TaxId, i.Quantity,
@@ -199,7 +199,7 @@ public static class OrderRoutes
     }
 
     /// <summary>Sums the lines that count (not cancelled or rejected); tax is the part of each line its rate holds.</summary>
-    static OrderDto Totals(OrderDto o)
+    internal static OrderDto Totals(OrderDto o)
     {
         var lines = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).ToList();
         var sub = lines.Sum(i => i.TotalPrice);
