@@ -1,11 +1,13 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
 // zones are matched by postal code or city (there is no geocoder here); payment links are not made. The QR menu:
-// the public menu and tables from the venue's catalog and floor plans, and the guest's order at a table.
+// the public menu and tables from the venue's catalog and floor plans, and the guest's order at a table. Delivery
+// platforms: see DeliveryRoutes below.
 using System.Security.Cryptography;
 using System.Text.Json;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
+using DraneTro.Contracts.Delivery;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
@@ -109,6 +111,7 @@ public static class OnlineRoutes
         app.MapPost("/api/online-orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
             Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery
                 ? o with { State = OnlineOrderState.Completed, OrderStatus = OrderStatus.Completed, DeliveredAt = DateTime.UtcNow } : null));
+        DeliveryRoutes.Map(app, state);
     }
 
     // ---- Guest side ----------------------------------------------------------------------------
@@ -276,4 +279,210 @@ public static class OnlineRoutes
             return Fail(409, ErrorCode.OnlineOrderActionNotAllowed, "Not allowed in this state.");
         }
     }
+}
+
+/// <summary>
+/// Delivery platforms. Real platforms can't be reached from here, so the stand-in offers the platform's own
+/// Simulator: its menu is the venue's active catalog (one external item an offer item, keyed "sim-" + position), a
+/// simulated order takes the first item twice, and its inbound event fails while a line is unmapped.
+/// </summary>
+public static class DeliveryRoutes
+{
+    const string Connections = "/api/delivery/connections", Orders = "/api/delivery/orders", Events = "/api/delivery/events";
+    const DeliveryProviderCapabilities Simulator = DeliveryProviderCapabilities.AcceptOrder | DeliveryProviderCapabilities.RejectOrder
+        | DeliveryProviderCapabilities.CancelOrder | DeliveryProviderCapabilities.MarkPreparing | DeliveryProviderCapabilities.MarkReady
+        | DeliveryProviderCapabilities.MenuSync;
+
+    public static void Map(WebApplication app, State state)
+    {
+        app.MapGet(Connections, (HttpContext ctx) => With(state, ctx, org => Ok(Load<DeliveryConnectionDto>(state, org, Connections))));
+        app.MapGet("/api/delivery/providers", () => Ok(new[] { new DeliveryProviderDto(DeliveryProvider.Simulator, "Simulator", Simulator, []) }));
+        app.MapPost(Connections, (HttpContext ctx, CreateDeliveryConnectionRequest req) => With(state, ctx, org =>
+        {
+            if (req.Provider != DeliveryProvider.Simulator) return Fail(400, ErrorCode.DeliveryProviderUnavailable, "This platform can't be reached.");
+            var all = Load<DeliveryConnectionDto>(state, org, Connections);
+            var id = Guid.NewGuid();
+            var connection = new DeliveryConnectionDto(id, req.Provider, req.DisplayName.Trim(), string.IsNullOrWhiteSpace(req.ExternalStoreId) ? $"sim-{id:N}" : req.ExternalStoreId,
+                false, req.AutoAccept, CredentialStatus.Configured, req.Settings ?? [], [.. (req.Secrets ?? []).Keys], $"/api/delivery/webhooks/simulator/{id}",
+                Simulator, null, null, null, DateTime.UtcNow, FeeModifierId: req.FeeModifierId);
+            if (all.Any(c => c.Provider == req.Provider && c.ExternalStoreId == connection.ExternalStoreId))
+                return Fail(409, ErrorCode.DeliveryConnectionDuplicate, "This store is already connected.");
+            Save(state, org, Connections, [.. all, connection]);
+            return Ok(connection);
+        }));
+        app.MapPut(Connections + "/{id:guid}", (HttpContext ctx, Guid id, UpdateDeliveryConnectionRequest req) => Change(state, ctx, id, c => c with
+        {
+            DisplayName = req.DisplayName.Trim(), ExternalStoreId = req.ExternalStoreId ?? c.ExternalStoreId, AutoAccept = req.AutoAccept,
+            Settings = req.Settings ?? [], FeeModifierId = req.FeeModifierId,
+        }));
+        app.MapPost(Connections + "/{id:guid}/enable", (HttpContext ctx, Guid id) => Change(state, ctx, id, c => c with { IsEnabled = true }));
+        app.MapPost(Connections + "/{id:guid}/disable", (HttpContext ctx, Guid id) => Change(state, ctx, id, c => c with { IsEnabled = false }));
+        app.MapPost(Connections + "/{id:guid}/test", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, c => c with { LastSuccessfulSyncAt = DateTime.UtcNow }, _ => new DeliveryConnectionTestResultDto(true, "Simulator reachable.")));
+        app.MapPost(Connections + "/{id:guid}/menu/sync", (HttpContext ctx, Guid id) =>
+            Change(state, ctx, id, c => c with { LastSuccessfulSyncAt = DateTime.UtcNow }, _ => true));
+
+        app.MapGet(Connections + "/{id:guid}/mappings", (HttpContext ctx, Guid id) => With(state, ctx, org => Ok(Mappings(state, org, id))));
+        app.MapPost(Connections + "/{id:guid}/mappings", (HttpContext ctx, Guid id, UpsertDeliveryMenuMappingRequest req) => With(state, ctx, org =>
+        {
+            var mapping = Mappings(state, org, id).FirstOrDefault(m => m.ExternalItemId == req.ExternalItemId) is { } m
+                ? m with { OfferItemId = req.OfferItemId, VariantId = req.VariantId, ModifierId = req.ModifierId, Status = DeliveryMappingStatus.Manual }
+                : new DeliveryMenuMappingDto(Guid.NewGuid(), id, req.ExternalItemId, req.ExternalName, req.OfferItemId, req.VariantId, req.ModifierId,
+                    DeliveryMappingStatus.Manual, null, null);
+            Keep(state, org, id, mapping);
+            return Ok(mapping);
+        }));
+        // Maps each unmapped platform item to the one catalog item of the same name.
+        app.MapPost(Connections + "/{id:guid}/mappings/auto-map", (HttpContext ctx, Guid id) => With(state, ctx, org =>
+        {
+            var catalog = state.List<OfferItemDto>(org, "/api/offer-items").Where(i => i.Status == OfferItemStatus.Active).ToList();
+            int mapped = 0, still = 0;
+            foreach (var m in Mappings(state, org, id).Where(m => m.Status == DeliveryMappingStatus.Unmapped))
+            {
+                var same = catalog.Where(i => string.Equals(i.Name.Trim(), m.ExternalName.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+                if (same.Count != 1) { still++; continue; }
+                Keep(state, org, id, m with { OfferItemId = same[0].Id, Status = DeliveryMappingStatus.AutoMapped });
+                mapped++;
+            }
+            return Ok(new DeliveryAutoMapResultDto(mapped, still));
+        }));
+
+        app.MapPost(Connections + "/{id:guid}/simulate-order", (HttpContext ctx, Guid id) => With(state, ctx, org =>
+        {
+            if (Load<DeliveryConnectionDto>(state, org, Connections).FirstOrDefault(c => c.Id == id) is not { IsEnabled: true } connection)
+                return Fail(409, ErrorCode.DeliveryActionNotAllowed, "The connection is not enabled.");
+            if (Mappings(state, org, id).FirstOrDefault() is not { } first) return Fail(409, ErrorCode.DeliveryActionNotAllowed, "The menu is empty.");
+            var price = state.List<OfferItemDto>(org, "/api/offer-items").FirstOrDefault(i => i.Name == first.ExternalName)?.Price ?? 0;
+            var now = DateTime.UtcNow;
+            var number = Load<DeliveryOrderDto>(state, org, Orders).Count + 1;
+            var order = new DeliveryOrderDto(Guid.NewGuid(), id, connection.Provider, connection.DisplayName, $"SIM-{number}", $"#{number}",
+                DeliveryOrderStatus.AwaitingAcceptance, null, null, "Simulated guest", null, "ul. Testowa 1", null, org.Dto.Currency, price * 2, 0, 0,
+                price * 2, MarketplacePaymentState.PaidExternally, PaymentCollector.Platform, DeliveredBy.Platform, now, now.AddMinutes(10), null,
+                false, false, false, false, null, [], [new(Guid.NewGuid(), first.ExternalItemId, first.ExternalName, 2, price, price * 2)]);
+            Save(state, org, Orders, [.. Load<DeliveryOrderDto>(state, org, Orders), order]);
+            var inbound = new DeliveryEventDto(Guid.NewGuid(), id, connection.Provider, DeliveryEventDirection.Inbound, "order.created",
+                order.ExternalOrderId, DeliveryProcessingStatus.Pending, 0, null, now, null);
+            Save(state, org, Events, [.. Load<DeliveryEventDto>(state, org, Events), Process(state, org, inbound)]);
+            return Ok(true);
+        }));
+        app.MapPost(Events + "/{id:guid}/retry", (HttpContext ctx, Guid id) => With(state, ctx, org =>
+        {
+            var events = Load<DeliveryEventDto>(state, org, Events);
+            var i = events.FindIndex(e => e.Id == id);
+            if (i < 0) return NotFound(ErrorCode.DeliveryEventNotFound);
+            if (events[i].Status is not (DeliveryProcessingStatus.Failed or DeliveryProcessingStatus.DeadLettered))
+                return Fail(409, ErrorCode.DeliveryActionNotAllowed, "Only a failed event is retried.");
+            events[i] = Process(state, org, events[i]);
+            Save(state, org, Events, events);
+            return Ok(true);
+        }));
+        app.MapGet(Events, (HttpContext ctx, int take, Guid? connectionId, bool? failedOnly) => With(state, ctx, org => Ok(Load<DeliveryEventDto>(state, org, Events)
+            .Where(e => (connectionId is null || e.ConnectionId == connectionId) && (failedOnly != true || e.Status is DeliveryProcessingStatus.Failed or DeliveryProcessingStatus.DeadLettered))
+            .OrderByDescending(e => e.CreatedAt).Take(take).ToList())));
+
+        app.MapGet(Orders, (HttpContext ctx, int take, bool? attention, string? statuses, DateTime? since) => With(state, ctx, org =>
+        {
+            var wanted = statuses?.Split(',').Select(Enum.Parse<DeliveryOrderStatus>).ToList();
+            return Ok(Load<DeliveryOrderDto>(state, org, Orders)
+                .Where(o => (wanted is null || wanted.Contains(o.Status)) && (since is null || o.ReceivedAt >= since.Value.ToUniversalTime())
+                    && (attention != true || o.NeedsPosAttention || o.NeedsRefund || o.Status == DeliveryOrderStatus.Failed))
+                .OrderByDescending(o => o.ReceivedAt).Take(take).ToList());
+        }));
+        app.MapGet(Orders + "/counts", (HttpContext ctx) => With(state, ctx, org =>
+        {
+            var all = Load<DeliveryOrderDto>(state, org, Orders);
+            return Ok(new DeliveryOrderCountsDto(all.Count(o => o.Status is DeliveryOrderStatus.Received or DeliveryOrderStatus.AwaitingAcceptance),
+                all.Count(o => o.Status is DeliveryOrderStatus.Accepted or DeliveryOrderStatus.Preparing or DeliveryOrderStatus.Ready or DeliveryOrderStatus.PickedUp),
+                all.Count(o => o.Status == DeliveryOrderStatus.Failed)));
+        }));
+        app.MapPost(Orders + "/{id:guid}/accept", (HttpContext ctx, Guid id) => Act(state, ctx, id, [DeliveryOrderStatus.Received, DeliveryOrderStatus.AwaitingAcceptance],
+            (org, o) => o.HasUnmappedLines ? null : Kitchen(state, org, o) with { Status = DeliveryOrderStatus.Accepted }));
+        app.MapPost(Orders + "/{id:guid}/reject", (HttpContext ctx, Guid id, RejectDeliveryOrderRequest req) =>
+            Act(state, ctx, id, [DeliveryOrderStatus.Received, DeliveryOrderStatus.AwaitingAcceptance], (_, o) => o with { Status = DeliveryOrderStatus.Rejected }));
+        app.MapPost(Orders + "/{id:guid}/prepare", (HttpContext ctx, Guid id) =>
+            Act(state, ctx, id, [DeliveryOrderStatus.Accepted], (_, o) => o with { Status = DeliveryOrderStatus.Preparing }));
+        app.MapPost(Orders + "/{id:guid}/ready", (HttpContext ctx, Guid id) =>
+            Act(state, ctx, id, [DeliveryOrderStatus.Accepted, DeliveryOrderStatus.Preparing], (_, o) => o with { Status = DeliveryOrderStatus.Ready }));
+        app.MapPost(Orders + "/{id:guid}/cancel", (HttpContext ctx, Guid id, CancelDeliveryOrderRequest req) =>
+            Act(state, ctx, id, [DeliveryOrderStatus.Accepted, DeliveryOrderStatus.Preparing, DeliveryOrderStatus.Ready], (_, o) => o with { Status = DeliveryOrderStatus.Cancelled }));
+    }
+
+    static IResult With(State state, HttpContext ctx, Func<Org, IResult> then)
+    {
+        lock (state.Gate) return then(SessionOf(ctx).Org);
+    }
+
+    static List<T> Load<T>(State state, Org org, string path) => state.List<T>(org, path);
+
+    static void Save<T>(State state, Org org, string path, List<T> items) => state.Store[State.Key(org, path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
+
+    static IResult Change(State state, HttpContext ctx, Guid id, Func<DeliveryConnectionDto, DeliveryConnectionDto> change,
+        Func<DeliveryConnectionDto, object>? reply = null) => With(state, ctx, org =>
+    {
+        var all = Load<DeliveryConnectionDto>(state, org, Connections);
+        var i = all.FindIndex(c => c.Id == id);
+        if (i < 0) return NotFound(ErrorCode.DeliveryConnectionNotFound);
+        all[i] = change(all[i]);
+        Save(state, org, Connections, all);
+        return Ok(reply is null ? all[i] : reply(all[i]));
+    });
+
+    /// <summary>The Simulator's menu, each item with its stored mapping or unmapped.</summary>
+    static List<DeliveryMenuMappingDto> Mappings(State state, Org org, Guid connection)
+    {
+        var stored = Load<DeliveryMenuMappingDto>(state, org, $"{Connections}/{connection}/mappings");
+        return [.. state.List<OfferItemDto>(org, "/api/offer-items").Where(i => i.Status == OfferItemStatus.Active).Select((item, n) =>
+            stored.FirstOrDefault(m => m.ExternalItemId == $"sim-{n + 1}")
+                ?? new DeliveryMenuMappingDto(Guid.NewGuid(), connection, $"sim-{n + 1}", item.Name, null, null, null, DeliveryMappingStatus.Unmapped, null, null))];
+    }
+
+    static void Keep(State state, Org org, Guid connection, DeliveryMenuMappingDto mapping)
+    {
+        var path = $"{Connections}/{connection}/mappings";
+        Save(state, org, path, [.. Load<DeliveryMenuMappingDto>(state, org, path).Where(m => m.ExternalItemId != mapping.ExternalItemId), mapping]);
+    }
+
+    /// <summary>Brings an inbound order event's lines onto the catalog: processed when every line is mapped, failed while one isn't.</summary>
+    static DeliveryEventDto Process(State state, Org org, DeliveryEventDto e)
+    {
+        var orders = Load<DeliveryOrderDto>(state, org, Orders);
+        var i = orders.FindIndex(o => o.ConnectionId == e.ConnectionId && o.ExternalOrderId == e.ExternalOrderId);
+        if (i < 0) return e with { Status = DeliveryProcessingStatus.Failed, Attempts = e.Attempts + 1, Error = "The order is unknown." };
+        var mappings = Mappings(state, org, e.ConnectionId);
+        var lines = orders[i].Lines.Select(l => mappings.FirstOrDefault(m => m.ExternalItemId == l.ExternalItemId && m.OfferItemId is not null) is { } m
+            ? l with { OfferItemId = m.OfferItemId, VariantId = m.VariantId, IsMapped = true } : l with { IsMapped = false }).ToList();
+        var unmapped = lines.Where(l => !l.IsMapped).Select(l => l.Name).ToList();
+        orders[i] = orders[i] with { Lines = lines, HasUnmappedLines = unmapped.Count > 0 };
+        Save(state, org, Orders, orders);
+        return e with
+        {
+            Status = unmapped.Count > 0 ? DeliveryProcessingStatus.Failed : DeliveryProcessingStatus.Processed, Attempts = e.Attempts + 1,
+            Error = unmapped.Count > 0 ? "Unmapped: " + string.Join(", ", unmapped) : null, ProcessedAt = DateTime.UtcNow,
+        };
+    }
+
+    /// <summary>An accepted order goes to the kitchen as a delivery order of the venue's own.</summary>
+    static DeliveryOrderDto Kitchen(State state, Org org, DeliveryOrderDto o)
+    {
+        var catalog = state.List<OfferItemDto>(org, "/api/offer-items");
+        var items = OrderRoutes.Items(state, org, o.Lines.Select(l => catalog.First(c => c.Id == l.OfferItemId) is var c
+            ? new CreateOrderItemRequest(c.Id, c.Name, l.UnitPrice, l.Quantity, "", [], TaxId: c.TaxId) : null!));
+        var order = OrderRoutes.Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(x => x.OrderNumber).DefaultIfEmpty().Max() + 1, null, null, null, null,
+            null, OrderStatus.Created, OrderType.Delivery, o.ExternalDisplayCode, o.Notes, 0, 0, 0, 0, PaymentStatus.Paid, null, null, null, DateTime.UtcNow, null,
+            items, [], DeliveryAddress: o.DeliveryAddress));
+        org.Orders.Add(order);
+        return o with { PosOrderId = order.Id, PosOrderNumber = order.OrderNumber };
+    }
+
+    static IResult Act(State state, HttpContext ctx, Guid id, DeliveryOrderStatus[] from, Func<Org, DeliveryOrderDto, DeliveryOrderDto?> change) => With(state, ctx, org =>
+    {
+        var orders = Load<DeliveryOrderDto>(state, org, Orders);
+        var i = orders.FindIndex(o => o.Id == id);
+        if (i < 0) return NotFound(ErrorCode.DeliveryOrderNotFound);
+        if (!from.Contains(orders[i].Status)) return Fail(409, ErrorCode.DeliveryActionNotAllowed, "Not allowed in this state.");
+        if (change(org, orders[i]) is not { } changed) return Fail(409, ErrorCode.DeliveryOrderHasUnmappedLines, "The order has unmapped lines.");
+        orders[i] = changed;
+        Save(state, org, Orders, orders);
+        return Ok(changed);
+    });
 }
