@@ -119,6 +119,25 @@ public class OnlineOrderingTests
     }
 
     [Fact]
+    public async Task Pausing_the_queue_closes_the_guest_checkout()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+
+        await queue.SetPausedAsync(true);
+        var (checkout, placed) = await OrderAsync(office);
+        await queue.LoadAsync();
+
+        Assert.True(queue.IsPaused);
+        Assert.True(checkout.IsSwitchedOff);
+        Assert.Null(placed);
+        Assert.Contains(CheckoutProblem.Closed, checkout.Problems(1, 64m));
+        Assert.Empty(queue.Orders);
+    }
+
+    [Fact]
     public async Task The_guest_status_page_follows_the_order_the_staff_accepted()
     {
         await using var office = await BackOffice.StartAsync();
