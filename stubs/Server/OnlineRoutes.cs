@@ -26,6 +26,7 @@ public static class OnlineRoutes
         app.MapGet(Public + "/config", (string slug) => Guest(state, slug, org => Ok(Config(state, org))));
         app.MapPost(Public + "/delivery-check", (string slug, DeliveryCheckRequest req) =>
             Guest(state, slug, org => Ok(Check(Settings(state, org), req.PostalCode, req.City))));
+        app.MapPost(Public + "/slots", (string slug, PublicSlotsRequest req) => Guest(state, slug, org => Ok(Slots(state, org, req))));
         app.MapPost(Public, (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Place(state, org, req)));
         app.MapGet(Public + "/status/{token}", (string slug, string token) => Guest(state, slug, org =>
             ByToken(state, org, t => t == token) is { } o ? Ok(Status(state, org, o)) : NotFound(ErrorCode.OnlineOrderNotFound)));
@@ -136,8 +137,35 @@ public static class OnlineRoutes
             s.DeliveryEnabled, s.PickupPayments, s.DeliveryPayments, s.Zones, s.PickupMinimumOrder, s.DefaultPrepMinutes, s.ScheduleAheadDays,
             s.AllowedEmbedDomains, s.TermsUrl, s.PrivacyUrl, s.RequireTermsAcceptance, s.TermsText,
             OrdersFromMinutesBeforeOpening: s.OrdersFromMinutesBeforeOpening, LastOrderMinutesBeforeClosing: s.LastOrderMinutesBeforeClosing,
+            BusyMinutes: OnlineOrderingRules.BusyMinutes(Busy(state, org), DateTime.UtcNow), BusyUntil: Busy(state, org)?.Until,
             DeliveryFeeCharged: OnlineOrderingRules.ChargesDeliveryFee(s));
     }
+
+    static OnlineBusyDto? Busy(State state, Org org) => OnlineOrderingSettingsJson.TryParseBusy(Setting(state, org, "online.busy"));
+
+    /// <summary>
+    /// Today's pickup or delivery times from the venue's hours and lead time; a time is full once the items booked for it
+    /// and the basket's would pass the venue's per-slot limit.
+    /// </summary>
+    static PublicOnlineSlotsDto Slots(State state, Org org, PublicSlotsRequest req)
+    {
+        var s = Settings(state, org);
+        var d = org.Dto;
+        var now = DateTime.UtcNow;
+        var window = OnlineOrderingWindow.AsapWindow(s, d.WorkingHours, d.TimeZone, now);
+        var zone = req.Fulfillment == OnlineFulfillment.Delivery ? OnlineOrderingRules.ZoneOf(Check(s, req.PostalCode, req.City)) : null;
+        var lead = OnlineOrderingRules.LeadMinutes(s.DefaultPrepMinutes, req.Fulfillment, zone, OnlineOrderingRules.BusyMinutes(Busy(state, org), now));
+        var open = Config(state, org).ClosedReason is null && window.CanOrder;
+        var basket = req.Lines.Sum(l => l.Quantity);
+        return new(window.State, open && window.State == OnlineOrderWindowState.Open, open
+            ? [.. OnlineOrderingWindow.TodaySlots(window, s.LastOrderMinutesBeforeClosing, d.WorkingHours, d.TimeZone, lead, now)
+                .Select(t => new PublicSlotDto(t, s.MaxItemsPerSlot is not { } max || Booked(state, org, t) + basket <= max))]
+            : []);
+    }
+
+    static int Booked(State state, Org org, DateTime slot) => Orders(state, org)
+        .Where(o => o.RequestedFor == slot && o.State is not (OnlineOrderState.Rejected or OnlineOrderState.Expired))
+        .Sum(o => o.Lines.Where(l => !l.IsDeliveryFee).Sum(l => l.Quantity));
 
     static DeliveryCheckDto Check(OnlineOrderingSettingsDto s, string? postalCode, string? city)
     {
@@ -174,6 +202,8 @@ public static class OnlineRoutes
             (fee, minimum) = (OnlineOrderingRules.ChargesDeliveryFee(s) ? OnlineOrderingRules.DeliveryFee(zone, subtotal) : 0, zone.MinimumOrder);
         }
         if (subtotal < minimum) return Fail(400, ErrorCode.OnlineOrderBelowMinimum, "The order is below the minimum.");
+        if (req.RequestedFor is { } slot && s.MaxItemsPerSlot is { } max && Booked(state, org, slot) + lines.Sum(l => l.Quantity) > max)
+            return Fail(409, ErrorCode.OnlineOrderSlotFull, "That time is full.");
 
         var orders = Orders(state, org);
         var now = DateTime.UtcNow;

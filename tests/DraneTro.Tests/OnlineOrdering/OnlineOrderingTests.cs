@@ -1,3 +1,4 @@
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Core.ViewModels.OnlineOrdering;
@@ -30,12 +31,21 @@ public class OnlineOrderingTests
         return settings;
     }
 
-    /// <summary>A guest at the venue's link orders burgers, paying cash: to pick up, or delivered to a street at the postal code given.</summary>
+    /// <summary>
+    /// A guest at the venue's link orders burgers, paying cash: to pick up, or delivered to a street at the postal code given;
+    /// as soon as possible, or for the first time offered on the clock given.
+    /// </summary>
     static async Task<(PublicOnlineCheckoutViewModel Checkout, PlaceOnlineOrderResponse? Placed)> OrderAsync(BackOffice office, int burgers = 2,
-        string? postalCode = null)
+        string? postalCode = null, TimeProvider? clock = null)
     {
         var checkout = office.Create<PublicOnlineCheckoutViewModel>();
         await checkout.LoadAsync(Slug(office));
+        if (clock is not null)
+        {
+            checkout.Clock = clock;
+            checkout.AsSoonAsPossible = false;
+            checkout.Slot = checkout.Slots(clock.GetUtcNow().UtcDateTime)[0];
+        }
         checkout.Name = "Ewa";
         checkout.SetPhone("+48 600 100 200");
         checkout.Email = "ewa@example.com";
@@ -48,6 +58,11 @@ public class OnlineOrderingTests
         var placed = await checkout.PlaceAsync(Slug(office), [new OnlineOrderLineRequest(Burger, null, burgers, [])], 32m * burgers,
             OnlineOrderOrigin.Direct, null, "en");
         return (checkout, placed?.Data);
+    }
+
+    sealed class At(DateTime utc) : TimeProvider
+    {
+        public override DateTimeOffset GetUtcNow() => utc;
     }
 
     static string Slug(BackOffice office) => office.Get<IProfileService>().OrganizationSlug!;
@@ -96,6 +111,25 @@ public class OnlineOrderingTests
         var queue = office.Create<OnlineOrdersViewModel>();
         await queue.LoadAsync();
         Assert.Empty(queue.Orders);
+    }
+
+    [Fact]
+    public async Task A_time_booked_full_sends_the_next_guest_back_to_choose_another()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var settings = await OpenOnlineOrderingAsync(office);
+        settings.MaxItemsPerSlot = 2;
+        await settings.SaveAsync();
+        var tomorrow = new At(DateTime.UtcNow.Date.AddDays(1).AddHours(10));
+
+        var (_, first) = await OrderAsync(office, clock: tomorrow);
+        var (second, refused) = await OrderAsync(office, burgers: 1, clock: tomorrow);
+
+        Assert.NotNull(first);
+        Assert.Null(refused);
+        Assert.Equal(ErrorCode.OnlineOrderSlotFull, second.PlaceErrorCode);
+        Assert.Equal((CheckoutStep.When, true, false), (second.Step, second.SlotFullNotice, second.AsSoonAsPossible));
+        Assert.Null(second.Slot);
     }
 
     [Fact]
