@@ -1,8 +1,8 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
-// zones are matched by postal code or city (there is no geocoder here); payment links are not made. The QR menu:
-// the public menu and tables from the venue's catalog and floor plans, and the guest's order at a table. Delivery
-// platforms: see DeliveryRoutes below.
+// zones are matched by postal code or city: the map service (geocoding, roads) can't be had and answers that it is
+// unavailable; payment links are not made. The QR menu: the public menu and tables from the venue's catalog and
+// floor plans, and the guest's order at a table. Delivery platforms: see DeliveryRoutes below.
 using System.Security.Cryptography;
 using System.Text.Json;
 using DraneTro.Contracts.Catalog;
@@ -112,6 +112,9 @@ public static class OnlineRoutes
         app.MapPost("/api/online-orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
             Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery
                 ? o with { State = OnlineOrderState.Completed, OrderStatus = OrderStatus.Completed, DeliveredAt = DateTime.UtcNow } : null));
+        // The map service (geocoding, roads) can't be had: it says so, and the screens keep to the address and their own estimates.
+        app.MapPost("/api/online-ordering/map/geocode", () => Ok(new GeocodeAddressDto(GeocodeStatus.Unavailable, null, null)));
+        app.MapPost("/api/online-orders/route", () => Ok(new CourierRouteDto(CourierRouteStatus.Unavailable, [], [])));
         DeliveryRoutes.Map(app, state);
     }
 
