@@ -175,7 +175,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
     }
 
     public IReadOnlyList<AutoLockModeOption> AutoLockModeOptions { get; } = [
-        new(DeviceAutoLockMode.UseOrganizationPolicy, "mobile.settings.lock.usePolicy"),
+        new(DeviceAutoLockMode.Organization, "mobile.settings.lock.usePolicy"),
         new(DeviceAutoLockMode.Custom, "mobile.settings.lock.custom"),
         new(DeviceAutoLockMode.Never, "mobile.settings.lock.never"),
     ];
@@ -231,9 +231,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
     }
 
     public IReadOnlyList<ThemeOption> ThemeOptions { get; } = [
-        new(ThemePreference.System, "mobile.settings.theme.system"),
-        new(ThemePreference.Light, "mobile.settings.theme.light"),
-        new(ThemePreference.Dark, "mobile.settings.theme.dark"),
+        new(AppTheme.Unspecified, "mobile.settings.theme.system"),
+        new(AppTheme.Light, "mobile.settings.theme.light"),
+        new(AppTheme.Dark, "mobile.settings.theme.dark"),
     ];
 
     public ThemeOption SelectedThemeOption {
@@ -442,7 +442,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         // Confirmed orders are left out; the list holds pending and failed ones. PendingOrderCount
         // counts only those still pending.
         var orders = (await Outbox.GetAllAsync())
-            .Where(o => o.State != OutboxOrderState.Confirmed)
+            .Where(o => o.State != OutboxOrderState.Synced)
             .ToList();
 
         OutboxOrders.Clear();
@@ -468,8 +468,8 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             }
 
             OutboxError = null;
-            // force: true asks for a drain now rather than waiting for the outbox's own schedule.
-            await Outbox.DrainAsync(force: true);
+            // includeOthers: true asks for a drain now, of every queued order, rather than waiting for the outbox's own schedule.
+            await Outbox.DrainAsync(includeOthers: true);
             await LoadOutboxAsync();
         }
         finally {
@@ -795,7 +795,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
                 Host = target.Host,
                 Port = target.Port,
                 AgentDeviceName = DeviceIdProvider.GetDeviceId()
-            });
+            }, CancellationToken.None);
 
             FiscalTestResult = result.Success
                 ? Localization.Format("mobile.settings.printing.test.ok")
@@ -866,11 +866,9 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
             Id: Guid.NewGuid().ToString("N"),
             Name: row.Printer.Name,
             Kind: row.Printer.Kind,
-            StationId: null,
             Host: row.Printer.Host,
             Port: row.Printer.Port,
-            Address: row.Printer.Address,
-            MacAddress: row.Printer.MacAddress);
+            Address: row.Printer.Address);
 
         var updated = settings with {
             Printers = settings.PrinterList.Append(printer).ToList(),
@@ -929,7 +927,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
                 Host = row.Target.Host,
                 Port = row.Target.Port,
                 AgentDeviceName = DeviceIdProvider.GetDeviceId()
-            });
+            }, CancellationToken.None);
 
             row.TestResult = result.Success
                 ? Localization.Format("mobile.settings.printing.test.ok")
