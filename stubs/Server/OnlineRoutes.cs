@@ -102,6 +102,22 @@ public static class OnlineRoutes
             {
                 State = OnlineOrderState.Rejected, OrderStatus = OrderStatus.Cancelled, RejectReason = req.Reason, RejectNote = req.Note, BalanceDue = 0,
             }));
+        // Changed quantities (none takes the line off) and added items, priced from the catalog, while the order is not yet ready.
+        app.MapPut("/api/online-orders/{id:guid}/items", (HttpContext ctx, Guid id, EditOnlineOrderRequest req) => Act(state, ctx, id, null, o =>
+        {
+            if (o.State is not (OnlineOrderState.AwaitingAcceptance or OnlineOrderState.Accepted)) return null;
+            var catalog = state.List<OfferItemDto>(SessionOf(ctx).Org, "/api/offer-items");
+            var lines = o.Lines.Select(l => req.Changes.FirstOrDefault(c => c.ItemId == l.ItemId) is { } c
+                ? l with { Quantity = c.Quantity, LineTotal = l.UnitPrice * c.Quantity, Status = c.Quantity == 0 ? OrderItemStatus.Cancelled : l.Status } : l).ToList();
+            foreach (var a in req.Additions)
+            {
+                if (catalog.FirstOrDefault(i => i.Id == a.OfferItemId && i.IsAvailable) is not { } offer) return null;
+                lines.Add(new(Guid.NewGuid(), offer.Id, a.VariantId, offer.Name, null, a.Quantity, offer.Price, offer.Price * a.Quantity,
+                    OrderItemStatus.Pending, [], a.Notes, false));
+            }
+            var total = lines.Where(l => l.Status != OrderItemStatus.Cancelled).Sum(l => l.LineTotal) + o.DeliveryFee;
+            return o with { Lines = lines, Total = total, BalanceDue = total - o.PaidOnline };
+        }));
         app.MapPost("/api/online-orders/{id:guid}/ready", (HttpContext ctx, Guid id) =>
             Act(state, ctx, id, OnlineOrderState.Accepted, o => o with { State = OnlineOrderState.Ready, OrderStatus = OrderStatus.Ready, ReadyAt = DateTime.UtcNow }));
         app.MapPost("/api/online-orders/{id:guid}/out-for-delivery", (HttpContext ctx, Guid id, SendOutOnlineOrderRequest req) =>
@@ -282,8 +298,8 @@ public static class OnlineRoutes
 
     static IReadOnlyList<OnlineOrderAction> Actions(OnlineOrderDto o) => o.State switch
     {
-        OnlineOrderState.AwaitingAcceptance => [OnlineOrderAction.Accept, OnlineOrderAction.Reject],
-        OnlineOrderState.Accepted => [OnlineOrderAction.MarkReady],
+        OnlineOrderState.AwaitingAcceptance => [OnlineOrderAction.Accept, OnlineOrderAction.Reject, OnlineOrderAction.Edit],
+        OnlineOrderState.Accepted => [OnlineOrderAction.MarkReady, OnlineOrderAction.Edit],
         OnlineOrderState.Ready when o.Fulfillment == OnlineFulfillment.Delivery => [OnlineOrderAction.OutForDelivery],
         OnlineOrderState.Ready or OnlineOrderState.OutForDelivery => [OnlineOrderAction.Complete],
         _ => [],

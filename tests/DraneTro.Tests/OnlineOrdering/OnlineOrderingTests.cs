@@ -172,6 +172,47 @@ public class OnlineOrderingTests
     }
 
     [Fact]
+    public async Task An_order_edited_from_the_queue_is_charged_for_what_it_now_holds()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        await OrderAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        await queue.BeginEditAsync(queue.Orders[0]);
+        queue.ChangeEditQuantity(queue.EditLines[0], -1);
+        queue.AddToEdit(queue.MenuItems.Single(i => i.Name == "Lemonade"));
+
+        var saved = await queue.SaveEditAsync();
+
+        Assert.True(saved);
+        var order = Assert.Single(queue.Orders);
+        Assert.Equal(["Burger x1", "Lemonade x1"], order.Lines.Select(l => $"{l.Name} x{l.Quantity}"));
+        Assert.Equal(44m, order.Total);
+    }
+
+    [Fact]
+    public async Task A_rejected_order_tells_the_guest_it_did_not_go_ahead()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await OpenOnlineOrderingAsync(office);
+        var (_, placed) = await OrderAsync(office);
+        var queue = office.Create<OnlineOrdersViewModel>();
+        await queue.LoadAsync();
+        queue.BeginReject(queue.Orders[0]);
+        queue.RejectNote = " Out of buns ";
+        await queue.ConfirmRejectAsync();
+
+        var status = office.Create<PublicOnlineOrderStatusViewModel>();
+        await status.LoadAsync(Slug(office), placed!.StatusToken);
+
+        Assert.Empty(queue.Orders.Where(o => OnlineOrderingRules.IsOpen(o.State)));
+        Assert.True(status.IsFinal);
+        Assert.True(status.DidNotGoAhead);
+        Assert.Equal((OnlineRejectReason.ItemUnavailable, "Out of buns"), (status.Status!.RejectReason, status.Status.RejectNote));
+    }
+
+    [Fact]
     public async Task The_guest_status_page_follows_the_order_the_staff_accepted()
     {
         await using var office = await BackOffice.StartAsync();
