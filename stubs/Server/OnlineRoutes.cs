@@ -1,8 +1,8 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
-// zones are matched by postal code or city: the map service (geocoding, roads) can't be had and answers that it is
-// unavailable; payment links are not made. The QR menu: the public menu and tables from the venue's catalog and
-// floor plans, and the guest's order at a table. Delivery platforms: see DeliveryRoutes below.
+// zones are matched by postal code or city: the map service (geocoding, roads) can't be had and answers that it
+// is unavailable, and so does online payment (a payment provider). The QR menu: the public menu and tables from
+// the venue's catalog and floor plans, and the guest's order at a table. Delivery platforms: see DeliveryRoutes.
 using System.Security.Cryptography;
 using System.Text.Json;
 using DraneTro.Contracts.Catalog;
@@ -26,6 +26,7 @@ public static class OnlineRoutes
         app.MapGet(Public + "/config", (string slug) => Guest(state, slug, org => Ok(Config(state, org))));
         app.MapPost(Public + "/delivery-check", (string slug, DeliveryCheckRequest req) =>
             Guest(state, slug, org => Ok(Check(Settings(state, org), req.PostalCode, req.City))));
+        app.MapPost(Public + "/quote", (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Quote(state, org, req)));
         app.MapPost(Public + "/slots", (string slug, PublicSlotsRequest req) => Guest(state, slug, org => Ok(Slots(state, org, req))));
         app.MapPost(Public, (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Place(state, org, req)));
         app.MapGet(Public + "/status/{token}", (string slug, string token) => Guest(state, slug, org =>
@@ -195,31 +196,47 @@ public static class OnlineRoutes
             : new(DeliveryCheckStatus.OutsideArea, "", 0, 0, null, 0, postalCode, city);
     }
 
+    /// <summary>The basket priced from the catalog, with the zone's fee and minimum, or why it can't be ordered.</summary>
+    static (List<OnlineOrderLineDto> Lines, decimal Subtotal, decimal Fee, decimal Minimum, IResult? Refused) Price(State state, Org org,
+        OnlineOrderingSettingsDto s, PlaceOnlineOrderRequest req)
+    {
+        var catalog = state.List<OfferItemDto>(org, "/api/offer-items");
+        var lines = new List<OnlineOrderLineDto>();
+        foreach (var item in req.Items)
+        {
+            if (catalog.FirstOrDefault(i => i.Id == item.OfferItemId && i.IsAvailable) is not { } offer)
+                return ([], 0, 0, 0, Fail(409, ErrorCode.OnlineOrderItemUnavailable, "An item is not available."));
+            lines.Add(new(Guid.NewGuid(), offer.Id, item.VariantId, offer.Name, null, item.Quantity, offer.Price, offer.Price * item.Quantity,
+                OrderItemStatus.Pending, [], item.Notes, false));
+        }
+        var subtotal = lines.Sum(l => l.LineTotal);
+        if (req.Fulfillment != OnlineFulfillment.Delivery) return (lines, subtotal, 0, s.PickupMinimumOrder, null);
+        if (!s.DeliveryEnabled || req.Address is null || OnlineOrderingRules.ZoneOf(Check(s, req.Address.PostalCode, req.Address.City)) is not { } zone)
+            return ([], 0, 0, 0, Fail(400, ErrorCode.OnlineOrderOutsideDeliveryArea, "The address is outside every delivery zone."));
+        return (lines, subtotal, OnlineOrderingRules.ChargesDeliveryFee(s) ? OnlineOrderingRules.DeliveryFee(zone, subtotal) : 0, zone.MinimumOrder, null);
+    }
+
+    /// <summary>The stand-in has no coupons or loyalty cards: a code or card given is reported as not found or unavailable.</summary>
+    static IResult Quote(State state, Org org, PlaceOnlineOrderRequest req)
+    {
+        var (_, subtotal, fee, _, refused) = Price(state, org, Settings(state, org), req);
+        return refused ?? Ok(new OnlineQuoteDto(subtotal, fee, 0, 0, subtotal + fee, req.CouponCode,
+            string.IsNullOrWhiteSpace(req.CouponCode) ? null : OnlineCouponProblem.NotFound, null,
+            string.IsNullOrWhiteSpace(req.LoyaltyToken) ? null : OnlineLoyaltyProblem.Unavailable));
+    }
+
     static IResult Place(State state, Org org, PlaceOnlineOrderRequest req)
     {
         var s = Settings(state, org);
         if (Config(state, org).ClosedReason is not null) return Fail(409, ErrorCode.OnlineOrderingClosed, "Online ordering is closed.");
         if (req.Items.Count == 0) return Fail(400, ErrorCode.OnlineOrderEmpty, "The basket is empty.");
         if (s.RequireTermsAcceptance && !req.AcceptedTerms) return Fail(400, ErrorCode.OnlineOrderTermsNotAccepted, "The terms were not accepted.");
-        var catalog = state.List<OfferItemDto>(org, "/api/offer-items");
-        var lines = new List<OnlineOrderLineDto>();
-        foreach (var item in req.Items)
-        {
-            if (catalog.FirstOrDefault(i => i.Id == item.OfferItemId && i.IsAvailable) is not { } offer)
-                return Fail(409, ErrorCode.OnlineOrderItemUnavailable, "An item is not available.");
-            lines.Add(new(Guid.NewGuid(), offer.Id, item.VariantId, offer.Name, null, item.Quantity, offer.Price, offer.Price * item.Quantity,
-                OrderItemStatus.Pending, [], item.Notes, false));
-        }
-        var subtotal = lines.Sum(l => l.LineTotal);
-        decimal fee = 0, minimum = s.PickupMinimumOrder;
-        if (req.Fulfillment == OnlineFulfillment.Delivery)
-        {
-            if (!s.DeliveryEnabled || req.Address is null) return Fail(400, ErrorCode.OnlineOrderOutsideDeliveryArea, "No delivery to this address.");
-            var check = Check(s, req.Address.PostalCode, req.Address.City);
-            if (OnlineOrderingRules.ZoneOf(check) is not { } zone)
-                return Fail(400, ErrorCode.OnlineOrderOutsideDeliveryArea, "The address is outside every delivery zone.");
-            (fee, minimum) = (OnlineOrderingRules.ChargesDeliveryFee(s) ? OnlineOrderingRules.DeliveryFee(zone, subtotal) : 0, zone.MinimumOrder);
-        }
+        if (!(req.Fulfillment == OnlineFulfillment.Delivery ? s.DeliveryPayments : s.PickupPayments).Contains(req.Payment))
+            return Fail(400, ErrorCode.OnlineOrderPaymentNotAllowed, "This payment is not offered.");
+        // Online payment goes through a payment provider, which can't be had here.
+        if (req.Payment == OnlinePaymentChoice.Online) return Fail(409, ErrorCode.OnlinePaymentNotConfigured, "Online payment is not available.");
+        var (lines, subtotal, fee, minimum, refused) = Price(state, org, s, req);
+        if (refused is not null) return refused;
         if (subtotal < minimum) return Fail(400, ErrorCode.OnlineOrderBelowMinimum, "The order is below the minimum.");
         if (req.RequestedFor is { } slot && s.MaxItemsPerSlot is { } max && Booked(state, org, slot) + lines.Sum(l => l.Quantity) > max)
             return Fail(409, ErrorCode.OnlineOrderSlotFull, "That time is full.");
@@ -227,9 +244,7 @@ public static class OnlineRoutes
         var orders = Orders(state, org);
         var now = DateTime.UtcNow;
         var number = orders.Select(o => o.OrderNumber).Concat(org.Orders.Select(o => o.OrderNumber)).DefaultIfEmpty().Max() + 1;
-        var order = new OnlineOrderDto(Guid.NewGuid(), number,
-            req.Payment == OnlinePaymentChoice.Online ? OnlineOrderState.AwaitingPayment : OnlineOrderState.AwaitingAcceptance,
-            OrderStatus.Created, req.Fulfillment, req.Payment, PaymentStatus.Pending, null, req.Customer.Name.Trim(), req.Customer.Phone,
+        var order = new OnlineOrderDto(Guid.NewGuid(), number, OnlineOrderState.AwaitingAcceptance, OrderStatus.Created, req.Fulfillment, req.Payment, PaymentStatus.Pending, null, req.Customer.Name.Trim(), req.Customer.Phone,
             req.Customer.Email, req.Address, req.Notes, req.PickupNote, now, req.RequestedFor, now.AddMinutes(s.AcceptDeadlineMinutes), null, null,
             org.Dto.Currency, subtotal + fee, fee, 0, 0, subtotal + fee, null, null, null, req.Origin, req.EmbedHost, lines, [], [],
             MinimumOrder: minimum, AcceptClockStartsAt: now);

@@ -1,5 +1,6 @@
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.OnlineOrdering;
+using DraneTro.Core.Services.OnlineOrdering;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Core.ViewModels.OnlineOrdering;
 using DraneTro.Tests.Inventory;
@@ -60,6 +61,13 @@ public class OnlineOrderingTests
         return (checkout, placed?.Data);
     }
 
+    /// <summary>A line of the guest's basket, as the storefront page hands it in.</summary>
+    sealed record BasketLine(Guid OfferItemId, int Quantity) : IOnlineBasketLine
+    {
+        public Guid? VariantId => null;
+        public IEnumerable<Guid> ModifierIds => [];
+    }
+
     sealed class At(DateTime utc) : TimeProvider
     {
         public override DateTimeOffset GetUtcNow() => utc;
@@ -89,8 +97,10 @@ public class OnlineOrderingTests
         await OpenOnlineOrderingAsync(office);
 
         var (checkout, placed) = await OrderAsync(office);
+        await checkout.RefreshQuoteAsync(Slug(office), [new BasketLine(Burger, 2)], debounce: false);
 
         Assert.True(checkout.IsAcceptingOrders);
+        Assert.Equal((64m, 0m), (checkout.Quote!.Total, checkout.Quote.DeliveryFee));
         Assert.NotNull(placed);
         Assert.Null(checkout.PlaceError);
         Assert.False(string.IsNullOrEmpty(placed.StatusToken));
