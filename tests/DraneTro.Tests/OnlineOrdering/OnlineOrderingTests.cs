@@ -1,5 +1,7 @@
+using DraneTro.Api.Services;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.OnlineOrdering;
+using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.OnlineOrdering;
 using DraneTro.Core.Services.Profile;
 using DraneTro.Core.ViewModels.OnlineOrdering;
@@ -291,7 +293,7 @@ public class OnlineOrderingTests
     }
 
     [Fact]
-    public async Task A_delivery_sent_out_with_its_courier_is_on_the_courier_s_run()
+    public async Task A_delivery_sent_out_with_its_courier_is_on_the_courier_s_run_and_its_map_view_is_kept()
     {
         await using var office = await BackOffice.StartAsync();
         await OpenOnlineOrderingAsync(office);
@@ -304,11 +306,15 @@ public class OnlineOrderingTests
 
         await queue.BeginSendOutAsync(queue.Orders[0]);
         var sent = await queue.ConfirmSendOutAsync();
+        await queue.SetViewAsync(OnlineQueueTab.InDelivery, OnlineQueueView.Map);
+        await office.Get<ModuleService>().ReloadAsync(office.Get<SettingsService>());
+        var reopened = office.Create<OnlineOrdersViewModel>();
+        await reopened.LoadAsync();
 
         Assert.True(sent);
         var drive = Assert.Single(queue.MyDeliveries);
         Assert.Equal((OnlineOrderState.OutForDelivery, "Anna Nowak"), (drive.State, drive.CourierName));
-        Assert.True(queue.HasRouteMap(OnlineQueueTab.InDelivery));
+        Assert.Equal(OnlineQueueView.Map, reopened.ViewOf(OnlineQueueTab.InDelivery));
         // The stand-in has no geocoder, so the drive has no pin: it waits below the map with a link that searches its address.
         Assert.Contains("D%C5%82uga", Assert.Single(queue.UnplacedDeliveries).DirectionsLink);
     }
