@@ -126,9 +126,20 @@ public static class OnlineRoutes
             {
                 State = OnlineOrderState.OutForDelivery, CourierId = req.CourierId, CourierName = req.CourierName, OutForDeliveryAt = DateTime.UtcNow,
             }));
+        // Paid at the desk or to the courier; an order is completed only once nothing is due.
+        app.MapPost("/api/online-orders/{id:guid}/collect", (HttpContext ctx, Guid id, CollectOnlinePaymentRequest req) =>
+            Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery && o.BalanceDue > 0
+                ? o with { PaymentStatus = PaymentStatus.Paid, PaidWith = req.Method, BalanceDue = 0 } : null));
         app.MapPost("/api/online-orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
-            Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery
+            Act(state, ctx, id, null, o => o.State is OnlineOrderState.Ready or OnlineOrderState.OutForDelivery && o.BalanceDue <= 0
                 ? o with { State = OnlineOrderState.Completed, OrderStatus = OrderStatus.Completed, DeliveredAt = DateTime.UtcNow } : null));
+        // Not picked up, or not delivered: closed without being served.
+        app.MapPost("/api/online-orders/{id:guid}/not-collected", (HttpContext ctx, Guid id, CloseNotCollectedRequest req) =>
+            Act(state, ctx, id, null, o => !(o.State == OnlineOrderState.Ready && o.Fulfillment == OnlineFulfillment.Pickup
+                || o.State == OnlineOrderState.OutForDelivery) ? null : o with
+            {
+                State = OnlineOrderState.NotCollected, OrderStatus = OrderStatus.Cancelled, NotCollectedRefund = req.Refund, RejectNote = req.Note,
+            }));
         // The map service (geocoding, roads) can't be had: it says so, and the screens keep to the address and their own estimates.
         app.MapPost("/api/online-ordering/map/geocode", () => Ok(new GeocodeAddressDto(GeocodeStatus.Unavailable, null, null)));
         app.MapPost("/api/online-orders/route", () => Ok(new CourierRouteDto(CourierRouteStatus.Unavailable, [], [])));
@@ -316,7 +327,8 @@ public static class OnlineRoutes
         OnlineOrderState.AwaitingAcceptance => [OnlineOrderAction.Accept, OnlineOrderAction.Reject, OnlineOrderAction.Edit],
         OnlineOrderState.Accepted => [OnlineOrderAction.MarkReady, OnlineOrderAction.Edit],
         OnlineOrderState.Ready when o.Fulfillment == OnlineFulfillment.Delivery => [OnlineOrderAction.OutForDelivery],
-        OnlineOrderState.Ready or OnlineOrderState.OutForDelivery => [OnlineOrderAction.Complete],
+        OnlineOrderState.Ready => [o.BalanceDue > 0 ? OnlineOrderAction.CollectPayment : OnlineOrderAction.Complete, OnlineOrderAction.NoShow],
+        OnlineOrderState.OutForDelivery => [o.BalanceDue > 0 ? OnlineOrderAction.CollectPayment : OnlineOrderAction.Complete, OnlineOrderAction.DeliveryFailed],
         _ => [],
     };
 

@@ -1,6 +1,7 @@
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.OnlineOrdering;
+using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.OnlineOrdering;
 using DraneTro.Core.Services.Profile;
@@ -273,7 +274,7 @@ public class OnlineOrderingTests
     }
 
     [Fact]
-    public async Task A_picked_up_order_is_in_the_history()
+    public async Task A_picked_up_order_is_paid_at_the_desk_then_in_the_history_and_completing_it_unpaid_is_refused()
     {
         await using var office = await BackOffice.StartAsync();
         await OpenOnlineOrderingAsync(office);
@@ -283,13 +284,18 @@ public class OnlineOrderingTests
         queue.BeginAccept(queue.Orders[0]);
         await queue.ConfirmAcceptAsync();
         await queue.ActAsync(queue.Orders[0], OnlineOrderAction.MarkReady);
+        var unpaid = await queue.ActAsync(queue.Orders[0], OnlineOrderAction.Complete);
+        queue.BeginCollect(queue.Orders[0]);
+        var collected = await queue.CollectAsync(PaymentMethod.Cash);
         await queue.ActAsync(queue.Orders[0], OnlineOrderAction.Complete);
         var history = office.Create<OnlineOrderHistoryViewModel>();
 
         await history.LoadAsync();
 
+        Assert.False(unpaid);
+        Assert.Null(collected);
         var done = Assert.Single(history.Orders);
-        Assert.Equal((OnlineOrderState.Completed, "Ewa"), (done.State, done.CustomerName));
+        Assert.Equal((OnlineOrderState.Completed, "Ewa", PaymentMethod.Cash), (done.State, done.CustomerName, done.PaidWith));
     }
 
     [Fact]
