@@ -30,7 +30,7 @@ public static class OnlineRoutes
         app.MapPost(Public + "/slots", (string slug, PublicSlotsRequest req) => Guest(state, slug, org => Ok(Slots(state, org, req))));
         app.MapPost(Public, (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Place(state, org, req)));
         app.MapGet(Public + "/status/{token}", (string slug, string token) => Guest(state, slug, org =>
-            ByToken(state, org, t => t == token) is { } o ? Ok(Status(state, org, o)) : NotFound(ErrorCode.OnlineOrderNotFound)));
+            ByToken(state, org, token) is { } o ? Ok(Status(state, org, o)) : NotFound(ErrorCode.OnlineOrderNotFound)));
         // A short link's code is the start of the order's status token.
         app.MapGet(Public + "/s/{code}", (string slug, string code) => Guest(state, slug, org =>
             Tokens(state, org).Keys.FirstOrDefault(t => code.Length >= 6 && t.StartsWith(code, StringComparison.Ordinal)) is { } token
@@ -255,8 +255,9 @@ public static class OnlineRoutes
         var orders = Orders(state, org);
         var now = DateTime.UtcNow;
         var number = orders.Select(o => o.OrderNumber).Concat(org.Orders.Select(o => o.OrderNumber)).DefaultIfEmpty().Max() + 1;
-        var order = new OnlineOrderDto(Guid.NewGuid(), number, OnlineOrderState.AwaitingAcceptance, OrderStatus.Created, req.Fulfillment, req.Payment, PaymentStatus.Pending, null, req.Customer.Name.Trim(), req.Customer.Phone,
-            req.Customer.Email, req.Address, req.Notes, req.PickupNote, now, req.RequestedFor, now.AddMinutes(s.AcceptDeadlineMinutes), null, null,
+        var order = new OnlineOrderDto(Guid.NewGuid(), number, OnlineOrderState.AwaitingAcceptance, OrderStatus.Created, req.Fulfillment,
+            req.Payment, PaymentStatus.Pending, null, req.Customer.Name.Trim(), req.Customer.Phone, req.Customer.Email, req.Address, req.Notes,
+            req.PickupNote, now, req.RequestedFor, now.AddMinutes(s.AcceptDeadlineMinutes), null, null,
             org.Dto.Currency, subtotal + fee, fee, 0, 0, subtotal + fee, null, null, null, req.Origin, req.EmbedHost, lines, [], [],
             MinimumOrder: minimum, AcceptClockStartsAt: now);
         orders.Add(order);
@@ -271,8 +272,8 @@ public static class OnlineRoutes
     static Dictionary<string, Guid> Tokens(State state, Org org) =>
         state.Store.TryGetValue(State.Key(org, "/online-order-tokens"), out var node) ? node.Deserialize<Dictionary<string, Guid>>(State.Json)! : [];
 
-    static OnlineOrderDto? ByToken(State state, Org org, Func<string, bool> match) =>
-        Tokens(state, org).FirstOrDefault(t => match(t.Key)) is { Key: not null } found ? Orders(state, org).FirstOrDefault(o => o.Id == found.Value) : null;
+    static OnlineOrderDto? ByToken(State state, Org org, string token) =>
+        Tokens(state, org).TryGetValue(token, out var id) ? Orders(state, org).FirstOrDefault(o => o.Id == id) : null;
 
     static PublicOnlineOrderStatusDto Status(State state, Org org, OnlineOrderDto o) =>
         new(o.OrderNumber, org.Dto.Name, org.Dto.Slug, o.State, o.Fulfillment, o.Payment, o.PaymentStatus == PaymentStatus.Paid || o.BalanceDue <= 0,
@@ -308,10 +309,12 @@ public static class OnlineRoutes
         };
     }
 
+    /// <summary>The floor plans, each with the tables stored in it and those added to it since.</summary>
     static List<FloorPlanDto> FloorPlans(State state, Org org) =>
         [.. state.List<FloorPlanDto>(org, "/api/tms/floor-plans").Select(p => p with
         {
-            Tables = state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{p.Id}/tables"), Decors = p.Decors ?? [],
+            Tables = [.. (p.Tables ?? []).Concat(state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{p.Id}/tables")).DistinctBy(t => t.Id)],
+            Decors = p.Decors ?? [],
         })];
 
     // ---- Staff side ----------------------------------------------------------------------------
