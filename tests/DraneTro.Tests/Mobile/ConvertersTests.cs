@@ -7,6 +7,7 @@ using Microsoft.Maui.Controls;
 
 namespace DraneTro.Tests.Mobile;
 
+[Collection(nameof(MobileApp))]
 public class ConvertersTests
 {
     private static readonly CultureInfo Culture = CultureInfo.InvariantCulture;
@@ -21,6 +22,29 @@ public class ConvertersTests
         Assert.Equal("Hello", new TrKeyConverter().Convert("tests.greeting", typeof(string), null, Culture));
         Assert.Equal("", new TrKeyConverter().Convert(null, typeof(string), null, Culture));
         Assert.Equal("Course 2", new TrFormatConverter().Convert(2, typeof(string), "tests.course", Culture));
+    }
+
+    /// <summary>With no currency set for the venue, amounts show as plain two-decimal numbers.</summary>
+    [Fact]
+    public void Price_converters_format_amounts_adjustments_and_modifier_values()
+    {
+        _ = MobileApp.App;
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        try
+        {
+            Assert.Equal("12.50", new PriceConverter().Convert(12.5m, typeof(string), null, Culture));
+            Assert.Equal("+2.00", new PriceAdjustmentConverter().Convert(2m, typeof(string), null, Culture));
+            Assert.Equal("-2.00", new PriceAdjustmentConverter().Convert(-2m, typeof(string), null, Culture));
+            var modifier = new ModifierValueConverter();
+            Assert.Equal("+10%", modifier.Convert([10m, true], typeof(string), null, Culture));
+            Assert.Equal("+2.00", modifier.Convert([2m, false], typeof(string), null, Culture));
+            Assert.Equal("—", modifier.Convert([0m, false], typeof(string), null, Culture));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
