@@ -1,8 +1,9 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
 // zones are matched by postal code or city: the map service (geocoding, roads) can't be had and answers that it
-// is unavailable, and so does online payment (a payment provider). The QR menu: the public menu and tables from
-// the venue's catalog and floor plans, and the guest's order at a table. Delivery platforms: see DeliveryRoutes.
+// is unavailable, and so does online payment (a payment provider: its credentials are kept, its test fails).
+// The QR menu: the public menu and tables from the venue's catalog and floor plans, and the guest's order at a
+// table. Delivery platforms: see DeliveryRoutes.
 using System.Security.Cryptography;
 using System.Text.Json;
 using DraneTro.Contracts.Catalog;
@@ -140,6 +141,22 @@ public static class OnlineRoutes
             {
                 State = OnlineOrderState.NotCollected, OrderStatus = OrderStatus.Cancelled, NotCollectedRefund = req.Refund, RejectNote = req.Note,
             }));
+        // The payment provider (Przelewy24) can't be had: its credentials are kept as the flags the screen shows, never the
+        // secrets, and its test always fails.
+        app.MapGet("/api/online-ordering/p24", (HttpContext ctx) => { lock (state.Gate) return Ok(P24(state, SessionOf(ctx).Org)); });
+        app.MapPut("/api/online-ordering/p24", (HttpContext ctx, SaveP24CredentialRequest req) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                var old = P24(state, org);
+                var kept = new P24CredentialStatusDto(req.Environment, req.MerchantId, req.PosId, old.HasCrc || !string.IsNullOrWhiteSpace(req.Crc),
+                    old.HasApiKey || !string.IsNullOrWhiteSpace(req.ApiKey));
+                state.Store[State.Key(org, "/api/online-ordering/p24")] = JsonSerializer.SerializeToNode(kept, State.Json)!;
+                return Ok(kept);
+            }
+        });
+        app.MapPost("/api/online-ordering/p24/test", () => Ok(new P24TestResultDto(false, "The payment provider can't be reached.")));
         // The map service (geocoding, roads) can't be had: it says so, and the screens keep to the address and their own estimates.
         app.MapPost("/api/online-ordering/map/geocode", () => Ok(new GeocodeAddressDto(GeocodeStatus.Unavailable, null, null)));
         app.MapPost("/api/online-orders/route", () => Ok(new CourierRouteDto(CourierRouteStatus.Unavailable, [], [])));
@@ -171,6 +188,10 @@ public static class OnlineRoutes
             BusyMinutes: OnlineOrderingRules.BusyMinutes(Busy(state, org), DateTime.UtcNow), BusyUntil: Busy(state, org)?.Until,
             DeliveryFeeCharged: OnlineOrderingRules.ChargesDeliveryFee(s));
     }
+
+    static P24CredentialStatusDto P24(State state, Org org) =>
+        state.Store.TryGetValue(State.Key(org, "/api/online-ordering/p24"), out var node)
+            ? node.Deserialize<P24CredentialStatusDto>(State.Json)! : new(P24Environment.Production, null, null, false, false);
 
     static OnlineBusyDto? Busy(State state, Org org) => OnlineOrderingSettingsJson.TryParseBusy(Setting(state, org, "online.busy"));
 

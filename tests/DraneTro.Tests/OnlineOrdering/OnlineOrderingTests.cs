@@ -94,6 +94,24 @@ public class OnlineOrderingTests
     }
 
     [Fact]
+    public async Task Payment_credentials_saved_once_need_not_be_typed_again()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var settings = office.Create<OnlineOrderingSettingsViewModel>();
+        await settings.LoadAsync();
+        var empty = settings.CanSaveP24;
+        (settings.P24MerchantId, settings.P24PosId, settings.P24Crc, settings.P24ApiKey) = ("12345", "12345", "crc-secret", "api-secret");
+        await settings.SaveP24Async();
+
+        var reopened = office.Create<OnlineOrderingSettingsViewModel>();
+        await reopened.LoadAsync();
+
+        Assert.False(empty);
+        Assert.Equal(("12345", "", ""), (reopened.P24MerchantId, reopened.P24Crc, reopened.P24ApiKey));
+        Assert.True(reopened.CanSaveP24);
+    }
+
+    [Fact]
     public async Task A_guest_places_a_pickup_order_at_the_venue_link()
     {
         await using var office = await BackOffice.StartAsync();
