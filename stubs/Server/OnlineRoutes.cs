@@ -69,14 +69,20 @@ public static class OnlineRoutes
                 if (req.Items.Count == 0 || req.Items.Any(i => catalog.All(c => c.Id != i.OfferItemId || !c.IsAvailable)))
                     return Fail(400, ErrorCode.ValidationError, "An item is not on the menu.");
                 var items = OrderRoutes.Items(state, org, req.Items.Select(i => catalog.First(c => c.Id == i.OfferItemId) is var c
-                    ? i with { Name = c.Name, UnitPrice = c.Price, TaxId = c.TaxId } : i));
+                    ? i with { Name = c.Name, UnitPrice = c.Price, TaxId = c.TaxId, AlcoholCategory = c.AlcoholCategory } : i));
                 var order = OrderRoutes.Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(o => o.OrderNumber).DefaultIfEmpty().Max() + 1,
                     req.TableId, req.TableName, null, null, null, OrderStatus.Created, req.Type, null, req.SpecialInstructions, 0, 0, 0, 0,
-                    PaymentStatus.Pending, null, null, null, DateTime.UtcNow, null, items, []));
+                    PaymentStatus.Pending, null, null, null, DateTime.UtcNow, null, items, [], Source: OrderSource.QrMenu,
+                    AgeCheck: items.Any(i => i.AlcoholCategory is not null) ? AgeCheckState.Pending : AgeCheckState.NotRequired,
+                    GuestStatusToken: Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant()));
                 org.Orders.Add(order);
                 return Ok(order);
             }
         });
+        // The guest's page follows its order by the token it was given.
+        app.MapGet("/api/public/orders/slug/{slug}/status/{token}", (string slug, string token) => Guest(state, slug, org =>
+            org.Orders.FirstOrDefault(o => o.GuestStatusToken == token) is { } o
+                ? Ok(new PublicQrOrderStatusDto(o.OrderNumber, o.Status, o.AgeCheck)) : NotFound(ErrorCode.OrderNotFound)));
 
         app.MapGet("/api/online-orders", (HttpContext ctx) => Staff(state, ctx, orders => Ok(orders.Where(o => OnlineOrderingRules.IsOpen(o.State)).ToList())));
         app.MapGet("/api/online-orders/counts", (HttpContext ctx) => Staff(state, ctx, orders => Ok(OnlineOrderingRules.Count(orders, courierOnly: false))));
@@ -569,7 +575,8 @@ public static class DeliveryRoutes
             ? new CreateOrderItemRequest(c.Id, c.Name, l.UnitPrice, l.Quantity, "", [], TaxId: c.TaxId) : null!));
         var order = OrderRoutes.Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(x => x.OrderNumber).DefaultIfEmpty().Max() + 1, null, null, null, null,
             null, OrderStatus.Created, OrderType.Delivery, o.ExternalDisplayCode, o.Notes, 0, 0, 0, 0, PaymentStatus.Paid, null, null, null, DateTime.UtcNow, null,
-            items, [], DeliveryAddress: o.DeliveryAddress));
+            items, [], DeliveryAddress: o.DeliveryAddress, Source: OrderSource.Marketplace, MarketplaceProvider: o.Provider,
+            ExternalOrderCode: o.ExternalDisplayCode));
         org.Orders.Add(order);
         return o with { PosOrderId = order.Id, PosOrderNumber = order.OrderNumber };
     }

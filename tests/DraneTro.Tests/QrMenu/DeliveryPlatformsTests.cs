@@ -85,6 +85,7 @@ public class DeliveryPlatformsTests
         Assert.Equal(DeliveryQueueTab.InProgress, DeliveryOrdersViewModel.LaneOf(orders.Orders[0]));
         var kitchen = Assert.Single((await office.Get<OrderService>().GetActiveAsync()).Data!);
         Assert.Equal((OrderType.Delivery, orders.Orders[0].PosOrderNumber, 64m), (kitchen.Type, (int?)kitchen.OrderNumber, kitchen.SubTotal));
+        Assert.Equal((OrderSource.Marketplace, DeliveryProvider.Simulator), (kitchen.Source, kitchen.MarketplaceProvider));
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class QrMenuTests
     }
 
     [Fact]
-    public async Task A_guest_orders_from_the_menu_at_a_table_and_the_order_is_on_the_staff_list()
+    public async Task A_guest_orders_from_the_menu_at_a_table_and_follows_the_order_the_staff_see()
     {
         await using var office = await BackOffice.StartAsync();
         await HallAsync(office, "T1");
@@ -50,9 +50,11 @@ public class QrMenuTests
         var placed = await menu.PlaceQrOrderAsync(new CreateAnonymousOrderRequest(loaded.OrganizationId, OrderType.DineIn, table.Id, table.Name,
             null, [new CreateOrderItemRequest(burger.Id, burger.Name, 0.01m, 2, "", [])]));
 
-        Assert.True(placed.IsSuccess);
+        var status = (await menu.LoadQrOrderStatusAsync("demo", placed.Data!.GuestStatusToken!)).Data!;
+
         var order = Assert.Single((await office.Get<OrderService>().GetActiveAsync()).Data!);
-        Assert.Equal((table.Id, "T1", 64m), (order.TableId, order.TableName, order.SubTotal));
+        Assert.Equal((table.Id, "T1", 64m, OrderSource.QrMenu), (order.TableId, order.TableName, order.SubTotal, order.Source));
+        Assert.Equal((order.OrderNumber, OrderStatus.Created), (status.OrderNumber, status.Status));
     }
 
     [Fact]
