@@ -1,11 +1,14 @@
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Inventory;
+using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
 using DraneTro.Core.Services.Modules;
+using DraneTro.Core.ViewModels.OnlineOrdering;
 using DraneTro.Core.ViewModels.Reports;
 using DraneTro.Tests.Inventory;
+using DraneTro.Tests.Server;
 
 namespace DraneTro.Tests.Reports;
 
@@ -101,5 +104,35 @@ public class ReportsTests
         Assert.Equal("A/1/2026", Assert.Single(year.Declaration.Permits).Number);
         Assert.Equal(60m, year.CategoryRows.Single(r => r.Category == AlcoholCategory.A).NetValue);
         Assert.NotNull(year.FeePlan);
+    }
+
+    [Fact]
+    public async Task The_online_report_counts_a_guests_order_accepted_and_one_refused()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var setup = office.Create<OnlineOrderingSettingsViewModel>();
+        await setup.LoadAsync();
+        setup.Enabled = true;
+        await setup.SaveAsync();
+        await office.Get<ModuleService>().ReloadAsync(office.Get<SettingsService>());
+        foreach (var guest in new[] { "Ewa", "Jan" })
+        {
+            var checkout = office.Create<PublicOnlineCheckoutViewModel>();
+            await checkout.LoadAsync(SignedInDevice.Slug);
+            (checkout.Name, checkout.Email, checkout.AcceptedTerms) = (guest, "guest@example.com", true);
+            checkout.SetPhone("+48 600 100 200");
+            await checkout.PlaceAsync(SignedInDevice.Slug, [new OnlineOrderLineRequest(Burger, null, 1, [])], 32m, OnlineOrderOrigin.Direct, null, "en");
+        }
+        var queue = (await office.Get<OnlineOrderService>().GetOrdersAsync()).Data!;
+        await office.Get<OnlineOrderService>().AcceptAsync(queue.Single(o => o.CustomerName == "Ewa").Id, 15);
+        await office.Get<OnlineOrderService>().RejectAsync(queue.Single(o => o.CustomerName == "Jan").Id, OnlineRejectReason.TooBusy, null);
+        var report = office.Create<OnlineOrdersReportViewModel>();
+        var now = TimeZoneInfo.ConvertTime(DateTime.UtcNow, Venue);
+
+        var loaded = await report.LoadAsync(DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1));
+
+        Assert.True(loaded);
+        Assert.Equal((2, 1, 1), (report.Report!.Totals.Placed, report.Report.Totals.Accepted, report.Lost));
+        Assert.Equal(2, report.HeatAt(now.DayOfWeek, now.Hour));
     }
 }
