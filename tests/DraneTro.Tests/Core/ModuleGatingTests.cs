@@ -13,24 +13,10 @@ namespace DraneTro.Tests.Core;
 /// </summary>
 public class ModuleGatingTests
 {
-    /// <summary>The device's preference store, in memory.</summary>
-    sealed class Preferences : IStorageService
-    {
-        readonly Dictionary<string, string> _values = [];
-        public string? GetString(string key, string? defaultValue = null) => _values.GetValueOrDefault(key, defaultValue!);
-        public void SetString(string key, string value) => _values[key] = value;
-        public bool GetBool(string key, bool defaultValue = false) => _values.TryGetValue(key, out var v) ? bool.Parse(v) : defaultValue;
-        public void SetBool(string key, bool value) => _values[key] = value.ToString();
-        public int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
-        public void SetInt(string key, int value) => _values[key] = value.ToString();
-        public bool Contains(string key) => _values.ContainsKey(key);
-        public void Remove(string key) => _values.Remove(key);
-    }
-
     [Fact]
     public async Task A_module_the_venue_switched_off_stays_off_on_a_start_without_the_server()
     {
-        var preferences = new Preferences();
+        var preferences = new MemoryStorage();
         var device = await SignedInDevice.StartAsync();
         var signIn = await device.Api<AuthService>().PinLoginAsync(new PinLoginRequest(SignedInDevice.Slug, "1", "1111"));
         device.Keep(signIn.Data!);

@@ -14,17 +14,8 @@ namespace DraneTro.Tests.Core006;
 /// <summary>A PIN signed in offline from the staff list, handed back to the server stand-in when it answers again.</summary>
 public class AuthenticationServiceTests
 {
-    sealed class MemoryStorage : IStorageService, IOfflineStaffListStorage
+    sealed class MemoryStorage : DraneTro.Tests.MemoryStorage, IOfflineStaffListStorage
     {
-        readonly Dictionary<string, string> _values = [];
-        public string? GetString(string key, string? defaultValue = null) => _values.GetValueOrDefault(key, defaultValue!);
-        public void SetString(string key, string value) => _values[key] = value;
-        public bool GetBool(string key, bool defaultValue = false) => defaultValue;
-        public void SetBool(string key, bool value) { }
-        public int GetInt(string key, int defaultValue = 0) => defaultValue;
-        public void SetInt(string key, int value) { }
-        public bool Contains(string key) => _values.ContainsKey(key);
-        public void Remove(string key) => _values.Remove(key);
         public Task<string?> ReadAsync() => Task.FromResult(GetString("staff"));
         public Task WriteAsync(string json) { SetString("staff", json); return Task.CompletedTask; }
     }

@@ -13,19 +13,6 @@ public sealed class AutonomousPrintServiceTests : IAsyncDisposable
 {
     static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-    sealed class MemoryStorage : IStorageService
-    {
-        readonly Dictionary<string, string> _values = [];
-        public string? GetString(string key, string? defaultValue = null) => _values.GetValueOrDefault(key, defaultValue!);
-        public void SetString(string key, string value) => _values[key] = value;
-        public bool GetBool(string key, bool defaultValue = false) => defaultValue;
-        public void SetBool(string key, bool value) { }
-        public int GetInt(string key, int defaultValue = 0) => defaultValue;
-        public void SetInt(string key, int value) { }
-        public bool Contains(string key) => _values.ContainsKey(key);
-        public void Remove(string key) => _values.Remove(key);
-    }
-
     readonly EscPosSink _kitchen = new();
     readonly AutonomousPrintSettingsStore _settings = new(new MemoryStorage());
     readonly string _folder = Directory.CreateTempSubdirectory("journal").FullName;

@@ -28,7 +28,7 @@ public sealed class BackOffice : IAsyncDisposable
         DraneTro.Core.DependencyContainer.Initialize(services);
         services.AddSingleton<IConfigService>(device).AddSingleton<IDeviceIdProvider>(device).AddSingleton<IPageOriginProvider>(device)
             .AddSingleton<IToastService>(device).AddSingleton<ITrackerService>(device).AddSingleton<ITokenProvider>(device.Tokens)
-            .AddSingleton<IStorageService, Preferences>().AddSingleton<ILocalizationService, LocalizationService>();
+            .AddSingleton<IStorageService, MemoryStorage>().AddSingleton<ILocalizationService, LocalizationService>();
         _services = services.BuildServiceProvider();
     }
 
@@ -54,18 +54,5 @@ public sealed class BackOffice : IAsyncDisposable
     {
         await _services.DisposeAsync();
         await _device.DisposeAsync();
-    }
-
-    sealed class Preferences : IStorageService
-    {
-        readonly Dictionary<string, string> _values = [];
-        public string? GetString(string key, string? defaultValue = null) => _values.GetValueOrDefault(key, defaultValue!);
-        public void SetString(string key, string value) => _values[key] = value;
-        public bool GetBool(string key, bool defaultValue = false) => _values.TryGetValue(key, out var v) ? bool.Parse(v) : defaultValue;
-        public void SetBool(string key, bool value) => _values[key] = value.ToString();
-        public int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
-        public void SetInt(string key, int value) => _values[key] = value.ToString();
-        public bool Contains(string key) => _values.ContainsKey(key);
-        public void Remove(string key) => _values.Remove(key);
     }
 }
