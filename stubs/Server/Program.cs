@@ -34,9 +34,11 @@ public static class StandIn
         app.UseWebSockets();
         app.Use((ctx, next) => Authenticate(ctx, next, state));
         AuthRoutes.Map(app, state);
+        OnlineRoutes.Map(app, state);
         OrderRoutes.Map(app, state);
         PrintRoutes.Map(app, state);
         InventoryRoutes.Map(app, state);
+        ReportRoutes.Map(app, state);
         StoreRoutes.Map(app, state);
         app.MapHub<NotificationHub>("/hubs/notifications");
         await app.StartAsync();
