@@ -19,15 +19,18 @@ public static class StandIn
         await app.WaitForShutdownAsync();
     }
 
-    /// <summary>Starts the stand-in on the given URL; tokens live for accessTokenLifetime (15 minutes if not given).</summary>
-    public static async Task<WebApplication> StartAsync(string url, TimeSpan? accessTokenLifetime = null)
+    /// <summary>
+    /// Starts the stand-in on the given URL; tokens live for accessTokenLifetime (15 minutes if not given). A given
+    /// state is the one a stopped stand-in kept, as a server restarted on its database comes back with it.
+    /// </summary>
+    public static async Task<WebApplication> StartAsync(string url, TimeSpan? accessTokenLifetime = null, State? state = null)
     {
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ApplicationName = typeof(StandIn).Assembly.GetName().Name });
         builder.WebHost.UseUrls(url);
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.Converters.Add(new JsonStringEnumConverter()));
         builder.Services.AddSignalR().AddJsonProtocol(o => o.PayloadSerializerOptions.Converters.Add(new JsonStringEnumConverter()));
-        var state = new State(accessTokenLifetime ?? TimeSpan.FromMinutes(15));
+        state ??= new State(accessTokenLifetime ?? TimeSpan.FromMinutes(15));
         builder.Services.AddSingleton(state);
 
         var app = builder.Build();

@@ -1,12 +1,17 @@
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Identity;
+using DraneTro.Contracts.Order;
+using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
+using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
+using DraneTro.ServerStandIn;
+using Microsoft.Extensions.DependencyInjection;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
 namespace DraneTro.Tests.App;
@@ -75,6 +80,19 @@ public class OrderingTests
         await app.RunAsync(sheet.ConfirmPayCommand);
     }
 
+    /// <summary>Opens the register from the drawer, picks the one open check and opens its payment sheet.</summary>
+    static async Task<PaymentSheetViewModel> OpenPaymentAsync(AppRun app)
+    {
+        var main = await app.ViewModelAsync<MainViewModel>();
+        await app.RunAsync(main.NavigateCommand, ShellSection.VirtualRegister.ToString());
+        var register = await app.ViewModelAsync<VirtualRegisterViewModel>();
+        var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(), "the open check");
+        await app.RunAsync(check.ToggleCommand);
+        await app.RunAsync(check.Single.PayCommand);
+        await app.WaitUntilAsync(() => register.PaySheet.IsOpen, "the payment sheet");
+        return register.PaySheet;
+    }
+
     /// <summary>Job 8: the open check in the register, paid in two parts, 15.00 by card and the rest in cash; the fiscal receipt prints.</summary>
     [Fact]
     public async Task The_register_splits_an_open_check_between_card_and_cash_and_its_fiscal_receipt_prints()
@@ -82,15 +100,9 @@ public class OrderingTests
         await using var app = await StartAgentDeviceAsync();
         await SendOrderAsync(app);
         await app.Resolve<SettingsService>().UpsertOrganizationSettingsAsync([new UpsertSettingRequest("order.splitreceipt.enabled", "true")]);
-        var main = await app.ViewModelAsync<MainViewModel>();
-        await app.RunAsync(main.NavigateCommand, ShellSection.VirtualRegister.ToString());
-        var register = await app.ViewModelAsync<VirtualRegisterViewModel>();
 
-        var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(), "the open check");
-        await app.RunAsync(check.ToggleCommand);
-        await app.RunAsync(check.Single.PayCommand);
-        var sheet = register.PaySheet;
-        await app.WaitUntilAsync(() => sheet.IsOpen && sheet.SplitMode, "the payment sheet in split mode");
+        var sheet = await OpenPaymentAsync(app);
+        Assert.True(sheet.SplitMode);
         await TapAsync(app, sheet, t => t.IsWash, "1", "5", "0", "0");
         var left = await app.OnUi(() => sheet.Remaining);
         await TapAsync(app, sheet, t => t.IsCash);
@@ -98,5 +110,46 @@ public class OrderingTests
         Assert.Equal(25m, left);
         Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
         Assert.Contains(receipt, c => c.Contains("Pierogi"));
+    }
+
+    /// <summary>Job 9: an order paid in cash at the register is in the order history, paid.</summary>
+    [Fact]
+    public async Task Order_history_shows_the_paid_order()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        await SendOrderAsync(app);
+        await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
+
+        var main = await app.ViewModelAsync<MainViewModel>();
+        await app.RunAsync(main.NavigateCommand, ShellSection.OrderHistory.ToString());
+        var history = await app.ViewModelAsync<OrderHistoryViewModel>();
+        var row = await app.WaitForAsync(() => history.Days.SelectMany(d => d.Orders).SingleOrDefault(), "the paid order");
+
+        Assert.Equal(PaymentStatus.Paid, row.Order.PaymentStatus);
+        Assert.Equal(["Pierogi", "Lemonade"], row.Items.Select(i => i.Name));
+        Assert.Equal(40m, row.DisplayTotal);
+    }
+
+    /// <summary>
+    /// Job 13: a check sent while the server is down waits in the outbox, and reaches the server when it comes back
+    /// (on the state it kept, as a server restarted on its database does).
+    /// </summary>
+    [Fact]
+    public async Task An_order_sent_while_the_server_is_down_is_queued_and_sent_when_it_returns()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        var order = (await OpenAsync<OrderEntryHostViewModel>(app, ShellSection.NewOrder)).Order;
+        await PickAsync(app, order, "Desserts", "Cheesecake");
+        var state = app.Server!.Services.GetRequiredService<State>();
+        await app.ServerDownAsync();
+
+        await app.RunAsync(order.ApplyOrderCommand);
+        var queued = await app.Resolve<IOrderOutbox>().PendingCountAsync();
+        await using var back = await StandIn.StartAsync(AppRun.ServerUrl, state: state);
+        var sent = await app.WaitForAsync(() => { lock (state.Gate) return state.Orgs[0].Orders.SingleOrDefault(o => o.Status == OrderStatus.Submitted); }, "the order sent");
+
+        Assert.Equal(1, queued);
+        Assert.Equal("Cheesecake", sent.Items.Single().Name);
+        Assert.Equal(0, await app.Resolve<IOrderOutbox>().PendingCountAsync());
     }
 }
