@@ -24,6 +24,26 @@ public class OrderingTests
     static Task<AppRun> StartAgentDeviceAsync() => AppRun.StartAsync(("organization_slug", "demo"),
         ("po_print_agent_role_v1", """{"enabled":true,"agentKey":"demo-agent-key","deviceName":"Kitchen PC"}"""));
 
+    /// <summary>
+    /// Ends a run as a process that ends does: its pages, shell views and view models are never finalized. Their
+    /// finalizers dispose view models through the app's container, which the run disposes at its end; so what is
+    /// already garbage is finalized now, while the container lives, and the rest is kept.
+    /// </summary>
+    static IAsyncDisposable Ending(AppRun app) => new RunEnd(app);
+
+    static readonly List<object> Ended = [];
+
+    sealed class RunEnd(AppRun app) : IAsyncDisposable
+    {
+        public ValueTask DisposeAsync()
+        {
+            lock (Ended) Ended.Add((app.Window, app.Resolve<IServiceProvider>()));
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            return ValueTask.CompletedTask;
+        }
+    }
+
     /// <summary>Signs the owner in with her password and opens a section from the drawer.</summary>
     static async Task<TVm> OpenAsync<TVm>(AppRun app, ShellSection section) where TVm : class
     {
@@ -47,6 +67,7 @@ public class OrderingTests
     public async Task A_new_order_with_a_modifier_is_sent_and_its_kitchen_ticket_prints()
     {
         await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
         var order = (await OpenAsync<OrderEntryHostViewModel>(app, ShellSection.NewOrder)).Order;
 
         await PickAsync(app, order, "Mains", "Burger");
@@ -98,6 +119,7 @@ public class OrderingTests
     public async Task The_register_splits_an_open_check_between_card_and_cash_and_its_fiscal_receipt_prints()
     {
         await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
         await SendOrderAsync(app);
         await app.Resolve<SettingsService>().UpsertOrganizationSettingsAsync([new UpsertSettingRequest("order.splitreceipt.enabled", "true")]);
 
@@ -117,6 +139,7 @@ public class OrderingTests
     public async Task Order_history_shows_the_paid_order()
     {
         await using var app = await AppRun.StartWithOrganizationAsync();
+        await using var end = Ending(app);
         await SendOrderAsync(app);
         await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
 
@@ -138,6 +161,7 @@ public class OrderingTests
     public async Task An_order_sent_while_the_server_is_down_is_queued_and_sent_when_it_returns()
     {
         await using var app = await AppRun.StartWithOrganizationAsync();
+        await using var end = Ending(app);
         var order = (await OpenAsync<OrderEntryHostViewModel>(app, ShellSection.NewOrder)).Order;
         await PickAsync(app, order, "Desserts", "Cheesecake");
         var state = app.Server!.Services.GetRequiredService<State>();
