@@ -1,0 +1,103 @@
+using DraneTro.Contracts.Notifications;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
+using DraneTro.Core.Services.Localization;
+using DraneTro.Core.Services.Offline;
+using DraneTro.Mobile.ViewModels.Login;
+using DraneTro.Mobile.ViewModels.Main;
+using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
+using DraneTro.Mobile.ViewModels.Shell.Settings;
+using DraneTro.ServerStandIn;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
+
+namespace DraneTro.Tests.App;
+
+[Collection(nameof(AppRun))]
+public class SettingsTests
+{
+    /// <summary>Job 11: the owner picks the dark theme and German, and sends an order left unsent on this till.</summary>
+    [Fact]
+    public async Task Settings_switch_theme_and_language_and_drain_the_unsent_orders()
+    {
+        await using var app = await SignedInAsync();
+        var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
+
+        await app.SetAsync(() => general.SelectedThemeOption = general.ThemeOptions.Single(o => o.Theme == AppTheme.Dark));
+        await app.SetAsync(() => general.SelectedLanguage = general.Languages.Single(l => l.Code == "de"));
+
+        await app.WaitUntilAsync(() => app.Resolve<ILocalizationService>().CurrentLanguage == "de", "German");
+        Assert.Equal(AppTheme.Dark, await app.OnUi(() => Application.Current!.UserAppTheme));
+
+        await app.Resolve<IOrderOutbox>().EnqueueAsync(new CreateOrderRequest(OrderType.DineIn, null, "7", null, null, "Taken offline", null,
+            [new(Guid.Parse("00000000-0000-4000-8000-000000000051"), "Burger", 32m, 1, "Kitchen", [])]), "L-1", LocallyPrintedDocuments.None);
+        var unsent = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsUnsentOrders, s => s.IsUnsentOrdersPage && s.IsOutboxVisible);
+        await app.RunAsync(unsent.DrainOutboxCommand);
+
+        Assert.True(await app.OnUi(() => unsent.IsOutboxEmpty));
+        Assert.Contains(ServerOrg(app).Orders, o => o.CheckName == "Taken offline");
+    }
+
+    /// <summary>
+    /// Job 12: on a till that serves the venue's print queue, the owner closes the fiscal day (the daily report reaches
+    /// the Posnet stand-in through the app's print agent) and picks the pre-check printer.
+    /// </summary>
+    [Fact]
+    public async Task Register_configuration_closes_the_fiscal_day_and_picks_the_pre_check_printer()
+    {
+        await using var app = await SignedInAsync(("po_print_agent_role_v1", """{"enabled":true,"agentKey":"demo-agent-key"}"""));
+        await app.WaitUntilAsync(() => ServerOrg(app).AgentSeenAt is not null, "the print agent's first poll");
+        var register = await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration,
+            r => !r.Config.IsLoading && r.Config.IsFiscalCardVisible);
+
+        await app.RunAsync(register.Config.CloseFiscalDayCommand);
+        await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer"));
+
+        Assert.Contains(app.Posnet.Documents, d => d.Any(c => c.StartsWith("$dailyrep")));
+        await app.WaitUntilAsync(() => register.Config.PreCheckPrinterSummary == "Kitchen printer", "the pre-check printer");
+        Assert.Contains(app.Resolve<DraneTro.Lib.Services.IToastService>().Toasts, t => t.Message == "Fiscal day closed");
+    }
+
+    /// <summary>Job 14: a notification the server sends to the organization's users shows as a toast.</summary>
+    [Fact]
+    public async Task A_notification_from_the_server_hub_shows_as_a_toast()
+    {
+        await using var app = await SignedInAsync();
+        var main = await app.ViewModelAsync<MainViewModel>();
+        var hub = app.Server!.Services.GetRequiredService<IHubContext<NotificationHub>>();
+
+        await app.WaitUntilAsync(() => app.Resolve<DraneTro.Core.Services.Notifications.NotificationHubService>().IsConnected, "the hub");
+        await NotificationHub.Send(hub, app.Server.Services.GetRequiredService<State>(), ServerOrg(app), "NotificationReceived",
+            new NotificationDto(Guid.NewGuid(), NotificationEvent.KitchenTicketPrintFailed, NotificationCategory.Kitchen, NotificationPriority.High,
+                DateTime.UtcNow, OrderNumber: 12, Detail: "paper out"));
+
+        var toast = await app.WaitForAsync(() => main.Toasts.Items.FirstOrDefault(), "a toast");
+        Assert.Equal("A kitchen ticket failed to print", toast.Message);
+    }
+
+    /// <summary>Starts the app on a device that remembers the demo organization and signs the owner in with her password.</summary>
+    static async Task<AppRun> SignedInAsync(params (string Key, string Value)[] preferences)
+    {
+        var app = await AppRun.StartAsync([("organization_slug", "demo"), .. preferences]);
+        var login = await app.ViewModelAsync<LoginViewModel>();
+        await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
+        await app.RunAsync(login.TryLoginCommand);
+        await app.ViewModelAsync<MainViewModel>();
+        return app;
+    }
+
+    /// <summary>Opens a section from the drawer and waits for its view model to be ready.</summary>
+    static async Task<TVm> OpenAsync<TVm>(AppRun app, ShellSection section, Func<TVm, bool> ready) where TVm : class
+    {
+        var main = await app.ViewModelAsync<MainViewModel>();
+        await app.RunAsync(main.NavigateCommand, section.ToString());
+        var vm = await app.ViewModelAsync<TVm>();
+        await app.WaitUntilAsync(() => ready(vm), section.ToString());
+        return vm;
+    }
+
+    static Org ServerOrg(AppRun app) => app.Server!.Services.GetRequiredService<State>().OrgBySlug("demo")!;
+}
