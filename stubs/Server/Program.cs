@@ -26,7 +26,8 @@ public static class StandIn
         builder.WebHost.UseUrls(url);
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.Converters.Add(new JsonStringEnumConverter()));
-        builder.Services.AddSignalR().AddJsonProtocol(o => o.PayloadSerializerOptions.Converters.Add(new JsonStringEnumConverter()));
+        // The hub sends enums as numbers: the app's hub client reads them with the default options.
+        builder.Services.AddSignalR();
         var state = new State(accessTokenLifetime ?? TimeSpan.FromMinutes(15));
         builder.Services.AddSingleton(state);
 
