@@ -8,7 +8,7 @@ using System.Text;
 
 namespace DraneTro.Devices;
 
-public sealed class EscPosSink(int port = 0, string? outputFolder = null) : TcpDevice(port, outputFolder)
+public sealed class EscPosSink(int port = 0, string? outputFolder = null, System.Net.IPAddress? address = null) : TcpDevice(port, outputFolder, address)
 {
     /// <summary>What each connection sent, in order of arrival.</summary>
     public BlockingCollection<byte[]> Jobs { get; } = new();

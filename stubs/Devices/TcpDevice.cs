@@ -1,6 +1,6 @@
 // Stand-in for a printer's network port (a device, which can't be had here): the listening part that the
-// ESC/POS sink, the Posnet peer and the Elzab peer share. Listens on 127.0.0.1 only, on the port a setting
-// chooses (0 = any free port); what each device printed is written under its output folder.
+// ESC/POS sink, the Posnet peer and the Elzab peer share. Listens on 127.0.0.1 (or on the address a test gives it
+// inside a network namespace the test made), on the port a setting chooses (0 = any free port); what each device printed is written under its output folder.
 using System.Net;
 using System.Net.Sockets;
 
@@ -13,11 +13,11 @@ public abstract class TcpDevice : IAsyncDisposable
     private readonly Task _accept;
     private int _documents;
 
-    protected TcpDevice(int port, string? outputFolder)
+    protected TcpDevice(int port, string? outputFolder, IPAddress? address = null)
     {
         OutputFolder = outputFolder;
         if (outputFolder is not null) Directory.CreateDirectory(outputFolder);
-        _listener = new TcpListener(IPAddress.Loopback, port);
+        _listener = new TcpListener(address ?? IPAddress.Loopback, port);
         _listener.Start();
         Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
         _accept = AcceptAsync();

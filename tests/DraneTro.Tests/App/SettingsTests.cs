@@ -1,3 +1,7 @@
+using System.Diagnostics;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
 using DraneTro.Contracts.Notifications;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
@@ -7,7 +11,9 @@ using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
+using DraneTro.Devices;
 using DraneTro.ServerStandIn;
+using DraneTro.Tests.PrintAgent;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.ApplicationModel;
@@ -19,10 +25,17 @@ namespace DraneTro.Tests.App;
 [Collection(nameof(AppRun))]
 public class SettingsTests
 {
-    /// <summary>Job 11: the owner picks the dark theme and German, and sends an order left unsent on this till.</summary>
+    const string PrinterNamespace = "DRANETRO_TEST_PRINTER_NETNS";
+
+    /// <summary>
+    /// Job 11: the owner picks the dark theme and German, sends an order left unsent on this till, and, where network
+    /// namespaces can be made, finds the ESC/POS stand-in on the till's network, adds it and test-prints on it.
+    /// </summary>
     [Fact]
-    public async Task Settings_switch_theme_and_language_and_drain_the_unsent_orders()
+    public async Task Settings_switch_theme_and_language_drain_the_unsent_orders_and_find_add_and_test_a_printer()
     {
+        var printerNamespace = Environment.GetEnvironmentVariable(PrinterNamespace)?.Split(' ');
+        if (printerNamespace is null && await RanInNamespacesAsync()) return;
         await using var app = await SignedInAsync();
         var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
 
@@ -39,6 +52,20 @@ public class SettingsTests
 
         Assert.True(await app.OnUi(() => unsent.IsOutboxEmpty));
         Assert.Contains(ServerOrg(app).Orders, o => o.CheckName == "Taken offline");
+
+        if (printerNamespace is not [var name, var address]) return;
+        EscPosSink printer = null!;
+        LanDiscoveryTests.InNamespace(name, () => printer = new EscPosSink(9100, null, IPAddress.Parse(address)));
+        await using var _ = printer;
+        var printers = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsPrinters, s => s.IsPrintersPage);
+        await app.RunAsync(printers.ScanForPrintersCommand);
+        var found = Assert.Single(printers.DiscoveredPrinters);
+        await app.RunAsync(printers.AddDiscoveredPrinterCommand, found);
+        var added = printers.Printers.Single(p => p.Target.Host == address);
+        await app.RunAsync(printers.TestPrintCommand, added);
+
+        Assert.Equal(app.Resolve<ILocalizationService>().Format("mobile.settings.printing.test.ok"), added.TestResult);
+        Assert.Contains(printer.Jobs, job => job.Length > 0);
     }
 
     /// <summary>
@@ -97,6 +124,44 @@ public class SettingsTests
         var vm = await app.ViewModelAsync<TVm>();
         await app.WaitUntilAsync(() => ready(vm), section.ToString());
         return vm;
+    }
+
+    /// <summary>
+    /// Makes two network namespaces joined by a veth pair and runs the calling test again inside the first, with the
+    /// second (where the printer will listen) named: every socket of that run, the printer sweep's too, stays in
+    /// namespaces made here. False where namespaces can't be made (not Linux, not permitted).
+    /// </summary>
+    static async Task<bool> RanInNamespacesAsync([CallerMemberName] string test = "")
+    {
+        var tag = Convert.ToHexString(RandomNumberGenerator.GetBytes(3)).ToLowerInvariant();
+        string till = $"dt-till-{tag}", printer = $"dt-prn-{tag}", subnet = $"10.232.{RandomNumberGenerator.GetInt32(256)}";
+        if (!OperatingSystem.IsLinux() || !LanDiscoveryTests.Ip($"netns add {till}")) return false;
+        try
+        {
+            foreach (var step in new[]
+            {
+                $"netns add {printer}", $"link add dtt{tag} type veth peer name dtp{tag}",
+                $"link set dtt{tag} netns {till}", $"link set dtp{tag} netns {printer}", $"-n {till} link set lo up",
+                $"-n {till} addr add {subnet}.1/24 dev dtt{tag}", $"-n {till} link set dtt{tag} up",
+                $"-n {printer} addr add {subnet}.2/24 dev dtp{tag}", $"-n {printer} link set dtp{tag} up",
+            })
+                Assert.True(LanDiscoveryTests.Ip(step), "ip " + step);
+            var run = new ProcessStartInfo("ip", ["netns", "exec", till, "dotnet", "test", typeof(SettingsTests).Assembly.Location,
+                "--filter", $"FullyQualifiedName={typeof(SettingsTests).FullName}.{test}"])
+            { RedirectStandardOutput = true, RedirectStandardError = true };
+            run.Environment[PrinterNamespace] = $"{printer} {subnet}.2";
+            using var child = Process.Start(run)!;
+            var output = child.StandardOutput.ReadToEndAsync();
+            var errors = child.StandardError.ReadToEndAsync();
+            await child.WaitForExitAsync();
+            Assert.True(child.ExitCode == 0, await output + await errors);
+            return true;
+        }
+        finally
+        {
+            LanDiscoveryTests.Ip($"netns del {printer}");
+            LanDiscoveryTests.Ip($"netns del {till}");
+        }
     }
 
     static Org ServerOrg(AppRun app) => app.Server!.Services.GetRequiredService<State>().OrgBySlug("demo")!;

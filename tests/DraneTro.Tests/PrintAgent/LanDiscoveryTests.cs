@@ -60,7 +60,7 @@ public class LanDiscoveryTests
         }
     }
 
-    static bool Ip(string arguments)
+    internal static bool Ip(string arguments)
     {
         try
         {
@@ -72,7 +72,7 @@ public class LanDiscoveryTests
     }
 
     /// <summary>Runs the action on a new thread that has joined the named network namespace; fails if it can't join.</summary>
-    static void InNamespace(string name, Action action)
+    internal static void InNamespace(string name, Action action)
     {
         Exception? error = null;
         var thread = new Thread(() =>
