@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
+using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Notifications;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
@@ -12,6 +13,7 @@ using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
 using DraneTro.Devices;
+using DraneTro.Mobile;
 using DraneTro.ServerStandIn;
 using DraneTro.Tests.PrintAgent;
 using Microsoft.AspNetCore.SignalR;
@@ -39,10 +41,13 @@ public class SettingsTests
         await using var app = await SignedInAsync();
         var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
 
+        var shell = await app.ViewModelAsync<MainViewModel>();
         await app.SetAsync(() => general.SelectedThemeOption = general.ThemeOptions.Single(o => o.Theme == AppTheme.Dark));
         await app.SetAsync(() => general.SelectedLanguage = general.Languages.Single(l => l.Code == "de"));
 
-        await app.WaitUntilAsync(() => app.Resolve<ILocalizationService>().CurrentLanguage == "de", "German");
+        // The new language rebuilds the shell.
+        await app.WaitUntilAsync(() => DraneTroApp.Navigation?.NavigationStack.LastOrDefault()?.BindingContext is MainViewModel m && m != shell, "the shell in German");
+        Assert.Equal("de", app.Resolve<ILocalizationService>().CurrentLanguage);
         Assert.Equal(AppTheme.Dark, await app.OnUi(() => Application.Current!.UserAppTheme));
 
         await app.Resolve<IOrderOutbox>().EnqueueAsync(new CreateOrderRequest(OrderType.DineIn, null, "7", null, null, "Taken offline", null,
@@ -81,11 +86,13 @@ public class SettingsTests
             r => !r.Config.IsLoading && r.Config.IsFiscalCardVisible);
 
         await app.RunAsync(register.Config.CloseFiscalDayCommand);
-        await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer"));
+        var kitchen = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer");
+        await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = kitchen);
 
         Assert.Contains(app.Posnet.Documents, d => d.Any(c => c.StartsWith("$dailyrep")));
-        await app.WaitUntilAsync(() => register.Config.PreCheckPrinterSummary == "Kitchen printer", "the pre-check printer");
         Assert.Contains(app.Resolve<DraneTro.Lib.Services.IToastService>().Toasts, t => t.Message == "Fiscal day closed");
+        await app.WaitUntilAsync(() => ServerSetting(app, "order.precheck.printer") == kitchen.Value.ToString(), "the pre-check printer saved");
+        Assert.Equal("Kitchen printer", await app.OnUi(() => register.Config.PreCheckPrinterSummary));
     }
 
     /// <summary>Job 14: a notification the server sends to the organization's users shows as a toast.</summary>
@@ -162,6 +169,13 @@ public class SettingsTests
             LanDiscoveryTests.Ip($"netns del {printer}");
             LanDiscoveryTests.Ip($"netns del {till}");
         }
+    }
+
+    static string? ServerSetting(AppRun app, string key)
+    {
+        var state = app.Server!.Services.GetRequiredService<State>();
+        lock (state.Gate)
+            return state.List<SettingDto>(ServerOrg(app), "/api/settings/organization").FirstOrDefault(s => s.Key == key)?.Value;
     }
 
     static Org ServerOrg(AppRun app) => app.Server!.Services.GetRequiredService<State>().OrgBySlug("demo")!;
