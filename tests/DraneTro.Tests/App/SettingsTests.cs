@@ -8,12 +8,12 @@ using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Offline;
+using DraneTro.Devices;
+using DraneTro.Mobile;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
-using DraneTro.Devices;
-using DraneTro.Mobile;
 using DraneTro.ServerStandIn;
 using DraneTro.Tests.PrintAgent;
 using Microsoft.AspNetCore.SignalR;
@@ -108,19 +108,26 @@ public class SettingsTests
             new NotificationDto(Guid.NewGuid(), NotificationEvent.KitchenTicketPrintFailed, NotificationCategory.Kitchen, NotificationPriority.High,
                 DateTime.UtcNow, OrderNumber: 12, Detail: "paper out"));
 
-        var toast = await app.WaitForAsync(() => main.Toasts.Items.FirstOrDefault(), "a toast");
-        Assert.Equal("A kitchen ticket failed to print", toast.Message);
+        await app.WaitForAsync(() => main.Toasts.Items.FirstOrDefault(t => t.Message == "A kitchen ticket failed to print"), "the toast");
     }
 
     /// <summary>Starts the app on a device that remembers the demo organization and signs the owner in with her password.</summary>
     static async Task<AppRun> SignedInAsync(params (string Key, string Value)[] preferences)
     {
         var app = await AppRun.StartAsync([("organization_slug", "demo"), .. preferences]);
-        var login = await app.ViewModelAsync<LoginViewModel>();
-        await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
-        await app.RunAsync(login.TryLoginCommand);
-        await app.ViewModelAsync<MainViewModel>();
-        return app;
+        try
+        {
+            var login = await app.ViewModelAsync<LoginViewModel>();
+            await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
+            await app.RunAsync(login.TryLoginCommand);
+            await app.ViewModelAsync<MainViewModel>();
+            return app;
+        }
+        catch
+        {
+            await app.DisposeAsync();
+            throw;
+        }
     }
 
     /// <summary>Opens a section from the drawer and waits for its view model to be ready.</summary>
