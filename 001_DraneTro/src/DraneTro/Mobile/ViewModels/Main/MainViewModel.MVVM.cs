@@ -113,7 +113,7 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
     /// <summary>
     /// False when no user is signed in.
     /// </summary>
-    public bool HasPin => profileService?.CurrentUser?.HasPin ?? false;
+    public bool HasPin => profileService.CurrentUser?.HasPin ?? false;
     /// <summary>
     /// Trim drops the joining space when either name part is missing, e.g. only "Ana" gives "Ana".
     /// </summary>
