@@ -89,7 +89,7 @@ public class SettingsTests
         var kitchen = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer");
         await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = kitchen);
 
-        Assert.Contains(app.Posnet.Documents, d => d.Any(c => c.StartsWith("$dailyrep")));
+        await app.WaitUntilAsync(() => app.Posnet.Documents.Any(d => d.Any(c => c.StartsWith("$dailyrep"))), "the daily report");
         Assert.Contains(app.Resolve<DraneTro.Lib.Services.IToastService>().Toasts, t => t.Message == "Fiscal day closed");
         await app.WaitUntilAsync(() => ServerSetting(app, "order.precheck.printer") == kitchen.Value.ToString(), "the pre-check printer saved");
         Assert.Equal("Kitchen printer", await app.OnUi(() => register.Config.PreCheckPrinterSummary));
