@@ -74,7 +74,15 @@ public sealed class Till : IConfigService, IStorageService, IUiThread, IAsyncDis
         return till;
     }
 
-    public async Task StartServerAsync() => _server = await StandIn.StartAsync(BaseUrl);
+    /// <summary>Starts the stand-in and waits for its first answer, as staff wait for the server before using the till.</summary>
+    public async Task StartServerAsync()
+    {
+        _server = await StandIn.StartAsync(BaseUrl);
+        // A fresh stand-in builds its routes on its first request, which on a busy machine outlasts the 3 s that the
+        // app's ReachabilityHandler gives a call: the till's PIN sign-in then failed as "Request timed out".
+        using var http = new HttpClient();
+        (await http.GetAsync($"{BaseUrl}/api/organizations/slug/{Slug}")).EnsureSuccessStatusCode();
+    }
 
     public async Task StopServerAsync()
     {
