@@ -12,6 +12,7 @@ using Microsoft.Extensions.Logging.Abstractions;
 namespace DraneTro.Tests.Core006;
 
 /// <summary>A PIN signed in offline from the staff list, handed back to the server stand-in when it answers again.</summary>
+[Collection(nameof(Microsoft.Maui.Storage.SecureStorage))]
 public class AuthenticationServiceTests
 {
     sealed class MemoryStorage : IStorageService, IOfflineStaffListStorage

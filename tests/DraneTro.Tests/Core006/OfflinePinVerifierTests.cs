@@ -6,7 +6,9 @@ using Microsoft.Maui.Storage;
 
 namespace DraneTro.Tests.Core006;
 
-/// <summary>The device's own PIN verifiers in secure storage; the storage is an in-memory one installed as a platform would.</summary>
+/// <summary>The device's own PIN verifiers in secure storage; the storage is an in-memory one installed as a platform would.
+/// SecureStorage.Default is app-wide and AuthenticationServiceTests writes through it too, so the two run one after another.</summary>
+[Collection(nameof(SecureStorage))]
 public class OfflinePinVerifierTests
 {
     sealed class MemorySecureStorage : ISecureStorage
