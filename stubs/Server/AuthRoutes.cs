@@ -34,6 +34,15 @@ public static class AuthRoutes
             }
         });
 
+        // Sign-up's check: is the user name, is the e-mail, free on the whole server (an empty one counts as free).
+        app.MapPost("/api/auth/check-user-unique", (CheckUserUniqueRequest req) =>
+        {
+            lock (state.Gate)
+                return Ok(new CheckUserUniqueResponse(
+                    !state.Users.Any(u => req.UserName.Length > 0 && string.Equals(u.User.Dto.UserName, req.UserName, StringComparison.OrdinalIgnoreCase)),
+                    !state.Users.Any(u => req.Email.Length > 0 && string.Equals(u.User.Dto.Email, req.Email, StringComparison.OrdinalIgnoreCase))));
+        });
+
         // Wrong credentials are a 400, not a 401: a 401 tells the client's AuthHandler to refresh the session.
         app.MapPost("/api/auth/login", (LoginRequest req) => SignIn(state, req.OrganizationSlug, req.StaffId, req.Pin, req.Login, req.Password));
         app.MapPost("/api/auth/login-pin", (PinLoginRequest req) => SignIn(state, req.OrganizationSlug, req.StaffId, req.Pin, null, null));

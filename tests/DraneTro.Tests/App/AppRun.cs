@@ -106,7 +106,7 @@ public sealed class AppRun : IAsyncDisposable
         var deadline = DateTime.UtcNow + Patience;
         while (true)
         {
-            var current = await OnUi(value);
+            var current = await OnUi(value).WaitAsync(Patience);
             if (current is not null && current is not false) return current;
             if (DateTime.UtcNow > deadline)
                 throw new TimeoutException($"Waited {Patience.TotalSeconds}s for {what}; on top: {(await CurrentPageAsync())?.GetType().Name}");
@@ -115,6 +115,17 @@ public sealed class AppRun : IAsyncDisposable
     }
 
     public Task WaitUntilAsync(Func<bool> condition, string what = "the condition") => WaitForAsync(condition, what);
+
+    /// <summary>Waits until an asynchronous check, run off the UI thread, comes true.</summary>
+    public async Task WaitUntilAsync(Func<Task<bool>> condition, string what)
+    {
+        var deadline = DateTime.UtcNow + Patience;
+        while (!await condition())
+        {
+            if (DateTime.UtcNow > deadline) throw new TimeoutException($"Waited {Patience.TotalSeconds}s for {what}");
+            await Task.Delay(50);
+        }
+    }
 
     /// <summary>A service from the running app's container (its root scope).</summary>
     public T Resolve<T>() where T : notnull => DependencyResolver.GetService<T>();
@@ -151,8 +162,13 @@ public sealed class AppRun : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        // The app's own singletons with background loops and timers (probe, outbox drain) end with its container.
-        try { await OnUi(() => (DependencyResolver.GetService<IServiceProvider>() as IDisposable)?.Dispose()); } catch { }
+        // The app's background loops (the server probe, the outbox drain) stop as at the app's end; its container
+        // stays, since the finalizers of its pages and views still resolve from it.
+        await OnUi(() =>
+        {
+            Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.ServerProbe>().Dispose();
+            Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.OutboxDrainCoordinator>().Dispose();
+        });
         await ServerDownAsync();
         await EscPos.DisposeAsync();
         await Posnet.DisposeAsync();
