@@ -26,7 +26,8 @@ public static class StandIn
         builder.WebHost.UseUrls(url);
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.Converters.Add(new JsonStringEnumConverter()));
-        builder.Services.AddSignalR().AddJsonProtocol(o => o.PayloadSerializerOptions.Converters.Add(new JsonStringEnumConverter()));
+        // The hub sends enums as numbers: the app's hub client reads them with the default options.
+        builder.Services.AddSignalR();
         var state = new State(accessTokenLifetime ?? TimeSpan.FromMinutes(15));
         builder.Services.AddSingleton(state);
 
@@ -34,9 +35,11 @@ public static class StandIn
         app.UseWebSockets();
         app.Use((ctx, next) => Authenticate(ctx, next, state));
         AuthRoutes.Map(app, state);
+        OnlineRoutes.Map(app, state);
         OrderRoutes.Map(app, state);
         PrintRoutes.Map(app, state);
         InventoryRoutes.Map(app, state);
+        ReportRoutes.Map(app, state);
         StoreRoutes.Map(app, state);
         app.MapHub<NotificationHub>("/hubs/notifications");
         await app.StartAsync();

@@ -1,0 +1,189 @@
+using System.Diagnostics;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using DraneTro.Contracts.Identity;
+using DraneTro.Contracts.Notifications;
+using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
+using DraneTro.Core.Services.Localization;
+using DraneTro.Core.Services.Offline;
+using DraneTro.Devices;
+using DraneTro.Mobile;
+using DraneTro.Mobile.ViewModels.Login;
+using DraneTro.Mobile.ViewModels.Main;
+using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
+using DraneTro.Mobile.ViewModels.Shell.Settings;
+using DraneTro.ServerStandIn;
+using DraneTro.Tests.PrintAgent;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
+
+namespace DraneTro.Tests.App;
+
+[Collection(nameof(AppRun))]
+public class SettingsTests
+{
+    const string PrinterNamespace = "DRANETRO_TEST_PRINTER_NETNS";
+
+    /// <summary>
+    /// Job 11: the owner picks the dark theme and German, sends an order left unsent on this till, and, where network
+    /// namespaces can be made, finds the ESC/POS stand-in on the till's network, adds it and test-prints on it.
+    /// </summary>
+    [Fact]
+    public async Task Settings_switch_theme_and_language_drain_the_unsent_orders_and_find_add_and_test_a_printer()
+    {
+        var printerNamespace = Environment.GetEnvironmentVariable(PrinterNamespace)?.Split(' ');
+        if (printerNamespace is null && await RanInNamespacesAsync()) return;
+        await using var app = await SignedInAsync();
+        var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
+
+        var shell = await app.ViewModelAsync<MainViewModel>();
+        await app.SetAsync(() => general.SelectedThemeOption = general.ThemeOptions.Single(o => o.Theme == AppTheme.Dark));
+        await app.SetAsync(() => general.SelectedLanguage = general.Languages.Single(l => l.Code == "de"));
+
+        // The new language rebuilds the shell.
+        await app.WaitUntilAsync(() => DraneTroApp.Navigation?.NavigationStack.LastOrDefault()?.BindingContext is MainViewModel m && m != shell, "the shell in German");
+        Assert.Equal("de", app.Resolve<ILocalizationService>().CurrentLanguage);
+        Assert.Equal(AppTheme.Dark, await app.OnUi(() => Application.Current!.UserAppTheme));
+
+        await app.Resolve<IOrderOutbox>().EnqueueAsync(new CreateOrderRequest(OrderType.DineIn, null, "7", null, null, "Taken offline", null,
+            [new(Guid.Parse("00000000-0000-4000-8000-000000000051"), "Burger", 32m, 1, "Kitchen", [])]), "L-1", LocallyPrintedDocuments.None);
+        var unsent = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsUnsentOrders, s => s.IsUnsentOrdersPage && s.IsOutboxVisible);
+        await app.RunAsync(unsent.DrainOutboxCommand);
+
+        Assert.True(await app.OnUi(() => unsent.IsOutboxEmpty));
+        Assert.Contains(ServerOrg(app).Orders, o => o.CheckName == "Taken offline");
+
+        if (printerNamespace is not [var name, var address]) return;
+        EscPosSink printer = null!;
+        LanDiscoveryTests.InNamespace(name, () => printer = new EscPosSink(9100, null, IPAddress.Parse(address)));
+        await using var _ = printer;
+        var printers = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsPrinters, s => s.IsPrintersPage);
+        await app.RunAsync(printers.ScanForPrintersCommand);
+        var found = Assert.Single(printers.DiscoveredPrinters);
+        await app.RunAsync(printers.AddDiscoveredPrinterCommand, found);
+        var added = printers.Printers.Single(p => p.Target.Host == address);
+        await app.RunAsync(printers.TestPrintCommand, added);
+
+        Assert.Equal(app.Resolve<ILocalizationService>().Format("mobile.settings.printing.test.ok"), added.TestResult);
+        Assert.Contains(printer.Jobs, job => job.Length > 0);
+    }
+
+    /// <summary>
+    /// Job 12: on a till that serves the venue's print queue, the owner closes the fiscal day (the daily report reaches
+    /// the Posnet stand-in through the app's print agent) and picks the pre-check printer.
+    /// </summary>
+    [Fact]
+    public async Task Register_configuration_closes_the_fiscal_day_and_picks_the_pre_check_printer()
+    {
+        await using var app = await SignedInAsync(("po_print_agent_role_v1", """{"enabled":true,"agentKey":"demo-agent-key"}"""));
+        await app.WaitUntilAsync(() => ServerOrg(app).AgentSeenAt is not null, "the print agent's first poll");
+        var register = await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration,
+            r => !r.Config.IsLoading && r.Config.IsFiscalCardVisible);
+
+        await app.RunAsync(register.Config.CloseFiscalDayCommand);
+        var kitchen = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer");
+        await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = kitchen);
+
+        await app.WaitUntilAsync(() => app.Posnet.Documents.Any(d => d.Any(c => c.StartsWith("$dailyrep"))), "the daily report");
+        Assert.Contains(app.Resolve<DraneTro.Lib.Services.IToastService>().Toasts, t => t.Message == "Fiscal day closed");
+        await app.WaitUntilAsync(() => ServerSetting(app, "order.precheck.printer") == kitchen.Value.ToString(), "the pre-check printer saved");
+        Assert.Equal("Kitchen printer", await app.OnUi(() => register.Config.PreCheckPrinterSummary));
+    }
+
+    /// <summary>Job 14: a notification the server sends to the organization's users shows as a toast.</summary>
+    [Fact]
+    public async Task A_notification_from_the_server_hub_shows_as_a_toast()
+    {
+        await using var app = await SignedInAsync();
+        var main = await app.ViewModelAsync<MainViewModel>();
+        var hub = app.Server!.Services.GetRequiredService<IHubContext<NotificationHub>>();
+
+        await app.WaitUntilAsync(() => app.Resolve<DraneTro.Core.Services.Notifications.NotificationHubService>().IsConnected, "the hub");
+        await NotificationHub.Send(hub, app.Server.Services.GetRequiredService<State>(), ServerOrg(app), "NotificationReceived",
+            new NotificationDto(Guid.NewGuid(), NotificationEvent.KitchenTicketPrintFailed, NotificationCategory.Kitchen, NotificationPriority.High,
+                DateTime.UtcNow, OrderNumber: 12, Detail: "paper out"));
+
+        await app.WaitForAsync(() => main.Toasts.Items.FirstOrDefault(t => t.Message == "A kitchen ticket failed to print"), "the toast");
+    }
+
+    /// <summary>Starts the app on a device that remembers the demo organization and signs the owner in with her password.</summary>
+    static async Task<AppRun> SignedInAsync(params (string Key, string Value)[] preferences)
+    {
+        var app = await AppRun.StartAsync([("organization_slug", "demo"), .. preferences]);
+        try
+        {
+            var login = await app.ViewModelAsync<LoginViewModel>();
+            await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
+            await app.RunAsync(login.TryLoginCommand);
+            await app.ViewModelAsync<MainViewModel>();
+            return app;
+        }
+        catch
+        {
+            await app.DisposeAsync();
+            throw;
+        }
+    }
+
+    /// <summary>Opens a section from the drawer and waits for its view model to be ready.</summary>
+    static async Task<TVm> OpenAsync<TVm>(AppRun app, ShellSection section, Func<TVm, bool> ready) where TVm : class
+    {
+        var main = await app.ViewModelAsync<MainViewModel>();
+        await app.RunAsync(main.NavigateCommand, section.ToString());
+        var vm = await app.ViewModelAsync<TVm>();
+        await app.WaitUntilAsync(() => ready(vm), section.ToString());
+        return vm;
+    }
+
+    /// <summary>
+    /// Makes two network namespaces joined by a veth pair and runs the calling test again inside the first, with the
+    /// second (where the printer will listen) named: every socket of that run, the printer sweep's too, stays in
+    /// namespaces made here. False where namespaces can't be made (not Linux, not permitted).
+    /// </summary>
+    static async Task<bool> RanInNamespacesAsync([CallerMemberName] string test = "")
+    {
+        var tag = Convert.ToHexString(RandomNumberGenerator.GetBytes(3)).ToLowerInvariant();
+        string till = $"dt-till-{tag}", printer = $"dt-prn-{tag}", subnet = $"10.232.{RandomNumberGenerator.GetInt32(256)}";
+        if (!OperatingSystem.IsLinux() || !LanDiscoveryTests.Ip($"netns add {till}")) return false;
+        try
+        {
+            foreach (var step in new[]
+            {
+                $"netns add {printer}", $"link add dtt{tag} type veth peer name dtp{tag}",
+                $"link set dtt{tag} netns {till}", $"link set dtp{tag} netns {printer}", $"-n {till} link set lo up",
+                $"-n {till} addr add {subnet}.1/24 dev dtt{tag}", $"-n {till} link set dtt{tag} up",
+                $"-n {printer} addr add {subnet}.2/24 dev dtp{tag}", $"-n {printer} link set dtp{tag} up",
+            })
+                Assert.True(LanDiscoveryTests.Ip(step), "ip " + step);
+            var run = new ProcessStartInfo("ip", ["netns", "exec", till, "dotnet", "test", typeof(SettingsTests).Assembly.Location,
+                "--filter", $"FullyQualifiedName={typeof(SettingsTests).FullName}.{test}"])
+            { RedirectStandardOutput = true, RedirectStandardError = true };
+            run.Environment[PrinterNamespace] = $"{printer} {subnet}.2";
+            using var child = Process.Start(run)!;
+            var output = child.StandardOutput.ReadToEndAsync();
+            var errors = child.StandardError.ReadToEndAsync();
+            await child.WaitForExitAsync();
+            Assert.True(child.ExitCode == 0, await output + await errors);
+            return true;
+        }
+        finally
+        {
+            LanDiscoveryTests.Ip($"netns del {printer}");
+            LanDiscoveryTests.Ip($"netns del {till}");
+        }
+    }
+
+    static string? ServerSetting(AppRun app, string key)
+    {
+        var state = app.Server!.Services.GetRequiredService<State>();
+        lock (state.Gate)
+            return state.List<SettingDto>(ServerOrg(app), "/api/settings/organization").FirstOrDefault(s => s.Key == key)?.Value;
+    }
+
+    static Org ServerOrg(AppRun app) => app.Server!.Services.GetRequiredService<State>().OrgBySlug("demo")!;
+}
