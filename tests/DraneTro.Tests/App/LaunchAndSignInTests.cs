@@ -131,7 +131,7 @@ public class LaunchAndSignInTests
 
     /// <summary>Job 6: a waiter's drawer opens the sections the role allows and sends a settings-only one back to the
     /// workspace, whose lists show the open order.</summary>
-    [Fact(Skip = "hangs after the waiter's sign-in: under investigation")]
+    [Fact]
     public async Task The_drawer_opens_what_the_permissions_allow_and_the_workspace_lists_open_orders()
     {
         await using var app = await AppRun.StartWithOrganizationAsync();
@@ -139,6 +139,7 @@ public class LaunchAndSignInTests
         await app.ViewModelAsync<WorkspaceViewModel>();
         await app.RunAsync(main.ToggleSidebarCommand);
         Assert.True(main.IsSidebarOpen);
+        await app.RunAsync(main.CloseSidebarCommand);
         Assert.Equal((true, true, false), (main.CanCreateOrder, main.CanViewOrders, main.CanConfigureRegister));
 
         await app.RunAsync(main.NavigateCommand, nameof(ShellSection.OrderHistory));
