@@ -4,6 +4,7 @@ using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
+using DraneTro.Mobile.Infrastructure.Services.Printing;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Payment;
@@ -27,7 +28,8 @@ public class OrderingTests
     /// <summary>
     /// Ends a run as a process that ends does: its pages, shell views and view models are never finalized. Their
     /// finalizers dispose view models through the app's container, which the run disposes at its end; so what is
-    /// already garbage is finalized now, while the container lives, and the rest is kept.
+    /// already garbage is finalized now, while the container lives, and the rest is kept. The device's print agent
+    /// stops, as when the device stops serving the queue, so that it takes no jobs from the next run's server.
     /// </summary>
     static IAsyncDisposable Ending(AppRun app) => new RunEnd(app);
 
@@ -37,6 +39,7 @@ public class OrderingTests
     {
         public ValueTask DisposeAsync()
         {
+            app.Resolve<IPrintAgentServiceHost>().Stop();
             lock (Ended) Ended.Add((app.Window, app.Resolve<IServiceProvider>()));
             GC.Collect();
             GC.WaitForPendingFinalizers();
