@@ -162,10 +162,12 @@ public sealed class AppRun : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        // The app's background loops (the server probe, the outbox drain) stop as at the app's end; its container
-        // stays, since the finalizers of its pages and views still resolve from it.
+        // The app's background loops (the server probe, the outbox drain, the inactivity timer, which would lock the
+        // next run through the shared Coordinator) stop as at the app's end; its container stays, since the
+        // finalizers of its pages and views still resolve from it.
         await OnUi(() =>
         {
+            Resolve<DraneTro.Lib.Services.IUserActivityService>().Stop();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.ServerProbe>().Dispose();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.OutboxDrainCoordinator>().Dispose();
         });
