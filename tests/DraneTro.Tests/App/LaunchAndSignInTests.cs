@@ -49,7 +49,7 @@ public class LaunchAndSignInTests
     }
 
     /// <summary>Job 3: a new organization signs up in two steps and then opens its own login, the owner's name filled in.</summary>
-    [Fact(Skip = "SignUpHostViewModel gives the page its context (base ctor) before _form is set: the page's bindings read Form and throw")]
+    [Fact]
     public async Task Sign_up_creates_an_organization_and_opens_its_login()
     {
         await using var app = await AppRun.StartAsync();

@@ -20,14 +20,15 @@ namespace DraneTro.Mobile.ViewModels.Auth.SignUp;
 /// Sign-up flow: hosts the shared SignUpViewModel (organization URL -> account), exposes the
 /// localized field states and pickers for the page, and hands navigation to the coordinator.
 /// </summary>
-public partial class SignUpHostViewModel : BaseViewModel, ISignUpHostViewModel
+public partial class SignUpHostViewModel(ISignUpPage signUpPage, SignUpViewModel form,
+    IAuthenticationService authenticationService) : BaseViewModel(signUpPage), ISignUpHostViewModel
 {
     /// <summary>
     /// Owned for the view model's lifetime. Dispose cancels it and unhooks its PropertyChanged, so
     /// it must not be swapped after OnCreated.
     /// </summary>
-    private readonly SignUpViewModel _form;
-    private readonly IAuthenticationService _authenticationService;
+    private readonly SignUpViewModel _form = form;
+    private readonly IAuthenticationService _authenticationService = authenticationService;
 
     /// <summary>The shared step machine; bound by the page's child SignUpView.</summary>
     public SignUpViewModel Form
@@ -45,14 +46,6 @@ public partial class SignUpHostViewModel : BaseViewModel, ISignUpHostViewModel
         nameof(SlugStatus), nameof(UserNameStatus), nameof(EmailStatus),
         nameof(ConfirmPasswordStatus), nameof(CaptchaStatus), nameof(TermsSentence)
     ];
-
-    public SignUpHostViewModel(ISignUpPage signUpPage, SignUpViewModel form,
-        IAuthenticationService authenticationService) : base(signUpPage)
-    {
-        _form = form;
-        _authenticationService = authenticationService;
-        _loginLookupError = string.Empty;
-    }
 
     /// <summary>
     /// Resolved on every access, not cached. Event subscribe and unsubscribe both go through this
@@ -515,7 +508,7 @@ public partial class SignUpHostViewModel : BaseViewModel, ISignUpHostViewModel
     /// or a network error). Cleared when a new lookup starts or the language changes.
     /// </summary>
     [ObservableProperty]
-    private string _loginLookupError;
+    private string _loginLookupError = string.Empty;
 
     /// <summary>
     /// The generated setter calls this, so HasLoginLookupError stays in step with the text.
