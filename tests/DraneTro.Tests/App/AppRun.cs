@@ -167,6 +167,8 @@ public sealed class AppRun : IAsyncDisposable
         // finalizers of its pages and views still resolve from it.
         await OnUi(() =>
         {
+            // The device's print agent too, so that it holds no port and takes no jobs after the run.
+            Resolve<DraneTro.Mobile.Infrastructure.Services.Printing.IPrintAgentServiceHost>().Stop();
             Resolve<DraneTro.Lib.Services.IUserActivityService>().Stop();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.ServerProbe>().Dispose();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.OutboxDrainCoordinator>().Dispose();
