@@ -117,7 +117,7 @@ public static class OrderRoutes
                         o.OrderNumber, o.PaidAt, o.SubTotal, o.Total, o.Discount, CashierName = Name(SessionOf(ctx)), o.CustomerNip,
                         Items = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).Select(i => new
                         {
-                            i.Name, VatCategory = FiscalVatCategoryMapper.TryFromTaxRate(i.TaxRate, out var vat) ? (int)vat : (int)FiscalVatCategory.A23,
+                            i.Name, VatCategory = FiscalVatCategoryMapper.TryFromTaxRate(i.TaxRate, out var vat) ? (int)vat - 1 : (int)FiscalVatCategory.A23 - 1,
                             UnitPrice = i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, i.Quantity, Total = i.TotalPrice,
                         }),
                         // Split receipts already paid are the payments; the rest of the total is paid now.

@@ -3,6 +3,49 @@ using System.ComponentModel.DataAnnotations;
 namespace DraneTro.Contracts.Inventory;
 
 /// <summary>
+/// One block of the plan per supplier, plus an ungrouped block for lines with no supplier.
+/// TotalCost sums the block's line subtotals as stated at generation time.
+/// </summary>
+public record SupplyPlanSectionDto(
+  Guid? SupplierId,
+  string? SupplierName,  // null for the ungrouped section
+  IReadOnlyList<SupplyPlanSectionLineDto> Lines,
+  decimal TotalCost);
+
+/// <summary>
+/// One demand source feeding a product line. QtyToBuy is what remains after QtyCovered is taken
+/// from QtyRequested; for example 10 requested with 4 covered gives 6 to buy. UnitPrice is null
+/// when no price is known.
+/// </summary>
+public record SupplyPlanSectionLineDto(
+  Guid? ProductId,
+  string? Sku,
+  string? ProductName,
+  Guid? SourceBranchId,
+  string SourceBranchName,
+  string SourceKind,  // "sale" | "material_requisition" | "work_order_requirement" | "production_plan"
+  Guid SourceId,
+  decimal QtyRequested,
+  decimal QtyCovered,
+  decimal QtyToBuy,
+  decimal? UnitPrice,
+  decimal Subtotal);
+
+/// <summary>
+/// Demand that no section could satisfy. NoSupplier marks a product with no supplier to buy from,
+/// as distinct from one short after stock is counted: 10 requested with 7 covered by stock leaves 3
+/// missing.
+/// </summary>
+public record SupplyPlanMissingDemandDto(
+  Guid? ProductId,
+  string? Sku,
+  string? ProductName,
+  decimal QtyRequested,
+  decimal QtyCoveredByStock,
+  decimal QtyMissing,
+  bool NoSupplier);
+
+/// <summary>
 /// A saved supply plan as returned by the /api/inventory/supply-plans
 /// endpoints: the inputs plus the totals computed at generation time.
 /// </summary>

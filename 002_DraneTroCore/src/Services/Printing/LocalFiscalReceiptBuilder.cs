@@ -21,7 +21,7 @@ public static class LocalFiscalReceiptBuilder
 
         var lines = positions.Select(p => new LocalFiscalLine(
             p.Name,
-            (int)FiscalVatCategoryMapper.FromTaxRate(p.TaxRate),
+            (int)FiscalVatCategoryMapper.FromTaxRate(p.TaxRate) - 1,
             p.UnitPrice,
             p.Quantity,
             p.Total)).ToList();
