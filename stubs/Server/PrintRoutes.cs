@@ -67,6 +67,17 @@ public static class PrintRoutes
                 return Ok(org.AgentLanPort is { } port && org.AgentSeenAt is { } at
                     ? [new AgentLanEndpointDto(Guid.Empty, org.AgentName, org.AgentLanAddresses, port, at)] : new List<AgentLanEndpointDto>());
         });
+        // A device of the signed-in organization becomes its print agent: it gets the key the agent routes accept, and its name is the agent's.
+        app.MapPost("/api/printers/agent-self-enroll", (HttpContext ctx, SelfEnrollAgentRequest r) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                org.AgentName = r.DeviceName;
+                if (org.AgentKey.Length == 0) org.AgentKey = Guid.NewGuid().ToString("N");
+                return Ok(new DeviceLinkResponse(org.AgentKey, Guid.NewGuid()));
+            }
+        });
         app.MapPost("/api/printers/scan-request", (HttpContext ctx) => Set(state, ctx, o => { o.ScanRequested = true; o.ScanResult = null; }));
         app.MapPost("/api/printers/agent-disconnect", (HttpContext ctx) => Set(state, ctx, o => o.DisconnectRequested = true));
         app.MapGet("/api/printers/scan-result", (HttpContext ctx) =>

@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
+using DraneTro.Api.Services;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Notifications;
 using DraneTro.Contracts.Order;
@@ -10,6 +11,7 @@ using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Devices;
 using DraneTro.Mobile;
+using DraneTro.Mobile.Infrastructure.Services.Printing;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
@@ -109,6 +111,30 @@ public class SettingsTests
                 DateTime.UtcNow, OrderNumber: 12, Detail: "paper out"));
 
         await app.WaitForAsync(() => main.Toasts.Items.FirstOrDefault(t => t.Message == "A kitchen ticket failed to print"), "the toast");
+    }
+
+    /// <summary>
+    /// Issue 17: the owner switches this device to serve the venue's print queue in Settings ▸ Printers; it enrolls with
+    /// the server under its name, and a kitchen ticket sent afterwards is claimed by its agent and prints.
+    /// </summary>
+    [Fact]
+    public async Task Switching_on_the_venue_agent_enrolls_the_device_and_its_agent_prints_the_kitchen_ticket()
+    {
+        await using var app = await SignedInAsync();
+        var printers = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsPrinters, s => s.IsPrintersPage && s.IsVenueAgentSupported);
+        var role = app.Resolve<IPrintAgentRoleSettingsStore>();
+
+        await app.SetAsync(() => printers.IsVenueAgentEnabled = true);
+        await app.WaitUntilAsync(() => role.Load().IsServingQueue, "the venue agent enrolled");
+        var orders = app.Resolve<OrderService>();
+        var order = (await orders.CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, "3", null, null, "Enrolled", null,
+            [new(Guid.Parse("00000000-0000-4000-8000-000000000051"), "Burger", 32m, 1, "Kitchen", [])]))).Data!;
+        await orders.SubmitAsync(order.Id);
+
+        Assert.Equal(ServerOrg(app).AgentKey, role.Load().AgentKey);
+        Assert.True(app.EscPos.Jobs.TryTake(out var ticket, TimeSpan.FromSeconds(30)));
+        Assert.Contains("Burger", EscPosSink.TextOf(ticket));
+        Assert.Equal(role.Load().DeviceName, ServerOrg(app).Jobs.Single().Dto.ClaimedByAgentId);
     }
 
     /// <summary>Starts the app on a device that remembers the demo organization and signs the owner in with her password.</summary>
