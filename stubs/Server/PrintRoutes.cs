@@ -32,6 +32,22 @@ public static class PrintRoutes
             var org = SessionOf(ctx).Org;
             return Ok(FiscalPrinters(state, org).Select(p => Enqueue(state, org, PrintJobType.DailyReport, null, p.Id, new { fiscalDailyReport = r }).Dto).ToList());
         });
+        // The fiscal day: open from the first receipt printed after the last daily report until the next report, dated by the venue's clock.
+        app.MapGet("/api/fiscal/day-status", (HttpContext ctx) =>
+        {
+            var org = SessionOf(ctx).Org;
+            var venue = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var zone) ? zone : TimeZoneInfo.Utc;
+            DateOnly Local(DateTime at) => DateOnly.FromDateTime(TimeZoneInfo.ConvertTimeFromUtc(at, venue));
+            var hasPrinter = FiscalPrinters(state, org).Count > 0;
+            lock (state.Gate)
+            {
+                var done = org.Jobs.Select(j => j.Dto).Where(j => j.Status == PrintJobStatus.Completed).ToList();
+                var report = done.Where(j => j.Type == PrintJobType.DailyReport).MaxBy(j => j.CompletedAt);
+                var first = done.Where(j => j.Type == PrintJobType.FiscalReceipt && j.CompletedAt > (report?.CompletedAt ?? DateTime.MinValue)).MinBy(j => j.CompletedAt);
+                DateOnly? day = first is null ? null : Local(first.CompletedAt!.Value);
+                return Ok(new FiscalDayStatusDto(hasPrinter, day < Local(DateTime.UtcNow), day is not null, day, report?.CompletedAt, report?.FiscalNumber));
+            }
+        });
         app.MapPost("/api/printers/{id:guid}/test", (HttpContext ctx, Guid id) =>
         {
             var org = SessionOf(ctx).Org;
@@ -184,13 +200,21 @@ public static class PrintRoutes
             });
     }
 
-    /// <summary>Queues a job; its payload is the agent's PrintJobPayload: the given sections plus the organization's profile.</summary>
+    /// <summary>
+    /// Queues a job; its payload is the agent's PrintJobPayload: the given sections plus the organization's profile and
+    /// the footer from its saved print settings (empty where none are saved).
+    /// </summary>
     public static Job Enqueue(State state, Org org, PrintJobType type, Guid? orderId, Guid? printerId, object sections)
     {
         var payload = JsonSerializer.SerializeToNode(sections, State.Json)!.AsObject();
         payload["orderId"] = orderId;
         payload["type"] = type.ToString();
         payload["orgProfile"] = JsonSerializer.SerializeToNode(new { org.Dto.Name, Nip = org.Dto.Nip ?? "", org.Dto.Address, org.Dto.Website }, State.Json);
+        lock (state.Gate)
+        {
+            var settings = state.Store.GetValueOrDefault(State.Key(org, "/api/printers/settings"));
+            payload["footer"] = new JsonObject { ["footerBlocks"] = settings?["footerBlocks"]?.DeepClone(), ["orderFooterBlocks"] = settings?["orderFooterBlocks"]?.DeepClone() };
+        }
         var job = new Job
         {
             OrderId = orderId,

@@ -1,6 +1,8 @@
+using System.Globalization;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Order;
+using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
@@ -10,6 +12,7 @@ using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
+using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
 using DraneTro.ServerStandIn;
 using Microsoft.Extensions.DependencyInjection;
@@ -17,7 +20,7 @@ using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
 namespace DraneTro.Tests.App;
 
-/// <summary>Jobs 7-10 and 13: ordering, paying and the kitchen, on a device that serves the venue's print queue.</summary>
+/// <summary>Jobs 7-10 and 13: ordering, paying, the kitchen and the fiscal day, on a device that serves the venue's print queue.</summary>
 [Collection(nameof(AppRun))]
 public class OrderingTests
 {
@@ -53,6 +56,12 @@ public class OrderingTests
         var login = await app.ViewModelAsync<LoginViewModel>();
         await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
         await app.RunAsync(login.TryLoginCommand);
+        return await GoToAsync<TVm>(app, section);
+    }
+
+    /// <summary>Opens a section from the drawer.</summary>
+    static async Task<TVm> GoToAsync<TVm>(AppRun app, ShellSection section) where TVm : class
+    {
         var main = await app.ViewModelAsync<MainViewModel>();
         await app.RunAsync(main.NavigateCommand, section.ToString());
         return await app.ViewModelAsync<TVm>();
@@ -107,9 +116,7 @@ public class OrderingTests
     /// <summary>Opens the register from the drawer, picks the one open check and opens its payment sheet.</summary>
     static async Task<PaymentSheetViewModel> OpenPaymentAsync(AppRun app)
     {
-        var main = await app.ViewModelAsync<MainViewModel>();
-        await app.RunAsync(main.NavigateCommand, ShellSection.VirtualRegister.ToString());
-        var register = await app.ViewModelAsync<VirtualRegisterViewModel>();
+        var register = await GoToAsync<VirtualRegisterViewModel>(app, ShellSection.VirtualRegister);
         var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(), "the open check");
         await app.RunAsync(check.ToggleCommand);
         await app.RunAsync(check.Single.PayCommand);
@@ -178,5 +185,50 @@ public class OrderingTests
         Assert.Equal(1, queued);
         Assert.Equal("Cheesecake", sent.Items.Single().Name);
         Assert.Equal(0, await app.Resolve<IOrderOutbox>().PendingCountAsync());
+    }
+
+    /// <summary>The server's last job of the type that has ended, completed or failed.</summary>
+    static PrintJobDto? LastEndedJob(AppRun app, PrintJobType type)
+    {
+        var state = app.Server!.Services.GetRequiredService<State>();
+        lock (state.Gate) return state.Orgs[0].Jobs.Select(j => j.Dto).LastOrDefault(j => j.Type == type && j.Status is PrintJobStatus.Completed or PrintJobStatus.Failed);
+    }
+
+    /// <summary>
+    /// Issues 15 and 16: with a footer block saved in the register configuration, an order of pierogi (8 %) and a
+    /// lemonade (23 %) paid in the register prints on Posnet in VAT groups B and A with the footer after the fiscal
+    /// part, and its job completes; the register configuration then shows the fiscal day open, and after it is
+    /// closed, closed with the report's time and number.
+    /// </summary>
+    [Fact]
+    public async Task A_paid_order_prints_its_vat_groups_and_footer_and_opens_the_fiscal_day_until_it_is_closed()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
+        await SendOrderAsync(app);
+        var config = (await GoToAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration)).Config;
+        await app.WaitUntilAsync(() => config.HasPrintSettings, "the print settings");
+        await app.RunAsync(config.OpenFooterEditorCommand);
+        await app.RunAsync(config.AddFooterBlockCommand);
+        await app.SetAsync(() => config.FooterEditRows[0].Text = "Thank you, come again");
+        await app.RunAsync(config.SaveFooterBlocksCommand);
+
+        await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
+        Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
+        var job = await app.WaitForAsync(() => LastEndedJob(app, PrintJobType.FiscalReceipt), "the receipt's job");
+        config = (await GoToAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration)).Config;
+        await app.WaitUntilAsync(() => !config.IsLoading, "the register configuration");
+        var open = await app.OnUi(() => config.FiscalDaySummary);
+        await app.RunAsync(config.CloseFiscalDayCommand);
+        var report = LastEndedJob(app, PrintJobType.DailyReport)!;
+
+        Assert.Contains("$prnlinadd#in=Pierogi#pr=28.00#vg=B#il=1;", receipt);
+        Assert.Contains("$prnlinadd#in=Lemonade#pr=12.00#vg=A#il=1;", receipt);
+        Assert.Equal(["$prnnline#tx=Thank you, come again#fa=1;", "$prnnlast;"], receipt.SkipWhile(c => !c.StartsWith("$prnfprintend")).Skip(1));
+        Assert.Equal(PrintJobStatus.Completed, job.Status);
+        Assert.Equal("Fiscal day open", open);
+        Assert.Equal("Fiscal day closed", await app.OnUi(() => config.FiscalDaySummary));
+        Assert.Equal(string.Create(CultureInfo.InvariantCulture, $"{report.CompletedAt!.Value.ToLocalTime():yyyy-MM-dd HH:mm} · #{report.FiscalNumber}"),
+            await app.OnUi(() => config.LastReportText));
     }
 }

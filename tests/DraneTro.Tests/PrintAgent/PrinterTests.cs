@@ -1,3 +1,5 @@
+using DraneTro.Contracts.Order;
+using DraneTro.Core.Services.Printing;
 using DraneTro.Devices;
 using DraneTro.PrintAgent.Models;
 using DraneTro.PrintAgent.Printers;
@@ -81,12 +83,20 @@ public class PrinterTests
     }
 
     [Fact]
-    public async Task A_fiscal_receipt_prints_on_the_elzab_printer_in_frames_that_pass_their_xor_check()
+    public async Task A_fiscal_receipt_prints_on_the_elzab_printer_with_its_vat_letters_in_frames_that_pass_their_xor_check()
     {
         await using var peer = new ElzabPeer();
         var printer = _factory.CreateFiscalPrinter(Fiscal("Elzab", peer.Port))!;
+        // Its lines as the app's receipt builder makes them from an 8 % and a 23 % item.
+        static OrderItemDto Item(string name, decimal price, int quantity, decimal rate) =>
+            new(Guid.NewGuid(), Guid.NewGuid(), name, price, null, quantity, price * quantity, "Kitchen", null, OrderItemStatus.Pending, [], TaxRate: rate);
+        var order = new OrderDto(Guid.NewGuid(), 17, null, null, null, null, null, OrderStatus.Completed, OrderType.DineIn, null, null, 62m, 0m, 0m, 62m,
+            PaymentStatus.Paid, null, null, null, DateTime.UtcNow, null, [Item("Pierogi", 25m, 2, 8m), Item("Kompot", 12m, 1, 23m)], []);
+        var receipt = Receipt();
+        receipt.Items = [.. LocalFiscalReceiptBuilder.From(order, true, "Card", "Anna", null)!.Items.Select(l => new FiscalItem
+            { Name = l.Name, VatCategory = l.VatCategory, UnitPrice = l.UnitPrice, Quantity = l.Quantity, Total = l.Total })];
 
-        var result = await printer.PrintFiscalReceiptAsync(Receipt(), new OrgPrintProfile(), new PrintFooter(), CancellationToken.None);
+        var result = await printer.PrintFiscalReceiptAsync(receipt, new OrgPrintProfile(), new PrintFooter(), CancellationToken.None);
 
         Assert.True(result.Success, result.ErrorMessage);
         Assert.True(peer.Documents.TryTake(out var frames, Wait));
