@@ -1,11 +1,15 @@
 // The OS's part of the start, and no more: a UI thread (dispatcher), the device services, then the
 // app's own MauiProgram.CreateMauiApp and IApplication.CreateWindow, with the window's Created and
-// Activated as a platform reports them. Everything past that is the app's own code.
+// Activated as a platform reports them, and the window's MauiContext given to the application through
+// its handler, so that animations find their animation manager; its ticker fires on the UI thread.
+// Everything past that is the app's own code.
 using DraneTro.Mobile;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
+using Microsoft.Maui.Animations;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Handlers;
 
 namespace DraneTro.Host;
 
@@ -25,10 +29,23 @@ public static class AppStart
             {
                 if (page is not NavigationPage) pageShown(page);
             };
-            var window = application.CreateWindow(new ActivationState(new MauiContext(app.Services)));
+            var context = new MauiContext(app.Services);
+            var ticker = context.Services.GetRequiredService<IAnimationManager>().Ticker;
+            var fire = ticker.Fire;
+            ticker.Fire = () => ui.Dispatch(fire!);
+            var handler = new HostApplicationHandler();
+            handler.SetMauiContext(context);
+            application.Handler = handler;
+            var window = application.CreateWindow(new ActivationState(context));
             window.Created();
             window.Activated();
             return (Window)window;
         });
     }
+}
+
+// The application's handler: no platform application behind it, only the window's MauiContext.
+internal sealed class HostApplicationHandler : ApplicationHandler
+{
+    protected override object CreatePlatformElement() => new();
 }
