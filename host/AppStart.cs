@@ -1,7 +1,8 @@
 // The OS's part of the start, and no more: a UI thread (dispatcher), the device services, then the
 // app's own MauiProgram.CreateMauiApp and IApplication.CreateWindow, with the window's Created and
 // Activated as a platform reports them, and the window's MauiContext given to the application through
-// its handler, so that animations find their animation manager; its ticker fires on the UI thread.
+// its handler, so that animations find their animation manager; its ticker fires on the UI thread. Each
+// WebView that joins the window gets the web view stand-in (HostWebView) as its handler.
 // Everything past that is the app's own code.
 using DraneTro.Mobile;
 using Microsoft.Extensions.DependencyInjection;
@@ -37,6 +38,10 @@ public static class AppStart
             handler.SetMauiContext(context);
             application.Handler = handler;
             var window = application.CreateWindow(new ActivationState(context));
+            ((Window)window).DescendantAdded += (_, e) =>
+            {
+                if (e.Element is WebView { Handler: null } web) web.Handler = new HostWebView(context);
+            };
             window.Created();
             window.Activated();
             return (Window)window;

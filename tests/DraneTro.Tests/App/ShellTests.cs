@@ -1,12 +1,17 @@
+using System.Text.Json;
+using DraneTro.Core.Services.WebHandoff;
+using DraneTro.Host;
+using DraneTro.Lib.Services;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
+using DraneTro.Mobile.ViewModels.Shell.Kds;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.Views.Main;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
 namespace DraneTro.Tests.App;
 
-/// <summary>The main shell as the host runs it: the drawer's animations.</summary>
+/// <summary>The main shell as the host runs it: the drawer's animations and the kitchen board's web view.</summary>
 [Collection(nameof(AppRun))]
 public class ShellTests
 {
@@ -43,6 +48,52 @@ public class ShellTests
         Assert.False(await app.OnUi(() => page.FindByName<VisualElement>("SidebarBackdrop").IsVisible));
         await app.WaitUntilAsync(() => page.FindByName<VisualElement>("MainMenuList") is { IsVisible: true, InputTransparent: false }
             && !page.FindByName<VisualElement>("SettingsMenuList").IsVisible, "the main list");
+    }
+
+    /// <summary>
+    /// The KDS section loads the seed page on the web app's origin, hands the session over into its localStorage and
+    /// loads the board, and is ready. A navigation to another origin is cancelled; the board's not-authenticated host
+    /// event makes it hand the session over again and load the board anew.
+    /// </summary>
+    [Fact]
+    public async Task The_kds_section_hands_the_session_over_and_shows_the_board()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        var main = await SignInAsync(app);
+        await ToggleDrawerAsync(app, main, await app.WaitForPageAsync<MainPage>());
+        await app.RunAsync(main.NavigateCommand, nameof(ShellSection.Kds));
+        var kds = await app.ViewModelAsync<KdsViewModel>();
+        await app.WaitUntilAsync(() => kds.State == KdsPageState.Ready, "the board");
+
+        var web = await app.WaitForAsync(() => app.Window.GetVisualTreeDescendants().OfType<WebView>().SingleOrDefault());
+        var storage = await app.OnUi(() => HostWebView.LocalStorage["https://dranetro.example"]);
+        var session = await app.OnUi(() => JsonDocument.Parse(storage[WebSessionHandoff.SessionKey]).RootElement);
+        Assert.Equal(("anna", app.Resolve<ITokenProvider>().GetAccessToken()),
+            (session.GetProperty("user").GetProperty("userName").GetString(), session.GetProperty("token").GetString()));
+        Assert.Equal(("light", "en"), await app.OnUi(() => (storage[WebSessionHandoff.ThemeKey], storage[WebSessionHandoff.LanguageKey])));
+        var board = await app.OnUi(() => ((UrlWebViewSource)web.Source).Url);
+        Assert.StartsWith("https://dranetro.example/kds?shell=", board);
+
+        var navigating = new List<(string Url, bool Cancel)>();
+        var navigated = new List<string>();
+        await app.OnUi(() =>
+        {
+            web.Navigating += (_, e) => navigating.Add((e.Url, e.Cancel));
+            web.Navigated += (_, e) => navigated.Add(e.Url);
+            web.Source = "https://elsewhere.example/";
+        });
+        await app.WaitUntilAsync(() => navigating.Count == 1, "the navigation elsewhere");
+        Assert.Equal([("https://elsewhere.example/", true)], await app.OnUi(() => navigating.ToList()));
+
+        await app.OnUi(() =>
+        {
+            storage.Clear();
+            web.Source = WebEmbedding.HostEventUrl(HostEvent.NotAuthenticated);
+        });
+        var reloaded = await app.WaitForAsync(() => navigated.SingleOrDefault(), "the board anew");
+        Assert.StartsWith("https://dranetro.example/kds?shell=", reloaded);
+        Assert.NotEqual(board, reloaded);
+        Assert.True(await app.OnUi(() => storage.ContainsKey(WebSessionHandoff.SessionKey)));
     }
 
     /// <summary>Signs the owner in with her password.</summary>
