@@ -172,6 +172,9 @@ public sealed class AppRun : IAsyncDisposable
             Resolve<DraneTro.Lib.Services.IUserActivityService>().Stop();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.ServerProbe>().Dispose();
             Resolve<DraneTro.Mobile.Infrastructure.Services.Offline.OutboxDrainCoordinator>().Dispose();
+            // Its session ends with it: a late call of the run's own then has no token that the next run's server
+            // refuses, whose failed refresh would lock the next run through the shared Coordinator.
+            Resolve<DraneTro.Lib.Services.ITokenProvider>().ClearTokens();
         });
         await ServerDownAsync();
         await EscPos.DisposeAsync();
