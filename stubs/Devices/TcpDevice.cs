@@ -1,5 +1,5 @@
 // Stand-in for a printer's network port (a device, which can't be had here): the listening part that the
-// ESC/POS sink, the Posnet peer and the Elzab peer share. Listens on 127.0.0.1 (or on the address a test gives it
+// ESC/POS sink and the Posnet, Elzab and Novitus peers share. Listens on 127.0.0.1 (or on the address a test gives it
 // inside a network namespace the test made), on the port a setting chooses (0 = any free port); what each device
 // printed is written under its output folder.
 using System.Net;

@@ -59,6 +59,35 @@ public class PollerTests
     }
 
     [Fact]
+    public async Task Fiscal_jobs_for_a_novitus_printer_reach_it_and_are_marked_complete()
+    {
+        await using var peer = new NovitusPeer();
+        await using var agent = await AgentAtVenue.StartAsync(0);
+        lock (agent.State.Gate)
+            foreach (var printer in (JsonArray)agent.State.Store[State.Key(agent.Org, "/api/printers")])
+                if ((string?)printer!["role"] == "Fiscal") (printer["fiscalVendor"], printer["port"]) = ("Novitus", peer.Port);
+        var fiscalId = PrintRoutes.FiscalPrinters(agent.State, agent.Org)[0].Id;
+        var receipt = PrintRoutes.Enqueue(agent.State, agent.Org, PrintJobType.FiscalReceipt, null, fiscalId, new
+        {
+            fiscalReceipt = new FiscalReceiptData
+            {
+                OrderNumber = 17, Total = 62m, SubTotal = 62m, CashierName = "Anna", Payments = [new() { Method = "Card", Amount = 62m }],
+                Items = [new() { Name = "Zurek", VatCategory = 0, UnitPrice = 12m, Quantity = 1, Total = 12m }, // 23 %
+                         new() { Name = "Pierogi", VatCategory = 1, UnitPrice = 25m, Quantity = 2, Total = 50m }], // 8 %
+            },
+        });
+        var report = PrintRoutes.Enqueue(agent.State, agent.Org, PrintJobType.DailyReport, null, fiscalId, new { fiscalDailyReport = new FiscalDailyReportData() });
+
+        Assert.Equal(PrintJobStatus.Completed, await agent.StartAndWaitAsync(report));
+        lock (agent.State.Gate) Assert.Equal(PrintJobStatus.Completed, receipt.Dto.Status);
+        Assert.True(peer.Documents.TryTake(out var sale, TimeSpan.FromSeconds(5)));
+        Assert.Contains("<pozycja nazwa=\"Zurek\" ilosc=\"1.00\" jednostka=\"szt.\" stawka=\"A\"", sale);
+        Assert.Contains("<pozycja nazwa=\"Pierogi\" ilosc=\"2.00\" jednostka=\"szt.\" stawka=\"B\"", sale);
+        Assert.True(peer.Documents.TryTake(out var daily, TimeSpan.FromSeconds(5)));
+        Assert.Equal("<pakiet><raport typ=\"dobowy\"></raport></pakiet>", daily);
+    }
+
+    [Fact]
     public async Task A_kitchen_print_from_another_device_reaches_the_printer_over_the_lan()
     {
         await using var sink = new EscPosSink();
