@@ -73,6 +73,21 @@ public class SettingsTests
         Assert.Contains(printer.Jobs, job => job.Length > 0);
     }
 
+    /// <summary>Issue 19: the owner picks Polski in Settings ▸ General; the rebuilt page's lock summary reads in Polish.</summary>
+    [Fact]
+    public async Task Picking_polish_in_settings_shows_the_settings_in_polish()
+    {
+        await using var app = await SignedInAsync();
+        var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
+        var shell = await app.ViewModelAsync<MainViewModel>();
+
+        await app.SetAsync(() => general.SelectedLanguage = general.Languages.Single(l => l.NativeName == "Polski"));
+
+        await app.WaitUntilAsync(() => DraneTroApp.Navigation?.NavigationStack.LastOrDefault()?.BindingContext is MainViewModel m && m != shell, "the shell in Polish");
+        var polish = await app.ViewModelAsync<SettingsViewModel>();
+        Assert.Equal("Blokada po 30 s", await app.OnUi(() => polish.LockSummary));
+    }
+
     /// <summary>
     /// Job 12: on a till that serves the venue's print queue, the owner closes the fiscal day (the daily report reaches
     /// the Posnet stand-in through the app's print agent) and picks the pre-check printer.

@@ -1,9 +1,10 @@
+using System.Text.Json;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Mobile.Infrastructure.Localization;
 
 namespace DraneTro.Tests.Core006;
 
-/// <summary>The app's strings from the English tables shipped inside DraneTro.Core: its own and the mobile overlay.</summary>
+/// <summary>The app's strings from the tables shipped inside DraneTro.Core: its own and the mobile overlay.</summary>
 public class LocalizationServiceTests
 {
     [Fact]
@@ -30,5 +31,23 @@ public class LocalizationServiceTests
         strings.SetLanguage("it");
 
         Assert.Equal(("Anmelden", "Sign in"), (german, strings["nav.login"]));
+    }
+
+    [Fact]
+    public void Each_language_ships_its_table_and_mobile_overlay_with_exactly_the_english_keys()
+    {
+        var assembly = typeof(LocalizationService).Assembly;
+        var names = assembly.GetManifestResourceNames();
+        string[] Keys(string resource)
+        {
+            using var stream = assembly.GetManifestResourceStream(names.Single(n => n.EndsWith(resource)))!;
+            return [.. JsonSerializer.Deserialize<Dictionary<string, string>>(stream)!.Keys.Order()];
+        }
+
+        foreach (var code in new[] { "pl", "de", "ru", "it", "ua" })
+        {
+            Assert.Equal(Keys("DraneTro.Core.Locales.en.json"), Keys($"DraneTro.Core.Locales.{code}.json"));
+            Assert.Equal(Keys("mobile.en.json"), Keys($"mobile.{code}.json"));
+        }
     }
 }
