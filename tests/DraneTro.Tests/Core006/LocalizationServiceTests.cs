@@ -8,15 +8,17 @@ namespace DraneTro.Tests.Core006;
 public class LocalizationServiceTests
 {
     [Fact]
-    public void A_key_reads_its_english_text_in_any_language_and_an_unknown_key_reads_as_itself()
+    public void A_key_reads_its_text_in_the_current_language_else_in_english_and_an_unknown_key_reads_as_itself()
     {
         var strings = new LocalizationService();
         MobileStringSupplement.Apply(strings);
+        strings.AddSupplement("en", new Dictionary<string, string> { ["only.english"] = "Only in English" });
         strings.SetLanguage("pl");
 
-        Assert.Equal("Sign in", strings["nav.login"]);
-        Assert.Equal("Wrong PIN. 3 attempts left.", strings.Format("mobile.pin.offline.wrong", 3));
-        Assert.Equal("Step 2 of 3", strings.Format("orders.modifier.step", 2, 3));
+        Assert.Equal("Zaloguj się", strings["nav.login"]);
+        Assert.Equal("Błędny PIN. Pozostało prób: 3.", strings.Format("mobile.pin.offline.wrong", 3));
+        Assert.Equal("Krok 2 z 3", strings.Format("orders.modifier.step", 2, 3));
+        Assert.Equal("Only in English", strings["only.english"]);
         Assert.Equal("no.such.key", strings["no.such.key"]);
     }
 
@@ -25,12 +27,12 @@ public class LocalizationServiceTests
     {
         var strings = new LocalizationService();
         strings.SetLanguage("de");
-        strings.AddSupplement("de", new Dictionary<string, string> { ["nav.login"] = "Anmelden" });
+        strings.AddSupplement("de", new Dictionary<string, string> { ["nav.login"] = "Einloggen" });
 
         var german = strings["nav.login"];
         strings.SetLanguage("it");
 
-        Assert.Equal(("Anmelden", "Sign in"), (german, strings["nav.login"]));
+        Assert.Equal(("Einloggen", "Accedi"), (german, strings["nav.login"]));
     }
 
     [Fact]
