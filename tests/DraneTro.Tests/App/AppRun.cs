@@ -5,6 +5,8 @@ using DraneTro.Core;
 using DraneTro.Devices;
 using DraneTro.Host;
 using DraneTro.Mobile;
+using DraneTro.Mobile.ViewModels.Login;
+using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.ServerStandIn;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Maui;
@@ -147,6 +149,22 @@ public sealed class AppRun : IAsyncDisposable
     });
 
     // ---- The server going away and coming back ----------------------------------------------------
+
+    /// <summary>Signs the owner in with her password on the organization's login page; the main shell opens.</summary>
+    public async Task<MainViewModel> SignInAsync()
+    {
+        var login = await ViewModelAsync<LoginViewModel>();
+        await SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
+        await RunAsync(login.TryLoginCommand);
+        return await ViewModelAsync<MainViewModel>();
+    }
+
+    /// <summary>Opens a section from the drawer.</summary>
+    public async Task<TVm> GoToAsync<TVm>(DraneTro.Mobile.ViewModels.Main.ShellSection section) where TVm : class
+    {
+        await RunAsync((await ViewModelAsync<MainViewModel>()).NavigateCommand, section.ToString());
+        return await ViewModelAsync<TVm>();
+    }
 
     /// <summary>Stops the server stand-in: the app's server address no longer answers.</summary>
     public async Task ServerDownAsync()

@@ -7,7 +7,6 @@ using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
-using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
@@ -53,18 +52,8 @@ public class OrderingTests
     /// <summary>Signs the owner in with her password and opens a section from the drawer.</summary>
     static async Task<TVm> OpenAsync<TVm>(AppRun app, ShellSection section) where TVm : class
     {
-        var login = await app.ViewModelAsync<LoginViewModel>();
-        await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
-        await app.RunAsync(login.TryLoginCommand);
-        return await GoToAsync<TVm>(app, section);
-    }
-
-    /// <summary>Opens a section from the drawer.</summary>
-    static async Task<TVm> GoToAsync<TVm>(AppRun app, ShellSection section) where TVm : class
-    {
-        var main = await app.ViewModelAsync<MainViewModel>();
-        await app.RunAsync(main.NavigateCommand, section.ToString());
-        return await app.ViewModelAsync<TVm>();
+        await app.SignInAsync();
+        return await app.GoToAsync<TVm>(section);
     }
 
     static async Task PickAsync(AppRun app, OrderEntryViewModel order, string section, string item)
@@ -116,7 +105,7 @@ public class OrderingTests
     /// <summary>Opens the register from the drawer, picks the one open check and opens its payment sheet.</summary>
     static async Task<PaymentSheetViewModel> OpenPaymentAsync(AppRun app)
     {
-        var register = await GoToAsync<VirtualRegisterViewModel>(app, ShellSection.VirtualRegister);
+        var register = await app.GoToAsync<VirtualRegisterViewModel>(ShellSection.VirtualRegister);
         var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(), "the open check");
         await app.RunAsync(check.ToggleCommand);
         await app.RunAsync(check.Single.PayCommand);
@@ -181,10 +170,10 @@ public class OrderingTests
         var queued = await app.Resolve<IOrderOutbox>().PendingCountAsync();
         await using var back = await StandIn.StartAsync(AppRun.ServerUrl, state: state);
         var sent = await app.WaitForAsync(() => { lock (state.Gate) return state.Orgs[0].Orders.SingleOrDefault(o => o.Status == OrderStatus.Submitted); }, "the order sent");
+        await app.WaitUntilAsync(async () => await app.Resolve<IOrderOutbox>().PendingCountAsync() == 0, "the outbox drained");
 
         Assert.Equal(1, queued);
         Assert.Equal("Cheesecake", sent.Items.Single().Name);
-        Assert.Equal(0, await app.Resolve<IOrderOutbox>().PendingCountAsync());
     }
 
     /// <summary>The server's last job of the type that has ended, completed or failed.</summary>
@@ -206,7 +195,7 @@ public class OrderingTests
         await using var app = await StartAgentDeviceAsync();
         await using var end = Ending(app);
         await SendOrderAsync(app);
-        var config = (await GoToAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration)).Config;
+        var config = (await app.GoToAsync<RegisterConfigurationViewModel>(ShellSection.RegisterConfiguration)).Config;
         await app.WaitUntilAsync(() => config.HasPrintSettings, "the print settings");
         await app.RunAsync(config.OpenFooterEditorCommand);
         await app.RunAsync(config.AddFooterBlockCommand);
@@ -216,7 +205,7 @@ public class OrderingTests
         await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
         Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
         var job = await app.WaitForAsync(() => LastEndedJob(app, PrintJobType.FiscalReceipt), "the receipt's job");
-        config = (await GoToAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration)).Config;
+        config = (await app.GoToAsync<RegisterConfigurationViewModel>(ShellSection.RegisterConfiguration)).Config;
         await app.WaitUntilAsync(() => !config.IsLoading, "the register configuration");
         var open = await app.OnUi(() => config.FiscalDaySummary);
         await app.RunAsync(config.CloseFiscalDayCommand);

@@ -12,7 +12,6 @@ using DraneTro.Core.Services.Offline;
 using DraneTro.Devices;
 using DraneTro.Mobile;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
-using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
@@ -158,10 +157,7 @@ public class SettingsTests
         var app = await AppRun.StartAsync([("organization_slug", "demo"), .. preferences]);
         try
         {
-            var login = await app.ViewModelAsync<LoginViewModel>();
-            await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
-            await app.RunAsync(login.TryLoginCommand);
-            await app.ViewModelAsync<MainViewModel>();
+            await app.SignInAsync();
             return app;
         }
         catch
@@ -174,9 +170,7 @@ public class SettingsTests
     /// <summary>Opens a section from the drawer and waits for its view model to be ready.</summary>
     static async Task<TVm> OpenAsync<TVm>(AppRun app, ShellSection section, Func<TVm, bool> ready) where TVm : class
     {
-        var main = await app.ViewModelAsync<MainViewModel>();
-        await app.RunAsync(main.NavigateCommand, section.ToString());
-        var vm = await app.ViewModelAsync<TVm>();
+        var vm = await app.GoToAsync<TVm>(section);
         await app.WaitUntilAsync(() => ready(vm), section.ToString());
         return vm;
     }

@@ -2,7 +2,6 @@ using System.Text.Json;
 using DraneTro.Core.Services.WebHandoff;
 using DraneTro.Host;
 using DraneTro.Lib.Services;
-using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.Kds;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
@@ -24,7 +23,7 @@ public class ShellTests
     public async Task The_drawer_animates_open_and_closed_and_between_its_lists()
     {
         await using var app = await AppRun.StartWithOrganizationAsync();
-        var main = await SignInAsync(app);
+        var main = await app.SignInAsync();
         var page = await app.WaitForPageAsync<MainPage>();
         var uiFaults = new StringWriter();
         var console = Console.Error;
@@ -59,7 +58,7 @@ public class ShellTests
     public async Task The_kds_section_hands_the_session_over_and_shows_the_board()
     {
         await using var app = await AppRun.StartWithOrganizationAsync();
-        var main = await SignInAsync(app);
+        var main = await app.SignInAsync();
         await ToggleDrawerAsync(app, main, await app.WaitForPageAsync<MainPage>());
         await app.RunAsync(main.NavigateCommand, nameof(ShellSection.Kds));
         var kds = await app.ViewModelAsync<KdsViewModel>();
@@ -94,15 +93,6 @@ public class ShellTests
         Assert.StartsWith("https://dranetro.example/kds?shell=", reloaded);
         Assert.NotEqual(board, reloaded);
         Assert.True(await app.OnUi(() => storage.ContainsKey(WebSessionHandoff.SessionKey)));
-    }
-
-    /// <summary>Signs the owner in with her password.</summary>
-    static async Task<MainViewModel> SignInAsync(AppRun app)
-    {
-        var login = await app.ViewModelAsync<LoginViewModel>();
-        await app.SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
-        await app.RunAsync(login.TryLoginCommand);
-        return await app.ViewModelAsync<MainViewModel>();
     }
 
     /// <summary>Taps the drawer's toggle and waits until its slide has settled.</summary>

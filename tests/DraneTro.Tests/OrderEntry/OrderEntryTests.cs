@@ -66,7 +66,8 @@ public sealed class OrderEntryTests
         till.Get<OutboxDrainCoordinator>().OnSignedIn();
         var deadline = DateTime.UtcNow + Wait;
         List<OrderDto> sent;
-        while ((sent = await ServerOrders(till)).Count == 0 && DateTime.UtcNow < deadline) await Task.Delay(100);
+        while (((sent = await ServerOrders(till)).Count == 0 || await till.Get<IOrderOutbox>().PendingCountAsync() > 0) && DateTime.UtcNow < deadline)
+            await Task.Delay(100);
 
         Assert.Equal(1, waiting);
         Assert.NotNull(till.Order.SubmitNotice);
