@@ -10,8 +10,11 @@ using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.ViewModels.Shell.Workspace;
 using DraneTro.Mobile.Views.Auth.Login;
 using DraneTro.Mobile.Views.Auth.PinLogin;
+using DraneTro.Mobile.Views.Auth.SlugLogin;
 using DraneTro.Mobile.Views.Auth.Welcome;
 using DraneTro.Mobile.Views.Main;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
 namespace DraneTro.Tests.App;
@@ -30,17 +33,21 @@ public class LaunchAndSignInTests
             await app.WaitForPageAsync<LoginPage>();
     }
 
-    /// <summary>Job 2: an unknown organization is refused and the form stays; "demo" opens the organization's login.</summary>
+    /// <summary>Job 2: an unknown organization is refused, the page showing its not-found panel in place of the form;
+    /// "demo" opens the organization's login.</summary>
     [Fact]
     public async Task Organization_login_by_slug_refuses_an_unknown_one_and_opens_demo()
     {
         await using var app = await AppRun.StartAsync();
         await app.RunAsync((await app.ViewModelAsync<WelcomeViewModel>()).LogInCommand);
         var slugLogin = await app.ViewModelAsync<SlugLoginViewModel>();
+        var page = await app.WaitForPageAsync<SlugLoginPage>();
+        // The card's three panels, in the page's order: the form, the network error, not found.
+        var panels = await app.OnUi(() => ((Grid)page.GetVisualTreeDescendants().OfType<Border>().First().Content!).Children.Cast<VisualElement>().ToList());
 
         await app.SetAsync(() => slugLogin.Slug = "no-such-venue");
         await app.RunAsync(slugLogin.OpenSlugLoginCommand);
-        Assert.True(slugLogin.IsNotFound);
+        Assert.Equal((false, true), await app.OnUi(() => (panels[0].IsVisible, panels[2].IsVisible)));
 
         await app.SetAsync(() => slugLogin.Slug = "demo");
         await app.RunAsync(slugLogin.OpenSlugLoginCommand);

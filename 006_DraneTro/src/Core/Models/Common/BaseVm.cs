@@ -56,7 +56,7 @@ public static class NotifyPropertyChangesExtension
 /// <summary>
 /// Clase base para los VMs.
 /// </summary>
-public class BaseVm : ObservableObject, INotifyPropertyChangedFlag
+public class BaseVm : ObservableObject, INotifyPropertyChanged, INotifyPropertyChangedFlag
 {
     /// <summary>
     /// This is a reference-counted flag. Each Disable needs a matching Enable before notifications
