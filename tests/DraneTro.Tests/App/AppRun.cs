@@ -156,7 +156,11 @@ public sealed class AppRun : IAsyncDisposable
         var login = await ViewModelAsync<LoginViewModel>();
         await SetAsync(() => (login.Login, login.Password) = ("anna", "demo1234"));
         await RunAsync(login.TryLoginCommand);
-        return await ViewModelAsync<MainViewModel>();
+        var main = await ViewModelAsync<MainViewModel>();
+        // The section that the shell opens at sign-in is shown before another is tapped, as a person sees it first.
+        await WaitUntilAsync(() => CurrentPage()!.GetVisualTreeDescendants().Any(e => e is DraneTro.Mobile.Views.Base.IBaseShellView and VisualElement { IsVisible: true }),
+            "the shell's first section");
+        return main;
     }
 
     /// <summary>Opens a section from the drawer.</summary>
