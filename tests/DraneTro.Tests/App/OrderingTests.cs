@@ -6,8 +6,6 @@ using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
-using DraneTro.Mobile.Infrastructure.Services.Printing;
-using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
@@ -30,8 +28,7 @@ public class OrderingTests
     /// <summary>
     /// Ends a run as a process that ends does: its pages, shell views and view models are never finalized. Their
     /// finalizers dispose view models through the app's container, which the run disposes at its end; so what is
-    /// already garbage is finalized now, while the container lives, and the rest is kept. The device's print agent
-    /// stops, as when the device stops serving the queue, so that it takes no jobs from the next run's server.
+    /// already garbage is finalized now, while the container lives, and the rest is kept.
     /// </summary>
     static IAsyncDisposable Ending(AppRun app) => new RunEnd(app);
 
@@ -41,7 +38,6 @@ public class OrderingTests
     {
         public ValueTask DisposeAsync()
         {
-            app.Resolve<IPrintAgentServiceHost>().Stop();
             lock (Ended) Ended.Add((app.Window, app.Resolve<IServiceProvider>()));
             GC.Collect();
             GC.WaitForPendingFinalizers();
@@ -142,9 +138,7 @@ public class OrderingTests
         await SendOrderAsync(app);
         await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
 
-        var main = await app.ViewModelAsync<MainViewModel>();
-        await app.RunAsync(main.NavigateCommand, ShellSection.OrderHistory.ToString());
-        var history = await app.ViewModelAsync<OrderHistoryViewModel>();
+        var history = await app.GoToAsync<OrderHistoryViewModel>(ShellSection.OrderHistory);
         var row = await app.WaitForAsync(() => history.Days.SelectMany(d => d.Orders).SingleOrDefault(), "the paid order");
 
         Assert.Equal(PaymentStatus.Paid, row.Order.PaymentStatus);

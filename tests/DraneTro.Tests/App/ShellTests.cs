@@ -31,8 +31,7 @@ public class ShellTests
         try
         {
             await ToggleDrawerAsync(app, main, page);
-            await app.RunAsync(main.NavigateCommand, nameof(ShellSection.OrderHistory));
-            await app.ViewModelAsync<OrderHistoryViewModel>();
+            await app.GoToAsync<OrderHistoryViewModel>(ShellSection.OrderHistory);
 
             await ToggleDrawerAsync(app, main, page);
             await app.RunAsync(main.OpenSettingsMenuCommand);
@@ -60,8 +59,7 @@ public class ShellTests
         await using var app = await AppRun.StartWithOrganizationAsync();
         var main = await app.SignInAsync();
         await ToggleDrawerAsync(app, main, await app.WaitForPageAsync<MainPage>());
-        await app.RunAsync(main.NavigateCommand, nameof(ShellSection.Kds));
-        var kds = await app.ViewModelAsync<KdsViewModel>();
+        var kds = await app.GoToAsync<KdsViewModel>(ShellSection.Kds);
         await app.WaitUntilAsync(() => kds.State == KdsPageState.Ready, "the board");
 
         var web = await app.WaitForAsync(() => app.Window.GetVisualTreeDescendants().OfType<WebView>().SingleOrDefault());
