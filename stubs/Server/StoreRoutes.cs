@@ -50,6 +50,13 @@ public static class StoreRoutes
             }
         });
 
+        // Every modifier group's modifiers; the groups hold them.
+        app.MapGet("/api/modifiers", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(Collection(state, SessionOf(ctx).Org, "/api/modifier-groups").SelectMany(g => g!["modifiers"]?.AsArray() ?? []).Select(m => m!.DeepClone()).ToList());
+        });
+
         // Settings are upserted by key per scope, and read resolved: the user's value over the role's over the organization's.
         app.MapGet("/api/settings", (HttpContext ctx) =>
         {
