@@ -55,7 +55,10 @@ public class LaunchAndSignInTests
         Assert.Equal("Demo Bistro", await app.OnUi(() => login.OrganizationName));
     }
 
-    /// <summary>Job 3: a new organization signs up in two steps and then opens its own login, the owner's name filled in.</summary>
+    /// <summary>
+    /// Job 3: a new organization signs up in two steps and then opens its own login, the owner's name filled in; the e-mail
+    /// field shows no error before an address is typed and flags a malformed one.
+    /// </summary>
     [Fact]
     public async Task Sign_up_creates_an_organization_and_opens_its_login()
     {
@@ -67,6 +70,9 @@ public class LaunchAndSignInTests
         await app.SetAsync(() => { form.OrganizationName = "Green Fork"; form.OrganizationSlug = "green-fork"; });
         await app.WaitUntilAsync(() => form.SlugAvailable == true, "the address to be free");
         await app.RunAsync(signUp.NextCommand);
+        Assert.False(await app.OnUi(() => signUp.EmailStatus.IsVisible));
+        await app.SetAsync(() => form.Email = "eva@green-fork");
+        Assert.Equal("Invalid email", await app.OnUi(() => signUp.EmailStatus.Text));
         await app.SetAsync(() =>
         {
             form.UserName = "eva"; form.FirstName = "Eva"; form.LastName = "Green"; form.Email = "eva@green-fork.example";

@@ -92,7 +92,7 @@ public partial class SignUpViewModel(AuthService auth, OrganizationService organ
 
     public bool IsCaptchaValid => int.TryParse(CaptchaAnswer.Trim(), out var answer) && answer == _captchaA + _captchaB;
 
-    public bool EmailFormatValid => EmailPattern().IsMatch(Email.Trim());
+    public bool? EmailFormatValid => Email.Trim() is { Length: > 0 } email ? EmailPattern().IsMatch(email) : null;
 
     public bool PasswordsMatch => Password == ConfirmPassword;
 
@@ -104,7 +104,7 @@ public partial class SignUpViewModel(AuthService auth, OrganizationService organ
     public bool CanSubmitAccount =>
         !IsLoading && !string.IsNullOrWhiteSpace(UserName) && UserNameAvailable != false
         && !string.IsNullOrWhiteSpace(FirstName) && !string.IsNullOrWhiteSpace(LastName)
-        && EmailFormatValid && EmailAvailable != false
+        && EmailFormatValid == true && EmailAvailable != false
         && Password.Length > 0 && PasswordsMatch && IsCaptchaValid && TermsAccepted;
 
     public void NextStep()
@@ -181,7 +181,7 @@ public partial class SignUpViewModel(AuthService auth, OrganizationService organ
         EmailAvailable = null;
         UserNameCheckFailed = EmailCheckFailed = false;
         var checkUser = userName.Length > 0;
-        var checkEmail = EmailFormatValid;
+        var checkEmail = EmailFormatValid == true;
         if (!checkUser && !checkEmail)
             return;
 
