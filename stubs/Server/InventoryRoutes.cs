@@ -197,6 +197,19 @@ public static class InventoryRoutes
                 return Ok(recipe);
             }
         });
+        // A basket drawn through its recipes against the stock on hand; asked without a session (the storefront asks it
+        // too), so the organization is the one whose recipes the basket's items have.
+        app.MapPost(Base + "/recipes/check-availability", (HttpContext ctx, AvailabilityCheckRequest r) =>
+        {
+            lock (state.Gate)
+            {
+                var org = OrgOf(ctx) ?? state.Orgs.FirstOrDefault(o => Recipes(state, o).Any(x => r.Lines.Any(l => l.TargetId == x.TargetId)));
+                var shortfalls = org is null ? [] : Plan(state, org, [.. r.Lines.Select(l => new SupplyPlanLineRequest(l.TargetType, l.TargetId, "", l.Quantity,
+                    l.ModifierIds, l.ComponentOfferItemIds))], false).Requirements.Where(x => x.Required > x.OnHand)
+                    .Select(x => new ProductShortfallDto(x.ProductId, x.ProductName, x.Required, x.OnHand, x.Required - x.OnHand, x.UnitAbbreviation)).ToList();
+                return Ok(new AvailabilityCheckResultDto(shortfalls.Count == 0, shortfalls));
+            }
+        });
 
         app.MapGet(Base + "/supplier-items", (HttpContext ctx, Guid? productId) =>
         {

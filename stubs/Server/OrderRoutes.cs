@@ -1,5 +1,7 @@
 // Stand-in for the DraneTro server (see Program.cs): orders as the client creates, updates, submits and pays
 // them. Submitting queues the kitchen tickets and paying queues the fiscal receipt, unless the device printed them.
+// Courses fired one after another, refunds and the returns register, voucher codes and discount cards.
+using System.Text.Json;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Order;
@@ -86,16 +88,30 @@ public static class OrderRoutes
             if (o.Status != OrderStatus.Created) return null;
             o = o with { Status = OrderStatus.Submitted };
             if (!(r?.LocallyPrinted ?? LocallyPrintedDocuments.None).HasFlag(LocallyPrintedDocuments.KitchenOrder))
-                foreach (var station in o.Items.Where(i => !i.IsModifierLine).GroupBy(i => i.Station ?? "*"))
-                    PrintRoutes.Enqueue(state, SessionOf(ctx).Org, PrintJobType.KitchenOrder, o.Id, null, new
-                    {
-                        kitchenOrder = new
-                        {
-                            o.OrderNumber, o.TableName, SubmittedAt = DateTime.UtcNow, StationName = station.Key,
-                            CreatedByName = Name(SessionOf(ctx)),
-                            Items = station.Select(i => new { i.Name, i.Quantity, i.Station, Note = i.Notes, Modifiers = i.Modifiers.Select(m => m.Name), i.Course }),
-                        }
-                    });
+                KitchenTickets(state, ctx, o, o.Items);
+            return o;
+        }));
+        // Courses: the active course moves on to the next one that still has a dish, from the course the caller saw
+        // (another till that moved it first wins), and its tickets go to the kitchen unless the caller's till prints them.
+        app.MapPost("/api/orders/{id:guid}/courses/next", (HttpContext ctx, Guid id, StartNextCourseRequest r) =>
+        {
+            lock (state.Gate)
+                if (SessionOf(ctx).Org.Orders.FirstOrDefault(o => o.Id == id) is { } seen && seen.ActiveCourse != r.CurrentCourse)
+                    return Fail(409, ErrorCode.CourseAlreadyStarted, $"Course {seen.ActiveCourse} has already started.");
+            return Change(state, ctx, id, o =>
+            {
+                if (o.Status is not (OrderStatus.Submitted or OrderStatus.InProgress or OrderStatus.Ready)
+                    || Dishes(o).Select(i => i.Course).Where(c => c > o.ActiveCourse).Min() is not { } next) return null;
+                o = o with { ActiveCourse = next };
+                if (!r.PrintsOnTerminal) KitchenTickets(state, ctx, o, CourseLines(o, next, null), courseStart: true);
+                return o;
+            });
+        });
+        // The course's tickets again, for the stations given (all when none; "" for lines without a station).
+        app.MapPost("/api/orders/{id:guid}/courses/ticket", (HttpContext ctx, Guid id, QueueCourseTicketRequest r) => Change(state, ctx, id, o =>
+        {
+            if (r.Course > o.ActiveCourse) return null;
+            KitchenTickets(state, ctx, o, CourseLines(o, r.Course, r.Stations), courseStart: true);
             return o;
         }));
         app.MapPost("/api/orders/{id:guid}/start-preparation", (HttpContext ctx, Guid id) =>
@@ -161,9 +177,105 @@ public static class OrderRoutes
             lock (state.Gate)
                 return SessionOf(ctx).Org.Orders.RemoveAll(o => o.Id == id) > 0 ? Ok(true) : NotFound(ErrorCode.OrderNotFound);
         });
+
+        // Refunds: a paid check's lines that the kitchen rejected are returned through a refund order linked to it (one a
+        // check); closing the refund completes it and books each of its lines in the returns register.
+        app.MapPost("/api/orders/{id:guid}/create-refund", (HttpContext ctx, Guid id) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                if (org.Orders.FirstOrDefault(o => o.Id == id) is not { } paid) return NotFound(ErrorCode.OrderNotFound);
+                var returned = paid.Items.Where(i => i.Status == OrderItemStatus.Rejected).Select(i => i with { Status = OrderItemStatus.Pending }).ToList();
+                if (paid.PaymentStatus != PaymentStatus.Paid || returned.Count == 0 || org.Orders.Any(o => o.OriginalOrderId == id))
+                    return Fail(409, ErrorCode.InvalidOrderStatus, "Only a paid check with rejected lines, not yet refunded, can be refunded.");
+                var refund = Totals(paid with
+                {
+                    Id = Guid.NewGuid(), OrderNumber = org.Orders.Max(o => o.OrderNumber) + 1, CashierId = SessionOf(ctx).User.Dto.Id, Status = OrderStatus.Created,
+                    Type = OrderType.Refund, PaymentStatus = PaymentStatus.Pending, PaidAt = null, CompletedAt = null, CreatedAt = DateTime.UtcNow, UpdatedAt = null,
+                    Items = returned, Receipts = [], Discount = 0, AppliedVouchers = null, PendingVoucherCodes = null, OriginalOrderId = id,
+                    FiscalNumber = null, IsFiscalPrinted = false, ActiveCourse = null,
+                });
+                org.Orders.Add(refund);
+                return Ok(refund);
+            }
+        });
+        app.MapPost("/api/orders/{id:guid}/close-refund", (HttpContext ctx, Guid id) => Change(state, ctx, id, o =>
+        {
+            var org = SessionOf(ctx).Org;
+            if (o.Type != OrderType.Refund || o.Status == OrderStatus.Completed || org.Orders.FirstOrDefault(x => x.Id == o.OriginalOrderId) is not { } paid) return null;
+            var now = DateTime.UtcNow;
+            var entries = o.Items.Select(i => new ReturnRegisterEntryDto(Guid.NewGuid(), paid.Id, i.Id, paid.OrderNumber, paid.FiscalNumber ?? "", "",
+                paid.PaidAt ?? paid.CreatedAt, now, i.Name, i.Quantity, i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, i.TaxRate ?? 0, i.TotalPrice,
+                Math.Round(i.TotalPrice * (i.TaxRate ?? 0) / (100 + (i.TaxRate ?? 0)), 2), i.TotalPrice, ReturnKind.Return, i.RejectionNote,
+                paid.PaymentMethod ?? PaymentMethod.Cash, Name(SessionOf(ctx)), false));
+            state.Store[State.Key(org, "/api/returns")] = JsonSerializer.SerializeToNode(state.List<ReturnRegisterEntryDto>(org, "/api/returns").Concat(entries), State.Json)!;
+            return o with { Status = OrderStatus.Completed, CompletedAt = now, PaymentStatus = PaymentStatus.Refunded, PaymentMethod = paid.PaymentMethod };
+        }));
+        // The returns register: the returns booked on the days from..to (the calendar dates given), or those of one check.
+        app.MapGet("/api/returns", (HttpContext ctx, DateOnly? from, DateOnly? to, Guid? orderId) =>
+        {
+            lock (state.Gate)
+                return Ok(state.List<ReturnRegisterEntryDto>(SessionOf(ctx).Org, "/api/returns").Where(e => (orderId is null || e.OriginalOrderId == orderId)
+                    && !(DateOnly.FromDateTime(e.ReturnDate) < from) && !(DateOnly.FromDateTime(e.ReturnDate) > to)).ToList());
+        });
+
+        // Vouchers are the organization's stored ones; a code is looked up without regard to case.
+        app.MapGet("/api/vouchers/code/{code}", (HttpContext ctx, string code) =>
+        {
+            lock (state.Gate)
+                return state.List<VoucherDto>(SessionOf(ctx).Org, "/api/vouchers").FirstOrDefault(v => string.Equals(v.Code, code.Trim(), StringComparison.OrdinalIgnoreCase)) is { } voucher
+                    ? Ok(voucher) : NotFound(ErrorCode.VoucherNotFound);
+        });
+
+        // Discount cards: numbered in the order they are issued, active from the start, one a client.
+        app.MapPost("/api/discount-cards", (HttpContext ctx, CreateDiscountCardRequest r) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                var cards = state.List<DiscountCardDto>(org, "/api/discount-cards");
+                if (r.ClientId is not null && cards.Any(c => c.ClientId == r.ClientId))
+                    return Fail(409, ErrorCode.ClientCardAlreadyLinked, "The client already has a card.");
+                var card = new DiscountCardDto(Guid.NewGuid(), r.Name, r.OwnerFirstName, r.OwnerLastName, r.OwnerEmail, r.OwnerPhone, true,
+                    [.. r.Conditions.Select(c => new DiscountCardConditionDto(Guid.NewGuid(), c.CategoryId, c.SubcategoryId, c.DiscountPercent))], DateTime.UtcNow,
+                    cards.Select(c => c.CardNumber).DefaultIfEmpty().Max() + 1, r.Description, r.ClientId);
+                state.Store[State.Key(org, "/api/discount-cards")] = JsonSerializer.SerializeToNode(cards.Append(card), State.Json)!;
+                return Ok(card);
+            }
+        });
+        app.MapGet("/api/discount-cards/by-client/{clientId:guid}", (HttpContext ctx, Guid clientId) =>
+        {
+            lock (state.Gate)
+                return state.List<DiscountCardDto>(SessionOf(ctx).Org, "/api/discount-cards").FirstOrDefault(c => c.ClientId == clientId) is { } card ? Ok(card) : NotFound();
+        });
     }
 
     static string Name(Session s) => $"{s.User.Dto.FirstName} {s.User.Dto.LastName}".Trim();
+
+    /// <summary>Queues a kitchen ticket a station (modifier lines ride on their dish).</summary>
+    static void KitchenTickets(State state, HttpContext ctx, OrderDto o, IEnumerable<OrderItemDto> lines, bool courseStart = false)
+    {
+        foreach (var station in lines.Where(i => !i.IsModifierLine).GroupBy(i => i.Station ?? "*"))
+            PrintRoutes.Enqueue(state, SessionOf(ctx).Org, PrintJobType.KitchenOrder, o.Id, null, new
+            {
+                kitchenOrder = new
+                {
+                    o.OrderNumber, o.TableName, SubmittedAt = DateTime.UtcNow, StationName = station.Key,
+                    CreatedByName = Name(SessionOf(ctx)), o.ActiveCourse, IsCourseStart = courseStart,
+                    Items = station.Select(i => new { i.Name, i.Quantity, i.Station, Note = i.Notes, Modifiers = i.Modifiers.Select(m => m.Name), i.Course }),
+                }
+            });
+    }
+
+    /// <summary>Dish lines still on the order that carry a course.</summary>
+    static IEnumerable<OrderItemDto> Dishes(OrderDto o) =>
+        o.Items.Where(i => !i.IsModifierLine && i.Status != OrderItemStatus.Cancelled && i.Course is not null);
+
+    /// <summary>The lines of a course still to be made, at the stations given (all when null).</summary>
+    static IEnumerable<OrderItemDto> CourseLines(OrderDto o, int course, IReadOnlyList<string>? stations) =>
+        Dishes(o).Where(i => i.Course == course && i.Status is OrderItemStatus.Pending or OrderItemStatus.InProgress
+            && (stations is null || stations.Contains(i.Station ?? "", StringComparer.OrdinalIgnoreCase)));
 
     static IResult List(State state, HttpContext ctx, Func<OrderDto, bool> match)
     {
@@ -198,12 +310,20 @@ public static class OrderRoutes
             AlcoholCategory: i.AlcoholCategory, Course: i.Course, Position: i.Position ?? n)).ToList();
     }
 
-    /// <summary>Sums the lines that count (not cancelled or rejected); tax is the part of each line its rate holds.</summary>
+    /// <summary>
+    /// Sums the lines that count (not cancelled or rejected); tax is the part of each line its rate holds. Counts the
+    /// dishes' courses: the kitchen starts with the first course holding a dish for a station, else the first one.
+    /// </summary>
     internal static OrderDto Totals(OrderDto o)
     {
         var lines = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).ToList();
         var sub = lines.Sum(i => i.TotalPrice);
         var tax = Math.Round(lines.Sum(i => (i.TaxRate ?? 0) / 100 * i.TotalPrice / (o.IsTaxInclusive ? 1 + (i.TaxRate ?? 0) / 100 : 1)), 2);
-        return o with { SubTotal = sub, Tax = tax, Total = sub - o.Discount + (o.IsTaxInclusive ? 0 : tax) };
+        var dishes = Dishes(o).ToList();
+        return o with
+        {
+            SubTotal = sub, Tax = tax, Total = sub - o.Discount + (o.IsTaxInclusive ? 0 : tax), CourseCount = dishes.Select(i => i.Course).Distinct().Count(),
+            ActiveCourse = dishes.Count == 0 ? null : o.ActiveCourse ?? dishes.Where(i => !string.IsNullOrWhiteSpace(i.Station)).Min(i => i.Course) ?? dishes.Min(i => i.Course),
+        };
     }
 }

@@ -61,7 +61,8 @@ public static class StandIn
     // ---- Who is calling ------------------------------------------------------------------------
 
     static readonly string[] Anonymous =
-        ["/api/organizations/slug/", "/api/auth/", "/api/public/", "/api/display/pair", "/api/display/poll", "/api/kitchen/public/"];
+        ["/api/organizations/slug/", "/api/auth/", "/api/public/", "/api/display/pair", "/api/display/poll", "/api/kitchen/public/",
+         "/api/inventory/recipes/check-availability"];
 
     /// <summary>
     /// The print agent signs its calls with ?agentKey=, the app with a bearer token (the hub with ?access_token=).

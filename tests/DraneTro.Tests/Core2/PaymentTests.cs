@@ -8,14 +8,17 @@ using DraneTro.Core.Services.Profile;
 using DraneTro.Core.Services.Sync;
 using DraneTro.Core.ViewModels;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
+using DraneTro.Tests.OrderEntry;
 using DraneTro.Tests.Server;
 using Microsoft.Extensions.Logging.Abstractions;
+using Counter = DraneTro.Tests.OrderEntry.Till;
 
 namespace DraneTro.Tests.Core2;
 
 /// <summary>
 /// Paying a check in full from the active orders, as the payment sheet does: OrdersActiveViewModel against the
-/// server stand-in, with this till printing its own fiscal receipt into the device's fiscal journal.
+/// server stand-in, with this till printing its own fiscal receipt into the device's fiscal journal. Coupons at
+/// payment, and the refund of a paid check.
 /// </summary>
 public class PaymentTests : IDisposable
 {
@@ -76,6 +79,50 @@ public class PaymentTests : IDisposable
         Assert.Equal(1, till.Asked);
         // Reported once the payment was confirmed, so the journal holds no open attempt for the order.
         Assert.Null(await till.Journal.GetOpenAsync(orderId));
+    }
+
+    [Fact]
+    public async Task A_coupon_code_at_payment_lowers_the_amount_due_and_an_expired_one_is_refused()
+    {
+        await using var counter = await Counter.StartAsync();
+        OrderEntryTests.Pick(counter, "Mains", "Pierogi");
+        var payment = counter.Order.Discount;
+
+        payment.CouponInput = "summer25";
+        await counter.Order.ApplyCouponCommand.ExecuteAsync(null);
+        var refused = payment.CouponErrorKey;
+        payment.CouponInput = "welcome10";
+        await counter.Order.ApplyCouponCommand.ExecuteAsync(null);
+
+        Assert.Equal("orders.pay.coupon.expired", refused);
+        Assert.Equal(["WELCOME10"], payment.SelectedCouponCodes);
+        Assert.Equal(28m - 2.8m, counter.Order.DiscountedTotal);
+    }
+
+    [Fact]
+    public async Task A_paid_check_refunded_for_the_line_the_kitchen_rejected_shows_in_the_returns_register()
+    {
+        await using var counter = await Counter.StartAsync();
+        var orders = counter.Get<OrderService>();
+        var check = (await orders.CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, "T4", null, null, null, null,
+            [new CreateOrderItemRequest(Guid.NewGuid(), "Pierogi", 28m, 1, "Kitchen", []), new CreateOrderItemRequest(Guid.NewGuid(), "Lemonade", 12m, 1, "Bar", [])]))).Data!;
+        await orders.SubmitAsync(check.Id);
+        await orders.ProcessPaymentAsync(check.Id, new ProcessPaymentRequest(PaymentMethod.Cash, FiscalNumber: "FN-9"));
+        var lemonade = check.Items.Single(i => i.Name == "Lemonade");
+        await orders.SetItemStatusAsync(check.Id, lemonade.Id, OrderItemStatus.Rejected, "No lemons");
+        var active = counter.Get<OrdersActiveViewModel>();
+        await active.LoadDataAsync();
+
+        var refund = await active.CreateRefundOrderAsync(check.Id);
+        var closed = await active.CloseRefundOrderAsync(refund.Data!.Id);
+        var history = counter.Get<OrdersHistoryViewModel>();
+        await history.InitializeAsync();
+
+        Assert.Equal((OrderType.Refund, check.Id, 12m), (refund.Data.Type, refund.Data.OriginalOrderId, refund.Data.Total));
+        Assert.Equal(OrderStatus.Completed, closed!.Data!.Status);
+        Assert.True(history.OrderHasReturns(check));
+        Assert.Equal(12m, history.ReturnedValue(check));
+        Assert.Equal((1, 0), (history.ReturnedQty(lemonade.Id), history.ReturnedQty(check.Items.Single(i => i.Name == "Pierogi").Id)));
     }
 
     public void Dispose() => Directory.Delete(_folder, true);

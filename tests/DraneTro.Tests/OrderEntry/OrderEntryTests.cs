@@ -1,19 +1,26 @@
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Offline;
+using DraneTro.Core.ViewModels;
 using DraneTro.Devices;
+using DraneTro.Lib.Services;
 using DraneTro.Mobile.Infrastructure.Services.Offline;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
+using DraneTro.PrintAgent.Printers;
+using DraneTro.PrintAgent.Workers;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 
 namespace DraneTro.Tests.OrderEntry;
 
-/// <summary>Order entry at the till: the menu, the check, sending it, the offline outbox and the guest check.</summary>
+/// <summary>Order entry at the till: the menu, the check, sending it, the offline outbox, the guest check, courses and stock.</summary>
 public sealed class OrderEntryTests
 {
     static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-    static void Pick(Till till, string section, string item)
+    internal static void Pick(Till till, string section, string item)
     {
         till.Order.Sections.Single(s => s.Name == section).SelectCommand.Execute(null);
         till.Order.Items.Single(r => r.Item.Name == item).AddCommand.Execute(null);
@@ -96,5 +103,55 @@ public sealed class OrderEntryTests
         Assert.Contains("Lemonade", EscPosSink.TextOf(ticket));
         var sent = Assert.Single(await ServerOrders(till));
         Assert.Equal((booked.Id, OrderStatus.Submitted), (sent.Id, sent.Status));
+    }
+
+    [Fact]
+    public async Task The_next_course_of_a_sent_check_prints_its_course_ticket_at_the_venue_agent()
+    {
+        await using var printer = new EscPosSink(9100);
+        await using var till = await Till.StartAsync("order.courses.enabled");
+        Pick(till, "Mains", "Pierogi");
+        till.Order.AddCourseSeparatorCommand.Execute(null);
+        Pick(till, "Desserts", "Cheesecake");
+        await till.Order.ApplyOrderCommand.ExecuteAsync(null);
+        var active = till.Get<OrdersActiveViewModel>();
+        await active.LoadDataAsync();
+
+        var outcome = await active.StartNextCourseAsync(Assert.Single(await ServerOrders(till)).Id);
+        // This device serves the venue's print queue (the seed's agent key), as the app's print agent host runs it.
+        till.Get<IPrintAgentRoleSettingsStore>().Save(new PrintAgentRoleSettings(true, "demo-agent-key", DeviceName: "Kitchen PC"));
+        var agent = ActivatorUtilities.CreateInstance<PrintJobPollerWorker>(till.Get<IServiceProvider>(), new PrinterFactory(till.Get<ILoggerFactory>()));
+        await agent.StartAsync(CancellationToken.None);
+        var tickets = new List<string>();
+        while (tickets.Count < 2 && printer.Jobs.TryTake(out var job, Wait)) tickets.Add(EscPosSink.TextOf(job));
+        await agent.StopAsync(CancellationToken.None);
+
+        Assert.Equal((true, 2), (outcome!.Result.IsSuccess, outcome.StartedCourse));
+        Assert.Equal(2, tickets.Count);
+        Assert.DoesNotContain("COURSE 2 START", tickets[0]);
+        Assert.Contains("COURSE 2 START", tickets[1]);
+        Assert.Contains("1x Cheesecake", tickets[1]);
+        Assert.DoesNotContain("Pierogi", tickets[1]);
+    }
+
+    [Fact]
+    public async Task A_dish_taken_beyond_its_ingredients_stock_warns_of_the_shortfall()
+    {
+        await using var till = await Till.StartAsync();
+        var piece = Guid.Parse("00000000-0000-4000-8000-000000000021");
+        var dough = (await till.Get<ProductService>().CreateAsync(new CreateProductRequest("Dough", piece))).Data!;
+        await till.Get<StockService>().ReceiveAsync(new ReceiveStockRequest(dough.Id, 3, piece, 1m));
+        await till.Get<RecipeService>().UpsertAsync(new UpsertRecipeRequest(RecipeTargetType.OfferItem, Guid.Parse("00000000-0000-4000-8000-000000000052"),
+            [new RecipeLineRequest(dough.Id, 2, piece)]));
+        var toasts = till.Get<IToastService>();
+
+        Pick(till, "Mains", "Pierogi");
+        till.Order.Items.Single(r => r.Item.Name == "Pierogi").AddCommand.Execute(null);
+        var deadline = DateTime.UtcNow + Wait;
+        while (toasts.Toasts.Count == 0 && DateTime.UtcNow < deadline) await Task.Delay(100);
+
+        var warning = Assert.Single(toasts.Toasts);
+        Assert.Equal(ToastType.Warning, warning.Type);
+        Assert.EndsWith("Dough (−1 pcs)", warning.Message);
     }
 }

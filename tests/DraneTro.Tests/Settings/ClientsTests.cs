@@ -5,11 +5,13 @@ using DraneTro.Core.ViewModels;
 using DraneTro.Core.ViewModels.ClientManager;
 using DraneTro.Core.ViewModels.Crm;
 using DraneTro.Tests.Inventory;
+using DraneTro.Tests.OrderEntry;
 using DraneTro.Tests.Server;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace DraneTro.Tests.Settings;
 
-/// <summary>The clients ledger, the till's client picker, the app downloads list and the signed-in user's profile, against the server stand-in.</summary>
+/// <summary>The clients ledger and their cards, the till's client picker, the app downloads list and the signed-in user's profile, against the server stand-in.</summary>
 public class ClientsTests
 {
     static async Task<ClientDto> ClientAsync(BackOffice office, string name, string phone) =>
@@ -51,6 +53,31 @@ public class ClientsTests
 
         Assert.NotNull(selection);
         Assert.Equal((ola.Id, "700 200 300"), (selection.ClientId, selection.Phone));
+    }
+
+    [Fact]
+    public async Task A_clients_new_card_is_found_and_takes_its_discount_off_the_order_at_the_till()
+    {
+        await using var till = await Till.StartAsync();
+        var clients = ActivatorUtilities.CreateInstance<ClientsViewModel>(till.Get<IServiceProvider>());
+        await clients.LoadAsync();
+        clients.BeginCreate();
+        (clients.FormFirstName, clients.FormIssueCard, clients.FormCardDiscountPercent) = ("Ewa", true, 10m);
+        clients.AddPhone();
+        clients.FormPhones[^1].Number = "600 700 800";
+        await clients.SubmitAsync();
+        await clients.OpenCardAsync(Assert.Single(clients.SortedClients));
+        OrderEntryTests.Pick(till, "Mains", "Pierogi");
+
+        till.Order.OpenClientPickerCommand.Execute(null);
+        till.Order.ClientSearchText = "600 700";
+        for (var waited = 0; waited < 100 && till.Order.ClientResults.Count == 0; waited++) await Task.Delay(100);
+        await Assert.Single(till.Order.ClientResults).SelectCommand.ExecuteAsync(null);
+        till.Order.ConfirmClientCommand.Execute(null);
+
+        Assert.Equal((1, true), (clients.CardForClient!.CardNumber, clients.CardForClient.IsActive));
+        Assert.Equal(2.8m, till.Order.CardDiscount);
+        Assert.Equal(28m - 2.8m, till.Order.DiscountedTotal);
     }
 
     [Fact]
