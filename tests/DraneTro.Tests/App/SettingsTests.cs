@@ -11,6 +11,7 @@ using DraneTro.Core.Services.Localization;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Devices;
 using DraneTro.Mobile;
+using DraneTro.Mobile.Controls.SelectDropdown;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
@@ -74,19 +75,36 @@ public class SettingsTests
         Assert.Contains(printer.Jobs, job => job.Length > 0);
     }
 
-    /// <summary>Issue 19: the owner picks Polski in Settings ▸ General; the rebuilt page's lock summary reads in Polish.</summary>
+    /// <summary>
+    /// Issues 19 and 23: the drawer and the theme dropdown read in English, not as their keys; the owner picks Polski
+    /// in Settings ▸ General, and the rebuilt page's lock summary and theme dropdown read in Polish.
+    /// </summary>
     [Fact]
     public async Task Picking_polish_in_settings_shows_the_settings_in_polish()
     {
         await using var app = await SignedInAsync();
         var general = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsGeneral, s => s.IsGeneralPage);
         var shell = await app.ViewModelAsync<MainViewModel>();
+        var page = (await app.CurrentPageAsync())!;
+        var drawer = await app.OnUi(() => page.FindByName<Grid>("MenuLists").GetVisualTreeDescendants().OfType<Button>().Select(b => b.Text).ToList());
+        Assert.Equal(["Workspace", "New order", "History", "Kitchen", "Register", "Settings", "Sign out", "‹", "Register", "Order settings",
+            "‹", "Settings", "General", "Printers", "Offline orders"], drawer);
+        Assert.Equal("System", await ThemeShownAsync(app));
 
         await app.SetAsync(() => general.SelectedLanguage = general.Languages.Single(l => l.NativeName == "Polski"));
 
         await app.WaitUntilAsync(() => DraneTroApp.Navigation?.NavigationStack.LastOrDefault()?.BindingContext is MainViewModel m && m != shell, "the shell in Polish");
         var polish = await app.ViewModelAsync<SettingsViewModel>();
         Assert.Equal("Blokada po 30 s", await app.OnUi(() => polish.LockSummary));
+        Assert.Equal("Systemowy", await ThemeShownAsync(app));
+    }
+
+    /// <summary>The text that the theme dropdown of the page on top shows.</summary>
+    static async Task<string> ThemeShownAsync(AppRun app)
+    {
+        var page = (await app.CurrentPageAsync())!;
+        return await app.OnUi(() => page.GetVisualTreeDescendants().OfType<SelectDropdown>()
+            .Single(d => d.ItemsSource is IReadOnlyList<ThemeOption>).FindByName<Label>("ValueLabel").Text);
     }
 
     /// <summary>

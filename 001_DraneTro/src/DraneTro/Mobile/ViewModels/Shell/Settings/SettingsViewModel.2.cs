@@ -174,10 +174,10 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         }
     }
 
-    public IReadOnlyList<AutoLockModeOption> AutoLockModeOptions { get; } = [
-        new(DeviceAutoLockMode.Organization, "mobile.settings.lock.usePolicy"),
-        new(DeviceAutoLockMode.Custom, "mobile.settings.lock.custom"),
-        new(DeviceAutoLockMode.Never, "mobile.settings.lock.never"),
+    public IReadOnlyList<AutoLockModeOption> AutoLockModeOptions => field ??= [
+        new(DeviceAutoLockMode.Organization, Localization["mobile.settings.lock.usePolicy"]),
+        new(DeviceAutoLockMode.Custom, Localization["mobile.settings.lock.custom"]),
+        new(DeviceAutoLockMode.Never, Localization["mobile.settings.lock.never"]),
     ];
 
     public AutoLockModeOption SelectedAutoLockMode {
@@ -230,10 +230,10 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
         }
     }
 
-    public IReadOnlyList<ThemeOption> ThemeOptions { get; } = [
-        new(AppTheme.Unspecified, "mobile.settings.theme.system"),
-        new(AppTheme.Light, "mobile.settings.theme.light"),
-        new(AppTheme.Dark, "mobile.settings.theme.dark"),
+    public IReadOnlyList<ThemeOption> ThemeOptions => field ??= [
+        new(AppTheme.Unspecified, Localization["mobile.settings.theme.system"]),
+        new(AppTheme.Light, Localization["mobile.settings.theme.light"]),
+        new(AppTheme.Dark, Localization["mobile.settings.theme.dark"]),
     ];
 
     public ThemeOption SelectedThemeOption {
