@@ -178,6 +178,34 @@ public class OrderingTests
     }
 
     /// <summary>
+    /// Issue 25: the register configuration's page shows its view model: the fiscal card of the venue's agent with the
+    /// day's state, and the close-day button, tapped on the page, closes the day: the daily report prints on Posnet and
+    /// the page shows it as the last report.
+    /// </summary>
+    [Fact]
+    public async Task The_register_configuration_page_shows_the_fiscal_day_and_its_button_closes_it()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
+        var state = app.Server!.Services.GetRequiredService<State>();
+        await app.WaitUntilAsync(() => { lock (state.Gate) return state.Orgs[0].AgentSeenAt is not null; }, "the print agent's first poll");
+        await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration);
+        var page = (await app.CurrentPageAsync())!;
+        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
+        Task<Label> LabelAsync(string text) => app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Label>().FirstOrDefault(l => l.Text == text && Shown(l)), text);
+
+        await LabelAsync("Fiscal day closed");
+        var close = await app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Button>().SingleOrDefault(b => b.Text == "Close the fiscal day" && Shown(b)), "the close-day button");
+        await app.RunAsync(close.Command);
+        var report = LastEndedJob(app, PrintJobType.DailyReport)!;
+
+        Assert.True(app.Posnet.Documents.TryTake(out var printed, TimeSpan.FromSeconds(30)));
+        Assert.Contains(printed, c => c.StartsWith("$dailyrep"));
+        Assert.Equal(PrintJobStatus.Completed, report.Status);
+        await LabelAsync(string.Create(CultureInfo.InvariantCulture, $"{report.CompletedAt!.Value.ToLocalTime():yyyy-MM-dd HH:mm} · #{report.FiscalNumber}"));
+    }
+
+    /// <summary>
     /// Issues 15 and 16: with a footer block saved in the register configuration, an order of pierogi (8 %) and a
     /// lemonade (23 %) paid in the register prints on Posnet in VAT groups B and A with the footer after the fiscal
     /// part, and its job completes; the register configuration then shows the fiscal day open, and after it is

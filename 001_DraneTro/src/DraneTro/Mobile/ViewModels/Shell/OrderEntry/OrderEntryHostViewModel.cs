@@ -21,9 +21,15 @@ using DraneTro.Contracts.Order;
 
 namespace DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 
-public sealed class OrderEntryHostViewModel : BaseShellViewModel, IOrderEntryViewModel
+/// <summary>
+/// The view is the shell's order entry view; the order, payment and payment-sheet models are
+/// the first check's, and the provider hands out fresh ones for every later check.
+/// </summary>
+public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvider serviceProvider,
+    OrderEntryViewModel order, OrdersActiveViewModel payments, PaymentViewModel payment)
+    : BaseShellViewModel(view), IOrderEntryViewModel
 {
-    private IServiceProvider sp;
+    private IServiceProvider sp = serviceProvider;
 
     /// <summary>
     /// Must list exactly the flags read by IsModalOpen; a flag missing here leaves IsModalOpen
@@ -51,27 +57,13 @@ public sealed class OrderEntryHostViewModel : BaseShellViewModel, IOrderEntryVie
     [AllowNull, MaybeNull] private IOrderPaymentPresenter Presenter => GetService<IOrderPaymentPresenter>();
     [AllowNull, MaybeNull] private ModuleService Modules          => GetService<ModuleService>();
 
-    private OrderEntryViewModel _order;
-    private OrdersActiveViewModel _payments;
-    private PaymentSheetViewModel _paySheet;
+    private OrderEntryViewModel _order = order;
+    private OrdersActiveViewModel _payments = payments;
+    private PaymentSheetViewModel _paySheet = new PaymentSheetViewModel(payments, payment);
     private Func<Guid, Task<bool>> _present;
     private bool _paymentsReady;
     private bool _checkLoaded;
     private bool _needsNewCheck;
-
-    /// <summary>
-    /// The view is the shell's order entry view; the order, payment and payment-sheet models are
-    /// the first check's, and the provider hands out fresh ones for every later check.
-    /// </summary>
-    public OrderEntryHostViewModel(IOrderEntryView view, IServiceProvider serviceProvider,
-        OrderEntryViewModel order, OrdersActiveViewModel payments, PaymentViewModel payment)
-        : base(view)
-    {
-        sp = serviceProvider;
-        _order = order;
-        _payments = payments;
-        _paySheet = new PaymentSheetViewModel(payments, payment);
-    }
 
     public OrderEntryViewModel Order => _order;
 

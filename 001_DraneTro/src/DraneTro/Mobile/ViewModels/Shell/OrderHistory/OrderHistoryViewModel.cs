@@ -71,17 +71,10 @@ public partial class HistoryOrderRow : ObservableObject
 /// Orders history shell page. One shared <see cref="OrdersHistoryViewModel"/> holds the
 /// creator filter and renders <c>PagedDateGroups</c> one page at a time.
 /// </summary>
-public partial class OrderHistoryViewModel : BaseShellViewModel, IOrderHistoryViewModel, IKeptShellViewModel
+public partial class OrderHistoryViewModel(IOrderHistoryView orderHistoryView, OrdersHistoryViewModel history)
+    : BaseShellViewModel(orderHistoryView), IOrderHistoryViewModel, IKeptShellViewModel
 {
-    private OrdersHistoryViewModel _history;
-
-    public OrderHistoryViewModel(IOrderHistoryView orderHistoryView, OrdersHistoryViewModel history)
-        : base(orderHistoryView)
-    {
-        _history = history;
-        Days = new ObservableCollection<HistoryDayRow>();
-        _orderRows = new List<HistoryOrderRow>();
-    }
+    private OrdersHistoryViewModel _history = history;
 
     public Task PrewarmAsync() => Task.CompletedTask;
     public void OnHidden() { }
@@ -90,8 +83,8 @@ public partial class OrderHistoryViewModel : BaseShellViewModel, IOrderHistoryVi
     public OrdersHistoryViewModel History => _history;
     private ILocalizationService Localization => DependencyResolver.GetService<ILocalizationService>();
 
-    public ObservableCollection<HistoryDayRow> Days { get; }
-    private readonly List<HistoryOrderRow> _orderRows;
+    public ObservableCollection<HistoryDayRow> Days { get; } = new ObservableCollection<HistoryDayRow>();
+    private readonly List<HistoryOrderRow> _orderRows = new List<HistoryOrderRow>();
 
     public bool HasDays => Days.Count > 0;
     public bool ShowPager => _history.TotalPages > 1;

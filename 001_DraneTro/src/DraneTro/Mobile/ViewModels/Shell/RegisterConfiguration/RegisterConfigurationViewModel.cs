@@ -8,15 +8,10 @@ using System.ComponentModel;
 
 namespace DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 
-public class RegisterConfigurationViewModel : BaseShellViewModel, IRegisterConfigurationViewModel
+public class RegisterConfigurationViewModel(IRegisterConfigurationView view, OrdersConfigurationViewModel config)
+    : BaseShellViewModel(view), IRegisterConfigurationViewModel
 {
-    public RegisterConfigurationViewModel(IRegisterConfigurationView view, OrdersConfigurationViewModel config)
-        : base(view)
-    {
-        _config = config;
-    }
-
-    private OrdersConfigurationViewModel _config;
+    private OrdersConfigurationViewModel _config = config;
     public OrdersConfigurationViewModel Config => _config;
 
     private ILocalizationService Localization => DependencyResolver.GetService<ILocalizationService>();

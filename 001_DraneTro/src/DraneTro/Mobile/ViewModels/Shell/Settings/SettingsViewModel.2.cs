@@ -32,7 +32,9 @@ using DraneTro.Mobile.Views.Shell.Settings;
 namespace DraneTro.Mobile.ViewModels.Shell.Settings;
 
 
-public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISettingsViewModel, IKeptShellViewModel {
+/// <summary>The view is the settings shell view; the profile model is the app's registered one.</summary>
+public partial class SettingsViewModel(ISettingsView view, ProfileViewModel profile)
+    : BaseShellViewModel<SettingsIntent>(view), ISettingsViewModel, IKeptShellViewModel {
     private IProfileService ProfileService => DependencyResolver.GetService<IProfileService>();
     private IAuthenticationService Auth => DependencyResolver.GetService<IAuthenticationService>();
     private IDeviceSettingsService DeviceSettings => DependencyResolver.GetService<IDeviceSettingsService>();
@@ -42,12 +44,6 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     private bool _isShown;
     private Guid? _shownFor;
-
-    /// <summary>The view is the settings shell view; the profile model is the app's registered one.</summary>
-    public SettingsViewModel(ISettingsView view, ProfileViewModel profile) : base(view)
-    {
-        Profile = profile;
-    }
 
     protected override void Dispose(bool disposing) {
         Modules.StateChanged -= OnModuleSettingsChanged;
@@ -971,7 +967,7 @@ public partial class SettingsViewModel : BaseShellViewModel<SettingsIntent>, ISe
 
     partial void OnFiscalPortChanged(string value) => PersistPrintingToggles();
 
-    public ProfileViewModel Profile { get; }
+    public ProfileViewModel Profile { get; } = profile;
 
     public bool IsProfileDialogOpen => IsEditProfileVisible || IsChangePasswordVisible || IsChangePinVisible || IsPinSavedVisible;
 

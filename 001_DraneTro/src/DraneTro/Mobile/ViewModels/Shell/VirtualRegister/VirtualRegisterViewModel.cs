@@ -20,9 +20,12 @@ using DraneTro.Lib.Extensions;
 
 namespace DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
 
-public partial class VirtualRegisterViewModel : BaseShellViewModel<VirtualRegisterIntent>, IVirtualRegisterViewModel
+public partial class VirtualRegisterViewModel(
+    IVirtualRegisterView virtualRegisterView,
+    OrdersActiveViewModel active,
+    PaymentViewModel pay) : BaseShellViewModel<VirtualRegisterIntent>(virtualRegisterView), IVirtualRegisterViewModel
 {
-    private readonly OrdersActiveViewModel _active;
+    private readonly OrdersActiveViewModel _active = active;
 
     private IReadOnlyList<CreatorOption>? _creatorOptions;
     private IReadOnlyList<FilterOptionRow>? _paymentOptions;
@@ -33,32 +36,18 @@ public partial class VirtualRegisterViewModel : BaseShellViewModel<VirtualRegist
     private bool _confirmVisible;
 
     [ObservableProperty]
-    private string _confirmMessage;
+    private string _confirmMessage = string.Empty;
 
     [ObservableProperty]
-    private string _confirmButtonText;
+    private string _confirmButtonText = string.Empty;
 
     private Func<Task>? _pendingAction;
     private bool _observingPaySheet;
-    private ObservableCollection<CheckGroupRow> _groups;
+    private ObservableCollection<CheckGroupRow> _groups = new ObservableCollection<CheckGroupRow>();
     private Guid? _resumedPaymentFor;
     private bool _rebuildQueued;
     private bool _loadedOnce;
     private RowContext? _rowContext;
-
-    public VirtualRegisterViewModel(
-        IVirtualRegisterView virtualRegisterView,
-        OrdersActiveViewModel active,
-        PaymentViewModel pay) : base(virtualRegisterView)
-    {
-        _active = active;
-
-        _confirmMessage = string.Empty;
-        _confirmButtonText = string.Empty;
-
-        PaySheet = new PaymentSheetViewModel(_active, pay);
-        _groups = new ObservableCollection<CheckGroupRow>();
-    }
 
     #region IVirtualRegisterViewModel
 
@@ -188,7 +177,7 @@ public partial class VirtualRegisterViewModel : BaseShellViewModel<VirtualRegist
         ConfirmVisible = false;
     }
 
-    public PaymentSheetViewModel PaySheet { get; }
+    public PaymentSheetViewModel PaySheet { get; } = new PaymentSheetViewModel(active, pay);
 
     /// <summary>
     /// The sheet opens without being awaited. The returned task completes at once and does not wait
