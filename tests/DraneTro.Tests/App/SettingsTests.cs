@@ -108,23 +108,20 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// Job 12: on a till that serves the venue's print queue, the owner closes the fiscal day (the daily report reaches
-    /// the Posnet stand-in through the app's print agent) and picks the pre-check printer.
+    /// Job 12: on a till that serves the venue's print queue, the owner picks the pre-check printer (closing the fiscal
+    /// day from the same section: OrderingTests).
     /// </summary>
     [Fact]
-    public async Task Register_configuration_closes_the_fiscal_day_and_picks_the_pre_check_printer()
+    public async Task Register_configuration_picks_the_pre_check_printer()
     {
         await using var app = await SignedInAsync(("po_print_agent_role_v1", """{"enabled":true,"agentKey":"demo-agent-key"}"""));
         await app.WaitUntilAsync(() => ServerOrg(app).AgentSeenAt is not null, "the print agent's first poll");
         var register = await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration,
             r => !r.Config.IsLoading && r.Config.IsFiscalCardVisible);
 
-        await app.RunAsync(register.Config.CloseFiscalDayCommand);
         var kitchen = register.Config.PrinterOptions.Single(o => o.Label == "Kitchen printer");
         await app.SetAsync(() => register.Config.SelectedPreCheckPrinter = kitchen);
 
-        await app.WaitUntilAsync(() => app.Posnet.Documents.Any(d => d.Any(c => c.StartsWith("$dailyrep"))), "the daily report");
-        Assert.Contains(app.Resolve<DraneTro.Lib.Services.IToastService>().Toasts, t => t.Message == "Fiscal day closed");
         await app.WaitUntilAsync(() => ServerSetting(app, "order.precheck.printer") == kitchen.Value.ToString(), "the pre-check printer saved");
         Assert.Equal("Kitchen printer", await app.OnUi(() => register.Config.PreCheckPrinterSummary));
     }
