@@ -321,6 +321,15 @@ public static class InventoryRoutes
         {
             lock (state.Gate) return Ok(Plan(state, OrgOf(ctx)!, r.Lines, r.RespectMinStock));
         });
+        // The plan's file as the editor lays it out: its columns (the SKU beside the product when labelled), each
+        // supplier's name and total over its lines, the plan's total.
+        app.MapPost(Base + "/supply-plans/pdf", (SupplyPlanPdfRequest r, DraneTro.Contracts.Reports.ReportFileFormat? format) => Files.Send(format, r.Title,
+        [
+            [r.Subtitle], [r.GeneratedOn], r.SkuLabel is null ? r.Columns : [r.Columns[0], r.SkuLabel, .. r.Columns.Skip(1)],
+            .. r.Groups.SelectMany(g => (IReadOnlyList<IReadOnlyList<string>>)[[g.SupplierName ?? "", g.Total],
+                .. g.Lines.Select(l => (IReadOnlyList<string>)(r.SkuLabel is null ? [l.Product, .. l.Cells] : [l.Product, l.Sku ?? "", .. l.Cells]))]),
+            [r.TotalLabel, r.Total],
+        ]));
 
         // A supplier's correction returns quantities from the delivery's lots and reprices them, once per source document.
         app.MapPost(Base + "/deliveries/supplier-correction", (HttpContext ctx, SupplierCorrectionRequest r) =>
@@ -647,6 +656,7 @@ public static class InvoicingRoutes
 
     public static void Map(WebApplication app, State state)
     {
+        MapDocuments(app, state);
         app.MapGet(Base + "/series", (HttpContext ctx) => { lock (state.Gate) return Ok(state.List<NumberSeriesDto>(OrgOf(ctx)!, Base + "/series")); });
         app.MapPut(Base + "/series", (HttpContext ctx, SetNumberSeriesRequest r) =>
         {
@@ -838,6 +848,103 @@ public static class InvoicingRoutes
             }
         });
     }
+
+    /// <summary>
+    /// A document's files: the PDF of its printout's lines and totals, its XML (the stand-in's own serialization) and,
+    /// once KSeF gave it a number, the UPO receipt; a purchase's PDF and XML the same way. An e-mail is queued on the
+    /// document and stays pending, as no mail leaves the machine. The KSeF test certificate is one of the stand-in's own
+    /// making. Taxpayers and VAT numbers are looked up in the registry of invented firms that seed.json holds.
+    /// </summary>
+    static void MapDocuments(WebApplication app, State state)
+    {
+        foreach (var file in new[] { "pdf", "xml", "upo" })
+            app.MapGet(Base + "/invoices/{id:guid}/" + file, (HttpContext ctx, Guid id) =>
+            {
+                lock (state.Gate)
+                    return Documents(state, OrgOf(ctx)!).FirstOrDefault(d => d.Id == id) is not { } d ? NotFound(ErrorCode.InvoiceNotFound) : file switch
+                    {
+                        "pdf" => Files.Send(null, $"{Printout(d).Title} {d.Number}", PrintoutRows(Printout(d))),
+                        "xml" => Files.Xml("invoice", d),
+                        _ => d.Ksef?.KsefNumber is { } number ? Files.Xml("upo", new { documentNumber = d.Number, ksefNumber = number, d.Ksef.AcceptedAt, d.Environment }) : NotFound(),
+                    };
+            });
+        foreach (var file in new[] { "pdf", "xml" })
+            app.MapGet(Base + "/purchases/{id:guid}/" + file, (HttpContext ctx, Guid id) =>
+            {
+                lock (state.Gate)
+                    return state.List<PurchaseInvoiceDto>(OrgOf(ctx)!, Base + "/purchases").FirstOrDefault(p => p.Summary.Id == id) is not { } p ? NotFound(ErrorCode.InvoiceNotFound)
+                        : file == "xml" ? Files.Xml("purchase", p) : Files.Send(null, $"{p.Summary.InvoiceType} {p.Summary.InvoiceNumber}",
+                        [
+                            ["Sprzedawca", p.Summary.SellerName, "NIP " + p.Summary.SellerNip, p.SellerAddress ?? ""],
+                            ["Data wystawienia", p.Summary.IssueDate.ToString("yyyy-MM-dd")], ["KSeF", p.Summary.KsefNumber],
+                            .. p.Lines.Select(l => (IReadOnlyList<string>)[(l.IsStateBefore ? "(przed korektą) " : "") + l.Name,
+                                $"{l.Quantity:0.###} {l.Unit} x {l.UnitNetPrice:0.00} ({l.VatRate}%)", $"{l.NetAmount:0.00}", $"{l.GrossAmount:0.00}"]),
+                            ["Netto", $"{p.Summary.Net:0.00}"], ["VAT", $"{p.Summary.Vat:0.00}"], ["Brutto", $"{p.Summary.Gross:0.00} {p.Summary.Currency}"],
+                        ]);
+            });
+
+        app.MapPost(Base + "/invoices/{id:guid}/email", (HttpContext ctx, Guid id, EmailInvoiceRequest r) =>
+        {
+            var org = OrgOf(ctx)!;
+            lock (state.Gate)
+            {
+                var documents = Documents(state, org);
+                var index = documents.FindIndex(d => d.Id == id);
+                if (index < 0) return NotFound(ErrorCode.InvoiceNotFound);
+                var email = new InvoiceEmailDto(r.To, InvoiceEmailState.Pending, DateTime.UtcNow, null, 0, null);
+                documents[index] = documents[index] with { Emails = [.. documents[index].Emails ?? [], email] };
+                Save(state, org, "/invoices", documents);
+                return Ok(email);
+            }
+        });
+
+        app.MapPost(Base + "/ksef/credentials/test-certificate", (HttpContext ctx) =>
+        {
+            // A self-signed certificate naming the organization and its NIP; the test environment takes it.
+            var org = OrgOf(ctx)!;
+            var subject = new System.Security.Cryptography.X509Certificates.X500DistinguishedNameBuilder();
+            subject.AddCommonName(org.Dto.Name);
+            subject.Add("2.5.4.5", "TINPL-" + org.Dto.Nip);
+            using var key = System.Security.Cryptography.RSA.Create(2048);
+            using var certificate = new System.Security.Cryptography.X509Certificates.CertificateRequest(subject.Build(), key,
+                System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1).CreateSelfSigned(DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddYears(1));
+            return SaveCredential(state, ctx, new KsefCredentialDto(InvoiceEnvironment.Test, "certificate", DateTime.UtcNow, null, KsefCredentialKind.Certificate,
+                certificate.Subject, certificate.NotAfter.ToUniversalTime()));
+        });
+
+        app.MapGet(Base + "/taxpayers/lookup", (string nip) =>
+        {
+            var number = TaxIdRules.NormalizeNip(nip);
+            var firm = Registry.FirstOrDefault(f => f.Country == "PL" && f.Number == number);
+            return Ok(new TaxpayerLookupDto(firm is null ? TaxpayerLookupStatus.NotFound : TaxpayerLookupStatus.Found, number, firm is null ? null : TaxpayerLookupSource.VatRegister,
+                firm?.Name, firm?.Address, firm?.Email, firm?.VatStatus ?? TaxpayerVatStatus.Unknown, Guid.NewGuid().ToString("N"), DateTimeOffset.UtcNow,
+                firm is null ? $"NIP {number} is not in the VAT register." : null));
+        });
+        app.MapGet(Base + "/vies/check", (string country, string number) =>
+        {
+            country = country.Trim().ToUpperInvariant();
+            var vat = new string([.. number.Where(char.IsLetterOrDigit)]).ToUpperInvariant();
+            vat = vat.StartsWith(country, StringComparison.Ordinal) ? vat[country.Length..] : vat;
+            var firm = Registry.FirstOrDefault(f => f.Country == country && f.Number == vat);
+            return Ok(new ViesCheckDto(firm is null ? ViesStatus.Invalid : ViesStatus.Valid, country, vat, firm?.Name, firm?.Address,
+                firm is null ? null : "WAPI" + Guid.NewGuid().ToString("N")[..12].ToUpperInvariant(), DateTimeOffset.UtcNow,
+                firm is null ? $"{country}{vat} is not a valid VAT number." : null));
+        });
+    }
+
+    /// <summary>The tax office's and the EU's registers can't be had: seed.json's invented firms stand in for both.</summary>
+    static readonly List<Firm> Registry = JsonNode.Parse(typeof(State).Assembly.GetManifestResourceStream("seed.json")!)!["taxpayers"].Deserialize<List<Firm>>(State.Json)!;
+
+    sealed record Firm(string Country, string Number, string Name, string Address, string? Email, TaxpayerVatStatus VatStatus);
+
+    static IEnumerable<IReadOnlyList<string>> PrintoutRows(InvoicePrintoutJobData p) =>
+    [
+        .. p.Meta.Select(m => (IReadOnlyList<string>)[m.Label, m.Value]),
+        [p.Seller.Heading, p.Seller.Name, .. p.Seller.Lines], [p.Buyer.Heading, p.Buyer.Name, .. p.Buyer.Lines],
+        .. p.Lines.Select(l => (IReadOnlyList<string>)[l.Description, l.Detail, l.Amount]),
+        .. p.Totals.Select(t => (IReadOnlyList<string>)[t.Label, t.Value]), [p.GrandTotal.Label, p.GrandTotal.Value],
+        .. p.QrCaption is { } ksef ? [(IReadOnlyList<string>)["KSeF", ksef]] : Array.Empty<IReadOnlyList<string>>(),
+    ];
 
     /// <summary>Numbers, totals, submits and stores a document and its printout.</summary>
     static IResult Issue(State state, HttpContext ctx, SalesDocumentKind kind, InvoiceBuyerDto buyer,

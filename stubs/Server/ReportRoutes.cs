@@ -29,6 +29,7 @@ public static class ReportRoutes
     {
         MapProfile(app, state);
         MapClients(app, state);
+        MapFiles(app, state);
 
         app.MapPost(Downloads, (HttpContext ctx, RecordAppDownloadRequest r) =>
         {
@@ -88,6 +89,35 @@ public static class ReportRoutes
         {
             var org = SessionOf(ctx).Org;
             lock (state.Gate) return Ok(RushHour(state, org, from.ToUniversalTime(), to.ToUniversalTime(), metric ?? RushHourMetric.Orders, orderType));
+        });
+    }
+
+    // ---- Files -------------------------------------------------------------------------------------
+
+    /// <summary>
+    /// The reports' files as their screens lay them out (each section's title, headers and rows), as a PDF or an XLSX
+    /// sheet; a stored alcohol declaration's document as the contracts' AlcoholDeclarationDocument lays it out, from its
+    /// fee plan, the organization's declaration profile and venue, a correction naming the filing it corrects.
+    /// </summary>
+    static void MapFiles(WebApplication app, State state)
+    {
+        app.MapPost("/api/inventory/reports/pdf", (InventoryReportPdfRequest r, bool? landscape, ReportFileFormat? format) =>
+            Files.Report(format, landscape, r.Title, r.Subtitle, r.GeneratedOn, r.Sections.Select(s => (s.Title, s.Headers, s.Rows))));
+        app.MapPost("/api/reports/orders/alcohol-sales/pdf", (AlcoholSalesPdfRequest r, bool? landscape, ReportFileFormat? format) =>
+            Files.Report(format, landscape, r.Title, r.Subtitle, r.GeneratedOn, r.Sections.Select(s => (s.Title, s.Headers, s.Rows))));
+        app.MapGet("/api/reports/orders/alcohol-declarations/{id:guid}/document", (HttpContext ctx, Guid id) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+            {
+                var declarations = state.List<AlcoholDeclarationDto>(org, "/api/reports/orders/alcohol-declarations");
+                if (declarations.FirstOrDefault(d => d.Id == id) is not { } declaration) return NotFound();
+                var profile = AlcoholDeclarationProfile.FromJson(state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == "alcohol.declaration")?.Value);
+                var corrected = declarations.FirstOrDefault(d => d.Id == declaration.SupersedesId)?.FiledAt;
+                var r = AlcoholDeclarationDocument.Build(declaration.Plan, profile ?? AlcoholDeclarationProfile.Empty, new(org.Dto.Name, org.Dto.Address, org.Dto.Nip),
+                    corrected is { } filed ? DateOnly.FromDateTime(filed) : null);
+                return Files.Report(ReportFileFormat.Pdf, false, r.Title, r.Subtitle, $"{r.GeneratedOn} {DateTime.UtcNow:yyyy-MM-dd}", r.Sections.Select(s => (s.Title, s.Headers, s.Rows)));
+            }
         });
     }
 

@@ -1,3 +1,5 @@
+using System.Globalization;
+using ClosedXML.Excel;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Inventory;
 using DraneTro.Core.ViewModels.Inventory;
@@ -219,10 +221,9 @@ public class InventoryTests
         Assert.False(foodCost.Dishes.Single(d => d.Name == "Pierogi").HasCost);
     }
 
-    [Fact]
-    public async Task A_supply_plan_buys_what_its_dishes_need_beyond_stock()
+    /// <summary>A plan "Weekend" made on the planning screen and opened in the editor with ten burgers, two beef each, ten on hand at 4.</summary>
+    static async Task<(SupplyPlanningViewModel, SupplyPlanEditorViewModel)> WeekendPlanAsync(BackOffice office)
     {
-        await using var office = await BackOffice.StartAsync();
         var beef = await ProductAsync(office, "Beef");
         await ReceiveAsync(office, beef, 10, 4);
         await RecipeAsync(office, beef, 2);
@@ -233,6 +234,14 @@ public class InventoryTests
         var editor = office.Create<SupplyPlanEditorViewModel>();
         await editor.LoadAsync(id!.Value);
         editor.AddLine(editor.Targets.Single(t => t.TargetId == Burger), 10);
+        return (planning, editor);
+    }
+
+    [Fact]
+    public async Task A_supply_plan_buys_what_its_dishes_need_beyond_stock()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var (planning, editor) = await WeekendPlanAsync(office);
 
         await editor.RefreshAsync();
         var saved = await editor.SaveAsync();
@@ -242,6 +251,27 @@ public class InventoryTests
         var beefToBuy = Assert.Single(editor.ToBuy);
         Assert.Equal((20m, 10m, 10m, 40m), (beefToBuy.Required, beefToBuy.OnHand, beefToBuy.ToBuy, beefToBuy.EstimatedCost));
         Assert.Equal(("Weekend", 1), (planning.PlansList.Single().Name, planning.PlansList.Single().LineCount));
+    }
+
+    [Fact]
+    public async Task A_supply_plan_exports_its_lines_to_a_spreadsheet()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var (_, editor) = await WeekendPlanAsync(office);
+        await editor.RefreshAsync();
+        static string Number(decimal? value) => value?.ToString("0.##", CultureInfo.InvariantCulture) ?? "";
+        // Laid out as the page lays it out: a group a supplier, a line a product to buy.
+        var request = new SupplyPlanPdfRequest("Weekend", "Purchase plan", "Generated today", ["Product", "To buy", "Unit", "Cost"],
+            [.. editor.Groups.Select(g => new SupplyPlanPdfGroup(g.SupplierName, Number(g.EstimatedTotal),
+                [.. g.Lines.Select(l => new SupplyPlanPdfLine(l.ProductName, l.Sku, [Number(l.ToBuy), l.UnitAbbreviation, Number(l.EstimatedCost)]))]))],
+            "Total", Number(editor.EstimatedTotal), SkuLabel: "SKU");
+
+        var xlsx = await editor.DownloadXlsxAsync(request);
+
+        using var book = new XLWorkbook(new MemoryStream(xlsx));
+        var rows = book.Worksheets.Single().RowsUsed().Select(r => string.Join("|", r.CellsUsed().Select(c => c.GetString()))).ToList();
+        Assert.Contains("Beef|BEE|10|pcs|40", rows);
+        Assert.Equal("Total|40", rows[^1]);
     }
 
     [Fact]

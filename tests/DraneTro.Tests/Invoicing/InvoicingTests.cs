@@ -1,4 +1,6 @@
+using System.Text;
 using System.Text.Json;
+using System.Xml.Linq;
 using DraneTro.Api.Core;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Billing;
@@ -191,6 +193,39 @@ public class InvoicingTests
         Assert.Null(standalone.SubmitError);
         Assert.Equal(($"FV/1/{Year}", 100m, 23m, 123m), (issued!.Data!.Number, issued.Data.NetTotal, issued.Data.TaxTotal, issued.Data.GrossTotal));
         Assert.Equal(SalesLineSource.Service, issued.Data.Lines.Single().Source);
+    }
+
+    [Fact]
+    public async Task An_issued_invoice_downloads_as_a_pdf_as_xml_naming_its_number_and_with_its_ksef_receipt()
+    {
+        await using var office = await ReadyAsync();
+        var invoice = await InvoiceAsync(office, await PaidOrderAsync(office));
+        var detail = office.Create<InvoiceDetailViewModel>();
+        await detail.LoadAsync(invoice.Id);
+
+        var pdf = await detail.DownloadPdfAsync();
+        var xml = XDocument.Parse(Encoding.UTF8.GetString((await detail.DownloadXmlAsync())!));
+        var upo = XDocument.Parse(Encoding.UTF8.GetString((await detail.DownloadUpoAsync())!));
+
+        Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf![..4]));
+        Assert.Equal(invoice.Number, xml.Root!.Element("number")!.Value);
+        Assert.Equal(invoice.Ksef!.KsefNumber, upo.Root!.Element("ksefNumber")!.Value);
+    }
+
+    [Fact]
+    public async Task A_buyers_nip_in_the_register_fills_the_buyer_and_one_not_in_it_is_reported_not_found()
+    {
+        await using var office = await ReadyAsync();
+        var order = await PaidOrderAsync(office);
+        var issue = office.Create<IssueInvoiceViewModel>();
+
+        await issue.StartQuickAsync(order.Id, "6760000121");
+        var found = (issue.Name, issue.Address, issue.Email, issue.FoundIn, issue.Stage);
+        await issue.StartQuickAsync(order.Id, "5250001233");
+
+        Assert.Equal(("Piekarnia Pod Lipą sp. z o.o.", "ul. Lipowa 7, 31-042 Kraków", "faktury@podlipa.example", TaxpayerLookupSource.VatRegister, QuickInvoiceStage.Confirm), found);
+        Assert.Equal(("", QuickInvoiceStage.Form), (issue.Name, issue.Stage));
+        Assert.Equal("NIP 5250001233 is not in the VAT register.", issue.LookupMessage);
     }
 
     static PurchaseInvoiceDto Purchase(string number, PurchaseInvoiceStatus status, Guid? batch, decimal quantity, bool before = false, string? corrects = null) =>
