@@ -1,7 +1,9 @@
 // Stand-in for the DraneTro server (see Program.cs): the back office's reports, settings, clients and profile
 // routes whose answers are worked out rather than stored as sent. From the organization's orders and stock: the
 // rush-hour report, the best sellers, the cost of goods sold (stock movements, recipes' plate costs), the stock
-// value, the usage, the alcohol sales by permit category (declarations are not prepared here), and the online
+// value, the usage, the purchases and the stocktake variance, the item demand that a supply plan is forecast from,
+// the alcohol sales by permit category (recounted against the catalog, and undone), the yearly alcohol declarations
+// made from them, and the online
 // orders report from the online orders kept by OnlineRoutes. The notification grid is the contracts' default rules
 // under what was saved; CRM clients get the ids, tags and dates the server fills in, one phone number a client; an
 // app download is stamped with its caller and time; the organization's adult age is checked against the policy; a
@@ -89,6 +91,22 @@ public static class ReportRoutes
             var org = SessionOf(ctx).Org;
             lock (state.Gate) return Ok(RushHour(state, org, from.ToUniversalTime(), to.ToUniversalTime(), metric ?? RushHourMetric.Orders, orderType));
         });
+
+        app.MapGet("/api/reports/orders/item-demand", (HttpContext ctx, DateTime from, DateTime to, bool? byWeekday) =>
+        {
+            lock (state.Gate) return Ok(ItemDemand(SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime(), byWeekday == true));
+        });
+        app.MapGet("/api/inventory/reports/purchases", (HttpContext ctx, DateTime from, DateTime to) =>
+        {
+            lock (state.Gate) return Ok(Purchases(state, SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
+        });
+        app.MapGet("/api/inventory/reports/variance", (HttpContext ctx, DateTime from, DateTime to) =>
+        {
+            lock (state.Gate) return Ok(Variance(state, SessionOf(ctx).Org, from.ToUniversalTime(), to.ToUniversalTime()));
+        });
+        app.MapPost("/api/reports/orders/alcohol-sales/recount", (HttpContext ctx, AlcoholRecountRequest r) => Recount(state, SessionOf(ctx).Org, r, undo: false));
+        app.MapPost("/api/reports/orders/alcohol-sales/recount/undo", (HttpContext ctx, AlcoholRecountRequest r) => Recount(state, SessionOf(ctx).Org, r, undo: true));
+        MapDeclarations(app, state);
     }
 
     static void Save<T>(State state, Org? org, string path, IEnumerable<T> items) =>
@@ -227,6 +245,24 @@ public static class ReportRoutes
     }
 
     /// <summary>
+    /// What the orders paid in [from, to) sold of each item, variant and modifier. By weekday, each day of the range (24
+    /// hours from its start) is named by the venue's weekday at its middle, and a row counts the days of its weekday.
+    /// </summary>
+    static List<ItemDemandDto> ItemDemand(Org org, DateTime from, DateTime to, bool byWeekday)
+    {
+        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var days = (int)Math.Ceiling((to - from).TotalDays);
+        int DayOf(int n) => (int)TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(from.AddDays(n).AddHours(12), DateTimeKind.Utc), zone).DayOfWeek;
+        var sold = org.Orders.Where(o => o.PaymentStatus == PaymentStatus.Paid && o.PaidAt >= from && o.PaidAt < to).SelectMany(o => o.Items
+            .Where(i => !i.IsModifierLine && i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected))
+            .SelectMany(i => i.Modifiers.Select(m => (Key: (i.OfferItemId, (Guid?)null, (Guid?)m.ModifierId), m.Name, i.Quantity))
+                .Prepend((Key: (i.OfferItemId, i.VariantId, null), Name: i.VariantName is null ? i.Name : $"{i.Name} — {i.VariantName}", i.Quantity)))
+            .Select(x => (x.Key, x.Name, x.Quantity, Day: byWeekday ? DayOf((int)(o.PaidAt!.Value - from).TotalDays) : (int?)null)));
+        return [.. sold.GroupBy(x => (x.Key, x.Day)).Select(g => new ItemDemandDto(g.Key.Key.OfferItemId, g.Key.Key.Item2, g.Key.Key.Item3, g.First().Name, g.Key.Day,
+            g.Sum(x => x.Quantity), g.Key.Day is { } day ? Enumerable.Range(0, days).Count(n => DayOf(n) == day) : days))];
+    }
+
+    /// <summary>
     /// What the stock movements of the range cost (consumption and sales, waste, refunds put back), and each dish sold
     /// costed at its recipe's plate cost.
     /// </summary>
@@ -245,7 +281,7 @@ public static class ReportRoutes
         return new CogsReportDto(from, to, Cost(Used), Cost(m => m.Type == StockMovementType.Waste), Cost(m => m.Type == StockMovementType.RefundRestock), products, dishes);
     }
 
-    /// <summary>The alcohol lines sold in the range by permit category, refunds taken off; nothing is kept per item or recounted here.</summary>
+    /// <summary>The alcohol lines sold in the range by permit category, refunds taken off, and how many lines a recount corrected.</summary>
     static AlcoholSalesReportDto AlcoholSales(Org org, DateTime from, DateTime to)
     {
         var lines = org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt <= to && o.Status != OrderStatus.Cancelled)
@@ -254,8 +290,9 @@ public static class ReportRoutes
             {
                 var (gross, returned) = (g.Where(l => !l.Refund).Sum(l => l.Item.TotalPrice), g.Where(l => l.Refund).Sum(l => Math.Abs(l.Item.TotalPrice)));
                 return new AlcoholCategoryTotalDto(g.Key, g.Where(l => !l.Refund).Sum(l => l.Item.Quantity), gross, returned, gross - returned, null, null);
-            })], [], [], lines.Count, StockUnavailable: true, [], 0, RefundAnomalies: [], Channels: [], Period: new AlcoholReportPeriodDto(from, to, org.Dto.TimeZone),
-            DiscountReconciliation: []);
+            })], [], [], lines.Count, StockUnavailable: true, [],
+            org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt <= to).SelectMany(o => o.Items).Count(i => org.Recounted.ContainsKey(i.Id)),
+            RefundAnomalies: [], Channels: [], Period: new AlcoholReportPeriodDto(from, to, org.Dto.TimeZone), DiscountReconciliation: []);
     }
 
     /// <summary>
@@ -333,6 +370,33 @@ public static class ReportRoutes
             [.. waste.GroupBy(m => (m.UserId, CategoryOf(m))).Select(g => new WasteByUserDto(g.Key.UserId, g.First().UserName ?? "", g.Key.Item2, g.Sum(m => Math.Abs(m.CostAmount)), g.Count()))]);
     }
 
+    /// <summary>The deliveries received in the range: each product's quantity, spend, deliveries and unit costs; each supplier's spend by product category.</summary>
+    static PurchasesReportDto Purchases(State state, Org org, DateTime from, DateTime to)
+    {
+        var category = state.List<ProductDto>(org, "/api/inventory/products").ToDictionary(p => p.Id, p => p.CategoryId);
+        var lines = state.List<DeliveryDto>(org, "/api/inventory/deliveries").Where(d => d.ReceivedAt >= from && d.ReceivedAt <= to)
+            .SelectMany(d => d.Lines.Select(l => (Delivery: d, Line: l, Category: category.GetValueOrDefault(l.ProductId)))).ToList();
+        return new PurchasesReportDto(from, to,
+            [.. lines.GroupBy(x => x.Line.ProductId).Select(g => (g, Quantity: g.Sum(x => x.Line.Quantity), Spend: g.Sum(x => x.Line.LineTotal))).Select(p => new ProductPurchaseDto(p.g.Key,
+                p.g.First().Line.ProductName, p.g.First().Category, p.g.First().Line.UnitAbbreviation, p.Quantity, p.Spend, p.g.Select(x => x.Delivery.Id).Distinct().Count(),
+                p.g.Min(x => x.Line.UnitCost), p.g.Max(x => x.Line.UnitCost), p.Quantity == 0 ? 0 : Math.Round(p.Spend / p.Quantity, 4)))],
+            [.. lines.GroupBy(x => (x.Delivery.SupplierId, x.Category)).Select(g => new SupplierPurchaseDto(g.Key.SupplierId, g.First().Delivery.SupplierName ?? "", g.Key.Category,
+                g.Sum(x => x.Line.LineTotal), [.. g.Select(x => x.Delivery.Id).Distinct()], g.Select(x => x.Line.ProductId).Distinct().Count()))]);
+    }
+
+    /// <summary>The stocktakes completed in the range: what each product's counts came short or over, in quantity and value.</summary>
+    static VarianceReportDto Variance(State state, Org org, DateTime from, DateTime to)
+    {
+        var category = state.List<ProductDto>(org, "/api/inventory/products").ToDictionary(p => p.Id, p => p.CategoryId);
+        var takes = state.List<StocktakeDto>(org, "/api/inventory/stocktakes").Where(s => s.Status == StocktakeStatus.Completed && s.CompletedAt >= from && s.CompletedAt <= to).ToList();
+        return new VarianceReportDto(from, to, takes.Count, [.. takes.SelectMany(s => s.Lines.Where(l => l.Difference is not null)).GroupBy(l => l.ProductId).Select(g =>
+        {
+            var (shortage, surplus) = (g.Where(l => l.Difference < 0).ToList(), g.Where(l => l.Difference > 0).ToList());
+            return new ProductVarianceDto(g.Key, g.First().ProductName, category.GetValueOrDefault(g.Key), g.First().UnitAbbreviation, -shortage.Sum(l => l.Difference!.Value),
+                -shortage.Sum(l => l.CostImpact ?? 0m), surplus.Sum(l => l.Difference!.Value), surplus.Sum(l => l.CostImpact ?? 0m), g.Count());
+        })]);
+    }
+
     // ---- Rush hour -----------------------------------------------------------------------------
 
     /// <summary>
@@ -359,4 +423,160 @@ public static class ReportRoutes
         return new RushHourReportDto(metric, type, new RushHourTotalsDto(orders.Count, orders.Sum(x => Items(x.Order)), revenue,
             orders.Count == 0 ? 0 : revenue / orders.Count, orders.Sum(x => x.Order.GuestCount ?? 0)), cells, windows, new FloorCapacityDto(tables.Count, tables.Sum(t => t.Guests)), zone.Id);
     }
+
+    // ---- Alcohol recount and declarations ------------------------------------------------------
+
+    const string Declarations = "/api/reports/orders/alcohol-declarations";
+
+    /// <summary>
+    /// The lines sold in the range take their items' current alcohol category, each one's earlier category kept; an undo
+    /// puts back what the recount changed in the range. The answer counts the lines changed.
+    /// </summary>
+    static IResult Recount(State state, Org org, AlcoholRecountRequest r, bool undo)
+    {
+        lock (state.Gate)
+        {
+            var (from, to) = (r.From.ToUniversalTime(), r.To.ToUniversalTime());
+            var catalog = state.List<DraneTro.Contracts.Catalog.OfferItemDto>(org, "/api/offer-items").ToDictionary(i => i.Id, i => i.AlcoholCategory);
+            var changed = 0;
+            OrderItemDto Line(OrderItemDto i)
+            {
+                if (undo ? !org.Recounted.Remove(i.Id, out var before) : !catalog.TryGetValue(i.OfferItemId, out before) || before == i.AlcoholCategory) return i;
+                if (!undo) org.Recounted.TryAdd(i.Id, i.AlcoholCategory);
+                changed++;
+                return i with { AlcoholCategory = before };
+            }
+            for (var n = 0; n < org.Orders.Count; n++)
+                if (org.Orders[n] is var o && o.CreatedAt >= from && o.CreatedAt <= to && o.Status != OrderStatus.Cancelled)
+                    org.Orders[n] = o with { Items = [.. o.Items.Select(Line)] };
+            return Ok(new AlcoholRecountResultDto(changed));
+        }
+    }
+
+    /// <summary>
+    /// Yearly declarations made from the year's alcohol sales (the venue's calendar year): the fee from the contracts'
+    /// planner over the saved declaration profile, the blocks from the contracts' rules. A draft is recalculated and
+    /// acknowledged, finalized when nothing blocks it, reopened or filed; a filed one is reconciled with the returns
+    /// entered after it was calculated, and corrected by a new version, which supersedes it once filed. A step taken in
+    /// another status is refused.
+    /// </summary>
+    static void MapDeclarations(WebApplication app, State state)
+    {
+        app.MapGet(Declarations, (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(state.List<AlcoholDeclarationDto>(SessionOf(ctx).Org, Declarations).OrderByDescending(d => d.CreatedAt).Select(d => new AlcoholDeclarationSummaryDto(d.Id,
+                    d.SalesYear, d.Status, d.Plan.Lines.Sum(l => l.SalesValue), d.Plan.Total, d.CalculatedAt, d.FiledAt, d.SupersedesId)).ToList());
+        });
+        app.MapGet(Declarations + "/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate)
+                return state.List<AlcoholDeclarationDto>(SessionOf(ctx).Org, Declarations).FirstOrDefault(d => d.Id == id) is { } d ? Ok(d) : NotFound(ErrorCode.AlcoholDeclarationNotFound);
+        });
+        app.MapPost(Declarations + "/prepare", (HttpContext ctx, CreateAlcoholDeclarationRequest r) =>
+        {
+            var s = SessionOf(ctx);
+            lock (state.Gate)
+            {
+                var all = state.List<AlcoholDeclarationDto>(s.Org, Declarations);
+                // A year has one version open at a time, which preparing again opens.
+                if (all.FirstOrDefault(d => d.SalesYear == r.SalesYear && d.Status is AlcoholDeclarationStatus.Draft or AlcoholDeclarationStatus.Final) is { } open) return Ok(open);
+                var now = DateTime.UtcNow;
+                var filed = all.Where(d => d.SalesYear == r.SalesYear && d.Status == AlcoholDeclarationStatus.Filed).MaxBy(d => d.FiledAt);
+                var draft = Calculate(state, s.Org, new AlcoholDeclarationDto(Guid.NewGuid(), r.SalesYear, AlcoholDeclarationStatus.Draft, filed?.Id, null, now, now, "", 0, "", null,
+                    r.ReturnPolicy, AlcoholReturnPolicies.Version, null!, [], [], [], [], [], [new(AlcoholDeclarationEventKind.DraftCreated, now, s.User.Dto.Id, null)], 0, "", "",
+                    now, now, null, null, null));
+                Save(state, s.Org, Declarations, all.Append(draft));
+                return Ok(draft);
+            }
+        });
+        app.MapPost(Declarations + "/{id:guid}/recalculate", (HttpContext ctx, Guid id) =>
+            Step(state, ctx, id, AlcoholDeclarationStatus.Draft, AlcoholDeclarationEventKind.Recalculated, null, (org, d) => Calculate(state, org, d)));
+        app.MapPost(Declarations + "/{id:guid}/acknowledge", (HttpContext ctx, Guid id, AcknowledgeAlcoholDeclarationRequest r) =>
+            Step(state, ctx, id, AlcoholDeclarationStatus.Draft, AlcoholDeclarationEventKind.Acknowledged, r.Kind.ToString(), (org, d) => Blocked(state, org, d with
+            {
+                Acknowledgements = [.. d.Acknowledgements.Select(a => a.Kind == r.Kind ? a with { Current = false } : a), new(r.Kind, SessionOf(ctx).User.Dto.Id, DateTime.UtcNow, r.Note, true)],
+            })));
+        app.MapPost(Declarations + "/{id:guid}/finalize", (HttpContext ctx, Guid id) => Step(state, ctx, id, AlcoholDeclarationStatus.Draft, AlcoholDeclarationEventKind.Finalized, null,
+            (org, d) => Blocked(state, org, d) is { Blocks.Count: 0 } ready ? ready with { Status = AlcoholDeclarationStatus.Final, FinalizedAt = DateTime.UtcNow } : null));
+        app.MapPost(Declarations + "/{id:guid}/reopen", (HttpContext ctx, Guid id) => Step(state, ctx, id, AlcoholDeclarationStatus.Final, AlcoholDeclarationEventKind.Reopened, null,
+            (org, d) => Blocked(state, org, d with { Status = AlcoholDeclarationStatus.Draft, FinalizedAt = null })));
+        app.MapPost(Declarations + "/{id:guid}/file", (HttpContext ctx, Guid id) => Step(state, ctx, id, AlcoholDeclarationStatus.Final, AlcoholDeclarationEventKind.Filed, null,
+            (org, d) => d with { Status = AlcoholDeclarationStatus.Filed, FiledAt = DateTime.UtcNow, FiledById = SessionOf(ctx).User.Dto.Id }));
+        app.MapPost(Declarations + "/{id:guid}/reconcile", (HttpContext ctx, Guid id) => Step(state, ctx, id, AlcoholDeclarationStatus.Filed, AlcoholDeclarationEventKind.AdjustmentRecorded, null,
+            (org, d) =>
+            {
+                var sold = org.Orders.Where(o => o.CreatedAt >= d.PeriodFromUtc && o.CreatedAt < d.PeriodToUtc).ToDictionary(o => o.Id);
+                var returns = org.Orders.Where(o => o.Type == OrderType.Refund && o.CreatedAt > d.CalculatedAt && o.OriginalOrderId is { } sale && sold.ContainsKey(sale))
+                    .SelectMany(o => o.Items.Where(i => i.AlcoholCategory is { } c && c != AlcoholCategory.NonAlcoholic && d.Adjustments.All(a => a.OrderItemId != i.Id))
+                        .Select(i => new AlcoholDeclarationAdjustmentDto(Guid.NewGuid(), AlcoholAdjustmentKind.ReturnAfterCalculation, o.Id, i.Id, null, i.AlcoholCategory,
+                            Math.Abs(i.Quantity), Math.Abs(i.TotalPrice), o.CreatedAt, d.ReturnPolicy, DateTime.UtcNow, o.CreatedAt, sold[o.OriginalOrderId!.Value].PaidAt,
+                            PolicyVersion: d.ReturnPolicyVersion)));
+                return d with { Adjustments = [.. d.Adjustments, .. returns] };
+            }, (before, after) => new AlcoholReconcileResultDto(after.Adjustments.Count - before.Adjustments.Count)));
+    }
+
+    /// <summary>
+    /// Takes a step on a declaration in the status it needs, kept with its event; a change that gives null is blocked. A
+    /// version filed supersedes the one it corrects.
+    /// </summary>
+    static IResult Step(State state, HttpContext ctx, Guid id, AlcoholDeclarationStatus needs, AlcoholDeclarationEventKind kind, string? detail,
+        Func<Org, AlcoholDeclarationDto, AlcoholDeclarationDto?> change, Func<AlcoholDeclarationDto, AlcoholDeclarationDto, object>? reply = null)
+    {
+        var s = SessionOf(ctx);
+        lock (state.Gate)
+        {
+            var all = state.List<AlcoholDeclarationDto>(s.Org, Declarations);
+            var index = all.FindIndex(d => d.Id == id);
+            if (index < 0) return NotFound(ErrorCode.AlcoholDeclarationNotFound);
+            var before = all[index];
+            if (before.Status != needs) return Fail(409, ErrorCode.AlcoholDeclarationStateInvalid, $"Not allowed while the declaration is {before.Status}.");
+            if (change(s.Org, before) is not { } after)
+                return Fail(409, ErrorCode.AlcoholDeclarationBlocked, "Blocked: " + string.Join(", ", Blocked(state, s.Org, before).Blocks));
+            var now = DateTime.UtcNow;
+            all[index] = after with { Events = [.. after.Events, new(kind, now, s.User.Dto.Id, detail)] };
+            var old = all.FindIndex(d => d.Id == after.SupersedesId);
+            if (after.Status == AlcoholDeclarationStatus.Filed && old >= 0)
+                all[old] = all[old] with { Status = AlcoholDeclarationStatus.Superseded, SupersededById = id,
+                    Events = [.. all[old].Events, new(AlcoholDeclarationEventKind.Superseded, now, s.User.Dto.Id, null)] };
+            Save(state, s.Org, Declarations, all);
+            return Ok(reply is null ? all[index] : reply(before, all[index]));
+        }
+    }
+
+    /// <summary>The year's sales, fee plan and figures as they stand now, with the blocks that follow from them.</summary>
+    static AlcoholDeclarationDto Calculate(State state, Org org, AlcoholDeclarationDto d)
+    {
+        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var (from, to) = (TimeZoneInfo.ConvertTimeToUtc(new DateTime(d.SalesYear, 1, 1), zone), TimeZoneInfo.ConvertTimeToUtc(new DateTime(d.SalesYear + 1, 1, 1), zone));
+        var sales = AlcoholSales(org, from, to.AddTicks(-1));
+        var profile = Profile(state, org) ?? AlcoholDeclarationProfile.Empty;
+        var plan = AlcoholFeePlanner.Plan(d.SalesYear, sales.Categories.ToDictionary(c => c.Category, c => c.NetValue), profile);
+        static string Hash(object value) => Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(JsonSerializer.SerializeToUtf8Bytes(value, State.Json)));
+        return Blocked(state, org, d with
+        {
+            PeriodFromUtc = from, PeriodToUtc = to, TimeZone = org.Dto.TimeZone ?? "", CalculationVersion = d.CalculationVersion + 1, TariffId = plan.TariffId,
+            PendingTariffId = plan.PendingTariffId, Plan = plan, Unmarked = sales.Unmarked, RefundAnomalies = sales.RefundAnomalies ?? [],
+            ItemCount = sales.Categories.Sum(c => c.Quantity), SourceHash = Hash(new { sales.Categories, sales.Unmarked, profile }), DocumentHash = Hash(plan), CalculatedAt = DateTime.UtcNow,
+        });
+    }
+
+    /// <summary>The contracts' blocks for the declaration's figures, the profile saved now and the acknowledgements in force.</summary>
+    static AlcoholDeclarationDto Blocked(State state, Org org, AlcoholDeclarationDto d)
+    {
+        var profile = Profile(state, org);
+        bool Acknowledged(AlcoholAcknowledgementKind kind) => d.Acknowledgements.Any(a => a.Current && a.Kind == kind);
+        return d with
+        {
+            Blocks = AlcoholDeclarationRules.Blocks(new AlcoholDeclarationFacts(false, d.Unmarked.Count, Acknowledged(AlcoholAcknowledgementKind.UnmarkedLines),
+                d.RefundAnomalies.Count, Acknowledged(AlcoholAcknowledgementKind.RefundAnomalies), d.Plan, profile ?? AlcoholDeclarationProfile.Empty, profile is not null,
+                TimeZoneInfo.TryFindSystemTimeZoneById(d.TimeZone, out _), true, Acknowledged(AlcoholAcknowledgementKind.SinglePointOfSale),
+                Acknowledged(AlcoholAcknowledgementKind.ReturnPolicy))),
+        };
+    }
+
+    /// <summary>The organization's saved declaration profile: empty when none is saved, null when what is saved doesn't read.</summary>
+    static AlcoholDeclarationProfile? Profile(State state, Org org) =>
+        state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == "alcohol.declaration") is { } saved
+            ? AlcoholDeclarationProfile.FromJson(saved.Value) : AlcoholDeclarationProfile.Empty;
 }

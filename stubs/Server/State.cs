@@ -24,6 +24,8 @@ public sealed class Org
     public Dictionary<string, int> FailedPinAttempts = [];
     public List<OrderDto> Orders = [];
     public Dictionary<Guid, Guid> OrderByClientRequest = [];
+    /// <summary>The alcohol category each order line carried before a recount changed it, until it is undone.</summary>
+    public Dictionary<Guid, AlcoholCategory?> Recounted = [];
     public List<Job> Jobs = [];
     public List<NotificationDto> Notifications = [];
 }

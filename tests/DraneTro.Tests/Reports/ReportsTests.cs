@@ -5,6 +5,7 @@ using DraneTro.Contracts.OnlineOrdering;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Reports;
 using DraneTro.Core.Services.Modules;
+using DraneTro.Core.ViewModels.Inventory;
 using DraneTro.Core.ViewModels.OnlineOrdering;
 using DraneTro.Core.ViewModels.Reports;
 using DraneTro.Tests.Inventory;
@@ -79,16 +80,22 @@ public class ReportsTests
         Assert.Equal(WasteReason.Expired, Assert.Single(report.WasteByReason).Reason);
     }
 
+    /// <summary>Four lagers (beer, 15.00) ordered, and the declaration profile opened in the editor with its holder; the beer permit's row.</summary>
+    static async Task<AlcoholPermitDraft> LagerAndBeerPermitAsync(BackOffice office, AlcoholReportViewModel alcohol)
+    {
+        await office.Get<OrderService>().CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, null, null, null, null, null,
+            [new CreateOrderItemRequest(Guid.NewGuid(), "Lager", 15m, 4, "Bar", [], AlcoholCategory: AlcoholCategory.A)]));
+        alcohol.BeginEditDeclaration();
+        alcohol.HolderName = "Demo Bistro";
+        return alcohol.PermitDrafts.First(d => d.Category == AlcoholCategory.A);
+    }
+
     [Fact]
     public async Task A_beer_permit_saved_prices_the_years_beer_sales_and_a_permit_ending_before_it_starts_is_refused()
     {
         await using var office = await BackOffice.StartAsync();
-        await office.Get<OrderService>().CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, null, null, null, null, null,
-            [new CreateOrderItemRequest(Guid.NewGuid(), "Lager", 15m, 4, "Bar", [], AlcoholCategory: AlcoholCategory.A)]));
         var alcohol = office.Create<AlcoholReportViewModel>();
-        alcohol.BeginEditDeclaration();
-        alcohol.HolderName = "Demo Bistro";
-        var beer = alcohol.PermitDrafts.First(d => d.Category == AlcoholCategory.A);
+        var beer = await LagerAndBeerPermitAsync(office, alcohol);
         (beer.IsHeld, beer.Number, beer.ValidTo) = (true, "A/1/2026", beer.ValidFrom.AddDays(-1));
 
         var backwards = await alcohol.SaveDeclarationAsync();
@@ -134,5 +141,79 @@ public class ReportsTests
         Assert.True(loaded);
         Assert.Equal((2, 1, 1), (report.Report!.Totals.Placed, report.Report.Totals.Accepted, report.Lost));
         Assert.Equal(2, report.HeatAt(now.DayOfWeek, now.Hour));
+    }
+
+    [Fact]
+    public async Task A_supply_plan_generated_from_a_week_of_paid_orders_holds_their_items_quantities()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var orders = office.Get<OrderService>();
+        var paid = (await orders.CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, null, null, null, null, null,
+        [
+            new CreateOrderItemRequest(Burger, "Burger", 32m, 3, "Kitchen", [new CreateOrderItemModifierRequest(Guid.Parse("00000000-0000-4000-8000-000000000071"), "Extra cheese", 4m)]),
+            new CreateOrderItemRequest(Guid.Parse("00000000-0000-4000-8000-000000000052"), "Pierogi", 28m, 2, "Kitchen", []),
+        ]))).Data!;
+        await orders.ProcessPaymentAsync(paid.Id, new ProcessPaymentRequest(PaymentMethod.Cash));
+        await OrderAsync(office, OrderType.DineIn, 5, Burger);
+        var planning = office.Create<SupplyPlanningViewModel>();
+        await planning.LoadAsync();
+        planning.NewName = "Next week";
+        var editor = office.Create<SupplyPlanEditorViewModel>();
+        await editor.LoadAsync((await planning.CreateAsync())!.Value);
+        var today = DateOnly.FromDateTime(DateTime.Today);
+        (editor.HistoryFrom, editor.HistoryTo, editor.TargetFrom, editor.TargetTo) = (today.AddDays(-6), today, today.AddDays(1), today.AddDays(7));
+
+        var generated = await editor.GenerateFromHistoryAsync();
+
+        Assert.True(generated);
+        Assert.Equal([("Burger", 3m), ("Extra cheese", 3m), ("Pierogi", 2m)], editor.Lines.Select(l => (l.Name, l.Quantity)).OrderBy(l => l.Name));
+    }
+
+    [Fact]
+    public async Task The_purchases_and_variance_tabs_show_a_deliverys_spend_and_a_stocktakes_shortage()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var flour = (await office.Get<ProductService>().CreateAsync(new CreateProductRequest("Flour", Piece, Sku: "FLR"))).Data!;
+        await office.Get<StockService>().ReceiveAsync(new ReceiveStockRequest(flour.Id, 10, Piece, 3m, DocumentNumber: "WZ/1"));
+        var stocktake = office.Create<StocktakeViewModel>();
+        await stocktake.LoadAsync();
+        await stocktake.StartAsync();
+        await stocktake.SetCountAsync(stocktake.Open!.Lines.Single(), 8);
+        await stocktake.CompleteAsync();
+        var report = office.Create<InventoryReportViewModel>();
+
+        await report.LoadAsync(InventoryReportTab.Purchases);
+        await report.LoadAsync(InventoryReportTab.Variance);
+
+        Assert.Equal((30m, 1, 10m, 3m), (report.PurchaseSpend, report.PurchaseDeliveries, Assert.Single(report.PurchaseRows).Quantity, report.PurchaseRows[0].AvgUnitCost));
+        Assert.Equal((6m, 0m, 1, 2m), (report.VarianceShortageValue, report.VarianceSurplusValue, report.VarianceStocktakes, Assert.Single(report.VarianceRows).ShortageQuantity));
+    }
+
+    [Fact]
+    public async Task A_declaration_prepared_from_the_years_beer_sales_carries_its_fee_and_is_finalized_and_filed_but_not_filed_as_a_draft()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var alcohol = office.Create<AlcoholReportViewModel>();
+        var beer = await LagerAndBeerPermitAsync(office, alcohol);
+        (beer.IsHeld, beer.Number, alcohol.SinglePointOfSale) = (true, "A/1/2026", true);
+        await alcohol.SaveDeclarationAsync();
+        var year = (From: new DateTime(DateTime.Today.Year, 1, 1), To: new DateTime(DateTime.Today.Year, 12, 31));
+        (alcohol.From, alcohol.To) = year;
+        await alcohol.LoadAsync();
+
+        await alcohol.PrepareDeclarationAsync();
+        var blocks = alcohol.DeclarationBlocks;
+        var filedAsDraft = await alcohol.FileDeclarationAsync();
+        await alcohol.AcknowledgeAsync(AlcoholAcknowledgementKind.SinglePointOfSale, null);
+        await alcohol.AcknowledgeAsync(AlcoholAcknowledgementKind.ReturnPolicy, null);
+        var finalized = await alcohol.FinalizeDeclarationAsync();
+        var filed = await alcohol.FileDeclarationAsync();
+        var later = office.Create<AlcoholReportViewModel>();
+        (later.From, later.To) = year;
+        await later.LoadAsync();
+
+        Assert.Equal([AlcoholDeclarationBlock.PointOfSaleNotAttested, AlcoholDeclarationBlock.ReturnPolicyNotConfirmed], blocks);
+        Assert.Equal((false, true, true), (filedAsDraft, finalized, filed));
+        Assert.Equal((AlcoholDeclarationStatus.Filed, 60m, 525m), (later.Stored!.Status, later.Stored.Plan.Lines.Single(l => l.Category == AlcoholCategory.A).SalesValue, later.Stored.Plan.Total));
     }
 }
