@@ -128,7 +128,7 @@ public static class ReportRoutes
             var org = SessionOf(ctx).Org;
             lock (state.Gate)
             {
-                var declarations = state.List<AlcoholDeclarationDto>(org, "/api/reports/orders/alcohol-declarations");
+                var declarations = state.List<AlcoholDeclarationDto>(org, Declarations);
                 if (declarations.FirstOrDefault(d => d.Id == id) is not { } declaration) return NotFound();
                 var profile = AlcoholDeclarationProfile.FromJson(state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == "alcohol.declaration")?.Value);
                 var corrected = declarations.FirstOrDefault(d => d.Id == declaration.SupersedesId)?.FiledAt;
