@@ -5,6 +5,7 @@ using DraneTro.Core;
 using DraneTro.Devices;
 using DraneTro.Host;
 using DraneTro.Mobile;
+using DraneTro.Mobile.Localization;
 using DraneTro.Mobile.ViewModels.Login;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.ServerStandIn;
@@ -206,14 +207,15 @@ public sealed class AppRun : IAsyncDisposable
     }
 
     /// <summary>
-    /// The app's Coordinator is one object per process that keeps the services it first resolved; each run here
-    /// starts a new app in the same process, so the Coordinator gets back the state a new process gives it (at the
-    /// start, and at the end for a start that does not go through here).
+    /// The app's Coordinator and the translated texts' source (TrSource) are one object per process that keep the
+    /// services they first resolved; each run here starts a new app in the same process, so they get back the state
+    /// a new process gives them (at the start, and at the end for a start that does not go through here).
     /// </summary>
     static void FreshCoordinator()
     {
         var fresh = Activator.CreateInstance(typeof(Coordinator), nonPublic: true)!;
         foreach (var field in typeof(Coordinator).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
             field.SetValue(Coordinator.Instance, field.GetValue(fresh));
+        typeof(TrSource).GetField("_localization", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(TrSource.Instance, null);
     }
 }
