@@ -1,4 +1,4 @@
-// Stand-in for the DraneTro server (see Program.cs): organization lookup, sign-up and sign-in.
+// Stand-in for the DraneTro server (see Program.cs): organization lookup, sign-up, sign-in and the staff list.
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using static DraneTro.ServerStandIn.StandIn;
@@ -16,6 +16,12 @@ public static class AuthRoutes
         });
         app.MapGet("/api/organizations/me", (HttpContext ctx) => Ok(SessionOf(ctx).Org.Dto));
         app.MapGet("/api/auth/me", (HttpContext ctx) => Ok(SessionOf(ctx).User.Dto));
+        // The organization's staff.
+        app.MapGet("/api/users", (HttpContext ctx) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate) return Ok(state.Users.Where(u => u.Org == org).Select(u => u.User.Dto).ToList());
+        });
 
         app.MapPost("/api/auth/sign-up", (SignUpRequest req) =>
         {

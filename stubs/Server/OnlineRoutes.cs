@@ -1,7 +1,8 @@
 // Stand-in for the DraneTro server (see Program.cs): online ordering, as the guest's storefront places an order
 // and the staff queue works it through, from the venue's own "online.ordering" setting and catalog. Delivery
 // zones are matched by postal code or city: the map service (geocoding, roads) can't be had and answers that it
-// is unavailable, and so does online payment (a payment provider: its credentials are kept, its test fails).
+// is unavailable, and so does online payment (a payment provider: its credentials are kept, its test fails). The
+// till checks a delivery address as the storefront does. No SMS is sent to guests, so none is counted.
 // The QR menu: the public menu and tables from the venue's catalog and floor plans, and the guest's order at a
 // table. Delivery platforms: see DeliveryRoutes.
 using System.Security.Cryptography;
@@ -25,8 +26,7 @@ public static class OnlineRoutes
     public static void Map(WebApplication app, State state)
     {
         app.MapGet(Public + "/config", (string slug) => Guest(state, slug, org => Ok(Config(state, org))));
-        app.MapPost(Public + "/delivery-check", (string slug, DeliveryCheckRequest req) =>
-            Guest(state, slug, org => Ok(Check(Settings(state, org), req.PostalCode, req.City))));
+        app.MapPost(Public + "/delivery-check", (string slug, DeliveryCheckRequest req) => Guest(state, slug, org => CheckDelivery(state, org, req)));
         app.MapPost(Public + "/quote", (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Quote(state, org, req)));
         app.MapPost(Public + "/slots", (string slug, PublicSlotsRequest req) => Guest(state, slug, org => Ok(Slots(state, org, req))));
         app.MapPost(Public, (string slug, PlaceOnlineOrderRequest req) => Guest(state, slug, org => Place(state, org, req)));
@@ -149,6 +149,19 @@ public static class OnlineRoutes
             }));
         // The payment provider (Przelewy24) can't be had: its credentials are kept as the flags the screen shows, never the
         // secrets, and its test always fails.
+        // The till checks a delivery address as the guest's storefront does; the venue's city fills the address forms.
+        app.MapPost("/api/online-ordering/till/delivery-check", (HttpContext ctx, DeliveryCheckRequest req) =>
+        {
+            lock (state.Gate) return CheckDelivery(state, SessionOf(ctx).Org, req);
+        });
+        app.MapGet("/api/online-ordering/venue/city", (HttpContext ctx) => Ok(new VenueCityDto(SessionOf(ctx).Org.Dto.AddressParts?.City ?? "")));
+        // This month's guest SMS against the plan's monthly limit; the stand-in sends none.
+        app.MapGet("/api/subscriptions/me/sms-usage", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(new SmsUsageDto(DateTime.UtcNow.ToString("yyyy-MM"),
+                    (int?)state.Store.GetValueOrDefault(State.Key(SessionOf(ctx).Org, "/api/subscriptions/me"))?["smsPerMonth"] ?? 0, 0, 0));
+        });
         app.MapGet("/api/online-ordering/p24", (HttpContext ctx) => { lock (state.Gate) return Ok(P24(state, SessionOf(ctx).Org)); });
         app.MapPut("/api/online-ordering/p24", (HttpContext ctx, SaveP24CredentialRequest req) =>
         {
@@ -224,6 +237,8 @@ public static class OnlineRoutes
     static int Booked(State state, Org org, DateTime slot) => Orders(state, org)
         .Where(o => o.RequestedFor == slot && o.State is not (OnlineOrderState.Rejected or OnlineOrderState.Expired))
         .Sum(o => o.Lines.Where(l => !l.IsDeliveryFee).Sum(l => l.Quantity));
+
+    static IResult CheckDelivery(State state, Org org, DeliveryCheckRequest req) => Ok(Check(Settings(state, org), req.PostalCode, req.City));
 
     static DeliveryCheckDto Check(OnlineOrderingSettingsDto s, string? postalCode, string? city)
     {

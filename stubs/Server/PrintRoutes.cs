@@ -1,7 +1,8 @@
 // Stand-in for the DraneTro server (see Program.cs): the print-job queue the app fills and the print agent
-// empties, and the agent's own routes (its printer config from the stored printers, commands, offline staff list).
+// empties, each station's printer, and the agent's own routes (its printer config from the stored printers, commands, offline staff list).
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Notifications;
@@ -61,6 +62,15 @@ public static class PrintRoutes
                 }
             });
             return Ok(true);
+        });
+        // Each station with the printer that prints its tickets: the active printer named for it, the default one first.
+        app.MapGet("/api/printers/kds-stations", (HttpContext ctx) =>
+        {
+            var org = SessionOf(ctx).Org;
+            var printers = Printers(state, org);
+            lock (state.Gate)
+                return Ok(state.List<StationDto>(org, "/api/stations").Select(s => new StationAssignmentDto(s.Name, printers
+                    .Where(p => string.Equals(p.StationName, s.Name, StringComparison.OrdinalIgnoreCase)).OrderByDescending(p => p.IsDefault).FirstOrDefault()?.Id)).ToList());
         });
         app.MapGet("/api/print-jobs", (HttpContext ctx, Guid? orderId) =>
         {

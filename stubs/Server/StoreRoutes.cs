@@ -1,8 +1,11 @@
-// Stand-in for the DraneTro server (see Program.cs): notifications, the catalog as the app loads it, and the
-// generic JSON store that takes every other route. Nothing here is a canned answer: a GET returns what was seeded
-// or stored before, and a path that holds nothing is a 404.
+// Stand-in for the DraneTro server (see Program.cs): notifications, the catalog as the app loads it (with its
+// version, modifiers and alcohol categories), and the generic JSON store that takes every other route. Nothing here
+// is a canned answer: a GET returns what was seeded or stored before, and a path that holds nothing is a 404.
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using Microsoft.AspNetCore.SignalR;
@@ -50,11 +53,42 @@ public static class StoreRoutes
             }
         });
 
-        // Every modifier group's modifiers; the groups hold them.
+        // Every modifier: those its group holds, and those made without a group.
         app.MapGet("/api/modifiers", (HttpContext ctx) =>
         {
             lock (state.Gate)
-                return Ok(Collection(state, SessionOf(ctx).Org, "/api/modifier-groups").SelectMany(g => g!["modifiers"]?.AsArray() ?? []).Select(m => m!.DeepClone()).ToList());
+                return Ok(Modifiers(state, SessionOf(ctx).Org).Select(m => m.DeepClone()).ToList());
+        });
+        app.MapGet("/api/modifiers/{id:guid}", (HttpContext ctx, Guid id) =>
+        {
+            lock (state.Gate)
+                return Modifiers(state, SessionOf(ctx).Org).FirstOrDefault(m => Same(m["id"], id)) is { } m ? Ok(m.DeepClone()) : NotFound(ErrorCode.ModifierNotFound);
+        });
+        // The alcohol category is kept on the modifier (inside its group) or on the offer item, so later reads carry it.
+        app.MapPut("/api/modifiers/{id:guid}/alcohol-category", (HttpContext ctx, Guid id, SetAlcoholCategoryRequest req) =>
+        {
+            lock (state.Gate) return SetAlcoholCategory(Modifiers(state, SessionOf(ctx).Org), id, req.AlcoholCategory, ErrorCode.ModifierNotFound);
+        });
+        app.MapPut("/api/offer-items/{id:guid}/alcohol-category", (HttpContext ctx, Guid id, SetAlcoholCategoryRequest req) =>
+        {
+            lock (state.Gate)
+                return SetAlcoholCategory(Collection(state, SessionOf(ctx).Org, "/api/offer-items").OfType<JsonObject>(), id, req.AlcoholCategory, ErrorCode.OfferItemNotFound);
+        });
+        // The offer items on sale: active and available.
+        app.MapGet("/api/offer-items/available", (HttpContext ctx) =>
+        {
+            lock (state.Gate)
+                return Ok(Collection(state, SessionOf(ctx).Org, "/api/offer-items")
+                    .Where(i => i!["status"]?.ToString() is null or "Active" && i["isAvailable"]?.GetValue<bool>() != false).Select(i => i!.DeepClone()).ToList());
+        });
+        // The catalog's version is worked out from what it holds, so it changes whenever a category, item, modifier or
+        // modifier group does, and two stand-ins holding the same catalog agree on it.
+        app.MapGet("/api/catalog/version", (HttpContext ctx) =>
+        {
+            var org = SessionOf(ctx).Org;
+            lock (state.Gate)
+                return Ok(new CatalogVersionResponse(BitConverter.ToInt64(SHA256.HashData(Encoding.UTF8.GetBytes(string.Join("\n",
+                    CatalogPaths.Select(p => state.Store.GetValueOrDefault(State.Key(org, p))?.ToJsonString())))))));
         });
 
         // Settings are upserted by key per scope, and read resolved: the user's value over the role's over the organization's.
@@ -127,14 +161,20 @@ public static class StoreRoutes
                         result = Ok(item);
                         break;
                     case "PUT":
-                        // Replaces the item of that id in the parent collection, else the document at the path.
-                        if (index >= 0 && body is JsonObject replacement)
+                        // Replaces the item of that id in the parent collection, else the document at the path; the
+                        // fields that the body lacks (those only the server keeps) stay as stored.
+                        var replacement = body?.DeepClone() ?? new JsonObject();
+                        var inList = index >= 0 && replacement is JsonObject;
+                        if (replacement is JsonObject fresh && (inList ? items![index] : state.Store.GetValueOrDefault(key)) is JsonObject old)
+                            foreach (var (name, value) in old)
+                                if (!fresh.ContainsKey(name)) fresh[name] = value?.DeepClone();
+                        if (inList)
                         {
                             replacement["id"] = items![index]!["id"]!.DeepClone();
                             items[index] = replacement.DeepClone();
                         }
-                        else state.Store[key] = body?.DeepClone() ?? new JsonObject();
-                        result = Ok(body);
+                        else state.Store[key] = replacement.DeepClone();
+                        result = Ok(replacement);
                         break;
                     case "DELETE":
                         if (index >= 0) items!.RemoveAt(index);
@@ -155,6 +195,19 @@ public static class StoreRoutes
         SettingScope.Role => $"/api/settings/role/{id ?? s.User.Dto.RoleId}",
         _ => $"/api/settings/user/{id ?? s.User.Dto.Id}",
     };
+
+    static readonly string[] CatalogPaths = ["/api/categories", "/api/subcategories", "/api/offer-items", "/api/modifier-groups", "/api/modifiers"];
+
+    /// <summary>The modifiers that the modifier groups hold, then those stored on their own.</summary>
+    static IEnumerable<JsonObject> Modifiers(State state, Org org) =>
+        Collection(state, org, "/api/modifier-groups").SelectMany(g => g!["modifiers"]?.AsArray() ?? []).Concat(Collection(state, org, "/api/modifiers")).OfType<JsonObject>();
+
+    static IResult SetAlcoholCategory(IEnumerable<JsonObject> items, Guid id, AlcoholCategory? category, ErrorCode missing)
+    {
+        if (items.FirstOrDefault(i => Same(i["id"], id)) is not { } item) return NotFound(missing);
+        item["alcoholCategory"] = JsonSerializer.SerializeToNode(category, State.Json);
+        return Ok(item.DeepClone());
+    }
 
     static List<JsonNode?> Collection(State state, Org org, string path) =>
         state.Store.GetValueOrDefault(State.Key(org, path)) is JsonArray items ? [.. items] : [];
