@@ -72,7 +72,7 @@ public class SettingsTests
         await app.RunAsync(printers.TestPrintCommand, added);
 
         Assert.Equal(app.Resolve<ILocalizationService>().Format("mobile.settings.printing.test.ok"), added.TestResult);
-        Assert.Contains(printer.Jobs, job => job.Length > 0);
+        await app.WaitUntilAsync(() => printer.Jobs.Any(job => job.Length > 0), "the test page printed");
     }
 
     /// <summary>
