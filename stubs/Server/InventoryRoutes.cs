@@ -650,8 +650,7 @@ public static class InventoryRoutes
     static List<SupplierItemDto> SupplierItems(State state, Org org) => state.List<SupplierItemDto>(org, Base + "/supplier-items");
     static List<DeliveryDto> Deliveries(State state, Org org) => state.List<DeliveryDto>(org, Base + "/deliveries");
 
-    static void Write<T>(State state, Org org, string path, List<T> items) =>
-        state.Store[State.Key(org, Base + path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
+    static void Write<T>(State state, Org org, string path, List<T> items) => state.Save(org, Base + path, items);
 }
 
 /// <summary>
@@ -1066,6 +1065,5 @@ public static class InvoicingRoutes
 
     static List<SalesDocumentDto> Documents(State state, Org org) => state.List<SalesDocumentDto>(org, Base + "/invoices");
 
-    static void Save<T>(State state, Org org, string path, List<T> items) =>
-        state.Store[State.Key(org, Base + path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
+    static void Save<T>(State state, Org org, string path, List<T> items) => state.Save(org, Base + path, items);
 }

@@ -55,7 +55,7 @@ public static class OnlineRoutes
                 var tables = state.List<FloorTableDto>(org, $"/api/tms/floor-plans/{id}/tables");
                 var table = new FloorTableDto(Guid.NewGuid(), id, req.Name, req.Guests, req.Shape, req.X, req.Y);
                 tables.Add(table);
-                state.Store[State.Key(org, $"/api/tms/floor-plans/{id}/tables")] = JsonSerializer.SerializeToNode(tables, State.Json)!;
+                state.Save(org, $"/api/tms/floor-plans/{id}/tables", tables);
                 return Ok(table);
             }
         });
@@ -147,8 +147,6 @@ public static class OnlineRoutes
             {
                 State = OnlineOrderState.NotCollected, OrderStatus = OrderStatus.Cancelled, NotCollectedRefund = req.Refund, RejectNote = req.Note,
             }));
-        // The payment provider (Przelewy24) can't be had: its credentials are kept as the flags the screen shows, never the
-        // secrets, and its test always fails.
         // The till checks a delivery address as the guest's storefront does; the venue's city fills the address forms.
         app.MapPost("/api/online-ordering/till/delivery-check", (HttpContext ctx, DeliveryCheckRequest req) =>
         {
@@ -162,6 +160,8 @@ public static class OnlineRoutes
                 return Ok(new SmsUsageDto(DateTime.UtcNow.ToString("yyyy-MM"),
                     (int?)state.Store.GetValueOrDefault(State.Key(SessionOf(ctx).Org, "/api/subscriptions/me"))?["smsPerMonth"] ?? 0, 0, 0));
         });
+        // The payment provider (Przelewy24) can't be had: its credentials are kept as the flags the screen shows, never the
+        // secrets, and its test always fails.
         app.MapGet("/api/online-ordering/p24", (HttpContext ctx) => { lock (state.Gate) return Ok(P24(state, SessionOf(ctx).Org)); });
         app.MapPut("/api/online-ordering/p24", (HttpContext ctx, SaveP24CredentialRequest req) =>
         {
@@ -364,8 +364,7 @@ public static class OnlineRoutes
     static List<OnlineOrderDto> Orders(State state, Org org) =>
         [.. state.List<OnlineOrderDto>(org, "/api/online-orders").Select(o => o with { AllowedActions = Actions(o) })];
 
-    static void Save(State state, Org org, List<OnlineOrderDto> orders) =>
-        state.Store[State.Key(org, "/api/online-orders")] = JsonSerializer.SerializeToNode(orders, State.Json)!;
+    static void Save(State state, Org org, List<OnlineOrderDto> orders) => state.Save(org, "/api/online-orders", orders);
 
     static IReadOnlyList<OnlineOrderAction> Actions(OnlineOrderDto o) => o.State switch
     {
@@ -428,7 +427,7 @@ public static class DeliveryRoutes
                 Simulator, null, null, null, DateTime.UtcNow, FeeModifierId: req.FeeModifierId);
             if (all.Any(c => c.Provider == req.Provider && c.ExternalStoreId == connection.ExternalStoreId))
                 return Fail(409, ErrorCode.DeliveryConnectionDuplicate, "This store is already connected.");
-            Save(state, org, Connections, [.. all, connection]);
+            state.Save(org, Connections, [.. all, connection]);
             return Ok(connection);
         }));
         app.MapPut(Connections + "/{id:guid}", (HttpContext ctx, Guid id, UpdateDeliveryConnectionRequest req) => Change(state, ctx, id, c => c with
@@ -480,10 +479,10 @@ public static class DeliveryRoutes
                 DeliveryOrderStatus.AwaitingAcceptance, null, null, "Simulated guest", null, "ul. Testowa 1", null, org.Dto.Currency, price * 2, 0, 0,
                 price * 2, MarketplacePaymentState.PaidExternally, PaymentCollector.Platform, DeliveredBy.Platform, now, now.AddMinutes(10), null,
                 false, false, false, false, null, [], [new(Guid.NewGuid(), first.ExternalItemId, first.ExternalName, 2, price, price * 2)]);
-            Save(state, org, Orders, [.. Load<DeliveryOrderDto>(state, org, Orders), order]);
+            state.Save(org, Orders, [.. Load<DeliveryOrderDto>(state, org, Orders), order]);
             var inbound = new DeliveryEventDto(Guid.NewGuid(), id, connection.Provider, DeliveryEventDirection.Inbound, "order.created",
                 order.ExternalOrderId, DeliveryProcessingStatus.Pending, 0, null, now, null);
-            Save(state, org, Events, [.. Load<DeliveryEventDto>(state, org, Events), Process(state, org, inbound)]);
+            state.Save(org, Events, [.. Load<DeliveryEventDto>(state, org, Events), Process(state, org, inbound)]);
             return Ok(true);
         }));
         app.MapPost(Events + "/{id:guid}/retry", (HttpContext ctx, Guid id) => With(state, ctx, org =>
@@ -494,7 +493,7 @@ public static class DeliveryRoutes
             if (events[i].Status is not (DeliveryProcessingStatus.Failed or DeliveryProcessingStatus.DeadLettered))
                 return Fail(409, ErrorCode.DeliveryActionNotAllowed, "Only a failed event is retried.");
             events[i] = Process(state, org, events[i]);
-            Save(state, org, Events, events);
+            state.Save(org, Events, events);
             return Ok(true);
         }));
         app.MapGet(Events, (HttpContext ctx, int take, Guid? connectionId, bool? failedOnly) => With(state, ctx, org => Ok(Load<DeliveryEventDto>(state, org, Events)
@@ -535,8 +534,6 @@ public static class DeliveryRoutes
 
     static List<T> Load<T>(State state, Org org, string path) => state.List<T>(org, path);
 
-    static void Save<T>(State state, Org org, string path, List<T> items) => state.Store[State.Key(org, path)] = JsonSerializer.SerializeToNode(items, State.Json)!;
-
     static IResult Change(State state, HttpContext ctx, Guid id, Func<DeliveryConnectionDto, DeliveryConnectionDto> change,
         Func<DeliveryConnectionDto, object>? reply = null) => With(state, ctx, org =>
     {
@@ -544,7 +541,7 @@ public static class DeliveryRoutes
         var i = all.FindIndex(c => c.Id == id);
         if (i < 0) return NotFound(ErrorCode.DeliveryConnectionNotFound);
         all[i] = change(all[i]);
-        Save(state, org, Connections, all);
+        state.Save(org, Connections, all);
         return Ok(reply is null ? all[i] : reply(all[i]));
     });
 
@@ -560,7 +557,7 @@ public static class DeliveryRoutes
     static void Keep(State state, Org org, Guid connection, DeliveryMenuMappingDto mapping)
     {
         var path = $"{Connections}/{connection}/mappings";
-        Save(state, org, path, [.. Load<DeliveryMenuMappingDto>(state, org, path).Where(m => m.ExternalItemId != mapping.ExternalItemId), mapping]);
+        state.Save(org, path, [.. Load<DeliveryMenuMappingDto>(state, org, path).Where(m => m.ExternalItemId != mapping.ExternalItemId), mapping]);
     }
 
     /// <summary>Brings an inbound order event's lines onto the catalog: processed when every line is mapped, failed while one isn't.</summary>
@@ -574,7 +571,7 @@ public static class DeliveryRoutes
             ? l with { OfferItemId = m.OfferItemId, VariantId = m.VariantId, IsMapped = true } : l with { IsMapped = false }).ToList();
         var unmapped = lines.Where(l => !l.IsMapped).Select(l => l.Name).ToList();
         orders[i] = orders[i] with { Lines = lines, HasUnmappedLines = unmapped.Count > 0 };
-        Save(state, org, Orders, orders);
+        state.Save(org, Orders, orders);
         return e with
         {
             Status = unmapped.Count > 0 ? DeliveryProcessingStatus.Failed : DeliveryProcessingStatus.Processed, Attempts = e.Attempts + 1,
@@ -604,7 +601,7 @@ public static class DeliveryRoutes
         if (!from.Contains(orders[i].Status)) return Fail(409, ErrorCode.DeliveryActionNotAllowed, "Not allowed in this state.");
         if (change(org, orders[i]) is not { } changed) return Fail(409, ErrorCode.DeliveryOrderHasUnmappedLines, "The order has unmapped lines.");
         orders[i] = changed;
-        Save(state, org, Orders, orders);
+        state.Save(org, Orders, orders);
         return Ok(changed);
     });
 }

@@ -1,7 +1,6 @@
 // Stand-in for the DraneTro server (see Program.cs): orders as the client creates, updates, submits and pays
 // them. Submitting queues the kitchen tickets and paying queues the fiscal receipt, unless the device printed them.
 // Courses fired one after another, refunds and the returns register, voucher codes and discount cards.
-using System.Text.Json;
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Order;
@@ -209,7 +208,7 @@ public static class OrderRoutes
                 paid.PaidAt ?? paid.CreatedAt, now, i.Name, i.Quantity, i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, i.TaxRate ?? 0, i.TotalPrice,
                 Math.Round(i.TotalPrice * (i.TaxRate ?? 0) / (100 + (i.TaxRate ?? 0)), 2), i.TotalPrice, ReturnKind.Return, i.RejectionNote,
                 paid.PaymentMethod ?? PaymentMethod.Cash, Name(SessionOf(ctx)), false));
-            state.Store[State.Key(org, "/api/returns")] = JsonSerializer.SerializeToNode(state.List<ReturnRegisterEntryDto>(org, "/api/returns").Concat(entries), State.Json)!;
+            state.Save(org, "/api/returns", state.List<ReturnRegisterEntryDto>(org, "/api/returns").Concat(entries));
             return o with { Status = OrderStatus.Completed, CompletedAt = now, PaymentStatus = PaymentStatus.Refunded, PaymentMethod = paid.PaymentMethod };
         }));
         // The returns register: the returns booked on the days from..to (the calendar dates given), or those of one check.
@@ -240,7 +239,7 @@ public static class OrderRoutes
                 var card = new DiscountCardDto(Guid.NewGuid(), r.Name, r.OwnerFirstName, r.OwnerLastName, r.OwnerEmail, r.OwnerPhone, true,
                     [.. r.Conditions.Select(c => new DiscountCardConditionDto(Guid.NewGuid(), c.CategoryId, c.SubcategoryId, c.DiscountPercent))], DateTime.UtcNow,
                     cards.Select(c => c.CardNumber).DefaultIfEmpty().Max() + 1, r.Description, r.ClientId);
-                state.Store[State.Key(org, "/api/discount-cards")] = JsonSerializer.SerializeToNode(cards.Append(card), State.Json)!;
+                state.Save(org, "/api/discount-cards", cards.Append(card));
                 return Ok(card);
             }
         });

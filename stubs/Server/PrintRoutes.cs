@@ -37,7 +37,7 @@ public static class PrintRoutes
         app.MapGet("/api/fiscal/day-status", (HttpContext ctx) =>
         {
             var org = SessionOf(ctx).Org;
-            var venue = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var zone) ? zone : TimeZoneInfo.Utc;
+            var venue = org.Zone;
             DateOnly Local(DateTime at) => DateOnly.FromDateTime(TimeZoneInfo.ConvertTimeFromUtc(at, venue));
             var hasPrinter = FiscalPrinters(state, org).Count > 0;
             lock (state.Gate)

@@ -39,7 +39,7 @@ public static class ReportRoutes
             lock (state.Gate)
             {
                 var row = new AppDownloadDto(Guid.NewGuid(), s.Org.Dto.Id, s.Org.Dto.Name, s.User.Dto.Id, s.User.Dto.UserName, r.Version, r.Build, r.Source, r.Platform, DateTime.UtcNow);
-                Save(state, null, Downloads, state.List<AppDownloadDto>(null!, Downloads).Append(row));
+                state.Save(null, Downloads, state.List<AppDownloadDto>(null!, Downloads).Append(row));
                 return Ok(row);
             }
         });
@@ -51,7 +51,7 @@ public static class ReportRoutes
             var org = SessionOf(ctx).Org;
             lock (state.Gate)
             {
-                Save(state, org, Rules, state.List<UpdateNotificationRuleItem>(org, Rules).Where(x => r.Rules.All(n => n.Event != x.Event)).Concat(r.Rules));
+                state.Save(org, Rules, state.List<UpdateNotificationRuleItem>(org, Rules).Where(x => r.Rules.All(n => n.Event != x.Event)).Concat(r.Rules));
                 return Ok(NotificationGrid(state, org));
             }
         });
@@ -130,7 +130,7 @@ public static class ReportRoutes
             {
                 var declarations = state.List<AlcoholDeclarationDto>(org, Declarations);
                 if (declarations.FirstOrDefault(d => d.Id == id) is not { } declaration) return NotFound();
-                var profile = AlcoholDeclarationProfile.FromJson(state.List<SettingDto>(org, "/api/settings/organization").FirstOrDefault(s => s.Key == "alcohol.declaration")?.Value);
+                var profile = Profile(state, org);
                 var corrected = declarations.FirstOrDefault(d => d.Id == declaration.SupersedesId)?.FiledAt;
                 var r = AlcoholDeclarationDocument.Build(declaration.Plan, profile ?? AlcoholDeclarationProfile.Empty, new(org.Dto.Name, org.Dto.Address, org.Dto.Nip),
                     corrected is { } filed ? DateOnly.FromDateTime(filed) : null);
@@ -138,9 +138,6 @@ public static class ReportRoutes
             }
         });
     }
-
-    static void Save<T>(State state, Org? org, string path, IEnumerable<T> items) =>
-        state.Store[State.Key(org, path)] = JsonSerializer.SerializeToNode(items.ToList(), State.Json)!;
 
     // ---- Profile -------------------------------------------------------------------------------
 
@@ -210,7 +207,7 @@ public static class ReportRoutes
             {
                 var clients = state.List<ClientDto>(org, Clients);
                 if (clients.RemoveAll(c => c.Id == id) == 0) return NotFound(ErrorCode.ClientNotFound);
-                Save(state, org, Clients, clients);
+                state.Save(org, Clients, clients);
                 return Ok(true);
             }
         });
@@ -236,7 +233,7 @@ public static class ReportRoutes
                 r.CompanyName, r.TaxId, r.SendInvoiceCopies, r.InvoiceEmail);
             clients.Remove(old!);
             clients.Add(client);
-            Save(state, org, Clients, clients);
+            state.Save(org, Clients, clients);
             return Ok(client);
         }
     }
@@ -280,7 +277,7 @@ public static class ReportRoutes
     /// </summary>
     static List<ItemDemandDto> ItemDemand(Org org, DateTime from, DateTime to, bool byWeekday)
     {
-        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var zone = org.Zone;
         var days = (int)Math.Ceiling((to - from).TotalDays);
         int DayOf(int n) => (int)TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(from.AddDays(n).AddHours(12), DateTimeKind.Utc), zone).DayOfWeek;
         var sold = org.Orders.Where(o => o.PaymentStatus == PaymentStatus.Paid && o.PaidAt >= from && o.PaidAt < to).SelectMany(o => o.Items
@@ -333,7 +330,7 @@ public static class ReportRoutes
     /// </summary>
     static OnlineOrdersReportDto Online(State state, Org org, DateTime from, DateTime to, OnlineFulfillment? fulfillment, OnlineOrderOrigin? origin)
     {
-        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var zone = org.Zone;
         var orders = state.List<OnlineOrderDto>(org, "/api/online-orders").Where(o => o.CreatedAt >= from && o.CreatedAt <= to
             && (fulfillment is null || o.Fulfillment == fulfillment) && (origin is null || o.Origin == origin)).ToList();
         var done = orders.Where(o => o.State == OnlineOrderState.Completed).ToList();
@@ -435,7 +432,7 @@ public static class ReportRoutes
     /// </summary>
     static RushHourReportDto RushHour(State state, Org org, DateTime from, DateTime to, RushHourMetric metric, OrderType? type)
     {
-        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var zone = org.Zone;
         var orders = org.Orders.Where(o => o.CreatedAt >= from && o.CreatedAt < to && o.Status != OrderStatus.Cancelled && (type is null || o.Type == type))
             .Select(o => (Order: o, At: TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(o.CreatedAt, DateTimeKind.Unspecified), zone))).ToList();
         static int Items(OrderDto o) => o.Items.Where(i => !i.IsModifierLine).Sum(i => i.Quantity);
@@ -516,7 +513,7 @@ public static class ReportRoutes
                 var draft = Calculate(state, s.Org, new AlcoholDeclarationDto(Guid.NewGuid(), r.SalesYear, AlcoholDeclarationStatus.Draft, filed?.Id, null, now, now, "", 0, "", null,
                     r.ReturnPolicy, AlcoholReturnPolicies.Version, null!, [], [], [], [], [], [new(AlcoholDeclarationEventKind.DraftCreated, now, s.User.Dto.Id, null)], 0, "", "",
                     now, now, null, null, null));
-                Save(state, s.Org, Declarations, all.Append(draft));
+                state.Save(s.Org, Declarations, all.Append(draft));
                 return Ok(draft);
             }
         });
@@ -569,7 +566,7 @@ public static class ReportRoutes
             if (after.Status == AlcoholDeclarationStatus.Filed && old >= 0)
                 all[old] = all[old] with { Status = AlcoholDeclarationStatus.Superseded, SupersededById = id,
                     Events = [.. all[old].Events, new(AlcoholDeclarationEventKind.Superseded, now, s.User.Dto.Id, null)] };
-            Save(state, s.Org, Declarations, all);
+            state.Save(s.Org, Declarations, all);
             return Ok(reply is null ? all[index] : reply(before, all[index]));
         }
     }
@@ -577,7 +574,7 @@ public static class ReportRoutes
     /// <summary>The year's sales, fee plan and figures as they stand now, with the blocks that follow from them.</summary>
     static AlcoholDeclarationDto Calculate(State state, Org org, AlcoholDeclarationDto d)
     {
-        var zone = TimeZoneInfo.TryFindSystemTimeZoneById(org.Dto.TimeZone ?? "", out var z) ? z : TimeZoneInfo.Utc;
+        var zone = org.Zone;
         var (from, to) = (TimeZoneInfo.ConvertTimeToUtc(new DateTime(d.SalesYear, 1, 1), zone), TimeZoneInfo.ConvertTimeToUtc(new DateTime(d.SalesYear + 1, 1, 1), zone));
         var sales = AlcoholSales(org, from, to.AddTicks(-1));
         var profile = Profile(state, org) ?? AlcoholDeclarationProfile.Empty;

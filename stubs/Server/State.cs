@@ -28,6 +28,9 @@ public sealed class Org
     public Dictionary<Guid, AlcoholCategory?> Recounted = [];
     public List<Job> Jobs = [];
     public List<NotificationDto> Notifications = [];
+
+    /// <summary>The venue's time zone; UTC where it names none that this machine knows.</summary>
+    public TimeZoneInfo Zone => TimeZoneInfo.TryFindSystemTimeZoneById(Dto.TimeZone ?? "", out var zone) ? zone : TimeZoneInfo.Utc;
 }
 
 public sealed class User
@@ -136,4 +139,7 @@ public sealed class State
         Store.TryGetValue(Key(org, path), out var node) && node is JsonArray items
             ? items.Select(i => { try { return i.Deserialize<T>(Json); } catch (JsonException) { return default; } }).OfType<T>().ToList()
             : [];
+
+    /// <summary>Stores a collection, as List reads it back.</summary>
+    public void Save<T>(Org? org, string path, IEnumerable<T> items) => Store[Key(org, path)] = JsonSerializer.SerializeToNode(items.ToList(), Json)!;
 }

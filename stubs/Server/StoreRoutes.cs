@@ -117,7 +117,7 @@ public static class StoreRoutes
                         settings.Add(new SettingDto(old?.Id ?? Guid.NewGuid(), u.Key, u.Value, scope, scope == SettingScope.Role ? id : null,
                             scope == SettingScope.User ? id ?? s.User.Dto.Id : null, old?.CreatedAt ?? DateTime.UtcNow, old is null ? null : DateTime.UtcNow));
                     }
-                    state.Store[State.Key(s.Org, path)] = JsonSerializer.SerializeToNode(settings, State.Json)!;
+                    state.Save(s.Org, path, settings);
                     return Ok(true);
                 }
             });
@@ -130,7 +130,7 @@ public static class StoreRoutes
                         var path = SettingsPath(s, scope, id);
                         var settings = state.List<SettingDto>(s.Org, path);
                         if (settings.RemoveAll(x => x.Key == key) == 0) return NotFound(ErrorCode.SettingNotFound);
-                        state.Store[State.Key(s.Org, path)] = JsonSerializer.SerializeToNode(settings, State.Json)!;
+                        state.Save(s.Org, path, settings);
                         return Ok(true);
                     }
                 });
