@@ -12,14 +12,6 @@ namespace DraneTro.Tests.OrderEntry;
 /// <summary>What the till reads of the venue's catalog, staff and delivery zones, against the server stand-in.</summary>
 public sealed class CatalogTests
 {
-    static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    static async Task Until(Func<bool> done)
-    {
-        var deadline = DateTime.UtcNow + Wait;
-        while (!done() && DateTime.UtcNow < deadline) await Task.Delay(100);
-    }
-
     [Fact]
     public async Task The_check_modifier_picker_lists_the_modifiers_of_every_group_and_those_without_one()
     {
@@ -50,7 +42,7 @@ public sealed class CatalogTests
 
         till.Order.OpenClientPickerCommand.Execute(null);
         till.Order.ClientSearchText = "700 200";
-        await Until(() => till.Order.ClientResults.Count > 0);
+        await Till.UntilAsync(() => till.Order.ClientResults.Count > 0);
         await till.Order.ClientResults.Single().SelectCommand.ExecuteAsync(null);
         till.Order.ConfirmClientCommand.Execute(null);
 
@@ -84,7 +76,7 @@ public sealed class CatalogTests
             TaxId: Guid.Parse("00000000-0000-4000-8000-000000000011")));
 
         await till.Order.InitializeAsync();
-        await Until(() => till.Order.Items.ToArray().Any(r => r.Item.Description == "Hand-made"));
+        await Till.UntilAsync(() => till.Order.Items.ToArray().Any(r => r.Item.Description == "Hand-made"));
 
         var item = till.Order.Items.ToArray().Single(r => r.Item.Name == "Pierogi").Item;
         Assert.Equal(("Hand-made", 28m, OfferItemStatus.Active, true), (item.Description, item.Price, item.Status, item.IsAvailable));

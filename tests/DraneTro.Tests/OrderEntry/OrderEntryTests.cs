@@ -147,8 +147,7 @@ public sealed class OrderEntryTests
 
         Pick(till, "Mains", "Pierogi");
         till.Order.Items.Single(r => r.Item.Name == "Pierogi").AddCommand.Execute(null);
-        var deadline = DateTime.UtcNow + Wait;
-        while (toasts.Toasts.Count == 0 && DateTime.UtcNow < deadline) await Task.Delay(100);
+        await Till.UntilAsync(() => toasts.Toasts.Count > 0);
 
         var warning = Assert.Single(toasts.Toasts);
         Assert.Equal(ToastType.Warning, warning.Type);

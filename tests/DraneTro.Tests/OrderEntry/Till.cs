@@ -60,6 +60,13 @@ public sealed class Till : IConfigService, IStorageService, IUiThread, IAsyncDis
 
     public T Get<T>() where T : notnull => _screen.ServiceProvider.GetRequiredService<T>();
 
+    /// <summary>Waits up to ten seconds for what the screen does in the background (a search, a toast, a reload).</summary>
+    public static async Task UntilAsync(Func<bool> done)
+    {
+        var deadline = DateTime.UtcNow + TimeSpan.FromSeconds(10);
+        while (!done() && DateTime.UtcNow < deadline) await Task.Delay(100);
+    }
+
     /// <summary>Starts the server, signs staff member 1 in and loads the venue's settings, as the app does after a PIN.</summary>
     public static async Task<Till> StartAsync(params string[] venueSettings)
     {

@@ -71,7 +71,7 @@ public class ClientsTests
 
         till.Order.OpenClientPickerCommand.Execute(null);
         till.Order.ClientSearchText = "600 700";
-        for (var waited = 0; waited < 100 && till.Order.ClientResults.Count == 0; waited++) await Task.Delay(100);
+        await Till.UntilAsync(() => till.Order.ClientResults.Count > 0);
         await Assert.Single(till.Order.ClientResults).SelectCommand.ExecuteAsync(null);
         till.Order.ConfirmClientCommand.Execute(null);
 
