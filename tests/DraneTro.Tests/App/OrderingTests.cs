@@ -6,6 +6,7 @@ using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
+using DraneTro.Mobile.Controls.ToggleSwitch;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
@@ -191,7 +192,6 @@ public class OrderingTests
         await app.WaitUntilAsync(() => { lock (state.Gate) return state.Orgs[0].AgentSeenAt is not null; }, "the print agent's first poll");
         await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration);
         var page = (await app.CurrentPageAsync())!;
-        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
         Task<Label> LabelAsync(string text) => app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Label>().FirstOrDefault(l => l.Text == text && Shown(l)), text);
 
         await LabelAsync("Fiscal day closed");
@@ -203,6 +203,55 @@ public class OrderingTests
         Assert.Contains(printed, c => c.StartsWith("$dailyrep"));
         Assert.Equal(PrintJobStatus.Completed, report.Status);
         await LabelAsync(string.Create(CultureInfo.InvariantCulture, $"{report.CompletedAt!.Value.ToLocalTime():yyyy-MM-dd HH:mm} · #{report.FiscalNumber}"));
+    }
+
+    /// <summary>Whether a person sees the element: neither it nor a layout around it is hidden.</summary>
+    static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
+
+    /// <summary>
+    /// Issue 36: the register configuration's page, used through its controls: the order types switched on, their
+    /// dialog opened from its button, takeout switched off and saved; a footer block added in the footer editor with
+    /// its text and saved, which the next fiscal receipt carries; the fiscal printer picked as the receipt printer.
+    /// </summary>
+    [Fact]
+    public async Task The_register_configuration_page_saves_the_order_types_the_receipt_footer_and_the_receipt_printer()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
+        await SendOrderAsync(app);
+        var config = (await app.GoToAsync<RegisterConfigurationViewModel>(ShellSection.RegisterConfiguration)).Config;
+        await app.WaitUntilAsync(() => config.HasPrintSettings, "the print settings");
+        var page = (await app.CurrentPageAsync())!;
+        Task<T> ShownAsync<T>(Func<T, bool> which, string what) where T : Element =>
+            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<T>().SingleOrDefault(e => which(e) && Shown(e)), what);
+        async Task PressAsync(string text) => await app.RunAsync((await ShownAsync<Button>(b => b.Text == text, text)).Command);
+        // The control that a caption stands above.
+        async Task<T> UnderAsync<T>(string caption)
+        {
+            var label = await ShownAsync<Label>(l => l.Text == caption, caption);
+            return await app.OnUi(() => (T)((Layout)label.Parent)[((Layout)label.Parent).IndexOf(label) + 1]);
+        }
+
+        var orderType = await UnderAsync<Switch>("Order type");
+        await app.SetAsync(() => orderType.IsToggled = true);
+        await PressAsync("Order types");
+        var takeout = await ShownAsync<Label>(l => l.Text == "Takeout", "the takeout row");
+        await app.SetAsync(() => ((Grid)takeout.Parent.Parent).Children.OfType<ToggleSwitch>().Single().IsToggled = false);
+        await PressAsync("Save");
+        await PressAsync("Edit the receipt footer");
+        await PressAsync("Add block");
+        var text = await ShownAsync<Editor>(_ => true, "the block's text");
+        await app.SetAsync(() => text.Text = "Thank you, come again");
+        await PressAsync("Save");
+        var printer = await UnderAsync<Picker>("Receipt printer");
+        await app.SetAsync(() => printer.SelectedIndex = printer.Items.IndexOf("Fiscal printer"));
+        await app.WaitUntilAsync(() => SettingsTests.ServerSetting(app, "order.receipt.printer") == "00000000-0000-4000-8000-000000000082", "the receipt printer saved");
+
+        await TapAsync(app, await OpenPaymentAsync(app), t => t.IsCash);
+
+        Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
+        Assert.DoesNotContain(((int)OrderType.TakeOut).ToString(CultureInfo.InvariantCulture), SettingsTests.ServerSetting(app, "order.types")!.Split(','));
+        Assert.Contains("$prnnline#tx=Thank you, come again#fa=1;", receipt);
     }
 
     /// <summary>

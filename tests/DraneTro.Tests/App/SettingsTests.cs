@@ -228,7 +228,7 @@ public class SettingsTests
         }
     }
 
-    static string? ServerSetting(AppRun app, string key)
+    internal static string? ServerSetting(AppRun app, string key)
     {
         var state = app.Server!.Services.GetRequiredService<State>();
         lock (state.Gate)
