@@ -13,9 +13,11 @@ using DraneTro.Devices;
 using DraneTro.Mobile;
 using DraneTro.Mobile.Controls.SelectDropdown;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
+using DraneTro.Mobile.ViewModels.Auth.PinLogin;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
+using DraneTro.Mobile.Views.Main;
 using DraneTro.ServerStandIn;
 using DraneTro.Tests.PrintAgent;
 using Microsoft.AspNetCore.SignalR;
@@ -73,6 +75,72 @@ public class SettingsTests
 
         Assert.Equal(app.Resolve<ILocalizationService>().Format("mobile.settings.printing.test.ok"), added.TestResult);
         await app.WaitUntilAsync(() => printer.Jobs.Any(job => job.Length > 0), "the test page printed");
+    }
+
+    /// <summary>
+    /// Issue 37, through the settings pages' controls: the owner opens her profile's details, saves a new PIN in the
+    /// change-PIN dialog and locks, and the PIN pad takes the new PIN; on the printers page she gets the printers from
+    /// the server, scans the till's network, adds the ESC/POS stand-in found there, makes it the default and removes
+    /// it from its row, and the server's printer is the default again.
+    /// </summary>
+    [Fact]
+    public async Task Settings_change_the_pin_and_scan_add_make_default_and_remove_a_printer_from_its_row()
+    {
+        var printerNamespace = Environment.GetEnvironmentVariable(PrinterNamespace)?.Split(' ');
+        if (printerNamespace is null && await RanInNamespacesAsync()) return;
+        await using var app = await SignedInAsync();
+        await OpenAsync<SettingsViewModel>(app, ShellSection.Settings, s => s.IsProfilePage);
+        var header = await app.WaitForAsync(() => Shown<Label>(l => l.Text == "AN" && l.Parent is View { GestureRecognizers.Count: > 0 })?.Parent as View,
+            "the profile's initials");
+        await app.RunAsync(((TapGestureRecognizer)header.GestureRecognizers.Single()).Command);
+        await TapAsync(app, "Change PIN");
+        await app.OnUi(() => { foreach (var entry in Descendants<Entry>(e => e.MaxLength == 4)) entry.Text = "4321"; });
+        await TapAsync(app, "Save");
+        await TapAsync(app, "Try locking");
+        var pinPad = await app.ViewModelAsync<PinLoginViewModel>();
+        await app.WaitUntilAsync(() => !pinPad.IsBusy, "the PIN pad");
+        await app.OnUi(() =>
+        {
+            pinPad.FocusCommand.Execute(nameof(PinLoginViewModel.StaffId));
+            pinPad.TypeCommand.Execute("1");
+            pinPad.FocusCommand.Execute("Pin");
+            foreach (var digit in "4321") pinPad.TypeCommand.Execute(digit.ToString());
+        });
+        await app.WaitForPageAsync<MainPage>();
+
+        if (printerNamespace is not [var name, var address]) return;
+        EscPosSink printer = null!;
+        LanDiscoveryTests.InNamespace(name, () => printer = new EscPosSink(9100, null, IPAddress.Parse(address)));
+        await using var _ = printer;
+        await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsPrinters, s => s.IsPrintersPage);
+        await TapAsync(app, "Get from server");
+        await TapAsync(app, "Scan for printers");
+        await TapAsync(app, "Add");
+        await TapAsync(app, "Make default");
+        var store = app.Resolve<IAutonomousPrintSettingsStore>();
+        var chosen = store.Load();
+        await TapAsync(app, "Remove", address);
+
+        Assert.Equal(address, chosen.PrinterList.Single(p => p.Id == chosen.DefaultPrinterId).Host);
+        Assert.Equal(["127.0.0.1"], store.Load().PrinterList.Select(p => p.Host));
+        Assert.Equal(store.Load().PrinterList[0].Id, store.Load().DefaultPrinterId);
+        await app.WaitUntilAsync(() => !Descendants<Button>(b => b.BindingContext is PrinterRow r && r.Target.Host == address).Any(), "the row removed");
+    }
+
+    /// <summary>The shown controls of type T on the page on top, those that <paramref name="match"/>.</summary>
+    static IEnumerable<T> Descendants<T>(Func<T, bool> match) where T : VisualElement =>
+        DraneTroApp.Navigation!.NavigationStack.Last().GetVisualTreeDescendants().OfType<T>().Where(e => match(e) && IsShown(e));
+
+    static T? Shown<T>(Func<T, bool> match) where T : VisualElement => Descendants(match).SingleOrDefault();
+
+    static bool IsShown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || IsShown(e.Parent));
+
+    /// <summary>Taps the shown, enabled button that reads <paramref name="text"/> (on the row of the printer at <paramref name="host"/>).</summary>
+    static async Task TapAsync(AppRun app, string text, string? host = null)
+    {
+        var button = await app.WaitForAsync(() => Shown<Button>(b => b.Text == text && b.IsEnabled
+            && (host is null || b.BindingContext is PrinterRow r && r.Target.Host == host)), text);
+        await app.RunAsync(button.Command, button.CommandParameter);
     }
 
     /// <summary>

@@ -165,20 +165,20 @@ namespace DraneTro.Mobile.Views.Shell.Settings
             var cancelButton = new Button();
             cancelButton.SetBinding(Button.TextProperty, Tr("users.modal.cancel"));
             cancelButton.Style = Resource("UiBtnGhost") as Style;
-            cancelButton.SetBinding(Button.CommandProperty, new Binding("CloseEditProfileCommand"));
+            cancelButton.SetBinding(Button.CommandProperty, CloseEditProfileCommandBinding());
             // Cancel is disabled while a save is in progress, so the dialog cannot be closed
             // partway through a save.
             cancelButton.SetBinding(VisualElement.IsEnabledProperty,
-                new Binding("Profile.EditSaving", converter: (IValueConverter)Resource("InverseBoolConverter")));
+                EditSavingBinding((IValueConverter)Resource("InverseBoolConverter")));
             footer.Children.Add(cancelButton);
 
             var saveButton = new Button();
             saveButton.SetBinding(Button.TextProperty, Tr("profile.save"));
             saveButton.Style = Resource("UiBtnAction") as Style;
-            saveButton.SetBinding(Button.CommandProperty, new Binding("SaveProfileCommand"));
+            saveButton.SetBinding(Button.CommandProperty, SaveProfileCommandBinding());
             // The save button's enabled state is bound to CanSaveEdit here, and that binding sets
             // the button's IsEnabled in addition to whatever state the command itself reports.
-            saveButton.SetBinding(VisualElement.IsEnabledProperty, new Binding("Profile.CanSaveEdit"));
+            saveButton.SetBinding(VisualElement.IsEnabledProperty, CanSaveEditBinding());
             footer.Children.Add(saveButton);
 
             footerStack.Children.Add(footer);

@@ -53,9 +53,11 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 
     internal View CreatePrintersSection()
     {
-        var printersView = new CollectionView
-        {
-            ItemTemplate = new DataTemplate(() =>
+        // Each row ends in the row actions of CreatePrinterRowTemplate: its test result and the
+        // configure, set-default and remove buttons.
+        var rowActions = CreatePrinterRowTemplate();
+        var printersView = new VerticalStackLayout();
+        BindableLayout.SetItemTemplate(printersView, new DataTemplate(() =>
             {
                 var nameLabel = new Label();
                 nameLabel.SetBinding(Label.TextProperty, new Binding(nameof(PrinterRow.Name)));
@@ -70,6 +72,7 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
                 defaultCheckBox.SetBinding(CheckBox.IsCheckedProperty, new Binding(nameof(PrinterRow.IsDefault)));
 
                 var testPrintButton = new Button();
+                testPrintButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.test"));
                 // Only this row's button is disabled while its own test page is printing, so other
                 // printers can still be tested.
                 testPrintButton.SetBinding(VisualElement.IsEnabledProperty,
@@ -91,14 +94,14 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
                         kindLabel,
                         detailLabel,
                         defaultCheckBox,
-                        testPrintButton
+                        testPrintButton,
+                        (View)rowActions.CreateContent()
                     }
                 };
-            })
-        };
+            }));
         // The list is shown only when the view model reports that there are printers.
         printersView.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SettingsViewModel.HasPrinters)));
-        printersView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(SettingsViewModel.Printers)));
+        printersView.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(SettingsViewModel.Printers)));
 
         return printersView;
     }

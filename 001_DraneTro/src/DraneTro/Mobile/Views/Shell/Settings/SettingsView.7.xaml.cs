@@ -1,16 +1,8 @@
 using CommunityToolkit.Maui.Converters;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Extensions.Logging;
-using DraneTro.Mobile.Models;
-using DraneTro.Mobile.Services.Connection;
-using DraneTro.Mobile.ViewModels.Shell.Cashier;
 using DraneTro.Mobile.ViewModels.Shell.Settings;
 using DraneTro.Mobile.Views.Base;
-using DraneTro.Mobile.Views.Pages;
-using DraneTro.Mobile.Views.Shell.Cashier;
-using DraneTro.PrintAgent.Core.Models;
-using DraneTro.PrintAgent.Core.Services;
-using DraneTro.PrintAgent.Core.Services.Drivers;
 
 namespace DraneTro.Mobile.Views.Shell.Settings;
 
@@ -43,24 +35,27 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
       testResultLabel.SetBinding(VisualElement.IsVisibleProperty, static (PrinterRow row) => row.TestResult,
          converter: new IsStringNotNullOrEmptyConverter());
 
-      var configureButton = new Button { Text = "Configure" };
+      var configureButton = new Button();
+      configureButton.SetBinding(Button.TextProperty, Tr("settings.printers.configs.edit"));
       configureButton.SetBinding(VisualElement.IsVisibleProperty, static (PrinterRow row) => row.CanConfigure);
       // The command comes from the page view model while the parameter below stays bound to the
       // row, so one shared command can tell which printer was tapped.
-      configureButton.SetBinding(Button.CommandProperty, static (SettingsViewModel vm) => vm.ConfigurePrinterCommand,
+      configureButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel vm) => vm.ConfigurePrinterCommand,
          source: ViewModelSource);
       configureButton.SetBinding(Button.CommandParameterProperty, static (PrinterRow row) => row);
 
-      var setDefaultButton = new Button { Text = "Set default" };
+      var setDefaultButton = new Button();
+      setDefaultButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.makeDefault"));
       // Hidden on the default printer, since making it default again would have no effect.
       setDefaultButton.SetBinding(VisualElement.IsVisibleProperty, static (PrinterRow row) => row.IsDefault,
          converter: new InvertedBoolConverter());
-      setDefaultButton.SetBinding(Button.CommandProperty, static (SettingsViewModel vm) => vm.SetDefaultPrinterCommand,
+      setDefaultButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel vm) => vm.SetDefaultPrinterCommand,
          source: ViewModelSource);
       setDefaultButton.SetBinding(Button.CommandParameterProperty, static (PrinterRow row) => row);
 
-      var removeButton = new Button { Text = "Remove" };
-      removeButton.SetBinding(Button.CommandProperty, static (SettingsViewModel vm) => vm.RemovePrinterCommand,
+      var removeButton = new Button();
+      removeButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.remove"));
+      removeButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel vm) => vm.RemovePrinterCommand,
          source: ViewModelSource);
       removeButton.SetBinding(Button.CommandParameterProperty, static (PrinterRow row) => row);
 
@@ -81,15 +76,17 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 
    private View CreatePrinterScanSection()
    {
-      var scanButton = new Button { Text = "Scan for printers" };
+      var scanButton = new Button();
+      scanButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.scan"));
       // Disabled while a scan runs so a second scan cannot start on top of the first; the sync
       // button has no such guard.
       scanButton.SetBinding(VisualElement.IsEnabledProperty, static (SettingsViewModel vm) => vm.IsScanningPrinters,
          converter: new InvertedBoolConverter());
-      scanButton.SetBinding(Button.CommandProperty, static (SettingsViewModel vm) => vm.ScanForPrintersCommand);
+      scanButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel vm) => vm.ScanForPrintersCommand);
 
-      var syncButton = new Button { Text = "Sync from server" };
-      syncButton.SetBinding(Button.CommandProperty, static (SettingsViewModel vm) => vm.SyncPrintersFromServerCommand);
+      var syncButton = new Button();
+      syncButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.sync"));
+      syncButton.SetBinding(Button.CommandProperty, static System.Windows.Input.ICommand (SettingsViewModel vm) => vm.SyncPrintersFromServerCommand);
 
       var scanIndicator = new ActivityIndicator();
       // Bound both to running and to visibility, so the spinner takes no space when idle instead
@@ -102,7 +99,8 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
       statusLabel.SetBinding(VisualElement.IsVisibleProperty, static (SettingsViewModel vm) => vm.PrintingStatus,
          converter: new IsStringNotNullOrEmptyConverter());
 
-      var discoveredHeader = new Label { Text = "Discovered printers", FontAttributes = FontAttributes.Bold };
+      var discoveredHeader = new Label { FontAttributes = FontAttributes.Bold };
+      discoveredHeader.SetBinding(Label.TextProperty, Tr("mobile.settings.printing.discovered"));
       // The header shows only when printers have been discovered, so an empty list gets no title.
       discoveredHeader.SetBinding(VisualElement.IsVisibleProperty, static (SettingsViewModel vm) => vm.HasDiscoveredPrinters);
 

@@ -33,11 +33,10 @@ namespace DraneTro.Mobile.Views.Shell.Settings
 		/// Builds the list of discovered printers, one row per printer with its name, kind, detail
 		/// and an Add button.
 		/// </summary>
-		CollectionView BuildDiscoveredPrintersList()
+		VerticalStackLayout BuildDiscoveredPrintersList()
 		{
-			var list = new CollectionView
-			{
-				ItemTemplate = new DataTemplate(() =>
+			var list = new VerticalStackLayout();
+			BindableLayout.SetItemTemplate(list, new DataTemplate(() =>
 				{
 					var name = new Label();
 					name.SetBinding(Label.TextProperty, nameof(DiscoveredPrinterRow.Name));
@@ -48,7 +47,8 @@ namespace DraneTro.Mobile.Views.Shell.Settings
 					var detail = new Label();
 					detail.SetBinding(Label.TextProperty, nameof(DiscoveredPrinterRow.Detail));
 
-					var add = new Button { Text = "Add" };
+					var add = new Button();
+					add.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.add"));
 					// The button is shown only for printers that are not yet added, so an added
 					// printer cannot be added twice.
 					add.SetBinding(VisualElement.IsVisibleProperty,
@@ -76,9 +76,8 @@ namespace DraneTro.Mobile.Views.Shell.Settings
 					row.Add(text, 0, 0);
 					row.Add(add, 1, 0);
 					return row;
-				})
-			};
-			list.SetBinding(ItemsView.ItemsSourceProperty, nameof(SettingsViewModel.DiscoveredPrinters));
+				}));
+			list.SetBinding(BindableLayout.ItemsSourceProperty, nameof(SettingsViewModel.DiscoveredPrinters));
 			return list;
 		}
 

@@ -1,3 +1,5 @@
+using DraneTro.Mobile.ViewModels.Shell.Settings;
+
 namespace DraneTro.Mobile.Views.Shell.Settings;
 
 public partial class SettingsView
@@ -12,10 +14,135 @@ public partial class SettingsView
     private View CreatePrintersPage() => new VerticalStackLayout
     {
         Spacing = 16,
-        Children = { CreatePrintersSection(), BuildDiscoveredPrintersList(), BuildVenueAgentSection(), CreateFiscalPrinterSection() },
+        Children =
+        {
+            CreatePrintingSwitches(), CreatePrintersSection(), CreatePrinterScanSection(), BuildDiscoveredPrintersList(),
+            BuildVenueAgentSection(), CreateFiscalPrinterSection(),
+        },
     };
 
-    private View CreateProfilePage() => BuildProfileSection();
+    /// <summary>
+    /// Printing from this device, the warning while it has no printer, and the documents it prints, offered while
+    /// printing can be configured.
+    /// </summary>
+    private View CreatePrintingSwitches()
+    {
+        var noPrinters = new Label { Style = (Style)Res("SettingsRowHint"), Margin = new Thickness(16, 0, 16, 12) };
+        noPrinters.SetBinding(Label.TextProperty, Tr("mobile.settings.printing.noPrinters"));
+        noPrinters.SetBinding(IsVisibleProperty, new Binding(nameof(SettingsViewModel.IsNoPrinterWarningVisible)));
+        var documents = new VerticalStackLayout
+        {
+            Children =
+            {
+                CreateToggleRow("mobile.settings.printing.kitchen.title", "mobile.settings.printing.kitchen.hint", nameof(SettingsViewModel.IsKitchenPrintEnabled)),
+                CreateToggleRow("mobile.settings.printing.precheck.title", "mobile.settings.printing.precheck.hint", nameof(SettingsViewModel.IsPreCheckPrintEnabled)),
+                CreateToggleRow("mobile.settings.printing.fiscal.title", "mobile.settings.printing.fiscal.hint", nameof(SettingsViewModel.IsFiscalPrintEnabled)),
+            },
+        };
+        documents.SetBinding(IsVisibleProperty, new Binding(nameof(SettingsViewModel.IsPrintingConfigurable)));
+        return new VerticalStackLayout
+        {
+            Children =
+            {
+                CreateToggleRow("mobile.settings.printing.enabled.title", "mobile.settings.printing.enabled.hint", nameof(SettingsViewModel.IsAutonomousPrintEnabled)),
+                noPrinters, documents,
+            },
+        };
+    }
+
+    private View CreateProfilePage() => new VerticalStackLayout
+    {
+        Spacing = 16,
+        Children = { BuildProfileSection(), CreateProfileDetails(), CreateAboutSection(), CreateOfflineSessionRow() },
+    };
+
+    /// <summary>
+    /// Under the name: the last name and staff number, then, while the details are open, the edit button, the login,
+    /// e-mail and role, and the buttons that change the password and the PIN.
+    /// </summary>
+    private View CreateProfileDetails()
+    {
+        var lastName = new Label { Style = (Style)Res("SettingsRowTitle") };
+        lastName.SetBinding(Label.TextProperty, CreateProfileLastNameBinding());
+        var staffId = new Label { Style = (Style)Res("SettingsRowHint") };
+        staffId.SetBinding(Label.TextProperty, CreateProfileStaffIdBinding());
+        var edit = CreateButton("profile.editProfile", "ActionChip", CreateOpenEditProfileCommandBinding());
+        edit.SetBinding(IsVisibleProperty, CreateIsProfileDetailsOpenBinding1());
+        var divider = CreateDivider();
+        divider.SetBinding(IsVisibleProperty, CreateIsProfileDetailsOpenBinding2());
+        var details = new VerticalStackLayout
+        {
+            Spacing = 8,
+            Children =
+            {
+                CreateValueRow("profile.username", CreateProfileUserNameBinding()),
+                CreateValueRow("signup.email", CreateProfileEmailBinding()),
+                CreateValueRow("profile.role", CreateProfileRoleNameBinding()),
+                CreateButton("profile.changePassword", "ActionChip", CreateOpenChangePasswordCommandBinding()),
+                CreateButton("profile.changePin", "ActionChip", CreateOpenChangePinCommandBinding()),
+            },
+        };
+        details.SetBinding(IsVisibleProperty, CreateIsProfileDetailsOpenBinding3());
+        return new VerticalStackLayout
+        {
+            Spacing = 8,
+            Children = { new HorizontalStackLayout { Spacing = 8, Children = { lastName, staffId } }, edit, divider, details },
+        };
+    }
+
+    /// <summary>Who is signed in, to which organization, and this app, device and server.</summary>
+    private View CreateAboutSection()
+    {
+        var user = new Label { Style = (Style)Res("SettingsRowTitle") };
+        user.SetBinding(Label.TextProperty, CreateUserNameBinding());
+        var about = new VerticalStackLayout
+        {
+            Spacing = 8,
+            Children =
+            {
+                user,
+                CreateValueRow("login.organization", CreateOrganizationSlugBinding()),
+                CreateValueRow("mobile.settings.about.version", CreateAppVersionBinding()),
+                CreateValueRow("mobile.settings.about.device", CreateDeviceIdBinding()),
+                CreateValueRow("mobile.settings.about.server", CreateServerUrlBinding()),
+            },
+        };
+        about.SetBinding(IsVisibleProperty, CreateIsProfilePageBinding());
+        return about;
+    }
+
+    /// <summary>Until when this device may sign in offline, with the button that asks to forget it.</summary>
+    private View CreateOfflineSessionRow()
+    {
+        var summary = new Label { Style = (Style)Res("SettingsRowHint") };
+        summary.SetBinding(Label.TextProperty, new Binding(nameof(SettingsViewModel.OfflineSessionSummary)));
+        var row = new VerticalStackLayout
+        {
+            Spacing = 8,
+            Children = { summary, CreateButton("mobile.settings.forget.action", "ActionChip", new Binding(nameof(SettingsViewModel.ShowForgetConfirmCommand))) },
+        };
+        row.SetBinding(IsVisibleProperty, new Binding(nameof(SettingsViewModel.HasOfflineSession)));
+        return row;
+    }
+
+    /// <summary>A title with its value beside it.</summary>
+    private View CreateValueRow(string titleKey, BindingBase value)
+    {
+        var title = new Label { Style = (Style)Res("SettingsRowTitle") };
+        title.SetBinding(Label.TextProperty, Tr(titleKey));
+        var shown = new Label { Style = (Style)Res("SettingsValue") };
+        shown.SetBinding(Label.TextProperty, value);
+        Grid.SetColumn(shown, 1);
+        return new Grid { ColumnSpacing = 12, ColumnDefinitions = { new(GridLength.Star), new(GridLength.Auto) }, Children = { title, shown } };
+    }
+
+    private Button CreateButton(string textKey, string styleKey, BindingBase command)
+    {
+        var button = new Button { Style = (Style)Res(styleKey), HorizontalOptions = LayoutOptions.Start };
+        button.SetBinding(Button.TextProperty, Tr(textKey));
+        button.SetBinding(Button.CommandProperty, command);
+        return button;
+    }
 
     /// <summary>
     /// Current, new and confirmed password, the error the profile reports, and cancel/save; cancel
@@ -34,9 +161,9 @@ public partial class SettingsView
         banner.SetBinding(IsVisibleProperty, PwErrorKeyBinding((IValueConverter)Res("IsNotNullOrEmptyConverter")));
         body.Children.Add(banner);
 
-        var cancel = CreateFooterButton("users.modal.cancel", "UiBtnGhost", "CloseChangePasswordCommand", disableWhenBusy: false);
+        var cancel = CreateButton("users.modal.cancel", "UiBtnGhost", CloseChangePasswordCommandBinding());
         cancel.SetBinding(IsEnabledProperty, PwSavingBinding((IValueConverter)Res("InverseBoolConverter")));
-        var save = CreateFooterButton("profile.save", "UiBtnAction", "SavePasswordCommand", disableWhenBusy: false);
+        var save = CreateButton("profile.save", "UiBtnAction", SavePasswordCommandBinding());
         save.SetBinding(IsEnabledProperty, CanSavePasswordBinding());
         var footer = new HorizontalStackLayout { Style = (Style)Res("ModalFooter"), Children = { cancel, save } };
 
