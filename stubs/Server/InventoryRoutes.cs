@@ -658,7 +658,7 @@ public static class InventoryRoutes
 /// contracts' own tax engine, invoices from paid orders or typed lines, corrections against what is left on a line, the
 /// printout the print agent prints, and the purchase register. KSeF, the tax authority's system, can't be had: a
 /// document of a KSeF country is accepted with a number of the stand-in's making when the environment has a credential
-/// saved, and held for a missing one otherwise; purchase invoices are the ones stored in the register.
+/// saved, and held for a missing one otherwise; purchase invoices are fetched from the small KSeF inbox that seed.json holds.
 /// </summary>
 public static class InvoicingRoutes
 {
@@ -847,16 +847,28 @@ public static class InvoicingRoutes
                 return Ok(all[index].Summary);
             }
         });
+        // A sync fetches from the KSeF inbox (seed.json's) the invoices addressed to the organization's NIP, stored there by now,
+        // that the environment's register doesn't hold yet; the seller's name and address are the registry's.
         app.MapPost(Base + "/purchases/sync", (HttpContext ctx) =>
         {
             lock (state.Gate)
             {
                 var org = OrgOf(ctx)!;
                 var environment = Environment(state, org);
-                // There is no KSeF to fetch from: the register holds what was stored in it.
-                return Credential(state, org, environment) is null
-                    ? Ok(new PurchaseSyncResultDto(environment, 0, null, null, "No credential is saved for this environment."))
-                    : Ok(new PurchaseSyncResultDto(environment, 0, DateTime.UtcNow, null, null));
+                if (Credential(state, org, environment) is null)
+                    return Ok(new PurchaseSyncResultDto(environment, 0, null, null, "No credential is saved for this environment."));
+                var now = DateTime.UtcNow;
+                var all = state.List<PurchaseInvoiceDto>(org, Base + "/purchases");
+                var fetched = Inbox.Where(i => i.BuyerNip == TaxIdRules.NormalizeNip(org.Dto.Nip ?? "") && i.StoredAt <= now
+                        && !all.Any(p => p.Summary.Environment == environment && p.Summary.KsefNumber == i.KsefNumber))
+                    .Select(i => (Invoice: i, Seller: Registry.FirstOrDefault(f => f.Country == "PL" && f.Number == i.SellerNip), Net: i.Lines.Sum(l => l.NetAmount ?? 0),
+                        Gross: i.Lines.Sum(l => l.GrossAmount ?? 0)))
+                    .Select(x => new PurchaseInvoiceDto(new PurchaseInvoiceSummaryDto(Guid.NewGuid(), environment, x.Invoice.KsefNumber, x.Invoice.InvoiceNumber,
+                            x.Invoice.IssueDate, x.Invoice.StoredAt, x.Invoice.SellerNip, x.Seller?.Name ?? "", x.Net, x.Gross - x.Net, x.Gross, x.Invoice.Currency,
+                            x.Invoice.InvoiceType, PurchaseInvoiceStatus.New, null, false),
+                        x.Seller?.Address, x.Invoice.SaleDate, x.Invoice.PaymentDue, null, null, null, x.Invoice.Lines, null)).ToList();
+                Save(state, org, "/purchases", [.. all, .. fetched]);
+                return Ok(new PurchaseSyncResultDto(environment, fetched.Count, now, null, null));
             }
         });
     }
@@ -944,10 +956,18 @@ public static class InvoicingRoutes
         });
     }
 
+    static readonly JsonNode Seed = JsonNode.Parse(typeof(State).Assembly.GetManifestResourceStream("seed.json")!)!;
+
     /// <summary>The tax office's and the EU's registers can't be had: seed.json's invented firms stand in for both.</summary>
-    static readonly List<Firm> Registry = JsonNode.Parse(typeof(State).Assembly.GetManifestResourceStream("seed.json")!)!["taxpayers"].Deserialize<List<Firm>>(State.Json)!;
+    static readonly List<Firm> Registry = Seed["taxpayers"].Deserialize<List<Firm>>(State.Json)!;
 
     sealed record Firm(string Country, string Number, string Name, string Address, string? Email, TaxpayerVatStatus VatStatus);
+
+    /// <summary>KSeF can't be had: seed.json's inbox holds the purchase invoices it keeps, each addressed to a buyer's NIP.</summary>
+    static readonly List<Inbound> Inbox = Seed["ksefInbox"].Deserialize<List<Inbound>>(State.Json)!;
+
+    sealed record Inbound(string BuyerNip, string KsefNumber, string InvoiceNumber, string InvoiceType, DateOnly IssueDate, DateOnly? SaleDate,
+        DateOnly? PaymentDue, DateTime StoredAt, string SellerNip, string Currency, List<PurchaseInvoiceLineDto> Lines);
 
     static IEnumerable<IReadOnlyList<string>> PrintoutRows(InvoicePrintoutJobData p) =>
     [

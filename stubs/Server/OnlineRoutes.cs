@@ -69,7 +69,8 @@ public static class OnlineRoutes
                 if (req.Items.Count == 0 || req.Items.Any(i => catalog.All(c => c.Id != i.OfferItemId || !c.IsAvailable)))
                     return Fail(400, ErrorCode.ValidationError, "An item is not on the menu.");
                 var items = OrderRoutes.Items(state, org, req.Items.Select(i => catalog.First(c => c.Id == i.OfferItemId) is var c
-                    ? i with { Name = c.Name, UnitPrice = c.Price, TaxId = c.TaxId, AlcoholCategory = c.AlcoholCategory } : i));
+                    ? i with { Name = c.Name, UnitPrice = c.Price, TaxId = c.TaxId, AlcoholCategory = c.AlcoholCategory } : i))
+                    .Select(i => i with { IsAgeRestricted = i.AlcoholCategory is not null }).ToList();
                 var order = OrderRoutes.Totals(new OrderDto(Guid.NewGuid(), org.Orders.Select(o => o.OrderNumber).DefaultIfEmpty().Max() + 1,
                     req.TableId, req.TableName, null, null, null, OrderStatus.Created, req.Type, null, req.SpecialInstructions, 0, 0, 0, 0,
                     PaymentStatus.Pending, null, null, null, DateTime.UtcNow, null, items, [], Source: OrderSource.QrMenu,

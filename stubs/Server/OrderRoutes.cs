@@ -1,6 +1,7 @@
 // Stand-in for the DraneTro server (see Program.cs): orders as the client creates, updates, submits and pays
 // them. Submitting queues the kitchen tickets and paying queues the fiscal receipt, unless the device printed them.
-// Courses fired one after another, refunds and the returns register, voucher codes and discount cards.
+// Courses fired one after another, the age check of a QR order, receipts that coupons or a discount card lower, refunds and
+// the returns register, voucher codes and discount cards.
 using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Order;
@@ -90,6 +91,24 @@ public static class OrderRoutes
                 KitchenTickets(state, ctx, o, o.Items);
             return o;
         }));
+        // The age check of a QR order with adult items: approved, or with its adult lines removed, the order goes to the kitchen
+        // as a submit sends it; rejected, it is cancelled.
+        app.MapPost("/api/orders/{id:guid}/age-check", (HttpContext ctx, Guid id, DecideAgeCheckRequest r) =>
+        {
+            lock (state.Gate)
+                if (SessionOf(ctx).Org.Orders.FirstOrDefault(o => o.Id == id) is { AgeCheck: not AgeCheckState.Pending })
+                    return Fail(409, ErrorCode.AgeCheckNotPending, "The order's age check is not pending.");
+            return Change(state, ctx, id, o =>
+            {
+                if (o.Status != OrderStatus.Created) return null;
+                if (r.Decision == AgeCheckDecision.Reject) return o with { AgeCheck = AgeCheckState.Rejected, Status = OrderStatus.Cancelled };
+                o = r.Decision == AgeCheckDecision.Approve ? o with { AgeCheck = AgeCheckState.Approved }
+                    : o with { AgeCheck = AgeCheckState.AdultItemsRemoved, Items = [.. o.Items.Where(i => !i.IsAgeRestricted)] };
+                if (o.Items.Count == 0) return null;
+                KitchenTickets(state, ctx, o, o.Items);
+                return o with { Status = OrderStatus.Submitted };
+            });
+        });
         // Courses: the active course moves on to the next one that still has a dish, from the course the caller saw
         // (another till that moved it first wins), and its tickets go to the kitchen unless the caller's till prints them.
         app.MapPost("/api/orders/{id:guid}/courses/next", (HttpContext ctx, Guid id, StartNextCourseRequest r) =>
@@ -115,9 +134,13 @@ public static class OrderRoutes
         }));
         app.MapPost("/api/orders/{id:guid}/start-preparation", (HttpContext ctx, Guid id) =>
             Change(state, ctx, id, o => o with { Status = OrderStatus.InProgress, KitchenStartAt = DateTime.UtcNow }));
+        // Paying settles the check: the fiscal receipt is queued unless the till printed it. A check that its paid receipts
+        // settled is closed already, and paying it again answers it as it is.
         app.MapPost("/api/orders/{id:guid}/pay", (HttpContext ctx, Guid id, ProcessPaymentRequest r) => Change(state, ctx, id, o =>
+            o.PaymentStatus == PaymentStatus.Paid ? (o.Receipts.Any(x => x.PaymentStatus == PaymentStatus.Paid) ? o : null)
+            : o.Status == OrderStatus.Cancelled ? null : Pay(ctx, o, r)));
+        OrderDto Pay(HttpContext ctx, OrderDto o, ProcessPaymentRequest r)
         {
-            if (o.PaymentStatus == PaymentStatus.Paid || o.Status == OrderStatus.Cancelled) return null;
             o = o with
             {
                 PaymentStatus = PaymentStatus.Paid, PaymentMethod = r.PaymentMethod, PaidAt = DateTime.UtcNow,
@@ -142,7 +165,7 @@ public static class OrderRoutes
                     }
                 });
             return o;
-        }));
+        }
         app.MapPost("/api/orders/{id:guid}/mark-fiscal-printed", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o with { IsFiscalPrinted = true }));
         app.MapPost("/api/orders/{id:guid}/complete", (HttpContext ctx, Guid id) =>
             Change(state, ctx, id, o => o.Status == OrderStatus.Cancelled ? null : o with { Status = OrderStatus.Completed, CompletedAt = DateTime.UtcNow }));
@@ -151,20 +174,58 @@ public static class OrderRoutes
         app.MapPost("/api/orders/{id:guid}/restore", (HttpContext ctx, Guid id) =>
             Change(state, ctx, id, o => o.Status != OrderStatus.Cancelled ? null : o with { Status = OrderStatus.Created }));
 
-        // Split bills: receipts for parts of the amount, paid one by one; the order itself is paid with /pay.
+        // Split bills: receipts for parts of the amount, paid one by one. A receipt's coupons and discount card take off it what
+        // they give the check, less what the check's other receipts took already. Once the paid receipts cover the check, it is
+        // settled as /pay settles it, its discount the one its receipts gave.
         app.MapGet("/api/orders/{id:guid}/receipts", (HttpContext ctx, Guid id) => Change(state, ctx, id, o => o, o => o.Receipts));
         app.MapGet("/api/orders/{id:guid}/receipts/{receiptId:guid}", (HttpContext ctx, Guid id, Guid receiptId) =>
             Change(state, ctx, id, o => o, o => o.Receipts.FirstOrDefault(r => r.Id == receiptId)));
         app.MapPost("/api/orders/{id:guid}/receipts", (HttpContext ctx, Guid id, CreateReceiptRequest r) =>
         {
-            var receipt = new ReceiptDto(Guid.NewGuid(), id, r.Amount, r.DiscountId, null, 0, null, r.VoucherCode, 0, r.Amount,
-                PaymentStatus.Pending, null, null, r.Notes, DateTime.UtcNow, r.DiscountCardId);
-            return Change(state, ctx, id, o => o.PaymentStatus == PaymentStatus.Paid ? null : o with { Receipts = [.. o.Receipts, receipt] }, _ => receipt);
+            var org = SessionOf(ctx).Org;
+            List<VoucherDto> coupons = [];
+            DiscountCardDto? card = null;
+            lock (state.Gate)
+            {
+                var vouchers = state.List<VoucherDto>(org, "/api/vouchers");
+                foreach (var code in r.VoucherCodes ?? (r.VoucherCode is { } one ? [one] : []))
+                {
+                    var v = vouchers.FirstOrDefault(v => string.Equals(v.Code, code.Trim(), StringComparison.OrdinalIgnoreCase));
+                    var refused = v is null ? ErrorCode.VoucherNotFound : !v.IsActive || v.StartsAt > DateTime.UtcNow ? ErrorCode.VoucherInactive
+                        : v.ExpiresAt < DateTime.UtcNow ? ErrorCode.VoucherExpired : ErrorCode.None;
+                    if (refused != ErrorCode.None) return Fail(400, refused, $"The coupon {code} can't be used.");
+                    coupons.Add(v!);
+                }
+                if (r.DiscountCardId is { } cardId && (card = state.List<DiscountCardDto>(org, "/api/discount-cards").FirstOrDefault(c => c.Id == cardId && c.IsActive)) is null)
+                    return NotFound();
+            }
+            ReceiptDto? receipt = null;
+            return Change(state, ctx, id, o =>
+            {
+                if (o.PaymentStatus == PaymentStatus.Paid) return null;
+                var (off, cardOff) = Discounts(o, coupons, card);
+                var voucher = Math.Min(r.Amount, Math.Max(0, off - o.Receipts.Sum(x => x.VoucherDiscountAmount)));
+                cardOff = Math.Min(r.Amount - voucher, Math.Max(0, cardOff - o.Receipts.Sum(x => x.DiscountCardAmount)));
+                receipt = new ReceiptDto(Guid.NewGuid(), id, r.Amount, r.DiscountId, null, 0, coupons.FirstOrDefault()?.Id,
+                    coupons.Count > 0 ? string.Join(", ", coupons.Select(c => c.Code)) : r.VoucherCode, voucher, r.Amount - voucher - cardOff,
+                    PaymentStatus.Pending, null, null, r.Notes, DateTime.UtcNow, card?.Id, cardOff, card?.Name);
+                return o with { Receipts = [.. o.Receipts, receipt] };
+            }, _ => receipt);
         });
         app.MapPost("/api/orders/{id:guid}/receipts/{receiptId:guid}/pay", (HttpContext ctx, Guid id, Guid receiptId, ProcessReceiptPaymentRequest r) =>
-            Change(state, ctx, id, o => o.Receipts.Any(x => x.Id == receiptId && x.PaymentStatus != PaymentStatus.Paid)
-                ? o with { Receipts = o.Receipts.Select(x => x.Id == receiptId ? x with { PaymentStatus = PaymentStatus.Paid, PaymentMethod = r.PaymentMethod, PaidAt = DateTime.UtcNow } : x).ToList() }
-                : null, o => o.Receipts.First(x => x.Id == receiptId)));
+            Change(state, ctx, id, o =>
+            {
+                if (!o.Receipts.Any(x => x.Id == receiptId && x.PaymentStatus != PaymentStatus.Paid)) return null;
+                o = o with { Receipts = o.Receipts.Select(x => x.Id == receiptId ? x with { PaymentStatus = PaymentStatus.Paid, PaymentMethod = r.PaymentMethod, PaidAt = DateTime.UtcNow } : x).ToList() };
+                var paid = o.Receipts.Where(x => x.PaymentStatus == PaymentStatus.Paid).ToList();
+                if (o.PaymentStatus == PaymentStatus.Paid || paid.Sum(x => x.Amount) < o.Total) return o;
+                return Pay(ctx, Totals(o with
+                {
+                    Discount = paid.Sum(x => x.DiscountAmount + x.VoucherDiscountAmount + x.DiscountCardAmount),
+                    AppliedVouchers = [.. paid.Where(x => x.VoucherDiscountAmount > 0).Select(x => new OrderAppliedVoucherDto(x.VoucherCode!, x.VoucherDiscountAmount))],
+                    DiscountCardId = paid.FirstOrDefault(x => x.DiscountCardId is not null)?.DiscountCardId ?? o.DiscountCardId,
+                }), new ProcessPaymentRequest(r.PaymentMethod, r.CustomerNip, r.LocallyPrinted, r.FiscalNumber));
+            }, o => o.Receipts.First(x => x.Id == receiptId)));
         app.MapPost("/api/orders/{id:guid}/receipts/{receiptId:guid}/void", (HttpContext ctx, Guid id, Guid receiptId) =>
         {
             ReceiptDto? voided = null;
@@ -178,14 +239,16 @@ public static class OrderRoutes
         });
 
         // Refunds: a paid check's lines that the kitchen rejected are returned through a refund order linked to it (one a
-        // check); closing the refund completes it and books each of its lines in the returns register.
+        // check), each line under an id of its own; closing the refund completes it and books each of its lines in the returns
+        // register against the check's line it returns.
         app.MapPost("/api/orders/{id:guid}/create-refund", (HttpContext ctx, Guid id) =>
         {
             var org = SessionOf(ctx).Org;
             lock (state.Gate)
             {
                 if (org.Orders.FirstOrDefault(o => o.Id == id) is not { } paid) return NotFound(ErrorCode.OrderNotFound);
-                var returned = paid.Items.Where(i => i.Status == OrderItemStatus.Rejected).Select(i => i with { Status = OrderItemStatus.Pending }).ToList();
+                var rejected = paid.Items.Where(i => i.Status == OrderItemStatus.Rejected).ToList();
+                var returned = rejected.Select(i => i with { Id = Guid.NewGuid(), Status = OrderItemStatus.Pending }).ToList();
                 if (paid.PaymentStatus != PaymentStatus.Paid || returned.Count == 0 || org.Orders.Any(o => o.OriginalOrderId == id))
                     return Fail(409, ErrorCode.InvalidOrderStatus, "Only a paid check with rejected lines, not yet refunded, can be refunded.");
                 var refund = Totals(paid with
@@ -196,6 +259,7 @@ public static class OrderRoutes
                     FiscalNumber = null, IsFiscalPrinted = false, ActiveCourse = null,
                 });
                 org.Orders.Add(refund);
+                foreach (var (line, of) in returned.Zip(rejected)) org.RefundedLines[line.Id] = of.Id;
                 return Ok(refund);
             }
         });
@@ -204,7 +268,7 @@ public static class OrderRoutes
             var org = SessionOf(ctx).Org;
             if (o.Type != OrderType.Refund || o.Status == OrderStatus.Completed || org.Orders.FirstOrDefault(x => x.Id == o.OriginalOrderId) is not { } paid) return null;
             var now = DateTime.UtcNow;
-            var entries = o.Items.Select(i => new ReturnRegisterEntryDto(Guid.NewGuid(), paid.Id, i.Id, paid.OrderNumber, paid.FiscalNumber ?? "", "",
+            var entries = o.Items.Select(i => new ReturnRegisterEntryDto(Guid.NewGuid(), paid.Id, org.RefundedLines.GetValueOrDefault(i.Id, i.Id), paid.OrderNumber, paid.FiscalNumber ?? "", "",
                 paid.PaidAt ?? paid.CreatedAt, now, i.Name, i.Quantity, i.Quantity > 0 ? i.TotalPrice / i.Quantity : i.UnitPrice, i.TaxRate ?? 0, i.TotalPrice,
                 Math.Round(i.TotalPrice * (i.TaxRate ?? 0) / (100 + (i.TaxRate ?? 0)), 2), i.TotalPrice, ReturnKind.Return, i.RejectionNote,
                 paid.PaymentMethod ?? PaymentMethod.Cash, Name(SessionOf(ctx)), false));
@@ -243,10 +307,11 @@ public static class OrderRoutes
                 return Ok(card);
             }
         });
+        // A client without a card is answered with none.
         app.MapGet("/api/discount-cards/by-client/{clientId:guid}", (HttpContext ctx, Guid clientId) =>
         {
             lock (state.Gate)
-                return state.List<DiscountCardDto>(SessionOf(ctx).Org, "/api/discount-cards").FirstOrDefault(c => c.ClientId == clientId) is { } card ? Ok(card) : NotFound();
+                return Ok(state.List<DiscountCardDto>(SessionOf(ctx).Org, "/api/discount-cards").FirstOrDefault(c => c.ClientId == clientId));
         });
     }
 
@@ -307,6 +372,40 @@ public static class OrderRoutes
             i.VariantId, i.VariantName, TaxRate: taxes.FirstOrDefault(t => t.Id == i.TaxId)?.Value, IsModifierLine: i.IsModifierLine,
             CategoryId: i.CategoryId, SubcategoryId: i.SubcategoryId, PercentRate: i.PercentRate, Components: i.Components,
             AlcoholCategory: i.AlcoholCategory, Course: i.Course, Position: i.Position ?? n)).ToList();
+    }
+
+    /// <summary>
+    /// What coupons and a discount card take off a check's lines that count. Each coupon takes from the dishes in its scope (an
+    /// item, else a subcategory, a category or the whole check) unless a coupon before it took one of them: a percentage of
+    /// them, a fixed amount off them (off each for an item coupon), or all of them for a free item. The card takes from each
+    /// line the percent of its most specific condition (subcategory, category, then a general one; a modifier line only
+    /// takes a general one).
+    /// </summary>
+    static (decimal Coupons, decimal Card) Discounts(OrderDto o, List<VoucherDto> coupons, DiscountCardDto? card)
+    {
+        var lines = o.Items.Where(i => i.Status is not (OrderItemStatus.Cancelled or OrderItemStatus.Rejected)).ToList();
+        var taken = new HashSet<Guid>();
+        var off = 0m;
+        foreach (var v in coupons)
+        {
+            var hit = lines.Where(i => !i.IsModifierLine && (v.Type is VoucherType.Percentage or VoucherType.Fixed
+                ? v.SubcategoryId is { } sub ? i.SubcategoryId == sub : v.CategoryId is null || i.CategoryId == v.CategoryId
+                : i.OfferItemId == v.OfferItemId)).ToList();
+            if (hit.Count == 0 || hit.Any(i => taken.Contains(i.Id))) continue;
+            var basis = hit.Sum(i => i.TotalPrice);
+            off += Math.Round(v.Type switch
+            {
+                VoucherType.Percentage or VoucherType.ItemPercentage => basis * v.Value / 100,
+                VoucherType.Fixed => Math.Min(v.Value, Math.Max(0, Math.Min(basis, lines.Sum(i => i.TotalPrice) - off))),
+                VoucherType.ItemFixed => hit.Sum(i => Math.Min(v.Value, i.TotalPrice)),
+                _ => basis,
+            }, 2);
+            taken.UnionWith(hit.Select(i => i.Id));
+        }
+        var conditions = card?.Conditions ?? [];
+        var general = conditions.FirstOrDefault(c => c.CategoryId is null && c.SubcategoryId is null);
+        return (off, lines.Sum(i => Math.Round(i.TotalPrice * ((i.IsModifierLine ? general : conditions.FirstOrDefault(c => c.SubcategoryId is not null && c.SubcategoryId == i.SubcategoryId)
+            ?? conditions.FirstOrDefault(c => c.SubcategoryId is null && c.CategoryId is not null && c.CategoryId == i.CategoryId) ?? general)?.DiscountPercent ?? 0) / 100, 2)));
     }
 
     /// <summary>

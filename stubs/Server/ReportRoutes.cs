@@ -5,7 +5,8 @@
 // the alcohol sales by permit category (recounted against the catalog, and undone), the yearly alcohol declarations
 // made from them, and the online
 // orders report from the online orders kept by OnlineRoutes. The notification grid is the contracts' default rules
-// under what was saved; CRM clients get the ids, tags and dates the server fills in, one phone number a client; an
+// under what was saved; CRM clients get the ids, tags and dates the server fills in, one phone number a client, and are
+// found by a phone number's digits; an
 // app download is stamped with its caller and time; the organization's adult age is checked against the policy; a
 // user's own names, password and PIN are changed on the user that signs in.
 using System.Text.Json;
@@ -183,13 +184,17 @@ public static class ReportRoutes
 
     static void MapClients(WebApplication app, State state)
     {
+        // A search made of a phone number's digits and its separators matches the digits, whatever spaces either number holds.
         app.MapGet(Clients, (HttpContext ctx, string? search, Guid? tag, bool? includeInactive) =>
         {
+            static string Digits(string v) => new([.. v.Where(char.IsAsciiDigit)]);
+            var digits = search is { } q && q.Any(char.IsAsciiDigit) && q.All(ch => char.IsAsciiDigit(ch) || " +-()".Contains(ch)) ? Digits(q) : null;
             lock (state.Gate)
                 return Ok(state.List<ClientDto>(SessionOf(ctx).Org, Clients)
                     .Where(c => (c.IsActive || includeInactive == true) && (tag is null || c.Tags.Any(t => t.Id == tag))
                         && (string.IsNullOrWhiteSpace(search) || new[] { c.FirstName, c.LastName, c.Email, c.CompanyName }.Concat(c.Phones.Select(p => p.Number))
-                            .Any(v => v?.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase) == true)))
+                            .Any(v => v?.Contains(search.Trim(), StringComparison.OrdinalIgnoreCase) == true)
+                            || digits is not null && c.Phones.Any(p => Digits(p.Number).Contains(digits))))
                     .Select(c => new ClientListItemDto(c.Id, c.FirstName, c.LastName, (c.Phones.FirstOrDefault(p => p.IsPrimary) ?? c.Phones.FirstOrDefault())?.Number,
                         c.Email, c.Tags, c.IsActive, c.CreatedAt, c.CompanyName, c.TaxId))
                     .ToList());

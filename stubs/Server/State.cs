@@ -26,6 +26,8 @@ public sealed class Org
     public Dictionary<Guid, Guid> OrderByClientRequest = [];
     /// <summary>The alcohol category each order line carried before a recount changed it, until it is undone.</summary>
     public Dictionary<Guid, AlcoholCategory?> Recounted = [];
+    /// <summary>The paid check's line that each refund line returns.</summary>
+    public Dictionary<Guid, Guid> RefundedLines = [];
     public List<Job> Jobs = [];
     public List<NotificationDto> Notifications = [];
 

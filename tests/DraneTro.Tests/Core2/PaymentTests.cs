@@ -100,6 +100,27 @@ public class PaymentTests : IDisposable
     }
 
     [Fact]
+    public async Task A_check_paid_by_card_with_a_coupon_applied_ends_paid_for_the_lowered_amount()
+    {
+        await using var counter = await Counter.StartAsync();
+        var orders = counter.Get<OrderService>();
+        var check = (await orders.CreateAsync(new CreateOrderRequest(OrderType.DineIn, null, "T3", null, null, null, null,
+            [new CreateOrderItemRequest(Guid.NewGuid(), "Pierogi", 28m, 1, "Kitchen", [])]))).Data!;
+        var coupon = (await counter.Get<VoucherService>().GetByCodeAsync("welcome10")).Data!;
+        var active = counter.Get<OrdersActiveViewModel>();
+        await active.LoadDataAsync();
+        await active.PreparePayAsync(check.Id);
+
+        var paid = await active.PayAsync(PaymentMethod.CreditCard, null, [coupon], null);
+
+        var settled = (await orders.GetByIdAsync(check.Id)).Data!;
+        var receipt = Assert.Single(settled.Receipts);
+        Assert.Equal((check.Id, (string?)null), (paid.OrderId, paid.Error));
+        Assert.Equal((PaymentStatus.Paid, PaymentMethod.CreditCard, 25.2m), (settled.PaymentStatus, settled.PaymentMethod, settled.Total));
+        Assert.Equal((paid.ReceiptId, "WELCOME10", 2.8m, 25.2m, PaymentStatus.Paid), (receipt.Id, receipt.VoucherCode, receipt.VoucherDiscountAmount, receipt.Total, receipt.PaymentStatus));
+    }
+
+    [Fact]
     public async Task A_paid_check_refunded_for_the_line_the_kitchen_rejected_shows_in_the_returns_register()
     {
         await using var counter = await Counter.StartAsync();

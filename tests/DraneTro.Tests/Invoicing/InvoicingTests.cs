@@ -228,6 +228,24 @@ public class InvoicingTests
         Assert.Equal("NIP 5250001233 is not in the VAT register.", issue.LookupMessage);
     }
 
+    [Fact]
+    public async Task The_purchase_register_brings_in_the_ksef_inbox_once_and_an_invoice_opens()
+    {
+        await using var office = await ReadyAsync();
+        var register = office.Create<PurchaseInvoicesViewModel>();
+        register.From = new DateOnly(2026, 11, 1);
+
+        await register.SyncAsync();
+        var fetched = register.LastSync!.Found;
+        await register.SyncAsync();
+        var opened = await register.OpenDetailAsync(register.Items.Single(i => i.InvoiceNumber == "FV/2026/11/041").Id);
+
+        Assert.Equal((3, 0, 3), (fetched, register.LastSync!.Found, register.TotalCount));
+        Assert.True(opened);
+        Assert.Equal(("Piekarnia Pod Lipą sp. z o.o.", 210m, 220.5m, 2), (register.Detail!.Summary.SellerName, register.Detail.Summary.Net,
+            register.Detail.Summary.Gross, register.Detail.Lines.Count));
+    }
+
     static PurchaseInvoiceDto Purchase(string number, PurchaseInvoiceStatus status, Guid? batch, decimal quantity, bool before = false, string? corrects = null) =>
         new(new PurchaseInvoiceSummaryDto(Guid.NewGuid(), InvoiceEnvironment.Test, $"KSEF-{number}", number, DateOnly.FromDateTime(DateTime.Today), DateTime.UtcNow,
                 "5250000009", "Mill & Co", 30m, 2.4m, 32.4m, "PLN", corrects is null ? "VAT" : "KOR", status, batch, true),

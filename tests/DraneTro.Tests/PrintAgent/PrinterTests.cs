@@ -20,7 +20,7 @@ public class PrinterTests
 
     static FiscalReceiptData Receipt() => new()
     {
-        OrderNumber = 17, Total = 62m, SubTotal = 62m, CashierName = "Anna", CustomerNip = "5260000000",
+        OrderNumber = 17, Total = 62m, SubTotal = 62m, CashierName = "Anna", CustomerNip = "5260000005",
         Items =
         [
             new() { Name = "Pierogi", VatCategory = 1, UnitPrice = 25m, Quantity = 2, Total = 50m },
@@ -70,7 +70,7 @@ public class PrinterTests
         Assert.True(peer.Documents.TryTake(out var commands, Wait));
         Assert.Equal(
         [
-            "$prninvcust#tg0=1#tr0=Sprzedaż detaliczna#tg1=4#tr1=5260000000;",
+            "$prninvcust#tg0=1#tr0=Sprzedaż detaliczna#tg1=4#tr1=5260000005;",
             "$prinvopen#tp=2;",
             "$injoper#in=Anna#pr=0#filespr=0#trfiskal=0;",
             "$prnlinadd#in=Pierogi#pr=25.00#vg=B#il=2;",
@@ -104,7 +104,7 @@ public class PrinterTests
         Assert.Equal(
         [
             (0x01, ""), (0x02, "Pierogi;B;2000;2500;5000"), (0x02, "Kompot;A;1000;1200;1200"),
-            (0x04, "N5260000000"), (0x03, "2;6200"),
+            (0x04, "N5260000005"), (0x03, "2;6200"),
         ], frames.Select(f => ((int)f.Command, f.Data)));
     }
 

@@ -1,9 +1,11 @@
 using System.Text;
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Public;
 using DraneTro.Contracts.TMS;
 using DraneTro.Core.Services.OnlineOrdering;
+using DraneTro.Core.ViewModels;
 using DraneTro.Core.ViewModels.QrMenu;
 using DraneTro.Tests.Inventory;
 
@@ -55,6 +57,30 @@ public class QrMenuTests
         var order = Assert.Single((await office.Get<OrderService>().GetActiveAsync()).Data!);
         Assert.Equal((table.Id, "T1", 64m, OrderSource.QrMenu), (order.TableId, order.TableName, order.SubTotal, order.Source));
         Assert.Equal((order.OrderNumber, OrderStatus.Created), (status.OrderNumber, status.Status));
+    }
+
+    [Fact]
+    public async Task A_qr_order_with_alcohol_leaves_the_pending_list_once_its_adult_items_are_removed()
+    {
+        await using var office = await BackOffice.StartAsync();
+        await office.Get<OfferItemService>().SetAlcoholCategoryAsync(Guid.Parse("00000000-0000-4000-8000-000000000053"), AlcoholCategory.A);
+        var menu = office.Create<PublicMenuViewModel>();
+        var loaded = (await menu.LoadMenuAsync("demo", "en", online: false)).Data!;
+        var items = loaded.Categories.SelectMany(c => c.Items).Where(i => i.Name is "Burger" or "Lemonade").ToList();
+        var placed = (await menu.PlaceQrOrderAsync(new CreateAnonymousOrderRequest(loaded.OrganizationId, OrderType.DineIn, null, null,
+            null, [.. items.Select(i => new CreateOrderItemRequest(i.Id, i.Name, i.Price, 1, "", []))]))).Data!;
+        var pending = office.Create<OrdersPendingViewModel>();
+        await pending.LoadAsync();
+        var waiting = Assert.Single(pending.Orders);
+
+        await pending.RemoveAdultItemsCommand.ExecuteAsync(waiting.Id);
+        var reloaded = office.Create<OrdersPendingViewModel>();
+        await reloaded.LoadAsync();
+
+        Assert.True(OrdersPendingViewModel.CanRemoveAdultItems(waiting));
+        Assert.Empty(reloaded.Orders);
+        var order = (await office.Get<OrderService>().GetByIdAsync(placed.Id)).Data!;
+        Assert.Equal((AgeCheckState.AdultItemsRemoved, OrderStatus.Submitted, "Burger"), (order.AgeCheck, order.Status, Assert.Single(order.Items).Name));
     }
 
     [Fact]
