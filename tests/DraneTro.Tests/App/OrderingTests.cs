@@ -11,6 +11,7 @@ using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
+using DraneTro.Mobile.Views.Payment;
 using DraneTro.ServerStandIn;
 using Microsoft.Extensions.DependencyInjection;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
@@ -79,6 +80,74 @@ public class OrderingTests
         Assert.True(app.EscPos.Jobs.TryTake(out var ticket, TimeSpan.FromSeconds(30)));
         Assert.Contains("Burger", EscPosSink.TextOf(ticket));
         Assert.Contains("Bacon", EscPosSink.TextOf(ticket));
+    }
+
+    /// <summary>
+    /// Issue 32: the order page on a narrow screen, through its controls: the menu's category card and its list's
+    /// rows add pierogi and a lemonade, the check's second line gets a note in the note dialog, Send prints the
+    /// kitchen ticket with it; on the next check, Pay opens the pay sheet on the same page.
+    /// </summary>
+    [Fact]
+    public async Task The_order_page_on_a_narrow_screen_adds_from_the_list_notes_a_line_sends_and_opens_the_pay_sheet()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
+        var host = await OpenAsync<OrderEntryHostViewModel>(app, ShellSection.NewOrder);
+        var shell = (await app.CurrentPageAsync())!;
+        var page = await app.WaitForAsync(() => shell.GetVisualTreeDescendants().OfType<DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>().FirstOrDefault(), "the order page");
+        await app.OnUi(() => ((IView)page).Arrange(new Rect(0, 0, 390, 800)));
+        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
+        Task<Button> ButtonAsync(Element root, Func<Button, bool> which, string what) =>
+            app.WaitForAsync(() => root.GetVisualTreeDescendants().OfType<Button>().FirstOrDefault(b => which(b) && b.IsEnabled && Shown(b)), what);
+        Task TapAsync(Button button) => app.RunAsync(button.Command, button.CommandParameter);
+        async Task AddFromListAsync(string section, string item)
+        {
+            var order = host.Order;
+            await TapAsync(await ButtonAsync(page, b => b.Command == order.ShowMenuCommand, "the menu switch"));
+            await TapAsync(await ButtonAsync(page, b => b.BindingContext is CatalogSectionCard s && s.Name == section && b.Command == s.SelectCommand, section));
+            var list = page.FindByName<CollectionView>("ItemList");
+            var row = await app.WaitForAsync(() => Shown(list) ? (list.ItemsSource as IEnumerable<CatalogItemRow>)?.SingleOrDefault(r => r.Item.Name == item) : null, item);
+            var view = await app.OnUi(() => (View)list.ItemTemplate.CreateContent());
+            await app.OnUi(() => view.BindingContext = row);
+            await TapAsync(await ButtonAsync(view, b => b.Command == row.AddCommand, item));
+            await TapAsync(await ButtonAsync(page, b => b.Command == order.ShowCheckCommand, "the check switch"));
+        }
+
+        Assert.False(host.Order.IsSplitLayout);
+        await AddFromListAsync("Mains", "Pierogi");
+        await AddFromListAsync("Drinks", "Lemonade");
+        var order = host.Order;
+        var lemonade = order.Lines[1];
+        var rows = page.FindByName<ContentView>("CheckHost").Content.FindByName<Layout>("CheckRowsBlock");
+        await TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.OpenActionsCommand, "the line's actions"));
+        await TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.EditNoteCommand, "the note button"));
+        var noteDialog = page.FindByName<ContentView>("NoteDialogHost");
+        await app.WaitForAsync(() => noteDialog.GetVisualTreeDescendants().OfType<Editor>().SingleOrDefault(e => Shown(e)), "the note dialog");
+        await app.OnUi(() => noteDialog.GetVisualTreeDescendants().OfType<Editor>().Single().Text = "No ice");
+        await TapAsync(await ButtonAsync(noteDialog, b => b.Command == order.SaveNoteCommand, "the note's save"));
+        var noteShown = await app.OnUi(() => noteDialog.IsVisible);
+        await TapAsync(await ButtonAsync(page, b => b.Command == order.ApplyOrderCommand, "Send"));
+
+        Assert.False(noteShown);
+        Assert.Null(order.SubmitError);
+        Assert.True(app.EscPos.Jobs.TryTake(out var ticket, TimeSpan.FromSeconds(30)));
+        Assert.Contains("Pierogi", EscPosSink.TextOf(ticket));
+        Assert.Contains("No ice", EscPosSink.TextOf(ticket));
+
+        // The next check starts on a page the shell builds anew.
+        var sent = page;
+        await app.RunAsync(order.ExitPreviewCommand);
+        page = await app.WaitForAsync(() => shell.GetVisualTreeDescendants().OfType<DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>()
+            .FirstOrDefault(v => v != sent && v.BindingContext is OrderEntryHostViewModel && Shown(v)), "the next check's page");
+        host = (OrderEntryHostViewModel)page.BindingContext;
+        await AddFromListAsync("Desserts", "Cheesecake");
+        var paying = app.RunAsync((await ButtonAsync(page, b => b.Command == host.Order.PayCommand, "Pay")).Command);
+        var sheetHost = page.FindByName<ContentView>("PaySheetHost");
+        var sheet = await app.WaitForAsync(() => Shown(sheetHost) ? sheetHost.Content as PaymentSheetView : null, "the pay sheet");
+
+        Assert.Same(host.PaySheet, await app.OnUi(() => sheet.BindingContext));
+        await app.RunAsync(host.PaySheet.CloseCommand);
+        await paying;
     }
 
     /// <summary>Takes pierogi and a lemonade (40.00) in a new order and sends it.</summary>

@@ -6,7 +6,6 @@ using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Mobile.Views.Base;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 
-[XamlFilePath("Views\\Shell\\OrderEntry\\OrderEntryView.xaml")]
 public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IOrderEntryView
 {
     // Manual price dialog

@@ -27,6 +27,7 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
     {
         InitializeComponent();
         AddCodeBuiltTemplates();
+        SetupBindings();
     }
 
     protected override bool KeepsInHost => true;
@@ -284,7 +285,10 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
             return;
 
         if (Resources.TryGetValue(templateKey, out var tpl) && tpl is DataTemplate dataTemplate)
+        {
             host.Content = (View)dataTemplate.CreateContent();
+            OnInflated(host);
+        }
     }
 
     protected override void Dispose(bool disposing)
