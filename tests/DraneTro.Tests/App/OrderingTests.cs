@@ -134,7 +134,8 @@ public class OrderingTests
         Assert.Contains("Pierogi", EscPosSink.TextOf(ticket));
         Assert.Contains("No ice", EscPosSink.TextOf(ticket));
 
-        // The next check starts on a page the shell builds anew.
+        // The sent check's preview is left through its command (its controls are the preview's part of the page);
+        // the next check starts on a page the shell builds anew.
         var sent = page;
         await app.RunAsync(order.ExitPreviewCommand);
         page = await app.WaitForAsync(() => shell.GetVisualTreeDescendants().OfType<DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>()
@@ -148,6 +149,7 @@ public class OrderingTests
         Assert.Same(host.PaySheet, await app.OnUi(() => sheet.BindingContext));
         await app.RunAsync(host.PaySheet.CloseCommand);
         await paying;
+        Assert.False(await app.OnUi(() => host.Order.IsSubmitting));
     }
 
     /// <summary>Takes pierogi and a lemonade (40.00) in a new order and sends it.</summary>
