@@ -94,7 +94,6 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>,
         searchIcon.SetBinding(Label.TextColorProperty, static (Button button) => button.TextColor,
             source: searchButton);
         searchButton.SetBinding(Button.CommandProperty, static (OrderEntryViewModel order) => order.ToggleSearchCommand);
-        searchButton.SetBinding(VisualElement.IsEnabledProperty, static (OrderEntryViewModel order) => order.IsSearchView);
 
         // All three share one Grid cell, so add order sets stacking: the indicator sits behind the
         // button and the icon is drawn over it.
