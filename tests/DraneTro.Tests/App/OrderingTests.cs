@@ -30,7 +30,7 @@ public class OrderingTests
     /// finalizers dispose view models through the app's container, which the run disposes at its end; so what is
     /// already garbage is finalized now, while the container lives, and the rest is kept.
     /// </summary>
-    static IAsyncDisposable Ending(AppRun app) => new RunEnd(app);
+    internal static IAsyncDisposable Ending(AppRun app) => new RunEnd(app);
 
     static readonly List<object> Ended = [];
 

@@ -90,9 +90,11 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
         private static View CreateClientPickerFooter(string visiblePath, string cancelCommandPath, string submitCommandPath, string canSubmitPath)
         {
             var cancelButton = new Button();
+            cancelButton.SetBinding(Button.TextProperty, Tr("common.cancel"));
             cancelButton.SetBinding(Button.CommandProperty, cancelCommandPath);
 
             var submitButton = new Button();
+            submitButton.SetBinding(Button.TextProperty, Tr("common.save"));
             submitButton.SetBinding(Button.CommandProperty, submitCommandPath);
             // A null path leaves IsEnabled unbound, so the submit button's enabled state comes
             // only from the command's CanExecute. Find mode relies on this.

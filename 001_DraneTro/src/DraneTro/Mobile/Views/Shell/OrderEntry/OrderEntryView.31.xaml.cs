@@ -9,12 +9,6 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry;
 /// <summary>Order Entry (SPXOrder04/04.001). ADR-034 / ADR-050.</summary>
 public partial class OrderEntryView : BaseShellView<ViewModels.Shell.OrderEntry.OrderEntryHostViewModel>, IOrderEntryView
 {
-    public OrderEntryView(ViewModels.Shell.OrderEntry.OrderEntryHostViewModel viewModel) : base(viewModel)
-    {
-        InitializeComponent();
-        OrderEntryModals.ApplyToView(this);
-    }
-
     /// <summary>Table picker dialog: rooms with their tables as selectable chips.</summary>
     private DataTemplate CreateTablePickerDialogTemplate() => new DataTemplate(() =>
     {
@@ -92,14 +86,6 @@ public partial class OrderEntryView : BaseShellView<ViewModels.Shell.OrderEntry.
 
         return scrim;
     });
-
-    private static BindingBase Tr(string key)
-    {
-        IMarkupExtension<BindingBase> tr = new TrExtension { Key = key };
-        // ProvideValue is called with a null service provider, so the extension's ProvideValue
-        // must not use it.
-        return tr.ProvideValue(null!);
-    }
 
     private Style StyleResource(string key) => (Style)Resource(key);
 

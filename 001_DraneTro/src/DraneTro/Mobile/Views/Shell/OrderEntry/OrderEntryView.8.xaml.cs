@@ -72,7 +72,8 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         });
 
         var orderTypeList = new VerticalStackLayout();
-        BindableLayout.SetItemTemplate(orderTypeList, new DataTemplate(CreateOrderTypeOptionView));
+        // Each option is the select row, whose button runs the option's SelectCommand.
+        BindableLayout.SetItemTemplate(orderTypeList, new DataTemplate(CreateSelectOptionItem));
         orderTypeList.SetBinding(BindableLayout.ItemsSourceProperty, nameof(OrderEntryViewModel.ShownOrderTypes));
         orderTypeDropdown.Content = orderTypeList;
 

@@ -13,5 +13,9 @@ public partial class OrderEntryView
         Resources["OrderTypePickerTemplate"] = CreateOrderTypePickerTemplate();
         Resources["CourierTenderPickerTemplate"] = CreateCourierTenderPickerTemplate();
         Resources["CheckModPickerTemplate"] = CreateCheckModifierPickerTemplate();
+        Resources["TablePickerTemplate"] = CreateTablePickerDialogTemplate();
+        Resources["DiscountPickerTemplate"] = CreateDiscountPickerTemplate();
+        Resources["ClientPickerTemplate"] = CreateClientPickerTemplate();
+        Resources["OrderSelectorsTemplate"] = CreateOrderSelectorsTemplate();
     }
 }
