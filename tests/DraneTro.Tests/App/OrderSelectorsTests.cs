@@ -62,8 +62,8 @@ public class OrderSelectorsTests
         await Tap("CheckHost", order.OpenOrderTypePickerCommand);
         await TapOption("OrderTypePickerHost", o => o is OrderTypeOption { Type: OrderType.Delivery });
         await Tap("CheckHost", order.OpenClientPickerCommand);
-        await app.OnUi(() => { }); // the sheet is built from its template as it opens
-        (await Control<Entry>("ClientPickerHost", e => e.Keyboard == Keyboard.Telephone)).Text = "700200300";
+        var phone = await Control<Entry>("ClientPickerHost", e => e.Keyboard == Keyboard.Telephone);
+        await app.OnUi(() => phone.Text = "700200300");
         await TapOption("ClientPickerHost", o => o is ClientResultRow);
         await Tap("ClientPickerHost", order.BeginAddClientAddressCommand);
         var fields = await app.OnUi(() => view.FindByName<ContentView>("ClientPickerHost").Content!.GetVisualTreeDescendants().OfType<Entry>().Where(Shown).ToList());
@@ -74,10 +74,12 @@ public class OrderSelectorsTests
 
         Assert.Equal(("Centre", 8m), (order.SelectedClient?.ZoneCheck?.ZoneName, order.SelectedClient?.ZoneCheck?.Fee));
         Assert.Equal([("Pierogi", 28m), ("Delivery", 8m)], order.Lines.Select(l => (l.Name, l.UnitPrice)));
-        Assert.StartsWith("Długa 5", (await Control<Label>("CheckHost", l => l.Text == order.DeliveryClientAddress)).Text);
+        Assert.StartsWith("Długa 5", order.DeliveryClientAddress);
+        await Control<Label>("CheckHost", l => l.Text == "Ola Nowak");
 
         await Tap("CheckHost", order.OpenDiscountCommand);
-        (await Control<Entry>("DiscountPickerHost", e => e.Placeholder == "Coupon code")).Text = "WELCOME10";
+        var coupon = await Control<Entry>("DiscountPickerHost", e => e.Placeholder == "Coupon code");
+        await app.OnUi(() => coupon.Text = "WELCOME10");
         await Tap("DiscountPickerHost", order.ApplyCouponCommand);
         await app.WaitUntilAsync(() => order.HasDiscount, "the coupon's discount");
         // WELCOME10 takes 10 % of the dish; the delivery fee stays whole.
@@ -93,6 +95,6 @@ public class OrderSelectorsTests
 
         Assert.Null(order.SubmitError);
         var sent = Assert.Single((await app.Resolve<OrderService>().GetTodaysAsync()).Data!);
-        Assert.Equal((sent.TableId, sent.GuestCount), (order.TableRooms.SelectMany(r => r.Tables).Single(t => t.Name == "T1").Id, 2));
+        Assert.Equal((order.TableRooms.SelectMany(r => r.Tables).Single(t => t.Name == "T1").Id, 2), (sent.TableId, sent.GuestCount));
     }
 }

@@ -4,7 +4,7 @@ public partial class OrderEntryView
 {
     /// <summary>
     /// The dialogs this view builds in code, under the template keys its hosts are filled from
-    /// (the rest of the templates are in its XAML).
+    /// (the rest of the templates are in its XAML), and the order's selectors that its check panel places.
     /// </summary>
     private void AddCodeBuiltTemplates()
     {
