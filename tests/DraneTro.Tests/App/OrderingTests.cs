@@ -6,6 +6,7 @@ using DraneTro.Contracts.Printer;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
+using DraneTro.Mobile.Controls.TintedImage;
 using DraneTro.Mobile.ViewModels.Payment;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
@@ -144,6 +145,40 @@ public class OrderingTests
         Assert.Equal(PaymentStatus.Paid, row.Order.PaymentStatus);
         Assert.Equal(["Pierogi", "Lemonade"], row.Items.Select(i => i.Name));
         Assert.Equal(40m, row.DisplayTotal);
+    }
+
+    /// <summary>
+    /// Issue 38: the register's cards tell checks apart: of two open checks, the one at a table shows its table mark and
+    /// the paid one its paid badge; tapping a card selects it (its accent stroke) and dims the other.
+    /// </summary>
+    [Fact]
+    public async Task The_register_marks_a_table_check_and_a_paid_one_and_a_tapped_card_dims_the_other()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        await using var end = Ending(app);
+        await app.SignInAsync();
+        var orders = app.Resolve<OrderService>();
+        CreateOrderRequest Soup(Guid? table) => new(OrderType.DineIn, table, table is null ? null : "T2", null, null, null, null,
+            [new(Guid.NewGuid(), "Soup", 12m, 1, "Kitchen", [])]);
+        await orders.CreateAsync(Soup(Guid.NewGuid()));
+        await orders.ProcessPaymentAsync((await orders.CreateAsync(Soup(null))).Data!.Id, new ProcessPaymentRequest(PaymentMethod.Cash));
+
+        var register = await app.GoToAsync<VirtualRegisterViewModel>(ShellSection.VirtualRegister);
+        await app.WaitUntilAsync(() => register.Groups.Count == 2, "the two open checks");
+        var page = (await app.CurrentPageAsync())!;
+        var cards = await app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Border>().Where(b => b.BindingContext is CheckGroupRow && b.Parent is VerticalStackLayout)
+            .ToDictionary(b => ((CheckGroupRow)b.BindingContext).IsTable ? "table" : "paid") is { Count: 2 } found ? found : null, "the two cards");
+        bool Shown(Element e, Element card) => e == card || (e is not VisualElement { IsVisible: false } && Shown(e.Parent, card));
+        Task<bool> MarkedAsync(string card) => app.OnUi(() => cards[card].GetVisualTreeDescendants().OfType<TintedImage>()
+            .Any(i => i.Source is FileImageSource { File: "table_manager_icon.png" } && Shown(i, cards[card])));
+        Task<bool> BadgedAsync(string card) => app.OnUi(() => cards[card].GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == "Paid" && Shown(l, cards[card])));
+
+        Assert.Equal((true, false), (await MarkedAsync("table"), await MarkedAsync("paid")));
+        Assert.Equal((false, true), (await BadgedAsync("table"), await BadgedAsync("paid")));
+        var toggle = await app.OnUi(() => cards["table"].GetVisualTreeDescendants().OfType<Button>().First(b => b.Command == ((CheckGroupRow)cards["table"].BindingContext).ToggleCommand));
+        await app.RunAsync(toggle.Command);
+        Assert.Equal((Application.Current!.Resources["LpAccentBrush"], 1d, 0.55d),
+            await app.OnUi(() => (cards["table"].Stroke, cards["table"].Opacity, cards["paid"].Opacity)));
     }
 
     /// <summary>

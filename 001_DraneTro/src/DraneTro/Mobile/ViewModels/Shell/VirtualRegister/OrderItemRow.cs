@@ -58,6 +58,9 @@ public partial class OrderItemRow : ObservableObject
             ? Localization.Format("orders.course.label", course)
             : string.Empty;
 
+    /// <summary>Die Position hat einen Gang (ihr Kurs-Tag wird gezeigt).</summary>
+    public bool HasCourse => OrdersActiveViewModel.CourseTagOf(check, item) is not null;
+
     public string? Notes => item.Notes;
     public bool HasNote => !string.IsNullOrWhiteSpace(item.Notes);
 

@@ -12,6 +12,8 @@ public partial class VirtualRegisterView : DraneTro.Mobile.Views.Base.BaseShellV
     {
         // Must run first to build the XAML-defined controls.
         InitializeComponent();
+        // Each group's card comes from CreateOrderGroupItemView (VirtualRegisterView.xsg.cs).
+        BindableLayout.SetItemTemplate(GroupList, new DataTemplate(CreateOrderGroupItemView));
     }
 
     /// <summary>
