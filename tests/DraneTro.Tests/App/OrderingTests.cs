@@ -3,6 +3,8 @@ using DraneTro.Api.Services;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
+using DraneTro.Core.Helpers;
+using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
@@ -11,6 +13,7 @@ using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.ViewModels.Shell.VirtualRegister;
+using DraneTro.Mobile.Views.Payment;
 using DraneTro.ServerStandIn;
 using Microsoft.Extensions.DependencyInjection;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
@@ -144,6 +147,56 @@ public class OrderingTests
         Assert.Equal(PaymentStatus.Paid, row.Order.PaymentStatus);
         Assert.Equal(["Pierogi", "Lemonade"], row.Items.Select(i => i.Name));
         Assert.Equal(40m, row.DisplayTotal);
+    }
+
+    /// <summary>
+    /// Issue 33: the register's payment sheet, through its controls: a coupon applied in the discount panel lowers what
+    /// is due from 40.00 to 36.00, and cancelling the panel drops it; 50.00 typed on the keypad (a mistyped 9 cleared
+    /// with its delete key, the last two zeros with its 00 key), the Cash tile, the confirmation, the 10.00 change
+    /// shown; the check is paid in cash and its fiscal receipt prints on Posnet.
+    /// </summary>
+    [Fact]
+    public async Task The_payment_sheet_takes_a_coupon_and_cash_through_its_controls_and_shows_the_change()
+    {
+        await using var app = await StartAgentDeviceAsync();
+        await using var end = Ending(app);
+        await SendOrderAsync(app);
+        await OpenPaymentAsync(app);
+        var page = (await app.CurrentPageAsync())!;
+        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
+        Task<T> ShownAsync<T>(Func<T, bool> which, string what) where T : Element =>
+            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<PaymentSheetView>().SelectMany(v => v.GetVisualTreeDescendants())
+                .OfType<T>().FirstOrDefault(e => Shown(e) && which(e)), what);
+        async Task TapAsync(string text) { var b = await ShownAsync<Button>(b => b.Text == text, text); await app.RunAsync(b.Command, b.CommandParameter); }
+        async Task TileAsync(string label) => await app.RunAsync((await ShownAsync<PaymentTileView>(t => t.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == label), label))
+            .GetVisualTreeDescendants().OfType<Button>().Single().Command);
+        Task<Label> AmountAsync(decimal amount) => ShownAsync<Label>(l => l.Text == PriceFormatter.FormatPrice(amount, app.Resolve<ModuleService>()), $"{amount} shown");
+
+        await TileAsync("Discount");
+        var coupon = await ShownAsync<Entry>(e => e.Placeholder == "Coupon code", "the coupon field");
+        await app.SetAsync(() => coupon.Text = "welcome10");
+        await TapAsync("Apply");
+        await AmountAsync(36m);
+        await TapAsync("Cancel");
+        await AmountAsync(40m);
+        foreach (var key in new[] { "9", "X", "5", "0", "00" })
+        {
+            var tap = (await ShownAsync<Border>(b => b.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => Equals(t.CommandParameter, key)), key))
+                .GestureRecognizers.OfType<TapGestureRecognizer>().Single();
+            await app.RunAsync(tap.Command, tap.CommandParameter);
+        }
+        await AmountAsync(50m);
+        await TileAsync("Cash");
+        await ShownAsync<Label>(l => l.Text == "Take the payment by", "the confirmation");
+        await TapAsync("Pay");
+        await AmountAsync(10m);
+        await TapAsync("OK");
+        var state = app.Server!.Services.GetRequiredService<State>();
+        var paid = await app.WaitForAsync(() => { lock (state.Gate) return state.Orgs[0].Orders.SingleOrDefault(o => o.PaymentStatus == PaymentStatus.Paid); }, "the paid check");
+
+        Assert.Equal(PaymentMethod.Cash, paid.PaymentMethod);
+        Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
+        Assert.Contains(receipt, c => c.Contains("Pierogi"));
     }
 
     /// <summary>

@@ -33,9 +33,11 @@ public partial class PaymentSheetView : ContentView
             new Binding(nameof(PaymentSheetViewModel.Error), converter: new IsStringNotNullOrEmptyConverter()));
 
         var printedButton = new Button();
+        printedButton.SetBinding(Button.TextProperty, Tr("orders.pay.fiscal.printed"));
         printedButton.SetBinding(Button.CommandProperty, nameof(PaymentSheetViewModel.ConfirmReceiptPrintedCommand));
 
         var notPrintedButton = new Button();
+        notPrintedButton.SetBinding(Button.TextProperty, Tr("orders.pay.fiscal.notPrinted"));
         notPrintedButton.SetBinding(Button.CommandProperty, nameof(PaymentSheetViewModel.ConfirmReceiptNotPrintedCommand));
 
         var fiscalPanel = new VerticalStackLayout { Children = { printedButton, notPrintedButton } };
@@ -44,6 +46,7 @@ public partial class PaymentSheetView : ContentView
         fiscalPanel.SetBinding(IsVisibleProperty, nameof(PaymentSheetViewModel.FiscalUncertain));
 
         var cancelDiscountButton = new Button();
+        cancelDiscountButton.SetBinding(Button.TextProperty, Tr("common.cancel"));
         cancelDiscountButton.SetBinding(Button.CommandProperty, nameof(PaymentSheetViewModel.CancelDiscountCommand));
 
         var cardNameLabel = new Label();
@@ -55,24 +58,30 @@ public partial class PaymentSheetView : ContentView
         cardOwnerLabel.SetBinding(Label.TextProperty, "Pay.CommittedCardOwner");
 
         var removeCardButton = new Button();
+        removeCardButton.SetBinding(Button.TextProperty, Tr("orders.pay.card.remove"));
         removeCardButton.SetBinding(Button.CommandProperty, nameof(PaymentSheetViewModel.RemoveCardCommand));
 
         var selectedCardPanel = new VerticalStackLayout { Children = { cardNameLabel, cardOwnerLabel, removeCardButton } };
         selectedCardPanel.SetBinding(IsVisibleProperty, nameof(PaymentSheetViewModel.CardSelected));
 
         var cardSearchEntry = new Entry();
+        cardSearchEntry.SetBinding(Entry.PlaceholderProperty, Tr("orders.pay.card.search"));
         // TwoWay so the typed search text flows back to Pay; pressing return runs the same search
         // command as the button.
         cardSearchEntry.SetBinding(Entry.TextProperty, "Pay.CardSearchInput", BindingMode.TwoWay);
         cardSearchEntry.SetBinding(Entry.ReturnCommandProperty, nameof(PaymentSheetViewModel.SearchCardsCommand));
 
         var searchCardsButton = new Button();
+        searchCardsButton.SetBinding(Button.TextProperty, Tr("orders.pay.card.find"));
         searchCardsButton.SetBinding(Button.CommandProperty, nameof(PaymentSheetViewModel.SearchCardsCommand));
 
         var cardNotFoundLabel = new Label();
+        cardNotFoundLabel.SetBinding(Label.TextProperty, Tr("orders.pay.card.notFound"));
         cardNotFoundLabel.SetBinding(IsVisibleProperty, nameof(PaymentSheetViewModel.CardNotFound));
 
         var cardResults = new VerticalStackLayout();
+        cardResults.SetBinding(BindableLayout.ItemsSourceProperty, nameof(PaymentSheetViewModel.CardResults));
+        BindableLayout.SetItemTemplate(cardResults, (DataTemplate)Resources["CardRowTemplate"]);
         cardResults.SetBinding(IsVisibleProperty, nameof(PaymentSheetViewModel.HasCardResults));
 
         var cardSearchPanel = new VerticalStackLayout { Children = { cardSearchEntry, searchCardsButton, cardNotFoundLabel, cardResults } };
@@ -88,4 +97,6 @@ public partial class PaymentSheetView : ContentView
 
         return new VerticalStackLayout { Children = { errorLabel, fiscalPanel, discountPanel } };
     }
+
+    private static BindingBase Tr(string key) => new DraneTro.Mobile.Localization.TrExtension { Key = key }.ProvideValue(null!);
 }

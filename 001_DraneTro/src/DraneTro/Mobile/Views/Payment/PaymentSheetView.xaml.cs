@@ -8,10 +8,20 @@ public partial class PaymentSheetView : ContentView
 
 	/// <summary>
 	/// Layout comes from the XAML markup; InitializeComponent must run before any named element is
-	/// touched.
+	/// touched. The parts built in code (status and card section, the method tiles, the saved NIP
+	/// and the split line) go into their places in it.
 	/// </summary>
 	public PaymentSheetView()
 	{
 		InitializeComponent();
+		StatusAndCardHost.Content = BuildStatusAndCardSection();
+
+		SideTilesLayout.SetBinding(BindableLayout.ItemsSourceProperty, CreateSideTilesBinding());
+		TileRowsLayout.SetBinding(BindableLayout.ItemsSourceProperty, CreateTileRowsBinding());
+		TileRowsLayout.SetBinding(IsVisibleProperty, CreateHasGridTilesBinding());
+
+		SavedNipLabel.SetBinding(IsVisibleProperty, CreateShowSavedNipBinding());
+		SavedNipLabel.SetBinding(Label.TextProperty, CreateNipDisplayBinding());
+		SplitLine.SetBinding(IsVisibleProperty, CreateSplitStartedBinding());
 	}
 }
