@@ -156,7 +156,7 @@ public class OrderingTests
     /// shown; the check is paid in cash and its fiscal receipt prints on Posnet.
     /// </summary>
     [Fact]
-    public async Task The_payment_sheet_takes_a_coupon_and_cash_through_its_controls_and_shows_the_change()
+    public async Task The_payment_sheet_lowers_the_due_by_a_coupon_and_takes_cash_with_change_through_its_controls()
     {
         await using var app = await StartAgentDeviceAsync();
         await using var end = Ending(app);
@@ -176,6 +176,7 @@ public class OrderingTests
         var coupon = await ShownAsync<Entry>(e => e.Placeholder == "Coupon code", "the coupon field");
         await app.SetAsync(() => coupon.Text = "welcome10");
         await TapAsync("Apply");
+        await ShownAsync<Label>(l => l.Text == "WELCOME10", "the coupon's chip");
         await AmountAsync(36m);
         await TapAsync("Cancel");
         await AmountAsync(40m);
