@@ -163,7 +163,7 @@ public class LaunchAndSignInTests
         await app.WaitUntilAsync(() => workspace.HasLoaded, "the workspace lists");
     }
 
-    static async Task<MainViewModel> SignInAsync(AppRun app, string staffId, string pin)
+    internal static async Task<MainViewModel> SignInAsync(AppRun app, string staffId, string pin)
     {
         await app.RunAsync((await app.ViewModelAsync<LoginViewModel>()).OpenPinLoginCommand);
         await EnterPinAsync(app, staffId, pin);

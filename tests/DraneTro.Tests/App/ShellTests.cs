@@ -3,8 +3,11 @@ using DraneTro.Core.Services.WebHandoff;
 using DraneTro.Host;
 using DraneTro.Lib.Services;
 using DraneTro.Mobile.ViewModels.Main;
+using DraneTro.Mobile.ViewModels.Main.Toasts;
 using DraneTro.Mobile.ViewModels.Shell.Kds;
+using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
+using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
 using DraneTro.Mobile.Views.Main;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
@@ -91,6 +94,66 @@ public class ShellTests
         Assert.StartsWith("https://dranetro.example/kds?shell=", reloaded);
         Assert.NotEqual(board, reloaded);
         Assert.True(await app.OnUi(() => storage.ContainsKey(WebSessionHandoff.SessionKey)));
+    }
+
+    /// <summary>
+    /// Issue 35, through the main page: the toast that a save in Order settings raises shows, and its dismiss takes it
+    /// away; with an unsent line in a new order, History tapped in the drawer asks first: No stays on the order, Leave
+    /// goes. A waiter signed in next sees his name in the header, and his drawer's register list hides Order settings.
+    /// </summary>
+    [Fact]
+    public async Task The_main_page_shows_toasts_asks_before_leaving_an_unsent_order_and_gates_the_drawer()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        var main = await app.SignInAsync();
+        var page = await app.WaitForPageAsync<MainPage>();
+        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
+        T? OnPage<T>(Func<T, bool> match) where T : VisualElement => page.GetVisualTreeDescendants().OfType<T>().FirstOrDefault(e => match(e) && Shown(e));
+        async Task TapAsync(string text)
+        {
+            var button = await app.WaitForAsync(() => OnPage<Button>(b => b.Text == text), text);
+            await app.RunAsync(button.Command, button.CommandParameter);
+        }
+
+        await ToggleDrawerAsync(app, main, page);
+        await TapAsync("Order settings");
+        var config = (await app.ViewModelAsync<RegisterConfigurationViewModel>()).Config;
+        await app.WaitUntilAsync(() => config.HasPrintSettings, "the print settings");
+        await app.RunAsync(config.OpenFooterEditorCommand);
+        await app.RunAsync(config.AddFooterBlockCommand);
+        await app.SetAsync(() => config.FooterEditRows[0].Text = "Thank you");
+        await app.RunAsync(config.SaveFooterBlocksCommand);
+        var toast = await app.WaitForAsync(() => OnPage<Label>(l => l is { Text: "Saved", BindingContext: ToastRow }), "the toast");
+        await app.RunAsync(await app.OnUi(() => ((Grid)toast.Parent).Children.OfType<Button>().Single().Command));
+        Assert.Null(await app.OnUi(() => OnPage<Label>(l => l is { Text: "Saved", BindingContext: ToastRow })));
+
+        await ToggleDrawerAsync(app, main, page);
+        await TapAsync("‹");
+        await TapAsync("New order");
+        var order = (await app.ViewModelAsync<OrderEntryHostViewModel>()).Order;
+        await app.WaitUntilAsync(() => order.Sections.Any(s => s.Name == "Mains"), "the menu");
+        await app.RunAsync(order.Sections.Single(s => s.Name == "Mains").SelectCommand);
+        await app.RunAsync((await app.WaitForAsync(() => order.Items.SingleOrDefault(r => r.Item.Name == "Pierogi"), "Pierogi")).AddCommand);
+        await ToggleDrawerAsync(app, main, page);
+        await TapAsync("‹");
+        await TapAsync("History");
+        await TapAsync("No");
+        Assert.Equal((ShellSection.NewOrder, false, 1), await app.OnUi(() => (main.CurrentSection, main.IsLeaveConfirmVisible, order.Lines.Count)));
+        await ToggleDrawerAsync(app, main, page);
+        await TapAsync("‹");
+        await TapAsync("History");
+        await TapAsync("Leave");
+        await app.ViewModelAsync<OrderHistoryViewModel>();
+        Assert.Equal(ShellSection.OrderHistory, main.CurrentSection);
+
+        await app.RunAsync(main.ShowLogoutConfirmCommand);
+        await app.RunAsync(main.ConfirmLogoutCommand);
+        main = await LaunchAndSignInTests.SignInAsync(app, "2", "2222");
+        page = await app.WaitForPageAsync<MainPage>();
+        await app.WaitForAsync(() => OnPage<Label>(l => l.Text == "Jan Kowalski"), "the waiter's name in the header");
+        await ToggleDrawerAsync(app, main, page);
+        await app.WaitUntilAsync(() => page.FindByName<VisualElement>("RegisterMenuList").IsVisible, "the register list");
+        Assert.False(await app.OnUi(() => page.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == "Order settings").IsVisible));
     }
 
     /// <summary>Taps the drawer's toggle and waits until its slide has settled.</summary>

@@ -40,6 +40,9 @@ public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, 
         this.moduleService = moduleService;
         this.userActivity = userActivity;
         this.deviceSettings = deviceSettings;
+        // The base constructor hands this view model to the page before the services above are set, so the page's
+        // bindings (the user's name, the lock button, the drawer's Can* items) read them again now.
+        OnPropertyChanged(string.Empty);
     }
 
     private DraneTro.Mobile.Services.Navigation.ShellLock? shellLock;

@@ -27,7 +27,7 @@ namespace DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 /// </summary>
 public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvider serviceProvider,
     OrderEntryViewModel order, OrdersActiveViewModel payments, PaymentViewModel payment)
-    : BaseShellViewModel(view), IOrderEntryViewModel
+    : BaseShellViewModel(view), IOrderEntryViewModel, IShellLeaveGuard
 {
     private IServiceProvider sp = serviceProvider;
 
