@@ -65,6 +65,7 @@ public class OrderSelectorsTests
         var phone = await Control<Entry>("ClientPickerHost", e => e.Keyboard == Keyboard.Telephone);
         await app.OnUi(() => phone.Text = "700200300");
         await TapOption("ClientPickerHost", o => o is ClientResultRow);
+        await Control<Label>("ClientPickerHost", l => l.Text == "No addresses yet");
         await Tap("ClientPickerHost", order.BeginAddClientAddressCommand);
         var fields = await app.OnUi(() => view.FindByName<ContentView>("ClientPickerHost").Content!.GetVisualTreeDescendants().OfType<Entry>().Where(Shown).ToList());
         await app.OnUi(() => (fields[0].Text, fields[1].Text, fields[3].Text, fields[4].Text) = ("Długa", "5", "00-001", "Warszawa"));

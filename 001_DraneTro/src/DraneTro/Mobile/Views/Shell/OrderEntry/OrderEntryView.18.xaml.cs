@@ -33,9 +33,11 @@ namespace DraneTro.Mobile.Views.Shell.OrderEntry
         private static View CreateClientPickerStatus()
         {
             var notFoundLabel = new Label();
+            notFoundLabel.SetBinding(Label.TextProperty, Tr("orders.client.notFound"));
             notFoundLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(OrderEntryViewModel.ClientNotFound));
 
             var hintLabel = new Label();
+            hintLabel.SetBinding(Label.TextProperty, Tr("orders.client.searchHint"));
             hintLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(OrderEntryViewModel.ShowClientHint));
 
             var status = new VerticalStackLayout();

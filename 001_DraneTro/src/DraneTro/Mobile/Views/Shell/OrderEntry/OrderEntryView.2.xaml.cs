@@ -68,6 +68,7 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         pickerList.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(OrderEntryViewModel.TablePickerOpen)));
 
         var openPickerButton = new Button();
+        openPickerButton.SetBinding(Button.TextProperty, Tr("orders.table.placeholder"));
         openPickerButton.SetBinding(Button.CommandProperty, new Binding(nameof(OrderEntryViewModel.OpenTablePickerCommand)));
 
         // Add order sets z-order: the open button is added last and draws above the list.

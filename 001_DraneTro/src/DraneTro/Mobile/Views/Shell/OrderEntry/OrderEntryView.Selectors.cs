@@ -156,10 +156,11 @@ public partial class OrderEntryView
             BoundButton(nameof(OrderEntryViewModel.CloseDiscountCommand), "orders.manageMods.done", "DialogBtnPrimary"));
     });
 
-    private Label LabelOf(BindingBase text, string style)
+    private Label LabelOf(BindingBase text, string style, string? visiblePath = null)
     {
         var label = new Label { Style = StyleResource(style) };
         label.SetBinding(Label.TextProperty, text);
+        if (visiblePath is not null) label.SetBinding(IsVisibleProperty, visiblePath);
         return label;
     }
 
@@ -202,6 +203,7 @@ public partial class OrderEntryView
             BoundLabel(nameof(OrderEntryViewModel.StagedClientCardName), nameof(OrderEntryViewModel.StagedClientHasCard)),
             BoundLabel(nameof(OrderEntryViewModel.ClientSaveWarning), nameof(OrderEntryViewModel.HasClientSaveWarning)),
             Section(nameof(OrderEntryViewModel.IsAddressListVisible),
+                LabelOf(Tr("orders.client.noAddresses"), "MutedText", nameof(OrderEntryViewModel.HasNoAddresses)),
                 BoundList(nameof(OrderEntryViewModel.ClientAddresses), CreateClientAddressItem), addAddress));
 
         var phone = new Entry { Keyboard = Keyboard.Telephone };
@@ -212,6 +214,8 @@ public partial class OrderEntryView
         var create = Section(nameof(OrderEntryViewModel.IsClientCreateMode),
             BoundEntry(picker + "FormFirstName", "profile.firstName"), BoundEntry(picker + "FormLastName", "profile.lastName"),
             Row(phone, dialCode), BoundEntry(picker + "FormEmail", "signup.email"),
+            LabelOf(Tr("signup.emailInvalidFormat"), "MutedText", nameof(OrderEntryViewModel.HasClientEmailError)),
+            LabelOf(Tr("orders.client.contactHint"), "MutedText", nameof(OrderEntryViewModel.ShowClientContactHint)),
             BoundLabel(picker + "SubmitError"),
             BoundLabel(nameof(OrderEntryViewModel.NewClientCardHint), nameof(OrderEntryViewModel.HasNewClientCardHint)));
 
