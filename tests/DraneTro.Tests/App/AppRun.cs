@@ -130,6 +130,16 @@ public sealed class AppRun : IAsyncDisposable
         }
     }
 
+    /// <summary>Whether a person sees the element: neither it nor a layout around it is hidden.</summary>
+    public static bool IsShown(Element element) => element is not VisualElement { IsVisible: false } && (element.Parent is null || IsShown(element.Parent));
+
+    /// <summary>The elements of type T in <paramref name="root"/>'s visual tree that a person sees (read on the UI thread).</summary>
+    public static IEnumerable<T> ShownIn<T>(Element root) where T : Element => root.GetVisualTreeDescendants().OfType<T>().Where(IsShown);
+
+    /// <summary>Waits until <paramref name="root"/> shows an element of type T that matches, and returns the first such.</summary>
+    public Task<T> ShownAsync<T>(Element root, Func<T, bool> match, string what) where T : Element =>
+        WaitForAsync(() => ShownIn<T>(root).FirstOrDefault(match), what);
+
     /// <summary>A service from the running app's container (its root scope).</summary>
     public T Resolve<T>() where T : notnull => DependencyResolver.GetService<T>();
 
@@ -148,6 +158,9 @@ public sealed class AppRun : IAsyncDisposable
         if (command is IAsyncRelayCommand asyncCommand) await asyncCommand.ExecuteAsync(parameter);
         else command.Execute(parameter);
     });
+
+    /// <summary>Taps the button as a person does: its command runs with its parameter.</summary>
+    public Task TapAsync(Button button) => RunAsync(button.Command, button.CommandParameter);
 
     // ---- The server going away and coming back ----------------------------------------------------
 

@@ -19,8 +19,6 @@ namespace DraneTro.Tests.App;
 [Collection(nameof(AppRun))]
 public class OrderSelectorsTests
 {
-    static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
-
     /// <summary>
     /// Through the page's controls: a delivery order whose client is found by phone and given a new address gets the
     /// address's zone and its fee line; a coupon typed in the discount sheet lowers the total; the order, made a table
@@ -54,8 +52,7 @@ public class OrderSelectorsTests
         await app.RunAsync((await app.WaitForAsync(() => order.Items.SingleOrDefault(r => r.Item.Name == "Pierogi"), "Pierogi")).AddCommand);
 
         // A control of a part of the page (its check panel or a dialog's host), shown there and bound to what it runs.
-        Task<T> Control<T>(string host, Func<T, bool> match) where T : View => app.WaitForAsync(() => view.FindByName<ContentView>(host).Content?
-            .GetVisualTreeDescendants().OfType<T>().FirstOrDefault(c => Shown(c) && match(c)), $"a control in {host}");
+        Task<T> Control<T>(string host, Func<T, bool> match) where T : View => app.ShownAsync(view.FindByName<ContentView>(host), match, $"a control in {host}");
         async Task Tap(string host, ICommand command) => await app.RunAsync((await Control<Button>(host, b => b.Command == command)).Command!);
         async Task TapOption(string host, Func<object?, bool> option) => await app.RunAsync((await Control<Button>(host, b => option(b.BindingContext) && b.Command is not null)).Command!);
 
@@ -67,7 +64,7 @@ public class OrderSelectorsTests
         await TapOption("ClientPickerHost", o => o is ClientResultRow);
         await Control<Label>("ClientPickerHost", l => l.Text == "No addresses yet");
         await Tap("ClientPickerHost", order.BeginAddClientAddressCommand);
-        var fields = await app.OnUi(() => view.FindByName<ContentView>("ClientPickerHost").Content!.GetVisualTreeDescendants().OfType<Entry>().Where(Shown).ToList());
+        var fields = await app.OnUi(() => AppRun.ShownIn<Entry>(view.FindByName<ContentView>("ClientPickerHost")).ToList());
         await app.OnUi(() => (fields[0].Text, fields[1].Text, fields[3].Text, fields[4].Text) = ("Długa", "5", "00-001", "Warszawa"));
         await Tap("ClientPickerHost", order.SaveClientAddressCommand);
         await app.WaitUntilAsync(() => order.ClientPicker.ZoneFee is not null, "the new address's zone");

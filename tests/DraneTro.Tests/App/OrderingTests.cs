@@ -100,21 +100,18 @@ public class OrderingTests
         var shell = (await app.CurrentPageAsync())!;
         var page = await app.WaitForAsync(() => shell.GetVisualTreeDescendants().OfType<DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>().FirstOrDefault(), "the order page");
         await app.OnUi(() => ((IView)page).Arrange(new Rect(0, 0, 390, 800)));
-        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
-        Task<Button> ButtonAsync(Element root, Func<Button, bool> which, string what) =>
-            app.WaitForAsync(() => root.GetVisualTreeDescendants().OfType<Button>().FirstOrDefault(b => which(b) && b.IsEnabled && Shown(b)), what);
-        Task TapAsync(Button button) => app.RunAsync(button.Command, button.CommandParameter);
+        Task<Button> ButtonAsync(Element root, Func<Button, bool> which, string what) => app.ShownAsync<Button>(root, b => which(b) && b.IsEnabled, what);
         async Task AddFromListAsync(string section, string item)
         {
             var order = host.Order;
-            await TapAsync(await ButtonAsync(page, b => b.Command == order.ShowMenuCommand, "the menu switch"));
-            await TapAsync(await ButtonAsync(page, b => b.BindingContext is CatalogSectionCard s && s.Name == section && b.Command == s.SelectCommand, section));
+            await app.TapAsync(await ButtonAsync(page, b => b.Command == order.ShowMenuCommand, "the menu switch"));
+            await app.TapAsync(await ButtonAsync(page, b => b.BindingContext is CatalogSectionCard s && s.Name == section && b.Command == s.SelectCommand, section));
             var list = page.FindByName<CollectionView>("ItemList");
-            var row = await app.WaitForAsync(() => Shown(list) ? (list.ItemsSource as IEnumerable<CatalogItemRow>)?.SingleOrDefault(r => r.Item.Name == item) : null, item);
+            var row = await app.WaitForAsync(() => AppRun.IsShown(list) ? (list.ItemsSource as IEnumerable<CatalogItemRow>)?.SingleOrDefault(r => r.Item.Name == item) : null, item);
             var view = await app.OnUi(() => (View)list.ItemTemplate.CreateContent());
             await app.OnUi(() => view.BindingContext = row);
-            await TapAsync(await ButtonAsync(view, b => b.Command == row.AddCommand, item));
-            await TapAsync(await ButtonAsync(page, b => b.Command == order.ShowCheckCommand, "the check switch"));
+            await app.TapAsync(await ButtonAsync(view, b => b.Command == row.AddCommand, item));
+            await app.TapAsync(await ButtonAsync(page, b => b.Command == order.ShowCheckCommand, "the check switch"));
         }
 
         Assert.False(host.Order.IsSplitLayout);
@@ -123,14 +120,14 @@ public class OrderingTests
         var order = host.Order;
         var lemonade = order.Lines[1];
         var rows = page.FindByName<ContentView>("CheckHost").Content.FindByName<Layout>("CheckRowsBlock");
-        await TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.OpenActionsCommand, "the line's actions"));
-        await TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.EditNoteCommand, "the note button"));
+        await app.TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.OpenActionsCommand, "the line's actions"));
+        await app.TapAsync(await ButtonAsync((Element)rows[1], b => b.Command == lemonade.EditNoteCommand, "the note button"));
         var noteDialog = page.FindByName<ContentView>("NoteDialogHost");
-        await app.WaitForAsync(() => noteDialog.GetVisualTreeDescendants().OfType<Editor>().SingleOrDefault(e => Shown(e)), "the note dialog");
+        await app.WaitForAsync(() => AppRun.ShownIn<Editor>(noteDialog).SingleOrDefault(), "the note dialog");
         await app.OnUi(() => noteDialog.GetVisualTreeDescendants().OfType<Editor>().Single().Text = "No ice");
-        await TapAsync(await ButtonAsync(noteDialog, b => b.Command == order.SaveNoteCommand, "the note's save"));
+        await app.TapAsync(await ButtonAsync(noteDialog, b => b.Command == order.SaveNoteCommand, "the note's save"));
         var noteShown = await app.OnUi(() => noteDialog.IsVisible);
-        await TapAsync(await ButtonAsync(page, b => b.Command == order.ApplyOrderCommand, "Send"));
+        await app.TapAsync(await ButtonAsync(page, b => b.Command == order.ApplyOrderCommand, "Send"));
 
         Assert.False(noteShown);
         Assert.Null(order.SubmitError);
@@ -143,12 +140,12 @@ public class OrderingTests
         var sent = page;
         await app.RunAsync(order.ExitPreviewCommand);
         page = await app.WaitForAsync(() => shell.GetVisualTreeDescendants().OfType<DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView>()
-            .FirstOrDefault(v => v != sent && v.BindingContext is OrderEntryHostViewModel && Shown(v)), "the next check's page");
+            .FirstOrDefault(v => v != sent && v.BindingContext is OrderEntryHostViewModel && AppRun.IsShown(v)), "the next check's page");
         host = (OrderEntryHostViewModel)page.BindingContext;
         await AddFromListAsync("Desserts", "Cheesecake");
         var paying = app.RunAsync((await ButtonAsync(page, b => b.Command == host.Order.PayCommand, "Pay")).Command);
         var sheetHost = page.FindByName<ContentView>("PaySheetHost");
-        var sheet = await app.WaitForAsync(() => Shown(sheetHost) ? sheetHost.Content as PaymentSheetView : null, "the pay sheet");
+        var sheet = await app.WaitForAsync(() => AppRun.IsShown(sheetHost) ? sheetHost.Content as PaymentSheetView : null, "the pay sheet");
 
         Assert.Same(host.PaySheet, await app.OnUi(() => sheet.BindingContext));
         await app.RunAsync(host.PaySheet.CloseCommand);
@@ -269,11 +266,9 @@ public class OrderingTests
         await SendOrderAsync(app);
         await OpenPaymentAsync(app);
         var page = (await app.CurrentPageAsync())!;
-        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
         Task<T> ShownAsync<T>(Func<T, bool> which, string what) where T : Element =>
-            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<PaymentSheetView>().SelectMany(v => v.GetVisualTreeDescendants())
-                .OfType<T>().FirstOrDefault(e => Shown(e) && which(e)), what);
-        async Task TapAsync(string text) { var b = await ShownAsync<Button>(b => b.Text == text, text); await app.RunAsync(b.Command, b.CommandParameter); }
+            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<PaymentSheetView>().SelectMany(AppRun.ShownIn<T>).FirstOrDefault(which), what);
+        async Task TapAsync(string text) => await app.TapAsync(await ShownAsync<Button>(b => b.Text == text, text));
         async Task TileAsync(string label) => await app.RunAsync((await ShownAsync<PaymentTileView>(t => t.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == label), label))
             .GetVisualTreeDescendants().OfType<Button>().Single().Command);
         Task<Label> AmountAsync(decimal amount) => ShownAsync<Label>(l => l.Text == PriceFormatter.FormatPrice(amount, app.Resolve<ModuleService>()), $"{amount} shown");
@@ -351,10 +346,10 @@ public class OrderingTests
         await app.WaitUntilAsync(() => { lock (state.Gate) return state.Orgs[0].AgentSeenAt is not null; }, "the print agent's first poll");
         await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration);
         var page = (await app.CurrentPageAsync())!;
-        Task<Label> LabelAsync(string text) => app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Label>().FirstOrDefault(l => l.Text == text && Shown(l)), text);
+        Task<Label> LabelAsync(string text) => app.ShownAsync<Label>(page, l => l.Text == text, text);
 
         await LabelAsync("Fiscal day closed");
-        var close = await app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<Button>().SingleOrDefault(b => b.Text == "Close the fiscal day" && Shown(b)), "the close-day button");
+        var close = await app.WaitForAsync(() => AppRun.ShownIn<Button>(page).SingleOrDefault(b => b.Text == "Close the fiscal day"), "the close-day button");
         await app.RunAsync(close.Command);
         var report = LastEndedJob(app, PrintJobType.DailyReport)!;
 
@@ -363,9 +358,6 @@ public class OrderingTests
         Assert.Equal(PrintJobStatus.Completed, report.Status);
         await LabelAsync(string.Create(CultureInfo.InvariantCulture, $"{report.CompletedAt!.Value.ToLocalTime():yyyy-MM-dd HH:mm} · #{report.FiscalNumber}"));
     }
-
-    /// <summary>Whether a person sees the element: neither it nor a layout around it is hidden.</summary>
-    static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
 
     /// <summary>
     /// Issue 36: the register configuration's page, used through its controls: the order types switched on, their
@@ -382,7 +374,7 @@ public class OrderingTests
         await app.WaitUntilAsync(() => config.HasPrintSettings, "the print settings");
         var page = (await app.CurrentPageAsync())!;
         Task<T> ShownAsync<T>(Func<T, bool> which, string what) where T : Element =>
-            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<T>().SingleOrDefault(e => which(e) && Shown(e)), what);
+            app.WaitForAsync(() => AppRun.ShownIn<T>(page).SingleOrDefault(which), what);
         async Task PressAsync(string text) => await app.RunAsync((await ShownAsync<Button>(b => b.Text == text, text)).Command);
         // The control that a caption stands above.
         async Task<T> UnderAsync<T>(string caption)

@@ -129,18 +129,16 @@ public class SettingsTests
 
     /// <summary>The shown controls of type T on the page on top, those that <paramref name="match"/>.</summary>
     static IEnumerable<T> Descendants<T>(Func<T, bool> match) where T : VisualElement =>
-        DraneTroApp.Navigation!.NavigationStack.Last().GetVisualTreeDescendants().OfType<T>().Where(e => match(e) && IsShown(e));
+        AppRun.ShownIn<T>(DraneTroApp.Navigation!.NavigationStack.Last()).Where(match);
 
     static T? Shown<T>(Func<T, bool> match) where T : VisualElement => Descendants(match).SingleOrDefault();
-
-    static bool IsShown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || IsShown(e.Parent));
 
     /// <summary>Taps the shown, enabled button that reads <paramref name="text"/> (on the row of the printer at <paramref name="host"/>).</summary>
     static async Task TapAsync(AppRun app, string text, string? host = null)
     {
         var button = await app.WaitForAsync(() => Shown<Button>(b => b.Text == text && b.IsEnabled
             && (host is null || b.BindingContext is PrinterRow r && r.Target.Host == host)), text);
-        await app.RunAsync(button.Command, button.CommandParameter);
+        await app.TapAsync(button);
     }
 
     /// <summary>

@@ -107,13 +107,7 @@ public class ShellTests
         await using var app = await AppRun.StartWithOrganizationAsync();
         var main = await app.SignInAsync();
         var page = await app.WaitForPageAsync<MainPage>();
-        static bool Shown(Element e) => e is not VisualElement { IsVisible: false } && (e.Parent is null || Shown(e.Parent));
-        T? OnPage<T>(Func<T, bool> match) where T : VisualElement => page.GetVisualTreeDescendants().OfType<T>().FirstOrDefault(e => match(e) && Shown(e));
-        async Task TapAsync(string text)
-        {
-            var button = await app.WaitForAsync(() => OnPage<Button>(b => b.Text == text), text);
-            await app.RunAsync(button.Command, button.CommandParameter);
-        }
+        async Task TapAsync(string text) => await app.TapAsync(await app.ShownAsync<Button>(page, b => b.Text == text, text));
 
         await ToggleDrawerAsync(app, main, page);
         await TapAsync("Order settings");
@@ -123,9 +117,9 @@ public class ShellTests
         await app.RunAsync(config.AddFooterBlockCommand);
         await app.SetAsync(() => config.FooterEditRows[0].Text = "Thank you");
         await app.RunAsync(config.SaveFooterBlocksCommand);
-        var toast = await app.WaitForAsync(() => OnPage<Label>(l => l is { Text: "Saved", BindingContext: ToastRow }), "the toast");
+        var toast = await app.ShownAsync<Label>(page, l => l is { Text: "Saved", BindingContext: ToastRow }, "the toast");
         await app.RunAsync(await app.OnUi(() => ((Grid)toast.Parent).Children.OfType<Button>().Single().Command));
-        Assert.Null(await app.OnUi(() => OnPage<Label>(l => l is { Text: "Saved", BindingContext: ToastRow })));
+        Assert.Null(await app.OnUi(() => AppRun.ShownIn<Label>(page).FirstOrDefault(l => l is { Text: "Saved", BindingContext: ToastRow })));
 
         await ToggleDrawerAsync(app, main, page);
         await TapAsync("‹");
@@ -150,7 +144,7 @@ public class ShellTests
         await app.RunAsync(main.ConfirmLogoutCommand);
         main = await LaunchAndSignInTests.SignInAsync(app, "2", "2222");
         page = await app.WaitForPageAsync<MainPage>();
-        await app.WaitForAsync(() => OnPage<Label>(l => l.Text == "Jan Kowalski"), "the waiter's name in the header");
+        await app.ShownAsync<Label>(page, l => l.Text == "Jan Kowalski", "the waiter's name in the header");
         await ToggleDrawerAsync(app, main, page);
         await app.WaitUntilAsync(() => page.FindByName<VisualElement>("RegisterMenuList").IsVisible, "the register list");
         Assert.False(await app.OnUi(() => page.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == "Order settings").IsVisible));
