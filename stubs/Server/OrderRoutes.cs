@@ -187,10 +187,9 @@ public static class OrderRoutes
             DiscountCardDto? card = null;
             lock (state.Gate)
             {
-                var vouchers = state.List<VoucherDto>(org, "/api/vouchers");
                 foreach (var code in r.VoucherCodes ?? (r.VoucherCode is { } one ? [one] : []))
                 {
-                    var v = vouchers.FirstOrDefault(v => string.Equals(v.Code, code.Trim(), StringComparison.OrdinalIgnoreCase));
+                    var v = Voucher(state, org, code);
                     var refused = v is null ? ErrorCode.VoucherNotFound : !v.IsActive || v.StartsAt > DateTime.UtcNow ? ErrorCode.VoucherInactive
                         : v.ExpiresAt < DateTime.UtcNow ? ErrorCode.VoucherExpired : ErrorCode.None;
                     if (refused != ErrorCode.None) return Fail(400, refused, $"The coupon {code} can't be used.");
@@ -283,12 +282,9 @@ public static class OrderRoutes
                     && !(DateOnly.FromDateTime(e.ReturnDate) < from) && !(DateOnly.FromDateTime(e.ReturnDate) > to)).ToList());
         });
 
-        // Vouchers are the organization's stored ones; a code is looked up without regard to case.
         app.MapGet("/api/vouchers/code/{code}", (HttpContext ctx, string code) =>
         {
-            lock (state.Gate)
-                return state.List<VoucherDto>(SessionOf(ctx).Org, "/api/vouchers").FirstOrDefault(v => string.Equals(v.Code, code.Trim(), StringComparison.OrdinalIgnoreCase)) is { } voucher
-                    ? Ok(voucher) : NotFound(ErrorCode.VoucherNotFound);
+            lock (state.Gate) return Voucher(state, SessionOf(ctx).Org, code) is { } voucher ? Ok(voucher) : NotFound(ErrorCode.VoucherNotFound);
         });
 
         // Discount cards: numbered in the order they are issued, active from the start, one a client.
@@ -316,6 +312,10 @@ public static class OrderRoutes
     }
 
     static string Name(Session s) => $"{s.User.Dto.FirstName} {s.User.Dto.LastName}".Trim();
+
+    /// <summary>Vouchers are the organization's stored ones; a code is looked up without regard to case.</summary>
+    static VoucherDto? Voucher(State state, Org org, string code) =>
+        state.List<VoucherDto>(org, "/api/vouchers").FirstOrDefault(v => string.Equals(v.Code, code.Trim(), StringComparison.OrdinalIgnoreCase));
 
     /// <summary>Queues a kitchen ticket a station (modifier lines ride on their dish).</summary>
     static void KitchenTickets(State state, HttpContext ctx, OrderDto o, IEnumerable<OrderItemDto> lines, bool courseStart = false)
