@@ -887,7 +887,7 @@ public static class InvoicingRoutes
                 lock (state.Gate)
                     return Documents(state, OrgOf(ctx)!).FirstOrDefault(d => d.Id == id) is not { } d ? NotFound(ErrorCode.InvoiceNotFound) : file switch
                     {
-                        "pdf" => Files.Send(null, $"{Printout(d).Title} {d.Number}", PrintoutRows(Printout(d))),
+                        "pdf" => PrintoutPdf(Printout(d)),
                         "xml" => Files.Xml("invoice", d),
                         _ => d.Ksef?.KsefNumber is { } number ? Files.Xml("upo", new { documentNumber = d.Number, ksefNumber = number, d.Ksef.AcceptedAt, d.Environment }) : NotFound(),
                     };
@@ -969,14 +969,15 @@ public static class InvoicingRoutes
     sealed record Inbound(string BuyerNip, string KsefNumber, string InvoiceNumber, string InvoiceType, DateOnly IssueDate, DateOnly? SaleDate,
         DateOnly? PaymentDue, DateTime StoredAt, string SellerNip, string Currency, List<PurchaseInvoiceLineDto> Lines);
 
-    static IEnumerable<IReadOnlyList<string>> PrintoutRows(InvoicePrintoutJobData p) =>
+    /// <summary>A document's PDF: its printout's title and number, then the printout's lines and totals.</summary>
+    static IResult PrintoutPdf(InvoicePrintoutJobData p) => Files.Send(null, $"{p.Title} {p.Number}",
     [
         .. p.Meta.Select(m => (IReadOnlyList<string>)[m.Label, m.Value]),
         [p.Seller.Heading, p.Seller.Name, .. p.Seller.Lines], [p.Buyer.Heading, p.Buyer.Name, .. p.Buyer.Lines],
         .. p.Lines.Select(l => (IReadOnlyList<string>)[l.Description, l.Detail, l.Amount]),
         .. p.Totals.Select(t => (IReadOnlyList<string>)[t.Label, t.Value]), [p.GrandTotal.Label, p.GrandTotal.Value],
         .. p.QrCaption is { } ksef ? [(IReadOnlyList<string>)["KSeF", ksef]] : Array.Empty<IReadOnlyList<string>>(),
-    ];
+    ]);
 
     /// <summary>Numbers, totals, submits and stores a document and its printout.</summary>
     static IResult Issue(State state, HttpContext ctx, SalesDocumentKind kind, InvoiceBuyerDto buyer,
