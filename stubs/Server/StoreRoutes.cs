@@ -163,7 +163,7 @@ public static class StoreRoutes
                     case "PUT":
                         // Replaces the item of that id in the parent collection, else the document at the path; the
                         // fields that the body lacks (those only the server keeps) stay as stored.
-                        var replacement = body?.DeepClone() ?? new JsonObject();
+                        var replacement = body ?? new JsonObject();
                         var inList = index >= 0 && replacement is JsonObject;
                         if (replacement is JsonObject fresh && (inList ? items![index] : state.Store.GetValueOrDefault(key)) is JsonObject old)
                             foreach (var (name, value) in old)
