@@ -260,12 +260,7 @@ public partial class OrderEntryView
             return root;
         });
 
-    private Label Title(BindingBase text)
-    {
-        var title = new Label { Style = (Style)LookupResource("ConfirmDialogTitle") };
-        title.SetBinding(Label.TextProperty, text);
-        return title;
-    }
+    private Label Title(BindingBase text) => LabelOf(text, "ConfirmDialogTitle");
 
     private static Entry Field(BindingBase text, Keyboard keyboard)
     {

@@ -21,13 +21,8 @@ public partial class OrderEntryView
         return new Grid { Children = { part, CreateSelectDropdownOverlay(tableControl) } };
     });
 
-    private Label BoundLabel(string textPath, string? visiblePath = null, string style = "MutedText")
-    {
-        var label = new Label { Style = StyleResource(style) };
-        label.SetBinding(Label.TextProperty, textPath);
-        if (visiblePath is not null) label.SetBinding(IsVisibleProperty, visiblePath);
-        return label;
-    }
+    private Label BoundLabel(string textPath, string? visiblePath = null, string style = "MutedText") =>
+        LabelOf(new Binding(textPath), style, visiblePath);
 
     private static Entry BoundEntry(string textPath, string? placeholderKey = null)
     {
