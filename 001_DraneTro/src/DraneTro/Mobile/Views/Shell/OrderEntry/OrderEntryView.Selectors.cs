@@ -139,8 +139,7 @@ public partial class OrderEntryView
         });
         coupons.SetBinding(IsVisibleProperty, nameof(OrderEntryViewModel.HasCoupons));
 
-        var amount = BoundLabel(nameof(OrderEntryViewModel.DiscountAmount), style: "SectionHeader");
-        amount.SetBinding(Label.TextProperty, new Binding(nameof(OrderEntryViewModel.DiscountAmount), converter: (IValueConverter)Resource("PriceConverter")));
+        var amount = LabelOf(new Binding(nameof(OrderEntryViewModel.DiscountAmount), converter: (IValueConverter)Resource("PriceConverter")), "SectionHeader");
         var total = Row(LabelOf(Tr("orders.pay.discount"), "MutedText"), amount);
         total.SetBinding(IsVisibleProperty, nameof(OrderEntryViewModel.HasDiscount));
 
