@@ -26,7 +26,7 @@ public partial class OrderEntryView
         (TablePickerHost, nameof(OrderEntryViewModel.IsTableSheetOpen), BindingMode.OneWay, nameof(OrderEntryViewModel.CloseTablePickerCommand)),
         (CheckModPickerHost, nameof(OrderEntryViewModel.CheckModPickerOpen), BindingMode.TwoWay, nameof(OrderEntryViewModel.CloseCheckModPickerCommand)),
         (DiscountPickerHost, nameof(OrderEntryViewModel.DiscountPickerOpen), BindingMode.TwoWay, nameof(OrderEntryViewModel.CloseDiscountCommand)),
-        (ClientPickerHost, nameof(OrderEntryViewModel.ClientPickerOpen), BindingMode.TwoWay, nameof(OrderEntryViewModel.CloseClientPickerCommand)),
+        (ClientPickerHost, nameof(OrderEntryViewModel.ClientPickerOpen), BindingMode.TwoWay, nameof(OrderEntryViewModel.DismissClientPickerCommand)),
     ];
 
     private void SetupBindings()

@@ -56,13 +56,14 @@ public partial class OrderEntryView
         return list;
     }
 
-    /// <summary>A dismissable sheet holding <paramref name="content"/> in a scroll.</summary>
-    private Grid CreateSheet(string dismissCommandPath, BindingBase title, params View[] content)
+    /// <summary>
+    /// A dismissable sheet holding <paramref name="content"/> in a scroll; its scrim's dismiss gets its command from
+    /// <see cref="DialogHosts"/> once the sheet's host is filled, as the other dialogs' do.
+    /// </summary>
+    private Grid CreateSheet(BindingBase title, params View[] content)
     {
         var scrim = new Grid { Style = StyleResource("DialogScrim") };
-        var dismiss = new Button { Style = StyleResource("DialogDismiss") };
-        dismiss.SetBinding(Button.CommandProperty, dismissCommandPath);
-        scrim.Children.Add(dismiss);
+        scrim.Children.Add(new Button { Style = StyleResource("DialogDismiss") });
         var heading = new Label { Style = StyleResource("CardTitle"), FontSize = 20 };
         heading.SetBinding(Label.TextProperty, title);
         var body = new VerticalStackLayout { Spacing = 14, Children = { heading } };
@@ -143,7 +144,7 @@ public partial class OrderEntryView
         var total = Row(LabelOf(Tr("orders.pay.discount"), "MutedText"), amount);
         total.SetBinding(IsVisibleProperty, nameof(OrderEntryViewModel.HasDiscount));
 
-        return CreateSheet(nameof(OrderEntryViewModel.CloseDiscountCommand), Tr("orders.pay.discount"),
+        return CreateSheet(Tr("orders.pay.discount"),
             cards, LabelOf(Tr("orders.pay.coupon"), "SectionHeader"),
             Row(coupon, BoundButton(nameof(OrderEntryViewModel.ApplyCouponCommand), "orders.pay.search")),
             couponError, coupons, total,
@@ -218,7 +219,7 @@ public partial class OrderEntryView
             BoundEntry(picker + "FormPostalCode"), BoundEntry(picker + "FormCity"), BoundEntry(picker + "FormAddressNotes"),
             BoundLabel(picker + "AddressError"));
 
-        return CreateSheet(nameof(OrderEntryViewModel.DismissClientPickerCommand), new Binding(nameof(OrderEntryViewModel.ClientPickerTitle)),
+        return CreateSheet(new Binding(nameof(OrderEntryViewModel.ClientPickerTitle)),
             find, attached, create, address, CreateClientPickerFooters());
     });
 
