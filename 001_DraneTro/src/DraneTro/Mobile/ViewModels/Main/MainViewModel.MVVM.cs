@@ -15,35 +15,22 @@ using DraneTro.Mobile.Views.Main;
 
 namespace DraneTro.Mobile.ViewModels.Main;
 
-public partial class MainViewModel : BaseViewModel<MainIntent>, IMainViewModel, ILockableShell
+/// <summary>The page is the shell it drives; the services are the ones it holds directly.</summary>
+public partial class MainViewModel(IMainPage page, IProfileService profileService, IAuthenticationService authenticationService,
+    ModuleService moduleService, IUserActivityService userActivity, IDeviceSettingsService deviceSettings)
+    : BaseViewModel<MainIntent>(page), IMainViewModel, ILockableShell
 {
     /// <summary>
     /// Comment each non-trivial member below; services used here are held directly, the rest
     /// resolve lazily on first access.
     /// </summary>
-    private IMainPage mainPage;
-    private IProfileService profileService;
-    private IAuthenticationService authenticationService;
-    private ModuleService moduleService;
-    private IUserActivityService userActivity;
-    private IDeviceSettingsService deviceSettings;
+    private IMainPage mainPage = page;
+    private IProfileService profileService = profileService;
+    private IAuthenticationService authenticationService = authenticationService;
+    private ModuleService moduleService = moduleService;
+    private IUserActivityService userActivity = userActivity;
+    private IDeviceSettingsService deviceSettings = deviceSettings;
     private bool _isLocked;
-
-    /// <summary>The page is the shell it drives; the services are the ones it holds directly.</summary>
-    public MainViewModel(IMainPage page, IProfileService profileService, IAuthenticationService authenticationService,
-        ModuleService moduleService, IUserActivityService userActivity, IDeviceSettingsService deviceSettings)
-        : base(page)
-    {
-        mainPage = page;
-        this.profileService = profileService;
-        this.authenticationService = authenticationService;
-        this.moduleService = moduleService;
-        this.userActivity = userActivity;
-        this.deviceSettings = deviceSettings;
-        // The base constructor hands this view model to the page before the services above are set, so the page's
-        // bindings (the user's name, the lock button, the drawer's Can* items) read them again now.
-        OnPropertyChanged(string.Empty);
-    }
 
     private DraneTro.Mobile.Services.Navigation.ShellLock? shellLock;
     /// <summary>
