@@ -191,9 +191,8 @@ namespace DraneTro.Mobile.Views.Shell.RegisterConfiguration
 
         private static Button CommandButton(string textKey, string commandPath)
         {
-            var button = new Button();
+            var button = CreateCommandButton(commandPath);
             button.SetBinding(Button.TextProperty, Tr(textKey));
-            button.SetBinding(Button.CommandProperty, new Binding(commandPath));
             return button;
         }
 
