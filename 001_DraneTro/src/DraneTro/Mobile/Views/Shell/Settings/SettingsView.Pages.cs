@@ -27,7 +27,7 @@ public partial class SettingsView
     /// </summary>
     private View CreatePrintingSwitches()
     {
-        var noPrinters = new Label { Style = (Style)Res("SettingsRowHint"), Margin = new Thickness(16, 0, 16, 12) };
+        var noPrinters = CreateHintLabel(new Thickness(16, 0, 16, 12));
         noPrinters.SetBinding(Label.TextProperty, Tr("mobile.settings.printing.noPrinters"));
         noPrinters.SetBinding(IsVisibleProperty, new Binding(nameof(SettingsViewModel.IsNoPrinterWarningVisible)));
         var documents = new VerticalStackLayout
