@@ -19,7 +19,10 @@ namespace DraneTro.Mobile.Views.Shell.RegisterConfiguration
             InitializeComponent();
 
             var orders = (Layout)CreateOrdersConfigurationContent();
-            orders.Add(CommandButton("ordersConfig.orderTypes.title", "Config.OpenOrderTypesCommand"));
+            // The order types open only while order types are on, so the button is enabled only then.
+            var openOrderTypes = CommandButton("ordersConfig.orderTypes.title", "Config.OpenOrderTypesCommand");
+            openOrderTypes.SetBinding(IsEnabledProperty, new Binding("Config.IsOrderTypeEnabled"));
+            orders.Add(openOrderTypes);
             orders.Add(ErrorLabel("Config.FieldsError"));
             Sections.Add(Captioned(orders, "ordersConfig.fields.table", "ordersConfig.fields.guests", "ordersConfig.fields.pager",
                 "ordersConfig.fields.readyBy", "ordersConfig.fields.orderType", "ordersConfig.orderType.default"));
