@@ -16,14 +16,18 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 
         var hostEntry = new Entry();
         hostEntry.SetBinding(Entry.TextProperty, new Binding(nameof(SettingsViewModel.FiscalHost)));
+        hostEntry.SetBinding(Entry.PlaceholderProperty, Tr("mobile.settings.printing.fiscal.host"));
 
         var portEntry = new Entry();
         portEntry.SetBinding(Entry.TextProperty, new Binding(nameof(SettingsViewModel.FiscalPort)));
+        portEntry.SetBinding(Entry.PlaceholderProperty, Tr("mobile.settings.printing.fiscal.port"));
 
         var incompleteLabel = new Label();
+        incompleteLabel.SetBinding(Label.TextProperty, Tr("mobile.settings.printing.fiscal.incomplete"));
         incompleteLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SettingsViewModel.IsFiscalIncomplete)));
 
         var testFiscalButton = new Button();
+        testFiscalButton.SetBinding(Button.TextProperty, Tr("mobile.settings.printing.test"));
         // The test button is disabled while a fiscal test is running, which blocks a second test
         // from starting before the first one ends.
         testFiscalButton.SetBinding(VisualElement.IsEnabledProperty,

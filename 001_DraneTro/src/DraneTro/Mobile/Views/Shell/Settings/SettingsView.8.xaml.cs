@@ -96,7 +96,16 @@ namespace DraneTro.Mobile.Views.Shell.Settings
 			error.SetBinding(VisualElement.IsVisibleProperty,
 				new Binding(nameof(SettingsViewModel.VenueAgentError), converter: new IsStringNotNullOrEmptyConverter()));
 
-			var agent = new VerticalStackLayout { Children = { toggle, error } };
+			// The card's title and description, then the switch's own title and hint above it.
+			var agent = new VerticalStackLayout
+			{
+				Children =
+				{
+					CreateRowText("mobile.settings.venueAgent", "mobile.settings.venueAgent.desc"),
+					CreateRowText("mobile.settings.venueAgent.enabled.title", "mobile.settings.venueAgent.enabled.hint"),
+					toggle, error
+				}
+			};
 			// Even on the Printers page, the agent controls are hidden when the agent is not
 			// supported.
 			agent.SetBinding(VisualElement.IsVisibleProperty, nameof(SettingsViewModel.IsVenueAgentSupported));
