@@ -192,6 +192,32 @@ public class SettingsTests
         Assert.Equal("Kitchen printer", await app.OnUi(() => register.Config.PreCheckPrinterSummary));
     }
 
+    /// <summary>
+    /// Issue 45: in Order settings the order types button is disabled while the order type switch is off and, the switch
+    /// on, opens the order types dialog; on the printers page the fiscal printer's test button and entries read their texts.
+    /// </summary>
+    [Fact]
+    public async Task The_order_types_button_follows_its_switch_and_the_fiscal_printer_section_reads_its_texts()
+    {
+        await using var app = await SignedInAsync();
+        var config = (await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration, r => !r.Config.IsLoading)).Config;
+        var orderTypes = await app.WaitForAsync(() => Shown<Button>(b => b.Text == "Order types"), "the order types button");
+        Assert.False(await app.OnUi(() => orderTypes.IsEnabled));
+
+        await app.OnUi(() =>
+        {
+            var caption = Shown<Label>(l => l.Text == "Order type")!;
+            ((Microsoft.Maui.Controls.Switch)((Layout)caption.Parent)[((Layout)caption.Parent).IndexOf(caption) + 1]).IsToggled = true;
+        });
+        await TapAsync(app, "Order types");
+        Assert.True(await app.OnUi(() => config.IsOrderTypesDialogOpen));
+
+        var printers = await OpenAsync<SettingsViewModel>(app, ShellSection.SettingsPrinters, s => s.IsPrintersPage);
+        var test = await app.WaitForAsync(() => Shown<Button>(b => b.Command == printers.TestFiscalPrinterCommand), "the fiscal printer's test button");
+        Assert.Equal(["Test", "Fiscal printer address", "Port"],
+            await app.OnUi(() => ((Layout)test.Parent).OfType<Entry>().Select(e => e.Placeholder).Prepend(test.Text).ToList()));
+    }
+
     /// <summary>Job 14: a notification the server sends to the organization's users shows as a toast.</summary>
     [Fact]
     public async Task A_notification_from_the_server_hub_shows_as_a_toast()
