@@ -13,7 +13,7 @@ using DraneTro.Mobile.Views.Base;
 public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>,
     IOrderEntryView
 {
-    private static DataTemplate CreateCatalogItemTemplate()
+    private DataTemplate CreateCatalogItemTemplate()
     {
         // The factory runs once per realized item, and each card's bindings resolve against that
         // item's CatalogItemRow.
@@ -23,6 +23,8 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>,
 
             var tags = new HorizontalStackLayout();
             tags.SetBinding(BindableLayout.ItemsSourceProperty, static (CatalogItemRow row) => row.Tags);
+            // Each tag drawn as its chip, as in the list row.
+            tags.SetValue(BindableLayout.ItemTemplateSelectorProperty, LookupResource("ItemTagTemplates"));
 
             var tap = new TapGestureRecognizer();
             // Tapping anywhere on the card runs the same AddCommand as the add button.

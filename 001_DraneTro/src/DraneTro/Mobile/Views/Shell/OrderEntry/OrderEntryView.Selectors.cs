@@ -215,8 +215,9 @@ public partial class OrderEntryView
             BoundLabel(nameof(OrderEntryViewModel.NewClientCardHint), nameof(OrderEntryViewModel.HasNewClientCardHint)));
 
         var address = Section(nameof(OrderEntryViewModel.IsClientAddressMode),
-            BoundEntry(picker + "FormStreet"), BoundEntry(picker + "FormHouseNumber"), BoundEntry(picker + "FormFlat"),
-            BoundEntry(picker + "FormPostalCode"), BoundEntry(picker + "FormCity"), BoundEntry(picker + "FormAddressNotes"),
+            BoundEntry(picker + "FormStreet", "crm.form.street"), BoundEntry(picker + "FormHouseNumber", "crm.form.houseNumber"),
+            BoundEntry(picker + "FormFlat", "crm.form.flat"), BoundEntry(picker + "FormPostalCode", "crm.form.postalCode"),
+            BoundEntry(picker + "FormCity", "crm.form.city"), BoundEntry(picker + "FormAddressNotes", "crm.form.addressNotes"),
             BoundLabel(picker + "AddressError"));
 
         return CreateSheet(new Binding(nameof(OrderEntryViewModel.ClientPickerTitle)),
