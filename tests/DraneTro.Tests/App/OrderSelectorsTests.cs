@@ -8,6 +8,7 @@ using DraneTro.Contracts.Order;
 using DraneTro.Contracts.TMS;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.ViewModels.OrderEntry;
+using DraneTro.Mobile.Controls.TintedImage;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using Microsoft.Maui.Controls;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
@@ -15,7 +16,10 @@ using OrderEntryPage = DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView;
 
 namespace DraneTro.Tests.App;
 
-/// <summary>Issue 34: the order's type, table, guests, client, delivery address and discount, set on the order entry page.</summary>
+/// <summary>
+/// Issue 34: the order's type, table, guests, client, delivery address and discount, set on the order entry page;
+/// issue 42: the catalog's list/cards switch and cards' tags, and the delivery tile's not-ready mark.
+/// </summary>
 [Collection(nameof(AppRun))]
 public class OrderSelectorsTests
 {
@@ -94,5 +98,66 @@ public class OrderSelectorsTests
         Assert.Null(order.SubmitError);
         var sent = Assert.Single((await app.Resolve<OrderService>().GetTodaysAsync()).Data!);
         Assert.Equal((order.TableRooms.SelectMany(r => r.Tables).Single(t => t.Name == "T1").Id, 2), (sent.TableId, sent.GuestCount));
+    }
+
+    /// <summary>
+    /// Issue 42, on a wide screen: Burger's card reads its modifiers tag, and the list switch shows the menu as a list;
+    /// a dine-in order's client, the order made a delivery, has no address: the delivery tile shows its not-ready mark,
+    /// which goes once an address is added in the client sheet's fields, found by their placeholders.
+    /// </summary>
+    [Fact]
+    public async Task On_a_wide_screen_the_list_switch_lists_the_menu_and_a_delivery_is_marked_not_ready_until_it_has_an_address()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        await using var end = OrderingTests.Ending(app);
+        await app.SignInAsync();
+        await app.Resolve<SettingsService>().UpsertOrganizationSettingsAsync([
+            new UpsertSettingRequest("order.type.enabled", "true"),
+            new UpsertSettingRequest("online.ordering", OnlineOrderingSettingsJson.Serialize(OnlineOrderingSettingsDto.Default() with
+            {
+                Enabled = true, DeliveryEnabled = true, Zones = [new DeliveryZoneDto("Centre", ["00-001"], [], 8m, 0m, null, 30)],
+            }))]);
+        await app.Resolve<ModuleService>().ReloadAsync(app.Resolve<SettingsService>());
+        await app.Resolve<CrmClientService>().CreateAsync(new CreateClientRequest("Ola", "Nowak", Phones: [new ClientPhoneRequest("700200300", IsPrimary: true)]));
+
+        var order = (await app.GoToAsync<OrderEntryHostViewModel>(ShellSection.NewOrder)).Order;
+        var page = (await app.CurrentPageAsync())!;
+        var view = await app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<OrderEntryPage>().SingleOrDefault(), "the order page");
+        await app.OnUi(() => ((IView)view).Arrange(new Rect(0, 0, 1280, 800)));
+        Element Part(string name) => view.FindByName<Element>(name);
+        async Task Tap(Element part, Func<Button, bool> which) => await app.TapAsync(await app.ShownAsync<Button>(part, b => which(b) && b.IsEnabled, "a button"));
+
+        await app.WaitUntilAsync(() => order.Sections.Any(s => s.Name == "Mains"), "the menu");
+        await app.RunAsync(order.Sections.Single(s => s.Name == "Mains").SelectCommand);
+        var burger = await app.WaitForAsync(() => order.Items.SingleOrDefault(r => r.Item.Name == "Burger"), "Burger");
+        var grid = (CollectionView)Part("ItemGrid");
+        await app.WaitUntilAsync(() => AppRun.IsShown(grid), "the cards");
+        var card = await app.OnUi(() => (View)grid.ItemTemplate.CreateContent());
+        await app.OnUi(() => card.BindingContext = burger);
+        Assert.Contains(burger.ModChip, await app.OnUi(() => AppRun.ShownIn<Label>(card).Select(l => l.Text).ToList()));
+        await Tap(view, b => b.Command == order.ShowListModeCommand);
+        await app.WaitUntilAsync(() => AppRun.IsShown(Part("ItemList")) && !AppRun.IsShown(grid), "the list");
+
+        await Tap(Part("CheckHost"), b => b.Command == order.OpenMoreCommand);
+        await Tap(Part("MoreMenu"), b => b.Command == order.OpenClientPickerCommand);
+        var phone = await app.ShownAsync<Entry>(Part("ClientPickerHost"), e => e.Keyboard == Keyboard.Telephone, "the phone search");
+        await app.OnUi(() => phone.Text = "700200300");
+        await Tap(Part("ClientPickerHost"), b => b.BindingContext is ClientResultRow && b.Command is not null);
+        await Tap(Part("ClientPickerHost"), b => b.Command == order.ConfirmClientCommand);
+        await Tap(Part("CheckHost"), b => b.Command == order.OpenOrderTypePickerCommand);
+        await Tap(view, b => b.BindingContext is OrderTypeOption { Type: OrderType.Delivery } && b.Command is not null);
+        var mark = ((ContentView)Part("CheckHost")).Content.FindByName<TintedImage>("ClientNotReadyMark");
+        await app.WaitUntilAsync(() => AppRun.IsShown(mark), "the not-ready mark");
+
+        await Tap(Part("CheckHost"), b => b.Command == order.OpenClientPickerCommand);
+        await Tap(Part("ClientPickerHost"), b => b.Command == order.BeginAddClientAddressCommand);
+        foreach (var (field, text) in new[] { ("Street", "Długa"), ("House number", "5"), ("Postal code", "00-001"), ("City", "Warszawa") })
+        {
+            var entry = await app.ShownAsync<Entry>(Part("ClientPickerHost"), e => e.Placeholder == field, field);
+            await app.OnUi(() => entry.Text = text);
+        }
+        await Tap(Part("ClientPickerHost"), b => b.Command == order.SaveClientAddressCommand);
+        await Tap(Part("ClientPickerHost"), b => b.Command == order.ConfirmClientCommand);
+        await app.WaitUntilAsync(() => !AppRun.IsShown(mark), "the mark gone");
     }
 }
