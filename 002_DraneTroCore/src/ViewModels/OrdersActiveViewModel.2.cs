@@ -65,13 +65,14 @@ public partial class OrdersActiveViewModel
            - CouponDiscountWith(check, dialogCoupons);
 
     /// <summary>
-    /// With an opened order the coupon discount is added back, giving the total before coupons.
+    /// With an opened order the coupon discount is added back, giving the total before coupons; the
+    /// card discount is the one of the card chosen on the payment sheet, which PayAsync sends.
     /// Without one, the snapshot total is returned.
     /// </summary>
-    public decimal PayingTotalWith(IReadOnlyList<VoucherDto> dialogCoupons)
+    public decimal PayingTotalWith(IReadOnlyList<VoucherDto> dialogCoupons, Guid? cardId)
         => PayingOrder is null
             ? PayingTotal
-            : DisplayTotalWith(PayingOrder, dialogCoupons) + CouponDiscountWith(PayingOrder, dialogCoupons);
+            : DisplayTotalWith(PayingOrder with { DiscountCardId = cardId }, dialogCoupons) + CouponDiscountWith(PayingOrder, dialogCoupons);
 
     private decimal CouponDiscountWith(OrderDto check, IReadOnlyList<VoucherDto> dialogCoupons)
     {

@@ -8,6 +8,7 @@ using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Offline;
 using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
+using DraneTro.Mobile.Controls.SelectDropdown;
 using DraneTro.Mobile.Controls.ToggleSwitch;
 using DraneTro.Mobile.Controls.TintedImage;
 using DraneTro.Mobile.ViewModels.Payment;
@@ -299,6 +300,61 @@ public class OrderingTests
         Assert.Equal(PaymentMethod.Cash, paid.PaymentMethod);
         Assert.True(app.Posnet.Documents.TryTake(out var receipt, TimeSpan.FromSeconds(30)));
         Assert.Contains(receipt, c => c.Contains("Pierogi"));
+    }
+
+    /// <summary>
+    /// Issue 43: the register's filter bar: of a check by the owner and one by Jan, picking Jan on the staff dropdown
+    /// leaves only his; paid on the sheet with the 20 % card found and chosen there, 68.00 is due 54.40, so 60.00 in cash
+    /// is taken with 5.60 change, and the server records 54.40.
+    /// </summary>
+    [Fact]
+    public async Task The_register_filters_by_waiter_and_its_sheet_lowers_the_due_by_a_card_chosen_on_it()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        await using var end = Ending(app);
+        await app.SignInAsync();
+        await app.Resolve<DiscountCardService>().CreateAsync(new("Stały gość 20%", "Ewa", "Lis", "", "", [new(null, null, 20m)]));
+        var orders = app.Resolve<OrderService>();
+        Task<Guid> CheckAsync(decimal price) => orders.CreateAsync(new(OrderType.TakeOut, null, null, null, null, null, null,
+            [new(Guid.NewGuid(), "Soup", price, 1, "Kitchen", [])])).ContinueWith(t => t.Result.Data!.Id);
+        await CheckAsync(12m);
+        var jans = await CheckAsync(68m);
+        var state = app.Server!.Services.GetRequiredService<State>();
+        var jan = Guid.Parse("00000000-0000-4000-8000-000000000092");
+        lock (state.Gate) state.Orgs[0].Orders[^1] = state.Orgs[0].Orders[^1] with { CashierId = jan };
+
+        var register = await app.GoToAsync<VirtualRegisterViewModel>(ShellSection.VirtualRegister);
+        await app.WaitUntilAsync(() => register.Groups.Count == 1 && register.CreatorOptions.Count == 3, "the owner's check and the staff");
+        var page = (await app.CurrentPageAsync())!;
+        var staff = await app.ShownAsync<SelectDropdown>(page, d => d.ItemsSource is IReadOnlyList<CreatorOption>, "the staff filter");
+        await app.OnUi(() => ((IButtonController)staff.GetVisualTreeDescendants().OfType<Button>().Single()).SendClicked());
+        var row = await app.ShownAsync<Grid>(page, g => g.Children.OfType<Label>().Any(l => l.Text == "Jan Kowalski"), "Jan on the list");
+        await app.OnUi(() => ((IButtonController)row.Children.OfType<Button>().Single()).SendClicked());
+        var check = await app.WaitForAsync(() => register.Groups.SingleOrDefault(g => g.Single.Check.Id == jans), "only Jan's check");
+        await app.RunAsync(check.ToggleCommand);
+        await app.RunAsync(check.Single.PayCommand);
+        Task<T> ShownAsync<T>(Func<T, bool> which, string what) where T : Element =>
+            app.WaitForAsync(() => page.GetVisualTreeDescendants().OfType<PaymentSheetView>().SelectMany(AppRun.ShownIn<T>).FirstOrDefault(which), what);
+        async Task TapAsync(Func<Button, bool> which, string what) => await app.TapAsync(await ShownAsync(which, what));
+        Task<Label> AmountAsync(decimal amount) => ShownAsync<Label>(l => l.Text == PriceFormatter.FormatPrice(amount, app.Resolve<ModuleService>()), $"{amount} shown");
+
+        await app.RunAsync((await ShownAsync<PaymentTileView>(t => t.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == "Discount"), "Discount"))
+            .GetVisualTreeDescendants().OfType<Button>().Single().Command);
+        var search = await ShownAsync<Entry>(e => e.Placeholder == "Card number or owner", "the card search");
+        await app.SetAsync(() => search.Text = "Lis");
+        await TapAsync(b => b.Text == "Find", "Find");
+        await TapAsync(b => b.CommandParameter is DiscountCardDto, "the card found");
+        await TapAsync(b => b.Text == "OK", "OK");
+        await AmountAsync(54.40m);
+        foreach (var key in new[] { "6", "0", "00" })
+            await app.RunAsync(register.PaySheet.PressKeyCommand, key);
+        await app.RunAsync(register.PaySheet.SideTiles.Single(t => t.IsCash).ChooseCommand);
+        await TapAsync(b => b.Text == "Pay", "Pay");
+        await AmountAsync(5.60m);
+        await TapAsync(b => b.Text == "OK", "OK");
+        var paid = await app.WaitForAsync(() => { lock (state.Gate) return state.Orgs[0].Orders.SingleOrDefault(o => o.PaymentStatus == PaymentStatus.Paid); }, "the paid check");
+
+        Assert.Equal((jans, 54.40m), (paid.Id, paid.Total));
     }
 
     /// <summary>

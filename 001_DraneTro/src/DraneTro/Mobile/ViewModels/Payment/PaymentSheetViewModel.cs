@@ -395,7 +395,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
         _pay.ResetForOpen(_committedCard, _committedCoupons,
             clientNip: options?.ClientNip);
         // The total is taken after the reset because it depends on the coupons the reset restores.
-        _pay.Total = _active.PayingTotalWith(_pay.AppliedCoupons);
+        _pay.Total = _active.PayingTotalWith(_pay.AppliedCoupons, _pay.SelectedCardId);
         _pay.PropertyChanged += OnPayChanged;
 
         BuildTiles(_active.PayingOrderType ?? OrderType.DineIn);
@@ -566,7 +566,7 @@ public sealed partial class PaymentSheetViewModel : ObservableObject
                            or nameof(PaymentViewModel.SelectedCardId)
                            or "" or null)
         {
-            var total = _active.PayingTotalWith(_pay.AppliedCoupons);
+            var total = _active.PayingTotalWith(_pay.AppliedCoupons, _pay.SelectedCardId);
             // The total is set only when it differs, which keeps this handler from firing itself
             // again through the total's change event.
             if (total != _pay.Total) _pay.Total = total;
