@@ -2,12 +2,14 @@ using System.Text.Json;
 using DraneTro.Core.Services.WebHandoff;
 using DraneTro.Host;
 using DraneTro.Lib.Services;
+using DraneTro.Mobile.Controls.SelectDropdown;
 using DraneTro.Mobile.ViewModels.Main;
 using DraneTro.Mobile.ViewModels.Main.Toasts;
 using DraneTro.Mobile.ViewModels.Shell.Kds;
 using DraneTro.Mobile.ViewModels.Shell.OrderEntry;
 using DraneTro.Mobile.ViewModels.Shell.OrderHistory;
 using DraneTro.Mobile.ViewModels.Shell.RegisterConfiguration;
+using DraneTro.Mobile.ViewModels.Shell.Settings;
 using DraneTro.Mobile.Views.Main;
 using ShellSection = DraneTro.Mobile.ViewModels.Main.ShellSection;
 
@@ -148,6 +150,44 @@ public class ShellTests
         await ToggleDrawerAsync(app, main, page);
         await app.WaitUntilAsync(() => page.FindByName<VisualElement>("RegisterMenuList").IsVisible, "the register list");
         Assert.False(await app.OnUi(() => page.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == "Order settings").IsVisible));
+    }
+
+    /// <summary>
+    /// Issue 44, through the main page: with Settings ▸ General's theme list open, a tap on the section lands on the
+    /// shell's dropdown guard, which closes the list; the drawer marks the open section's item, and the mark moves to
+    /// History when it opens; on a narrow screen with the server down, the banner under the header says so.
+    /// </summary>
+    [Fact]
+    public async Task The_main_page_guards_the_section_marks_the_open_section_and_shows_the_offline_banner()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        var main = await app.SignInAsync();
+        var page = await app.WaitForPageAsync<MainPage>();
+        var general = await app.GoToAsync<SettingsViewModel>(ShellSection.SettingsGeneral);
+        await app.WaitUntilAsync(() => general.IsGeneralPage, "the general page");
+        Task<bool[]> MarkedAsync() => app.OnUi(() => new[] { "General", "History" }.Select(text =>
+            page.FindByName<Grid>("MenuLists").GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == text).BackgroundColor == Colors.DodgerBlue).ToArray());
+        Assert.Equal(new[] { true, false }, await MarkedAsync());
+
+        var themes = await app.OnUi(() => page.GetVisualTreeDescendants().OfType<SelectDropdown>().Single(d => d.ItemsSource is IReadOnlyList<ThemeOption>));
+        await app.OnUi(() => themes.GetVisualTreeDescendants().OfType<Button>().Single().SendClicked());
+        await app.WaitUntilAsync(() => main.IsDropdownGuardVisible, "the theme list open");
+        // A tap on the section reaches the topmost element shown over the section's row.
+        var guard = await app.OnUi(() =>
+        {
+            var row = Grid.GetRow(page.FindByName<View>("ShellHost"));
+            return page.FindByName<Grid>("SectionColumn").Children.OfType<View>()
+                .Last(v => v.IsVisible && !v.InputTransparent && Grid.GetRow(v) <= row && row < Grid.GetRow(v) + Grid.GetRowSpan(v));
+        });
+        await app.RunAsync(Assert.IsType<TapGestureRecognizer>(Assert.Single(guard.GestureRecognizers)).Command);
+        // The list, closed, says so to the shell, whose guard then goes.
+        Assert.False(await app.OnUi(() => main.IsControlDropdownOpen || main.IsDropdownGuardVisible));
+
+        await app.OnUi(() => ((IView)page).Arrange(new Rect(0, 0, 390, 800)));
+        await app.ServerDownAsync();
+        await app.GoToAsync<OrderHistoryViewModel>(ShellSection.OrderHistory);
+        Assert.Equal(new[] { false, true }, await MarkedAsync());
+        await app.ShownAsync<Label>(page, l => l.Text == "You are offline", "the offline banner");
     }
 
     /// <summary>Taps the drawer's toggle and waits until its slide has settled.</summary>
