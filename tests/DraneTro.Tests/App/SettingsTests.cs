@@ -194,10 +194,11 @@ public class SettingsTests
 
     /// <summary>
     /// Issue 45: in Order settings the order types button is disabled while the order type switch is off and, the switch
-    /// on, opens the order types dialog; on the printers page the fiscal printer's test button and entries read their texts.
+    /// on, opens the order types dialog; on the printers page the fiscal printer's test button and entries read their texts,
+    /// and, filled in for the Posnet stand-in, its test print is dated today (issue 49).
     /// </summary>
     [Fact]
-    public async Task The_order_types_button_follows_its_switch_and_the_fiscal_printer_section_reads_its_texts()
+    public async Task The_order_types_button_follows_its_switch_and_the_fiscal_printer_section_reads_its_texts_and_test_prints_today()
     {
         await using var app = await SignedInAsync();
         var config = (await OpenAsync<RegisterConfigurationViewModel>(app, ShellSection.RegisterConfiguration, r => !r.Config.IsLoading)).Config;
@@ -216,6 +217,19 @@ public class SettingsTests
         var test = await app.WaitForAsync(() => Shown<Button>(b => b.Command == printers.TestFiscalPrinterCommand), "the fiscal printer's test button");
         Assert.Equal(["Test", "Fiscal printer address", "Port"],
             await app.OnUi(() => ((Layout)test.Parent).OfType<Entry>().Select(e => e.Placeholder).Prepend(test.Text).ToList()));
+
+        // Issue 49: the test print on the Posnet stand-in carries the time of the test.
+        await app.OnUi(() =>
+        {
+            var section = (Layout)test.Parent;
+            var picker = section.OfType<Picker>().Single();
+            picker.SelectedIndex = picker.Items.IndexOf("Posnet");
+            (section.OfType<Entry>().First().Text, section.OfType<Entry>().Last().Text) = ("127.0.0.1", app.Posnet.Port.ToString());
+        });
+        await app.TapAsync(test);
+        Assert.True(app.Posnet.Documents.TryTake(out var printed, TimeSpan.FromSeconds(30)));
+        Assert.Contains(printed, line => line.Contains("DraneTro - Test Print"));
+        Assert.Contains(printed, line => line.Contains($"#tx={DateTime.Now:yyyy-MM-dd} "));
     }
 
     /// <summary>Job 14: a notification the server sends to the organization's users shows as a toast.</summary>

@@ -58,7 +58,7 @@ public class PosnetTcpPrinter : IFiscalPrinter
             _logger.LogDebug("TestPrint — prnstate OK: {State}", stateResponse);
 
             // ── Print test lines ──────────────────────────────────────────
-            var testedAt = (info?.TestedAt ?? DateTime.UtcNow).ToLocalTime();
+            var testedAt = (info?.TestedAt is { } at && at != default ? at : DateTime.UtcNow).ToLocalTime();
             // The second value in each pair is the fa alignment code, where "1" means centred and
             // "0" means left.
             var lines = new[]
