@@ -153,7 +153,7 @@ public class SettingsTests
         var shell = await app.ViewModelAsync<MainViewModel>();
         var page = (await app.CurrentPageAsync())!;
         var drawer = await app.OnUi(() => page.FindByName<Grid>("MenuLists").GetVisualTreeDescendants().OfType<Button>().Select(b => b.Text).ToList());
-        Assert.Equal(["Workspace", "New order", "History", "Kitchen", "Register", "Settings", "Sign out", "‹", "Register", "Order settings",
+        Assert.Equal(["Kitchen", "Register", "Settings", "Sign out", "‹", "Workspace", "New order", "History", "Register", "Order settings",
             "‹", "Settings", "General", "Printers", "Offline orders"], drawer);
         Assert.Equal("System", await ThemeShownAsync(app));
 

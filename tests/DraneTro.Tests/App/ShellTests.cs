@@ -124,19 +124,16 @@ public class ShellTests
         Assert.Null(await app.OnUi(() => AppRun.ShownIn<Label>(page).FirstOrDefault(l => l is { Text: "Saved", BindingContext: ToastRow })));
 
         await ToggleDrawerAsync(app, main, page);
-        await TapAsync("‹");
         await TapAsync("New order");
         var order = (await app.ViewModelAsync<OrderEntryHostViewModel>()).Order;
         await app.WaitUntilAsync(() => order.Sections.Any(s => s.Name == "Mains"), "the menu");
         await app.RunAsync(order.Sections.Single(s => s.Name == "Mains").SelectCommand);
         await app.RunAsync((await app.WaitForAsync(() => order.Items.SingleOrDefault(r => r.Item.Name == "Pierogi"), "Pierogi")).AddCommand);
         await ToggleDrawerAsync(app, main, page);
-        await TapAsync("‹");
         await TapAsync("History");
         await TapAsync("No");
         Assert.Equal((ShellSection.NewOrder, false, 1), await app.OnUi(() => (main.CurrentSection, main.IsLeaveConfirmVisible, order.Lines.Count)));
         await ToggleDrawerAsync(app, main, page);
-        await TapAsync("‹");
         await TapAsync("History");
         await TapAsync("Leave");
         await app.ViewModelAsync<OrderHistoryViewModel>();
@@ -153,9 +150,10 @@ public class ShellTests
     }
 
     /// <summary>
-    /// Issue 44, through the main page: with Settings ▸ General's theme list open, a tap on the section lands on the
-    /// shell's dropdown guard, which closes the list; the drawer marks the open section's item, and the mark moves to
-    /// History when it opens; on a narrow screen with the server down, the banner under the header says so.
+    /// Issues 44 and 48, through the main page: opened on Workspace, the drawer shows the register list with Workspace
+    /// marked, and the mark moves to History when it is tapped there; with Settings ▸ General's theme list open, a tap
+    /// on the section lands on the shell's dropdown guard, which closes the list; on a narrow screen with the server
+    /// down, the banner under the header says so.
     /// </summary>
     [Fact]
     public async Task The_main_page_guards_the_section_marks_the_open_section_and_shows_the_offline_banner()
@@ -163,11 +161,17 @@ public class ShellTests
         await using var app = await AppRun.StartWithOrganizationAsync();
         var main = await app.SignInAsync();
         var page = await app.WaitForPageAsync<MainPage>();
+        Task<string[]> MarkedAsync() => app.OnUi(() => AppRun.ShownIn<Button>(page.FindByName<Grid>("MenuLists"))
+            .Where(b => b.BackgroundColor == Colors.DodgerBlue).Select(b => b.Text).ToArray());
+        await ToggleDrawerAsync(app, main, page);
+        Assert.True(await app.OnUi(() => page.FindByName<VisualElement>("RegisterMenuList").IsVisible));
+        Assert.Equal(["Workspace"], await MarkedAsync());
+        await app.TapAsync(await app.ShownAsync<Button>(page, b => b.Text == "History", "History"));
+        await app.ViewModelAsync<OrderHistoryViewModel>();
+        Assert.Equal(["History"], await MarkedAsync());
+
         var general = await app.GoToAsync<SettingsViewModel>(ShellSection.SettingsGeneral);
         await app.WaitUntilAsync(() => general.IsGeneralPage, "the general page");
-        Task<bool[]> MarkedAsync() => app.OnUi(() => new[] { "General", "History" }.Select(text =>
-            page.FindByName<Grid>("MenuLists").GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == text).BackgroundColor == Colors.DodgerBlue).ToArray());
-        Assert.Equal(new[] { true, false }, await MarkedAsync());
 
         var themes = await app.OnUi(() => page.GetVisualTreeDescendants().OfType<SelectDropdown>().Single(d => d.ItemsSource is IReadOnlyList<ThemeOption>));
         await app.OnUi(() => themes.GetVisualTreeDescendants().OfType<Button>().Single().SendClicked());
@@ -186,7 +190,6 @@ public class ShellTests
         await app.OnUi(() => ((IView)page).Arrange(new Rect(0, 0, 390, 800)));
         await app.ServerDownAsync();
         await app.GoToAsync<OrderHistoryViewModel>(ShellSection.OrderHistory);
-        Assert.Equal(new[] { false, true }, await MarkedAsync());
         await app.ShownAsync<Label>(page, l => l.Text == "You are offline", "the offline banner");
     }
 
