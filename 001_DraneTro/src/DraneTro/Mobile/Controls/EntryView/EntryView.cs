@@ -46,7 +46,8 @@ public partial class EntryView : ContentView
             propertyChanged: (b, _, __) => ((EntryView)b).UpdateVisualState());
 
     public static readonly BindableProperty ErrorTextProperty =
-        BindableProperty.Create(nameof(ErrorText), typeof(string), typeof(EntryView));
+        BindableProperty.Create(nameof(ErrorText), typeof(string), typeof(EntryView),
+            propertyChanged: (b, _, __) => ((EntryView)b).UpdateVisualState());
 
     public static readonly BindableProperty IsSuccessProperty =
         BindableProperty.Create(nameof(IsSuccess), typeof(bool), typeof(EntryView), false,
@@ -147,14 +148,13 @@ public partial class EntryView : ContentView
     private void UpdateVisualState()
     {
         // This resets the masking to IsPassword, so a password revealed with the toggle is masked
-        // again whenever HasError, IsSuccess or IsPassword changes.
+        // again whenever HasError, ErrorText, IsSuccess or IsPassword changes.
         InputEntry.IsPassword = IsPassword;
         
         if (HasError)
         {
             RootBorder.Stroke  = ThemeColors.LpDanger;            
-            // ErrorText has no change callback, so a new message shows only when HasError,
-            // IsSuccess or IsPassword changes next.
+            // ErrorText has a change callback, so a new message shows as soon as it is set.
             ErrorLabel.Text    = ErrorText;
             // An error with no text still turns the border red, but the empty label stays hidden
             // so it takes no space.
