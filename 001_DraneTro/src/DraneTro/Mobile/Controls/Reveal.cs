@@ -74,6 +74,7 @@ public static class Reveal
             // An already hidden view skips the fade, so closing it costs no 160ms wait.
             if (view.IsVisible)
                 await view.FadeToAsync(0, DurationMs);
+            if (GetIsOpen(view)) return;
             view.IsVisible = false;
             // Reset so a later close-then-show without animation does not leave the view offset.
             view.TranslationX = 0;
