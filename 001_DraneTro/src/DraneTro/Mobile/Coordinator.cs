@@ -273,6 +273,9 @@ public class Coordinator
 				});
 				return;
 			}
+
+			// The shell is rebuilt below, so the old lock no longer applies
+			ShellLock.MarkUnlocked();
 		}
 
 		// An order being paid is picked back up on the register
