@@ -221,6 +221,15 @@ internal static class DranetroAndroidInterop
 
         try
         {
+            // From API 24 a file URI cannot leave the app, so it is shared as a content URI through
+            // the same FileProvider authority used for sharing.
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.N
+                && string.Equals(fileUriObj.Scheme, "file", StringComparison.OrdinalIgnoreCase)
+                && fileUriObj.Path is not null)
+            {
+                fileUriObj = FileProvider.GetUriForFile(activity, activity.PackageName + ".fileprovider", new Java.IO.File(fileUriObj.Path)) ?? fileUriObj;
+            }
+
             // From API 24 the fixed "text/plain" opener is used, so the generic builder below runs
             // only on older versions.
             if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
