@@ -145,12 +145,24 @@ public class EscPosWindowsPrinter : IKitchenPrinter
 
             try
             {
-                // Results of the page and write calls are not checked; only the byte counts are
-                // logged.
-                StartPagePrinter(handle);
-                WritePrinter(handle, data, data.Length, out var written);
+                // A refused page, a failed write or a short write returns a Fail result with the
+                // Win32 error; the byte counts are logged.
+                if (!StartPagePrinter(handle))
+                {
+                    var err = Marshal.GetLastWin32Error();
+                    _logger.LogError("ESC/POS USB '{Printer}' — StartPagePrinter failed (Win32 error {Error})", _printerName, err);
+                    return PrintResult.Fail($"StartPagePrinter failed (error {err})");
+                }
+                var writeOk = WritePrinter(handle, data, data.Length, out var written);
+                var writeErr = Marshal.GetLastWin32Error();
                 _logger.LogDebug("ESC/POS USB '{Printer}' — WritePrinter: requested={Requested} written={Written}", _printerName, data.Length, written);
                 EndPagePrinter(handle);
+                if (!writeOk || written != data.Length)
+                {
+                    _logger.LogError("ESC/POS USB '{Printer}' — WritePrinter failed: requested={Requested} written={Written} (Win32 error {Error})",
+                        _printerName, data.Length, written, writeErr);
+                    return PrintResult.Fail($"WritePrinter failed: {written} of {data.Length} bytes written (error {writeErr})");
+                }
             }
             finally { EndDocPrinter(handle); }
         }
