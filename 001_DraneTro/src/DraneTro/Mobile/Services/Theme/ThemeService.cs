@@ -36,6 +36,12 @@ public class ThemeService : IThemeService
     /// <inheritdoc />
     public void Initialize()
     {
+        if (Application.Current is { } app)
+        {
+            app.RequestedThemeChanged -= OnRequestedThemeChanged;
+            app.RequestedThemeChanged += OnRequestedThemeChanged;
+        }
+
         // No stored preference: leave UserAppTheme unspecified so the OS setting applies.
         if (Preference == AppTheme.Unspecified)
             return;
@@ -57,6 +63,13 @@ public class ThemeService : IThemeService
         Changing?.Invoke();
         Apply(theme);
         StateChanged?.Invoke();
+    }
+
+    private void OnRequestedThemeChanged(object? sender, AppThemeChangedEventArgs e)
+    {
+        // Only a preference that follows the OS changes with the system theme.
+        if (Preference == AppTheme.Unspecified)
+            StateChanged?.Invoke();
     }
 
     private static void Apply(AppTheme theme)
