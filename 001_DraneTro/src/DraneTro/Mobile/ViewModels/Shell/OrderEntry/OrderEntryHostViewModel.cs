@@ -145,7 +145,7 @@ public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvid
     private void RenewCheck()
     {
         var outgoing = _order;
-        Release();
+        if (!_needsNewCheck) Release();
         // Each check needs its own order instance, so the provider must hand out a new one per
         // request.
         var next = sp.GetRequiredService<OrderEntryViewModel>();
@@ -174,14 +174,14 @@ public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvid
     }
 
     /// <summary>
-    /// Hides first so the current check is released, then clears the flag and renews at once
+    /// Hides first so the current check is released, then renews at once and clears the flag
     /// instead of waiting for the next load.
     /// </summary>
     public void StartOver()
     {
         OnHidden();
-        _needsNewCheck = false;
         RenewCheck();
+        _needsNewCheck = false;
         _checkLoaded = true;
         // Captured so the queued initialize runs on this order even if another renewal replaces
         // the field.
@@ -196,8 +196,8 @@ public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvid
         // initialized again.
         if (_needsNewCheck)
         {
-            _needsNewCheck = false;
             RenewCheck();
+            _needsNewCheck = false;
         }
         else if (_checkLoaded)
             return Task.CompletedTask;
@@ -209,10 +209,11 @@ public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvid
     {
         Func<Task<string>> precheck = null;
         // Payments initialize lazily on the first payment of each check and reset on renewal.
-        if (!_paymentsReady)
+        while (!_paymentsReady)
         {
-            await _payments.InitializeForPaymentAsync();
-            _paymentsReady = true;
+            var payments = _payments;
+            await payments.InitializeForPaymentAsync();
+            _paymentsReady = payments == _payments;
         }
 
         // Captured so the pre-check callback keeps targeting the order that opened the sheet.
@@ -262,7 +263,7 @@ public sealed class OrderEntryHostViewModel(IOrderEntryView view, IServiceProvid
 
     protected override void Dispose(bool disposing)
     {
-        if (disposing)
+        if (disposing && !_needsNewCheck)
             Release();
 
         if (disposing)
