@@ -39,6 +39,7 @@ public partial class MainPage : BasePage<MainViewModel>, IMainPage, IShellHost, 
 
         // Pointer hooks exist only when the platform view is a WinUI element; on other platforms
         // these handlers are never added.
+#if WINDOWS
         if (Handler?.PlatformView is Microsoft.UI.Xaml.UIElement platformView)
         {
             // handledEventsToo: pointer events still arrive after a child control has handled them.
@@ -70,6 +71,7 @@ public partial class MainPage : BasePage<MainViewModel>, IMainPage, IShellHost, 
             // rather than the one captured here, and null once the handler is gone.
             _swipeCoordinator.WinUIRootProvider = () => Handler?.PlatformView;
         }
+#endif
         PrototypeReEnterDebugPoc.AttachLifecycleHandlers(this);
     }
 
