@@ -256,9 +256,9 @@ public partial class OrderEntryView : BaseShellView<OrderEntryHostViewModel>, IO
         if (sender is CommunityToolkit.Maui.Behaviors.TouchBehavior || sender is Button) return;
         _viewModel.OrdersSearchText = ordersSearchEntry.Text ?? string.Empty;
         var acct = _viewModel.OrdersSearchText;
-        // The same text is sent as both status and account; the call is not awaited, so typing
+        // The text is sent as the account; the call is not awaited, so typing
         // never blocks and a later keystroke can start a new load before the earlier one finishes.
-        _ = LoadOrdersHistoryAsync(cashSessionId: _viewModel.SelectedSessionId, status: acct, account: acct);
+        _ = LoadOrdersHistoryAsync(cashSessionId: _viewModel.SelectedSessionId, account: acct);
     }// end void
 
     /// <summary>Triggered when Browse (opens manual workflow)</summary>
