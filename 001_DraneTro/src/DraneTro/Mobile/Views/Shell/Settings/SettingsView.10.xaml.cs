@@ -136,7 +136,16 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
         DevCommandCard.IsVisible = false;
         // Clears the previous run's text so a stale result never shows while new work runs.
         DevCommandResultText.Text = "";
-        await work();
+        try
+        {
+            await work();
+        }
+        catch (Exception ex)
+        {
+            ViewModel.AddDevCommandResult(false, ex.Message);
+            CloseDevCommandPopup();
+            return;
+        }
         // The result is recorded only after the work has completed.
         ViewModel.AddDevCommandResult(true, successDetail);
         DevCommandResultText.Text = successDetail;
