@@ -60,8 +60,9 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 
 		var autoLockTimeoutStepper = new Stepper();
 		// Stepper keeps Value within Minimum and Maximum, and the two-way binding writes any
-		// clamped value back to AutoLockTimeoutSeconds. Maximum is not bound, so it stays at the
-		// control's default.
+		// clamped value back to AutoLockTimeoutSeconds. Maximum is not bound, so it is raised past
+		// the control's default to keep any stored timeout intact.
+		autoLockTimeoutStepper.Maximum = double.MaxValue;
 		autoLockTimeoutStepper.SetBinding(Stepper.MinimumProperty, nameof(SettingsViewModel.MinimumAutoLockTimeoutSeconds));
 		autoLockTimeoutStepper.SetBinding(Stepper.ValueProperty, nameof(SettingsViewModel.AutoLockTimeoutSeconds), BindingMode.TwoWay);
 		// This shows only in custom mode, and because it sits inside autoLockRow it also needs
