@@ -17,9 +17,6 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
     public SettingsView()
     {
         InitializeComponent();
-        
-        // Set BindingContext to wrapper (derives from BaseShellView)
-        BindingContext = this;
     }
 
     /// <summary>
