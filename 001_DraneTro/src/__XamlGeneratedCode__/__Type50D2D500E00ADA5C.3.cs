@@ -85,10 +85,10 @@ namespace __XamlGeneratedCode__ {
                     Value = 44.0
                 });
                 style.Setters.Add(new global::Microsoft.Maui.Controls.Setter {
-                    // The figure is aligned to its end edge, even though the screens use it as a
+                    // The figure is centred, as the screens use it as a
                     // centred figure.
                     Property = global::Microsoft.Maui.Controls.Label.HorizontalTextAlignmentProperty,
-                    Value = global::Microsoft.Maui.TextAlignment.End
+                    Value = global::Microsoft.Maui.TextAlignment.Center
                 });
                 // NoWrap keeps the 44-unit figure on a single line; text that does not fit is
                 // clipped rather than wrapped onto a second line.
