@@ -243,10 +243,13 @@ public sealed class PrecheckOrderBook
         }
 
         var created = await _orders.CreateAsync(request);
-        // created can be null here, yet the refusal still reads created.ErrorCode.
+        // created can be null here, and then the refusal carries InternalError.
         if (created is null || !created.IsSuccess || created.Data is null)
         {
-            return CheckOrderTake.Refused(CheckOrderProblem.CreateFailed, created.ErrorCode, created.ErrorMessage);
+            return CheckOrderTake.Refused(
+                CheckOrderProblem.CreateFailed,
+                created is null ? ErrorCode.InternalError : created.ErrorCode,
+                created?.ErrorMessage);
         }
 
         Created(checkId, created.Data.Id, request, readyBySetting);
