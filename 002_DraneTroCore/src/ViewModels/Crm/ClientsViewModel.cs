@@ -541,11 +541,11 @@ public partial class ClientsViewModel : ObservableObject
                 FormSendInvoiceCopies,
                 EmailRules.Normalize(FormInvoiceEmail)));
 
-        // The flag is cleared before the card step and the reload, so CanSubmit is true again
+        // The flag stays set through the card step and the reload, so CanSubmit stays false
         // while those still run.
-        IsSubmitting = false;
         if (!result.IsSuccess)
         {
+            IsSubmitting = false;
             SubmitError = result.ErrorMessage;
             return false;
         }
@@ -561,6 +561,7 @@ public partial class ClientsViewModel : ObservableObject
 
         // Reload so the new or changed client shows in the list in its server-side form.
         await ReloadAsync();
+        IsSubmitting = false;
         return true;
     }
 
