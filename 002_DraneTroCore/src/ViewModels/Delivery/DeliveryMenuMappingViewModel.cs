@@ -195,7 +195,11 @@ public partial class DeliveryMenuMappingViewModel : ObservableObject
 
         var result = await _delivery.GetMappingsAsync(id);
         if (result.IsSuccess) Mappings = result.Data ?? new List<DeliveryMenuMappingDto>();
-        else Error = result.ErrorMessage;
+        else
+        {
+            Mappings = new List<DeliveryMenuMappingDto>();
+            Error = result.ErrorMessage;
+        }
         // SelectedConnection and CanSyncMenu are computed, so they have to be raised by hand after
         // the id changes.
         OnPropertyChanged(nameof(SelectedConnection));
