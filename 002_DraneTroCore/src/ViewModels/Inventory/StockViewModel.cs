@@ -476,7 +476,7 @@ namespace DraneTro.Core.ViewModels.Inventory
         {
             var stockResult = await _stockService.GetOnHandAsync();
             // On failure the previous stock list stays on screen and the message goes to Error.
-            if (stockResult.IsSuccess) Stock = stockResult.Data ?? new();
+            if (stockResult.IsSuccess) { Stock = stockResult.Data ?? new(); Error = null; }
             else Error = stockResult.ErrorMessage;
             // Called unconditionally, because the Stock setter raises nothing when the value
             // doesn't change or the load fails.
