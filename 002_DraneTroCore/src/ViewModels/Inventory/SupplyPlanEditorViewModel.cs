@@ -131,7 +131,11 @@ public partial class SupplyPlanEditorViewModel(
 
 	partial void OnIsBusyChanged(bool value) => NotifySaveDependents();
 
-	partial void OnIsCalculatingChanged(bool value) => OnPropertyChanged(nameof(IsFirstCalculation));
+	partial void OnIsCalculatingChanged(bool value)
+	{
+		OnPropertyChanged(nameof(IsFirstCalculation));
+		OnPropertyChanged(nameof(IsNothingToBuy));
+	}
 
 	partial void OnNameChanged(string value)
 	{
