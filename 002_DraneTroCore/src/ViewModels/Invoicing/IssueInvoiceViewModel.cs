@@ -517,11 +517,15 @@ public partial class IssueInvoiceViewModel : ObservableObject
         if (!CanCheckVies)
             return;
 
+        var session = _session;
         IsCheckingVies = true;
         ViesError = null;
         try
         {
             var result = await _invoices.CheckViesAsync(TaxIdCountry, TaxId);
+            // The window was reset or restarted meanwhile: this result no longer applies
+            if (session != _session)
+                return;
             // A failed check leaves any earlier Vies result cleared and shows only the error.
             if (result is not { IsSuccess: true, Data: { } vies })
             {
