@@ -171,9 +171,19 @@ public partial class OnlineOrderingSettingsViewModel
             OnPropertyChanged(nameof(IsValid));
         }
 
-        partial void OnPostalCodesChanged(string value) => OnPropertyChanged(nameof(CitiesIgnored));
+        partial void OnNameChanged(string value) => OnPropertyChanged(nameof(IsValid));
 
-        partial void OnCitiesChanged(string value) => OnPropertyChanged(nameof(CitiesIgnored));
+        partial void OnPostalCodesChanged(string value)
+        {
+            OnPropertyChanged(nameof(CitiesIgnored));
+            OnPropertyChanged(nameof(IsValid));
+        }
+
+        partial void OnCitiesChanged(string value)
+        {
+            OnPropertyChanged(nameof(CitiesIgnored));
+            OnPropertyChanged(nameof(IsValid));
+        }
 
         partial void OnFeeChanged(decimal value)
         {
