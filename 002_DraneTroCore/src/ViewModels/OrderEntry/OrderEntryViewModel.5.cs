@@ -17,7 +17,8 @@ public partial class OrderEntryViewModel
         // snapshotted on tab switches.
         SnapshotActiveTab();
 
-        // With no tabs only the on-screen lines exist, so they are saved as one unnamed check.
+        // With no tabs the on-screen lines are saved as one unnamed check, with any other stored
+        // checks saved unnamed after it.
         // Otherwise each tab's stored lines are used, and a tab with no stored lines saves as an
         // empty check.
         var checks = Tabs.Count == 0
@@ -28,6 +29,11 @@ public partial class OrderEntryViewModel
                 new(_activeTabId, string.Empty,
                     Lines.Select(ToDraftLine).ToList(), CourseBreaksOf(_activeTabId))
             }
+            .Concat(_tabLines
+                .Where(kv => kv.Key != _activeTabId)
+                .Select(kv => new OrderDraftCheck(kv.Key, string.Empty,
+                    kv.Value.Select(ToDraftLine).ToList(), CourseBreaksOf(kv.Key))))
+            .ToList()
             : Tabs.Select(t => new OrderDraftCheck(
                 t.Id,
                 t.Name,
