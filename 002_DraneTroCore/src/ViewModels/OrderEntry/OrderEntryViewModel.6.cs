@@ -445,9 +445,9 @@ public partial class OrderEntryViewModel : ObservableObject
             ApiResult<OrderDto> read = await _orderService.GetByIdAsync(before.Id);
             if (read is null || !read.IsSuccess || read.Data is not { } now) return (false, null);
 
-            bool printedAsTaken = PrintedFor(before.Id) is { } held;
+            bool printedAsTaken = PrintedFor(before.Id) is { } held && held != LocallyPrintedDocuments.None;
             // Tickets printed here for the order mean it is no longer as it was taken. A missing
-            // record counts as not printed.
+            // record, or one of nothing printed, counts as not printed.
             return (!printedAsTaken && IsUntouched(now) && now.Items.Count == before.Items.Count &&
                     now.SubTotal == before.SubTotal && now.Total == before.Total, now);
         }
