@@ -168,6 +168,8 @@ public partial class OrderEntryViewModel
         {
             if (Volatile.Read(ref _initGeneration) != generation) return;
             MergeCatalog(cats, forceRowRefresh: false);
+            _catalogReady = cats.Count > 0;
+            IsCatalogLoading = false;
         }
 
         // Runs inline on the UI thread, otherwise it is queued there, since the collections are
