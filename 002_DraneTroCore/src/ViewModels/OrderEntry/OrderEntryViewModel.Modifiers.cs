@@ -74,9 +74,11 @@ public sealed partial class OrderEntryViewModel
     [RelayCommand(CanExecute = nameof(CanCustomizerNext))]
     private void CustomizerNext()
     {
-        // On the last step Next confirms instead of advancing, so the step never passes the step
-        // count.
-        if (!CustomizerIsLastStep)
+        // On the variant step Next moves on to the first group, as a variant tap does. On the last
+        // step Next confirms instead of advancing, so the step never passes the step count.
+        if (CustomizerOnVariants && CustomizerGroups.Count > 0)
+            CustomizerOnVariants = false;
+        else if (!CustomizerIsLastStep)
             CustomizerStep++;
         else
             ConfirmCustomizer();
