@@ -217,7 +217,7 @@ public partial class OrdersActiveViewModel : ObservableObject
 
     // All gates in one place so every surface (button + keyboard) agrees.
     public bool CanPayCheck(OrderDto? check)
-        => CanPay && !IsReadOnlyCheck(check) && !IsPaidInOnlineQueue(check) && !IsQueued(check!.Id);
+        => CanPay && check is not null && !IsReadOnlyCheck(check) && !IsPaidInOnlineQueue(check) && !IsQueued(check.Id);
 
     // A pre-paid online order is settled already; it is not offered a second payment.
     public bool IsPaidInOnlineQueue(OrderDto? check)
