@@ -309,7 +309,10 @@ public partial class OrdersHistoryViewModel : ObservableObject
         if (usersTask.Result is { IsSuccess: true, Data: not null })
             StaffUsers = CreatorFilter.SelectableStaff(usersTask.Result.Data, _profile.CurrentUser?.Id);
         if (vouchTask.Result is { IsSuccess: true, Data: not null } vr)
+        {
             AllVouchers = vr.Data;
+            RaiseListChanged();
+        }
     }
 
     private async Task LoadCardsAsync()
