@@ -272,7 +272,8 @@ public partial class AlcoholReportViewModel : ObservableObject
 
     public Task<bool> ReopenDeclarationAsync() => RunStoredAsync(id => _reports.ReopenAlcoholDeclarationAsync(id));
 
-    public Task<bool> FileDeclarationAsync() => RunStoredAsync(id => _reports.FileAlcoholDeclarationAsync(id));
+    public Task<bool> FileDeclarationAsync() =>
+        RunStoredAsync(id => _reports.FileAlcoholDeclarationAsync(id), CanFileDeclaration);
 
     public async Task<int?> ReconcileDeclarationAsync()
     {
@@ -312,21 +313,21 @@ public partial class AlcoholReportViewModel : ObservableObject
     }
 
     /// <summary>Runs an action on the shown declaration and takes the server's version of it afterwards.</summary>
-    private Task<bool> RunStoredAsync(Func<Guid, Task<Api.Core.ApiResult<AlcoholDeclarationDto>>> call)
+    private Task<bool> RunStoredAsync(Func<Guid, Task<Api.Core.ApiResult<AlcoholDeclarationDto>>> call, bool? permitted = null)
     {
         if (Stored is not { } d) return Task.FromResult(false);
-        return RunDeclarationAsync(() => call(d.Id));
+        return RunDeclarationAsync(() => call(d.Id), permitted);
     }
 
     /// <summary>
     /// On failure the server's message is shown and the declaration is fetched again, so the state
     /// shown stays the server's rather than what the rejected call assumed.
     /// </summary>
-    private async Task<bool> RunDeclarationAsync(Func<Task<Api.Core.ApiResult<AlcoholDeclarationDto>>> call)
+    private async Task<bool> RunDeclarationAsync(Func<Task<Api.Core.ApiResult<AlcoholDeclarationDto>>> call, bool? permitted = null)
     {
-        // Every declaration action, including filing, passes this export check as well as its own
-        // Can* check.
-        if (IsDeclarationBusy || !CanExport) return false;
+        // Every declaration action passes this export check, or filing its filing permission
+        // instead, as well as its own Can* check.
+        if (IsDeclarationBusy || !(permitted ?? CanExport)) return false;
 
         IsDeclarationBusy = true;
         DeclarationActionError = null;
