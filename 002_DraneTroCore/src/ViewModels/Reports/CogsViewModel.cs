@@ -159,6 +159,7 @@ public partial class CogsViewModel : ObservableObject
 
         // Clearing IsLoading last keeps HasNoCostedSales false until MenuItems holds the new rows.
         IsLoading = false;
+        OnPropertyChanged(nameof(HasNoCostedSales));
     }
 
     /// <summary>Downloads the PDF (or another format, via <paramref name="format"/>)
