@@ -18,6 +18,7 @@ public partial class OnlineOrdersReportViewModel : ObservableObject
 {
     private readonly ReportService               _reports;
     private readonly ModuleService               _modules;
+    private int                                  _loadVersion;
 
     public OnlineOrdersReportViewModel(ReportService reports, ModuleService modules)
     {
@@ -59,11 +60,11 @@ public partial class OnlineOrdersReportViewModel : ObservableObject
 
     /// <summary>The conversion number: paid payments out of started ones.</summary>
     public double? ConversionPercent =>
-        Percent(Report?.Totals.PaymentsPaid, Report?.Totals.PaymentsStarted);
+        Percent(Report?.Totals?.PaymentsPaid, Report?.Totals?.PaymentsStarted);
 
     /// <summary>Of the orders whose timing was measured, the share that were on time.</summary>
     public double? OnTimePercent =>
-        Percent(Report?.Totals.OnTime, Report?.Totals.OnTimeMeasured);
+        Percent(Report?.Totals?.OnTime, Report?.Totals?.OnTimeMeasured);
 
     /// <summary>Every "the customer never got their order" outcome summed — the KPI card's one number.</summary>
     public int Lost
@@ -132,6 +133,7 @@ public partial class OnlineOrdersReportViewModel : ObservableObject
     {
         // With the module off, nothing changes: the previous report and error stay as they were.
         if (!IsAvailable) return false;
+        var version = ++_loadVersion;
         IsLoading = true;
         // The previous error is cleared before the call so a retry doesn't keep showing it while
         // loading.
@@ -142,6 +144,7 @@ public partial class OnlineOrdersReportViewModel : ObservableObject
             // The slice filters are read at call time; changing them afterwards does not refresh
             // the report until the next load.
             var result = await _reports.GetOnlineOrdersAsync(from, to, Fulfillment, Origin);
+            if (version != _loadVersion) return result.IsSuccess;
             if (!result.IsSuccess)
             {
                 Error  = result.ErrorMessage;
@@ -157,7 +160,7 @@ public partial class OnlineOrdersReportViewModel : ObservableObject
         {
             // Runs on success, on failure and when the service call throws, so the loading state
             // is always cleared.
-            IsLoading = false;
+            if (version == _loadVersion) IsLoading = false;
         }
     }
 
