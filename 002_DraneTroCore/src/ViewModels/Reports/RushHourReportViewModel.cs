@@ -106,6 +106,7 @@ public partial class RushHourReportViewModel : ObservableObject
     public void Invalidate()
     {
         _loadVersion++;
+        IsLoading = false;
         Report = null;
     }
 
