@@ -46,6 +46,10 @@ public static class PublicApi
                 // a JSON parse error and lets 502/503/504 read as DependencyUnavailable.
                 if (response.Content.Headers.ContentType?.MediaType?.Contains("json", StringComparison.OrdinalIgnoreCase) != true)
                 {
+                    if (response.IsSuccessStatusCode && whenEmpty is not null
+                        && (await response.Content.ReadAsByteArrayAsync()).Length == 0)
+                        return ApiResult<T>.Success(whenEmpty());
+
                     var statusError = (int)response.StatusCode is 502 or 503 or 504
                         ? ErrorCode.DependencyUnavailable
                         : ErrorCode.ValidationError;
