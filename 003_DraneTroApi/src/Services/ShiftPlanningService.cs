@@ -163,5 +163,5 @@ public class ShiftPlanningService
     /// Dates go out as yyyy-MM-dd, for example 2024-03-05, whatever the local culture.
     /// </summary>
     private static string DateRange(DateOnly from, DateOnly to)
-        => $"?from={from:yyyy-MM-dd}&to={to:yyyy-MM-dd}";
+        => FormattableString.Invariant($"?from={from:yyyy-MM-dd}&to={to:yyyy-MM-dd}");
 }
