@@ -162,7 +162,7 @@ public sealed class OfflinePinChecker
     }
 
     /// <summary>Put claimed reports back after a failed POST. Entries recorded since
-    /// the claim win over what is being restored.</summary>
+    /// the claim are merged with what is being restored.</summary>
     public void RestoreReports(IReadOnlyList<AttemptReport> reports)
     {
         lock (_lock)
@@ -170,9 +170,14 @@ public sealed class OfflinePinChecker
             foreach (var r in reports)
             {
                 var k = Key(r.StaffId);
-                // TryAdd keeps any report recorded since the claim, so newer counts are not
-                // overwritten by older ones.
-                _reports.TryAdd(k, r);
+                // A report recorded since the claim is merged as if it followed the restored one,
+                // so neither the older nor the newer counts are lost.
+                if (_reports.TryGetValue(k, out var cur))
+                    _reports[k] = cur.Succeeded
+                        ? cur with { LockedOut = cur.LockedOut || r.LockedOut }
+                        : cur with { FailedAttempts = r.FailedAttempts + cur.FailedAttempts, Succeeded = r.Succeeded, LockedOut = cur.LockedOut || r.LockedOut };
+                else
+                    _reports[k] = r;
             }
         }
     }
