@@ -166,9 +166,8 @@ public sealed class PrintJobPollerWorker : BackgroundService, IOfflineKitchenPri
                 }
 
                 // Waits up to 3 seconds, or less if an immediate poll was triggered. The trigger
-                // wait stays registered if the delay wins, so a later trigger may be consumed by
-                // this orphaned wait rather than a new one.
-                await Task.WhenAny(Task.Delay(TimeSpan.FromSeconds(3), ct), _trigger.WaitAsync(ct));
+                // wait ends with the timeout, so no stale wait is left to consume a later trigger.
+                try { await _trigger.WaitAsync(TimeSpan.FromSeconds(3), ct); } catch (OperationCanceledException) { }
             }
 
             // Either way all link-bound state is dropped, so printers and the staff list from the
