@@ -49,13 +49,17 @@ public static class SmsPhone
         }
 
         // The digits are gathered on the stack.
-        Span<char> digits = stackalloc char[text.Length];
+        Span<char> digits = stackalloc char[MaxDigits];
         var count = 0;
         for (var i = digitsStart; i < text.Length; i++)
         {
             var c = text[i];
             if (char.IsAsciiDigit(c))
             {
+                if (count == MaxDigits)
+                {
+                    return null;
+                }
                 digits[count++] = c;
                 continue;
             }
