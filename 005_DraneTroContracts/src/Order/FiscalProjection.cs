@@ -29,12 +29,13 @@ public static class FiscalProjection
     public static IEnumerable<FiscalPosition> Project(FiscalSourceLine line, bool isTaxInclusive = true)
     {
         var components = line.Components;
-        // Splitting happens only when some component has a positive rate; components with null or
-        // zero rate are dropped from the split and their value is shared among the taxed rates.
+        // Splitting happens only when some component has a positive rate; components with null
+        // rate are dropped from the split and their value is shared among the rate groups, while
+        // zero-rate components form their own untaxed group.
         if (components is { Count: > 0 } && components.Any(c => c.TaxRate > 0))
         {
             var groups = components
-                .Where(c => c.TaxRate > 0)
+                .Where(c => c.TaxRate >= 0)
                 .GroupBy(c => c.TaxRate!.Value)
                 .OrderBy(g => g.Key)
                 .Select(g =>
