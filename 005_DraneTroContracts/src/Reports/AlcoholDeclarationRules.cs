@@ -73,11 +73,11 @@ public static class AlcoholDeclarationRules
         // Both point-of-sale blocks are never raised together: an unconfirmed single place of sale
         // hides the missing attestation, so the operator first answers the setting and only then
         // is asked to attest it.
-        if (!facts.Profile.SinglePointOfSale)
+        if (facts.ProfileKnown && !facts.Profile.SinglePointOfSale)
         {
             blocks.Add(AlcoholDeclarationBlock.PointOfSaleNotConfirmed);
         }
-        else if (!facts.PointOfSaleAttested)
+        else if (facts.ProfileKnown && !facts.PointOfSaleAttested)
         {
             blocks.Add(AlcoholDeclarationBlock.PointOfSaleNotAttested);
         }
