@@ -198,9 +198,9 @@ public sealed class AgentPinCheck(
     {
         if (LocalPrintAgent.PinChecker is not null) return true;
         var state = await connection.GetAsync(organizationSlug);
-        // When OwnEntryOnly was recorded it decides alone; otherwise any remembered address
+        // A recorded OwnEntryOnly counts on its own; otherwise any remembered address
         // counts.
-        return state is not null && (state.OwnEntryOnly ?? state.Endpoints.Count > 0);
+        return state is not null && (state.OwnEntryOnly == true || state.Endpoints.Count > 0);
     }
 
     /// <summary>
