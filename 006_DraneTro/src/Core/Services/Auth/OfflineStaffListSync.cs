@@ -115,11 +115,20 @@ public sealed class OfflineStaffListSync(
             var reports = await staffList.TakeReportsAsync(organization);
             if (reports.Count > 0)
             {
-                var report = await devices.ReportOfflinePinAttemptsAsync(
-                    new Contracts.Identity.ReportOfflinePinAttemptsRequest(reports));
-                // Failed uploads go back for the next round. If the call throws instead, the catch
-                // below does not restore them.
-                if (!report.IsSuccess) await staffList.RestoreReportsAsync(reports);
+                var uploaded = false;
+                try
+                {
+                    var report = await devices.ReportOfflinePinAttemptsAsync(
+                        new Contracts.Identity.ReportOfflinePinAttemptsRequest(reports));
+                    uploaded = report.IsSuccess;
+                }
+                catch
+                {
+                    await staffList.RestoreReportsAsync(reports);
+                    throw;
+                }
+                // Failed uploads go back for the next round, whether the call fails or throws.
+                if (!uploaded) await staffList.RestoreReportsAsync(reports);
             }
 
             // The agents' addresses ride along.
