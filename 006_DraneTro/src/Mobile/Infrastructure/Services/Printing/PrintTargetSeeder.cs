@@ -43,10 +43,11 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
     private readonly ILogger<PrintTargetSeeder> _logger;
 
     /// <summary>
-    /// Holds the last snapshot read or written. It is not keyed by org, so after an org switch it
-    /// still returns the earlier org's snapshot until RefreshAsync replaces it.
+    /// Holds the last snapshot read or written, together with the storage key it belongs to, so
+    /// after an org switch it is not returned for the new org.
     /// </summary>
     private PrintTargetSnapshot? _memo;
+    private string? _memoKey;
 
     public PrintTargetSeeder(
         PrinterService printers,
@@ -70,14 +71,17 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
         {
             // A memo hit skips storage entirely, so later writes to the storage key by anything
             // other than RefreshAsync are not seen here.
-            if (_memo is not null) return _memo;
-            var json = _storage.GetString(StorageKey, null);
+            var key = StorageKey;
+            if (_memo is not null && _memoKey == key) return _memo;
+            var json = _storage.GetString(key, null);
             if (string.IsNullOrWhiteSpace(json)) return null;
             try
             {
                 // The assignment happens only on successful deserialization, so a corrupt entry is
                 // re-read and fails again on every access until a refresh overwrites it.
-                return _memo = JsonSerializer.Deserialize<PrintTargetSnapshot>(json, JsonOpts);
+                var parsed = JsonSerializer.Deserialize<PrintTargetSnapshot>(json, JsonOpts);
+                _memoKey = key;
+                return _memo = parsed;
             }
             catch
             {
@@ -109,6 +113,7 @@ public sealed class PrintTargetSeeder : IPrintTargetSeeder
 
         var snapshot = new PrintTargetSnapshot(printersResult.Data, stations, DateTime.UtcNow);
         _memo = snapshot;
+        _memoKey = StorageKey;
         // The memo is set before the write, so Cached reflects the new snapshot even if persisting
         // it throws.
         _storage.SetString(StorageKey, JsonSerializer.Serialize(snapshot, JsonOpts));
