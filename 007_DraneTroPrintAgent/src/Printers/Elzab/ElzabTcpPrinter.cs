@@ -106,6 +106,7 @@ public class ElzabTcpPrinter(string host, int port, ILogger logger) : IFiscalPri
             if (!await SendFrameAsync(stream, 0x03, $"{code};{Amt(receipt.Total)}", ct))
             {
                 logger.LogError("FiscalReceipt #{Number} — close/payment NAK", receipt.OrderNumber);
+                await CancelAsync(stream, ct);
                 return PrintResult.Fail("Payment rejected by printer");
             }
 
