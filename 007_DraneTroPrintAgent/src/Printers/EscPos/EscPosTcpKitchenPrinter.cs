@@ -154,7 +154,7 @@ public class EscPosTcpKitchenPrinter : IKitchenPrinter
             _logger.LogInformation("{Label} {Host}:{Port} [{Type}] — {Bytes} bytes sent in {Ms}ms", Label, _host, _port, jobType, data.Length, sw.ElapsedMilliseconds);
             return PrintResult.Ok();
         }
-        catch (Exception ex) when (ex is not OperationCanceledException)
+        catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
         {
             _logger.LogError(ex, "{Label} {Host}:{Port} [{Type}] — send failed after {Ms}ms", Label, _host, _port, jobType, sw.ElapsedMilliseconds);
             return PrintResult.Fail($"{Label} {_host}:{_port} — {ex.Message}");
