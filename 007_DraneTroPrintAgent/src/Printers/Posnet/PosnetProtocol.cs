@@ -78,14 +78,18 @@ public sealed class PosnetProtocol : IAsyncDisposable
             while (true)
             {
                 int n = await _stream!.ReadAsync(buffer, cts.Token);
-                if (n == 0) break;
+                if (n == 0)
+                    throw new System.IO.IOException("POSNET connection closed before a complete reply");
 
                 sb.Append(_encoding.GetString(buffer, 0, n));
                 // Response ends with ';' — complete
                 if (sb.ToString().Contains(';')) break;
             }
         }
-        catch (OperationCanceledException) { }
+        catch (OperationCanceledException)
+        {
+            throw new TimeoutException("POSNET printer did not send a complete reply within 10 seconds");
+        }
 
         return sb.ToString().Trim();
     }
