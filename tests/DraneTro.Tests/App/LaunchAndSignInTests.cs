@@ -55,6 +55,26 @@ public class LaunchAndSignInTests
         Assert.Equal("Demo Bistro", await app.OnUi(() => login.OrganizationName));
     }
 
+    /// <summary>A refused password shows the server's reason under the password; tapped again with the server gone, the
+    /// same field shows the network error in its place.</summary>
+    [Fact]
+    public async Task Password_login_shows_the_reason_of_the_latest_refusal()
+    {
+        await using var app = await AppRun.StartWithOrganizationAsync();
+        var login = await app.ViewModelAsync<LoginViewModel>();
+        var page = await app.WaitForPageAsync<LoginPage>();
+        var error = await app.OnUi(() => page.FindByName<VisualElement>("PasswordField").FindByName<Label>("ErrorLabel"));
+
+        await app.SetAsync(() => (login.Login, login.Password) = ("anna", "wrong"));
+        await app.RunAsync(login.TryLoginCommand);
+        Assert.Equal("Wrong login or password.", await app.OnUi(() => error.Text));
+
+        await app.ServerDownAsync();
+        await app.RunAsync(login.TryLoginCommand);
+        var network = app.Resolve<DraneTro.Core.Services.Localization.ILocalizationService>()["orgLogin.networkErrorDesc"];
+        Assert.Equal((network, true), await app.OnUi(() => (error.Text, error.IsVisible)));
+    }
+
     /// <summary>
     /// Job 3: a new organization signs up in two steps and then opens its own login, the owner's name filled in; the e-mail
     /// field shows no error before an address is typed and flags a malformed one.
