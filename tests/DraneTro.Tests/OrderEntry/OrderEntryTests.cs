@@ -1,9 +1,13 @@
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Catalog;
 using DraneTro.Contracts.Inventory;
 using DraneTro.Contracts.Order;
 using DraneTro.Contracts.Printer;
+using DraneTro.Core.Services.Modules;
 using DraneTro.Core.Services.Offline;
+using DraneTro.Core.Services.Profile;
 using DraneTro.Core.ViewModels;
+using DraneTro.Core.ViewModels.OrderEntry;
 using DraneTro.Devices;
 using DraneTro.Lib.Services;
 using DraneTro.Mobile.Infrastructure.Services.Offline;
@@ -41,6 +45,20 @@ public sealed class OrderEntryTests
         Assert.Equal(["Burger", "Lemonade"], till.Order.Lines.Select(l => l.Name));
         Assert.Equal(["Bacon"], till.Order.Lines[0].OrderModifiers.Select(m => m.Name));
         Assert.Equal(32m + 6m + 12m, till.Order.Total);
+    }
+
+    [Fact]
+    public async Task Next_on_the_variant_step_opens_the_dishs_modifier_group_instead_of_skipping_it()
+    {
+        await using var till = await Till.StartAsync();
+        till.Order.Sections.Single(s => s.Name == "Mains").SelectCommand.Execute(null);
+        var burger = till.Order.Items.Single(r => r.Item.Name == "Burger").Item;
+        till.Order.OpenCustomizer(burger with { Variants = [new(Guid.NewGuid(), burger.Id, "Double", 40m, 1, true, OfferItemStatus.Active, null, null)] });
+
+        till.Order.CustomizerNextCommand.Execute(null);
+
+        Assert.True(till.Order.CustomizerVisible);
+        Assert.Same(till.Order.CustomizerGroups[0], till.Order.CustomizerCurrentGroup);
     }
 
     [Fact]
@@ -132,6 +150,27 @@ public sealed class OrderEntryTests
         Assert.Contains("COURSE 2 START", tickets[1]);
         Assert.Contains("1x Cheesecake", tickets[1]);
         Assert.DoesNotContain("Pierogi", tickets[1]);
+    }
+
+    [Fact]
+    public async Task Every_bill_of_a_saved_draft_stays_saved_after_an_edit_with_multi_check_off()
+    {
+        await using var till = await Till.StartAsync("order.multicheck.enabled");
+        Pick(till, "Mains", "Pierogi");
+        till.Order.AddTabCommand.Execute(null);
+        Pick(till, "Drinks", "Lemonade");
+        till.Get<ModuleService>().SetOrderMultiCheckEnabled(false);
+        var reopened = till.Get<OrderEntryViewModel>();
+        await reopened.InitializeAsync();
+
+        reopened.Sections.Single(s => s.Name == "Drinks").SelectCommand.Execute(null);
+        reopened.Items.Single(r => r.Item.Name == "Lemonade").AddCommand.Execute(null);
+        var drafts = till.Get<IOrderDraftStore>();
+        var owner = till.Get<IProfileService>().CurrentUser!.Id;
+        await Till.UntilAsync(() => drafts.LoadAsync(owner).Result?.Checks.Sum(c => c.Lines.Sum(l => l.Quantity)) == 3);
+
+        var lines = (await drafts.LoadAsync(owner))!.Checks.SelectMany(c => c.Lines).ToList();
+        Assert.Equal([("Lemonade", 2), ("Pierogi", 1)], lines.GroupBy(l => l.Name).Select(g => (g.Key, g.Sum(l => l.Quantity))).Order());
     }
 
     [Fact]
