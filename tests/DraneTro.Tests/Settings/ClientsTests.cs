@@ -40,6 +40,27 @@ public class ClientsTests
     }
 
     [Fact]
+    public async Task Save_pressed_again_while_the_list_reloads_adds_no_second_client()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var clients = office.Create<ClientsViewModel>();
+        await clients.LoadAsync();
+        clients.BeginCreate();
+        (clients.FormFirstName, clients.FormEmail) = ("Anna", "anna@example.com");
+        Task<bool>? again = null;
+        clients.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName == nameof(clients.IsLoading) && clients.IsLoading) again ??= clients.SubmitAsync();
+        };
+
+        await clients.SubmitAsync();
+
+        Assert.False(await again!);
+        await clients.ReloadAsync();
+        Assert.Single(clients.SortedClients);
+    }
+
+    [Fact]
     public async Task The_picker_finds_a_client_by_phone_and_attaches_them()
     {
         await using var office = await BackOffice.StartAsync();
