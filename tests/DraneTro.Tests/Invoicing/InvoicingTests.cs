@@ -108,6 +108,22 @@ public class InvoicingTests
     }
 
     [Fact]
+    public async Task A_vies_answer_arriving_after_the_form_restarts_leaves_the_new_buyer_blank()
+    {
+        await using var office = await ReadyAsync();
+        var order = await PaidOrderAsync(office);
+        var issue = office.Create<IssueInvoiceViewModel>();
+        await issue.StartAsync(order.Id);
+        (issue.TaxIdCountry, issue.TaxId) = ("DE", "100000007");
+
+        var check = issue.CheckViesAsync();
+        await issue.StartAsync(order.Id);
+        await check;
+
+        Assert.Equal((string.Empty, string.Empty, null), (issue.Name, issue.Address, issue.Vies));
+    }
+
+    [Fact]
     public async Task Without_a_ksef_credential_the_invoice_is_held_and_not_printed()
     {
         await using var office = await ReadyAsync();
