@@ -46,6 +46,19 @@ public class ReportsTests
     }
 
     [Fact]
+    public async Task A_rush_hour_load_reset_while_running_leaves_no_spinner()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var rush = office.Create<RushHourReportViewModel>();
+
+        var load = rush.LoadAsync(DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddHours(1));
+        rush.Invalidate();
+        await load;
+
+        Assert.Equal((false, null), (rush.IsLoading, rush.Report));
+    }
+
+    [Fact]
     public async Task Cogs_costs_the_burgers_sold_at_their_recipe_and_counts_the_waste()
     {
         await using var office = await BackOffice.StartAsync();
