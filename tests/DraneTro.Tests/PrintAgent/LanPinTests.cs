@@ -41,6 +41,22 @@ public class LanPinTests
     }
 
     [Fact]
+    public void Wrong_tries_in_a_report_that_failed_to_upload_add_to_those_counted_since()
+    {
+        var checker = new OfflinePinChecker((pin, hash) => pin == hash);
+        checker.Replace(new OfflineStaffDownload(
+            [new OfflinePinEntry("1", "Anna", DateTime.UtcNow.AddHours(1), "1111", JsonDocument.Parse("{}").RootElement, 0)], VenueKey));
+        checker.Check("1", "9999", DateTime.UtcNow);
+        checker.Check("1", "9999", DateTime.UtcNow);
+        var claimed = checker.TakeReports();
+        checker.Check("1", "9999", DateTime.UtcNow);
+
+        checker.RestoreReports(claimed);
+
+        Assert.Equal(new[] { new AttemptReport("1", 3, false, false) }, checker.TakeReports());
+    }
+
+    [Fact]
     public async Task A_replayed_or_stale_frame_gets_no_answer()
     {
         await using var server = await StartServerAsync();
