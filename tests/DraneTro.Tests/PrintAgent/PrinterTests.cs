@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Printing;
 using DraneTro.Devices;
@@ -118,6 +120,25 @@ public class PrinterTests
 
         Assert.True(result.Success, result.ErrorMessage);
         Assert.Equal("42", result.FiscalNumber);
+    }
+
+    [Fact]
+    public async Task A_posnet_daily_report_the_printer_hangs_up_on_without_a_reply_is_not_taken_as_printed()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var printer = _factory.CreateFiscalPrinter(Fiscal("Posnet", ((IPEndPoint)listener.LocalEndpoint).Port))!;
+        var hangUp = Task.Run(async () =>
+        {
+            using var client = await listener.AcceptTcpClientAsync();
+            await client.GetStream().ReadAsync(new byte[64]);
+        });
+
+        var result = await printer.PrintDailyReportAsync(new FiscalDailyReportData(), new OrgPrintProfile(), CancellationToken.None);
+        await hangUp;
+        listener.Stop();
+
+        Assert.False(result.Success);
     }
 
     [Fact]
