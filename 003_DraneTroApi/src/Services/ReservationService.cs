@@ -18,7 +18,7 @@ public class ReservationService
     /// straight into the query string.
     /// </summary>
     public Task<ApiResult<List<ReservationDto>>> GetByDateAsync(DateOnly date) =>
-        _api.GetAsync<List<ReservationDto>>($"/api/tms/reservations?date={date:yyyy-MM-dd}");
+        _api.GetAsync<List<ReservationDto>>(FormattableString.Invariant($"/api/tms/reservations?date={date:yyyy-MM-dd}"));
 
     public Task<ApiResult<ReservationDto>> CreateAsync(CreateReservationRequest request)
         => _api.PostAsync<ReservationDto>("/api/tms/reservations", request);
