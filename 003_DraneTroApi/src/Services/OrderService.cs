@@ -277,8 +277,8 @@ namespace DraneTro.Api.Services
         {
             var query = new List<string>();
             // Only the calendar date is sent, so the time of day in from and to is dropped.
-            if (from.HasValue) query.Add($"from={from.Value:yyyy-MM-dd}");
-            if (to.HasValue) query.Add($"to={to.Value:yyyy-MM-dd}");
+            if (from.HasValue) query.Add(FormattableString.Invariant($"from={from.Value:yyyy-MM-dd}"));
+            if (to.HasValue) query.Add(FormattableString.Invariant($"to={to.Value:yyyy-MM-dd}"));
             // With neither bound set, the bare /api/returns route is requested with no query
             // string.
             var url = query.Count > 0 ? "?" + string.Join("&", query) : string.Empty;
