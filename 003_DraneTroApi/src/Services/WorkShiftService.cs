@@ -58,10 +58,10 @@ public class WorkShiftService
     private static string Range(DateTime? from, DateTime? to)
     {
         var parts = new List<string>();
-        // Formatting a nullable DateTime with a format string uses the underlying value's format.
-        // The culture is not fixed, so the date separator can follow the current culture.
-        if (from.HasValue) parts.Add($"from={from:yyyy-MM-dd}");
-        if (to.HasValue) parts.Add($"to={to:yyyy-MM-dd}");
+        // Formatting a nullable DateTime with a format string uses the underlying value's format,
+        // in the invariant culture so the date is always Gregorian.
+        if (from.HasValue) parts.Add(FormattableString.Invariant($"from={from:yyyy-MM-dd}"));
+        if (to.HasValue) parts.Add(FormattableString.Invariant($"to={to:yyyy-MM-dd}"));
         return parts.Count == 0 ? string.Empty : "?" + string.Join("&", parts);
     }
 }
