@@ -46,17 +46,17 @@ public static class ReceiptCalculator
     public static IEnumerable<(decimal Rate, decimal Gross)> SplitGrossByRate(
         decimal totalGross, decimal? lineRate, IReadOnlyList<OrderItemComponentSnapshot>? components)
     {
-        // Components without a positive rate get no weight, so the whole gross is spread over the
-        // rated ones.
+        // Components without a rate get no weight, so the whole gross is spread over the rated ones;
+        // zero-rate ones take their share of it but add no VAT group.
         if (components is { Count: > 0 } && components.Any(c => c.TaxRate is > 0m))
         {
-            var weights = components.Where(c => c.TaxRate is > 0m)
+            var weights = components.Where(c => c.TaxRate is >= 0m)
                 .Select(c => (Rate: c.TaxRate!.Value, Weight: c.UnitPrice * c.Quantity)).ToList();
             var sumW = weights.Sum(x => x.Weight);
             // If rated components carry no price weight, no VAT is reported for the line, and the
             // line's own rate is not used as a fallback.
             if (sumW <= 0m) yield break;
-            foreach (var g in weights.GroupBy(x => x.Rate))
+            foreach (var g in weights.Where(x => x.Rate > 0m).GroupBy(x => x.Rate))
                 yield return (g.Key, totalGross * g.Sum(x => x.Weight) / sumW);
             yield break;
         }
