@@ -323,7 +323,8 @@ public class AgentApiClient
             _logger.LogWarning("ReportOfflinePinAttempts — backend returned {Status}", (int)response.StatusCode);
             return false;
         }
-        catch (OperationCanceledException)
+        // A timed-out upload is not a cancellation: it returns false so the reports are put back.
+        catch (OperationCanceledException) when (ct.IsCancellationRequested)
         {
             throw;
         }
