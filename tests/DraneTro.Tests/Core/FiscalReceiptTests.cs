@@ -1,3 +1,4 @@
+using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Printing;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -82,6 +83,20 @@ public class FiscalReceiptTests : IDisposable
         Assert.Equal(TerminalFiscalStatus.Blocked, lost.Status);
         Assert.Equal(TerminalFiscalStatus.Blocked, again.Status);
         Assert.Equal(2, till.Asked);
+    }
+
+    [Fact]
+    public void A_sets_zero_rate_part_is_printed_in_its_own_untaxed_group()
+    {
+        var lunch = new OrderItemDto(Guid.NewGuid(), Guid.NewGuid(), "Lunch", 40m, null, 1, 40m, "Kitchen", null, OrderItemStatus.Pending, [],
+            TaxRate: 8m, Components: [new(Guid.NewGuid(), "Soup", 1, "Kitchen", 0, UnitPrice: 30m, TaxRate: 8m),
+                new(Guid.NewGuid(), "Water", 1, "Bar", 0, UnitPrice: 10m, TaxRate: 0m)]);
+        var order = new OrderDto(Guid.NewGuid(), 8, null, null, null, null, null, OrderStatus.Completed, OrderType.DineIn, null, null, 40m, 0m, 0m, 40m,
+            PaymentStatus.Paid, null, null, null, DateTime.UtcNow, null, [lunch], []);
+
+        var receipt = LocalFiscalReceiptBuilder.From(order, true, "Cash", "Jan", null)!;
+
+        Assert.Equal([("Lunch (0%)", 3, 10m), ("Lunch (8%)", 1, 30m)], receipt.Items.Select(l => (l.Name, l.VatCategory, l.Total)));
     }
 
     public void Dispose()

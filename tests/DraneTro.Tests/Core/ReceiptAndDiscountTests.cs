@@ -51,6 +51,8 @@ public class ReceiptAndDiscountTests
         };
 
         Assert.Equal([(8m, 60m), (23m, 20m)], ReceiptCalculator.SplitGrossByRate(80m, 23m, components).ToList());
+        // A zero-rate part keeps its share of the gross out of the taxed groups.
+        Assert.Equal([(8m, 48m), (23m, 16m)], ReceiptCalculator.SplitGrossByRate(80m, 23m, [.. components, new(Guid.NewGuid(), "Water", 1, "Bar", 0, UnitPrice: 10m, TaxRate: 0m)]).ToList());
         // A line with no rate adds no VAT.
         Assert.Empty(ReceiptCalculator.SplitGrossByRate(80m, null, null));
     }
