@@ -44,6 +44,7 @@ public class AgentPinCheckTests
         var right = await Check(connection).CheckAsync("demo", "1", "1111", allowSearch: false);
         var wrong = await Check(connection).CheckAsync("demo", "1", "0000", allowSearch: false);
 
+        Assert.True(await Check(connection).VenueHasAgentAsync("demo"));
         Assert.Equal((LanPinOutcome.Ok, "Anna"), (right!.Outcome, right.User!.FirstName));
         Assert.Equal((LanPinOutcome.WrongPin, OfflinePinChecker.MaxAttempts - 1), (wrong!.Outcome, wrong.AttemptsRemaining));
     }
