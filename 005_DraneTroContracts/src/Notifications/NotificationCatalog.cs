@@ -20,7 +20,7 @@ public static class NotificationCatalog
 
     /// <summary>The shape of one event.</summary>
     /// <param name="Category">The UI bucket the event is listed under.</param>
-    /// <param name="Priority">How loudly the client renders it (E3 — issue #102). Server-set, unlike the lifecycle state.</param>
+    /// <param name="Priority">How loudly the client renders it. Server-set, unlike the lifecycle state.</param>
     /// <param name="Route">
     /// What a tap opens, as a portable client-side path the DraneTro client resolves itself (not a deep link).
     /// <c>null</c> for events with no deep target — e.g. <see cref="NotificationEvent.FiscalReceiptPrintFailed"/>:

@@ -13,11 +13,11 @@ namespace DraneTro.Contracts.OnlineOrdering;
 /// <param name="Problems">
 /// Kitchen rejections + not-collected orders awaiting a close (statuses 9 + 7 of
 /// §2.3) — the needs-follow-up counter the Done window reads from the close
-/// handshake on (#828); §15 E/F keep the orders out of active counts until then.
+/// handshake on; §15 E/F keep the orders out of active counts until then.
 /// </param>
 /// <param name="LatestArrival">Most recent customer arrival time (UTC), overdue-amber when late; omitted when nothing is pending.</param>
-/// <param name="InDelivery">Outbound orders out for delivery per the §19 #457 rule — the phone until iPad dispatch lands.</param>
-/// <param name="KitchenRejected">Kitchen rejections awaiting the close modal (#828) — counted in <see cref="Problems"/>.</param>
+/// <param name="InDelivery">Outbound orders out for delivery per the §19 rule — the phone until iPad dispatch lands.</param>
+/// <param name="KitchenRejected">Kitchen rejections awaiting the close modal — counted in <see cref="Problems"/>.</param>
 public record OnlineOrderCountsDto(
     int AwaitingAcceptance,
     int InProgress,

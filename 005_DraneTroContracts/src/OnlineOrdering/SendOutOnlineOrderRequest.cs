@@ -12,7 +12,7 @@ namespace DraneTro.Contracts.OnlineOrdering;
 /// </summary>
 /// <param name="CourierId">The picked courier employee.</param>
 /// <param name="CourierName">
-/// The courier's name, denormalised onto the delivery (TDD §7.1 / #457): the
+/// The courier's name, denormalised onto the delivery (TDD §7.1): the
 /// code is session-guarded and the employee may have left, so the name is
 /// snapshotted at pick time — dispatch/open-orders render it as plain text.
 /// </param>

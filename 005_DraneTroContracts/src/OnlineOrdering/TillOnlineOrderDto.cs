@@ -4,7 +4,7 @@ namespace DraneTro.Contracts.OnlineOrdering;
 
 /// <summary>
 /// Request body for creating a back-office-assisted online order
-/// (TDD §16.A.1, Issue #805) via
+/// (TDD §16.A.1) via
 /// <c>POST /api/tills/{tillId}/online-orders</c>. The shape mirrors the
 /// kiosk (<see cref="KioskOrderDto"/>): the till lists the menu items the
 /// customer asks for, the server resolves fulfilment (delivery requires a

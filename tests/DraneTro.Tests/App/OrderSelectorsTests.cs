@@ -17,8 +17,8 @@ using OrderEntryPage = DraneTro.Mobile.Views.Shell.OrderEntry.OrderEntryView;
 namespace DraneTro.Tests.App;
 
 /// <summary>
-/// Issue 34: the order's type, table, guests, client, delivery address and discount, set on the order entry page;
-/// issue 42: the catalog's list/cards switch and cards' tags, and the delivery tile's not-ready mark.
+/// The order's type, table, guests, client, delivery address and discount, set on the order entry page;
+/// the catalog's list/cards switch and cards' tags, and the delivery tile's not-ready mark.
 /// </summary>
 [Collection(nameof(AppRun))]
 public class OrderSelectorsTests
@@ -101,7 +101,7 @@ public class OrderSelectorsTests
     }
 
     /// <summary>
-    /// Issue 42, on a wide screen: Burger's card reads its modifiers tag, and the list switch shows the menu as a list;
+    /// On a wide screen: Burger's card reads its modifiers tag, and the list switch shows the menu as a list;
     /// a dine-in order's client, the order made a delivery, has no address: the delivery tile shows its not-ready mark,
     /// which goes once an address is added in the client sheet's fields, found by their placeholders.
     /// </summary>

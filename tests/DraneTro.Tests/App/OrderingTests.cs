@@ -88,7 +88,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 32: the order page on a narrow screen, through its controls: the menu's category card and its list's
+    /// The order page on a narrow screen, through its controls: the menu's category card and its list's
     /// rows add pierogi and a lemonade, the check's second line gets a note in the note dialog, Send prints the
     /// kitchen ticket with it; on the next check, Pay opens the pay sheet on the same page.
     /// </summary>
@@ -220,7 +220,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 38: the register's cards tell checks apart: of two open checks, the one at a table shows its table mark and
+    /// The register's cards tell checks apart: of two open checks, the one at a table shows its table mark and
     /// the paid one its paid badge; tapping a card selects it (its accent stroke) and dims the other.
     /// </summary>
     [Fact]
@@ -254,7 +254,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 33: the register's payment sheet, through its controls: a coupon applied in the discount panel lowers what
+    /// The register's payment sheet, through its controls: a coupon applied in the discount panel lowers what
     /// is due from 40.00 to 36.00, and cancelling the panel drops it; 50.00 typed on the keypad (a mistyped 9 cleared
     /// with its delete key, the last two zeros with its 00 key), the Cash tile, the confirmation, the 10.00 change
     /// shown; the check is paid in cash and its fiscal receipt prints on Posnet.
@@ -303,7 +303,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 43: the register's filter bar: of a check by the owner and one by Jan, picking Jan on the staff dropdown
+    /// The register's filter bar: of a check by the owner and one by Jan, picking Jan on the staff dropdown
     /// leaves only his; paid on the sheet with the 20 % card found and chosen there, 68.00 is due 54.40, so 60.00 in cash
     /// is taken with 5.60 change, and the server records 54.40.
     /// </summary>
@@ -389,7 +389,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 25: the register configuration's page shows its view model: the fiscal card of the venue's agent with the
+    /// The register configuration's page shows its view model: the fiscal card of the venue's agent with the
     /// day's state, and the close-day button, tapped on the page, closes the day: the daily report prints on Posnet and
     /// the page shows it as the last report.
     /// </summary>
@@ -416,7 +416,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issue 36: the register configuration's page, used through its controls: the order types switched on, their
+    /// The register configuration's page, used through its controls: the order types switched on, their
     /// dialog opened from its button, takeout switched off and saved; a footer block added in the footer editor with
     /// its text and saved, which the next fiscal receipt carries; the fiscal printer picked as the receipt printer.
     /// </summary>
@@ -462,7 +462,7 @@ public class OrderingTests
     }
 
     /// <summary>
-    /// Issues 15 and 16: with a footer block saved in the register configuration, an order of pierogi (8 %) and a
+    /// With a footer block saved in the register configuration, an order of pierogi (8 %) and a
     /// lemonade (23 %) paid in the register prints on Posnet in VAT groups B and A with the footer after the fiscal
     /// part, and its job completes; the register configuration then shows the fiscal day open, and after it is
     /// closed, closed with the report's time and number.

@@ -78,7 +78,7 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// Issue 37, through the settings pages' controls: the owner opens her profile's details, saves a new PIN in the
+    /// Through the settings pages' controls: the owner opens her profile's details, saves a new PIN in the
     /// change-PIN dialog and locks, and the PIN pad takes the new PIN; on the printers page she gets the printers from
     /// the server, scans the till's network, adds the ESC/POS stand-in found there, makes it the default and removes
     /// it from its row, and the server's printer is the default again.
@@ -142,7 +142,7 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// Issues 19 and 23: the drawer and the theme dropdown read in English, not as their keys; the owner picks Polski
+    /// The drawer and the theme dropdown read in English, not as their keys; the owner picks Polski
     /// in Settings ▸ General, and the rebuilt page's lock summary and theme dropdown read in Polish.
     /// </summary>
     [Fact]
@@ -193,9 +193,9 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// Issue 45: in Order settings the order types button is disabled while the order type switch is off and, the switch
+    /// In Order settings the order types button is disabled while the order type switch is off and, the switch
     /// on, opens the order types dialog; on the printers page the fiscal printer's test button and entries read their texts,
-    /// and, filled in for the Posnet stand-in, its test print is dated today (issue 49).
+    /// and, filled in for the Posnet stand-in, its test print is dated today.
     /// </summary>
     [Fact]
     public async Task The_order_types_button_follows_its_switch_and_the_fiscal_printer_section_reads_its_texts_and_test_prints_today()
@@ -218,7 +218,7 @@ public class SettingsTests
         Assert.Equal(["Test", "Fiscal printer address", "Port"],
             await app.OnUi(() => ((Layout)test.Parent).OfType<Entry>().Select(e => e.Placeholder).Prepend(test.Text).ToList()));
 
-        // Issue 49: the test print on the Posnet stand-in carries the time of the test.
+        // The test print on the Posnet stand-in carries the time of the test.
         await app.OnUi(() =>
         {
             var section = (Layout)test.Parent;
@@ -249,7 +249,7 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// Issue 17: the owner switches this device to serve the venue's print queue in Settings ▸ Printers; it enrolls with
+    /// The owner switches this device to serve the venue's print queue in Settings ▸ Printers; it enrolls with
     /// the server under its name, and a kitchen ticket sent afterwards is claimed by its agent and prints.
     /// </summary>
     [Fact]

@@ -99,7 +99,7 @@ public class ShellTests
     }
 
     /// <summary>
-    /// Issue 35, through the main page: the toast that a save in Order settings raises shows, and its dismiss takes it
+    /// Through the main page: the toast that a save in Order settings raises shows, and its dismiss takes it
     /// away; with an unsent line in a new order, History tapped in the drawer asks first: No stays on the order, Leave
     /// goes. A waiter signed in next sees his name in the header, and his drawer's register list hides Order settings.
     /// </summary>
@@ -150,7 +150,7 @@ public class ShellTests
     }
 
     /// <summary>
-    /// Issues 44 and 48, through the main page: opened on Workspace, the drawer shows the register list with Workspace
+    /// Through the main page: opened on Workspace, the drawer shows the register list with Workspace
     /// marked, and the mark moves to History when it is tapped there; with Settings ▸ General's theme list open, a tap
     /// on the section lands on the shell's dropdown guard, which closes the list; on a narrow screen with the server
     /// down, the banner under the header says so.
