@@ -5,7 +5,7 @@ using DraneTro.Lib.Services;
 using DraneTro.Mobile.Infrastructure.Services.Printing;
 using Microsoft.Extensions.Logging.Abstractions;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>Printing from this device to its own printers, the device stand-ins on loopback: kitchen tickets per
 /// station, and a fiscal receipt that the device's journal lets print once.</summary>

@@ -7,7 +7,7 @@ using DraneTro.PrintAgent.Lan;
 using DraneTro.PrintAgent.Models;
 using Microsoft.Extensions.Logging.Abstractions;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>A tablet without the cloud asks the venue's print agent, found at the address the staff list sync left, about a PIN.</summary>
 public class AgentPinCheckTests

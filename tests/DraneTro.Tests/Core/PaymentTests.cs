@@ -13,7 +13,7 @@ using DraneTro.Tests.Server;
 using Microsoft.Extensions.Logging.Abstractions;
 using Counter = DraneTro.Tests.OrderEntry.Till;
 
-namespace DraneTro.Tests.Core2;
+namespace DraneTro.Tests.Core;
 
 /// <summary>
 /// Paying a check in full from the active orders, as the payment sheet does: OrdersActiveViewModel against the

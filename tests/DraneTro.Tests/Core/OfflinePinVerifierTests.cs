@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using DraneTro.Core.Services.Auth;
 using Microsoft.Maui.Storage;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>The device's own PIN verifiers in secure storage; the storage is an in-memory one installed as a platform would.
 /// SecureStorage.Default is app-wide and AuthenticationServiceTests writes through it too, so the two run one after another.</summary>

@@ -2,7 +2,7 @@ using System.Text.Json;
 using DraneTro.Core.Services.Localization;
 using DraneTro.Mobile.Infrastructure.Localization;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>The app's strings from the tables shipped inside DraneTro.Core: its own and the mobile overlay.</summary>
 public class LocalizationServiceTests

@@ -2,7 +2,7 @@ using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Core.Services.Auth;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>Offline sign-in against the staff list the server sent, its PINs checked with BCrypt on the device.</summary>
 public class OfflineStaffListTests

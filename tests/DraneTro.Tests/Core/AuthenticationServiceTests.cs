@@ -9,7 +9,7 @@ using DraneTro.Lib.Services;
 using DraneTro.Tests.Server;
 using Microsoft.Extensions.Logging.Abstractions;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>A PIN signed in offline from the staff list, handed back to the server stand-in when it answers again.</summary>
 [Collection(nameof(Microsoft.Maui.Storage.SecureStorage))]

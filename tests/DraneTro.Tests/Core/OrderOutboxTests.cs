@@ -8,7 +8,7 @@ using DraneTro.Mobile.Infrastructure.Services.Offline;
 using DraneTro.Tests.Server;
 using Microsoft.Extensions.Logging.Abstractions;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>Orders taken offline, kept in the outbox's SQLite file and drained to the server stand-in.</summary>
 public sealed class OrderOutboxTests : IDisposable

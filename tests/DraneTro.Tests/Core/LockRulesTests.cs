@@ -1,7 +1,7 @@
 using DraneTro.Core.Services.Auth;
 using DraneTro.Lib.Services;
 
-namespace DraneTro.Tests.Core006;
+namespace DraneTro.Tests.Core;
 
 /// <summary>The idle lock: the window from the server rule and the device override, then what an idle terminal does.</summary>
 public class LockRulesTests
