@@ -171,13 +171,15 @@ public sealed class OfflinePinChecker
             {
                 var k = Key(r.StaffId);
                 // A report recorded since the claim is merged as if it followed the restored one,
-                // so neither the older nor the newer counts are lost.
-                if (_reports.TryGetValue(k, out var cur))
-                    _reports[k] = cur.Succeeded
-                        ? cur with { LockedOut = cur.LockedOut || r.LockedOut }
-                        : cur with { FailedAttempts = r.FailedAttempts + cur.FailedAttempts, Succeeded = r.Succeeded, LockedOut = cur.LockedOut || r.LockedOut };
-                else
-                    _reports[k] = r;
+                // so neither count is lost, unless a success since the claim reset the failures.
+                _reports[k] = _reports.TryGetValue(k, out var cur)
+                    ? cur with
+                    {
+                        FailedAttempts = cur.Succeeded ? cur.FailedAttempts : r.FailedAttempts + cur.FailedAttempts,
+                        Succeeded = cur.Succeeded || r.Succeeded,
+                        LockedOut = cur.LockedOut || r.LockedOut,
+                    }
+                    : r;
             }
         }
     }
