@@ -221,6 +221,25 @@ public class InventoryTests
         Assert.False(foodCost.Dishes.Single(d => d.Name == "Pierogi").HasCost);
     }
 
+    [Fact]
+    public async Task An_empty_load_shows_the_empty_food_cost_and_the_clear_shortfall_queue()
+    {
+        await using var office = await BackOffice.StartAsync();
+        foreach (var item in (await office.Get<OfferItemService>().GetAllAsync(includeInactive: true)).Data!)
+            await office.Get<OfferItemService>().DeleteAsync(item.Id);
+        await office.Get<ModifierGroupService>().DeleteAsync(Guid.Parse("00000000-0000-4000-8000-000000000061"));
+        var (foodCost, shortfalls) = (office.Create<FoodCostViewModel>(), office.Create<ShortfallsViewModel>());
+        // What a binding to the empty state shows: the value read at its last announcement.
+        bool? emptyShown = null, clearShown = null;
+        foodCost.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(foodCost.IsEmpty)) emptyShown = foodCost.IsEmpty; };
+        shortfalls.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(shortfalls.IsClear)) clearShown = shortfalls.IsClear; };
+
+        await foodCost.LoadAsync();
+        await shortfalls.LoadAsync();
+
+        Assert.Equal((true, true), (emptyShown, clearShown));
+    }
+
     /// <summary>A plan "Weekend" made on the planning screen and opened in the editor with ten burgers, two beef each, ten on hand at 4.</summary>
     static async Task<(SupplyPlanningViewModel, SupplyPlanEditorViewModel)> WeekendPlanAsync(BackOffice office)
     {

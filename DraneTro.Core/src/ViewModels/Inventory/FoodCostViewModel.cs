@@ -245,8 +245,8 @@ namespace DraneTro.Core.ViewModels.Inventory
                 ? BuildModifiers(modifiersTask.Result.Data ?? [], byTarget)
                 : [];
 
-            NotifyLoaded();
             IsLoading = false;
+            NotifyLoaded();
         }
 
         /// <summary>Composite dishes cost through their recipe too (complex plate cost — sum of the linked offers' plate costs).</summary>

@@ -161,11 +161,11 @@ public partial class ShortfallsViewModel : ObservableObject
             Shortfalls = result.Data ?? [];
         else
             Error = result.ErrorMessage;
+        IsLoading = false;
         // IsClear and UnresolvedCount are computed from other state, so no setter raises them.
         // They are raised here on both success and failure.
         OnPropertyChanged(nameof(IsClear));
         OnPropertyChanged(nameof(UnresolvedCount));
-        IsLoading = false;
     }
 
     public async Task ToggleShowResolvedAsync(bool value)
