@@ -205,6 +205,28 @@ public class InventoryTests
     }
 
     [Fact]
+    public async Task A_recipe_save_that_failed_can_be_tried_again()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await RecipeAsync(office, beef, 2);
+        var editor = office.Create<RecipeEditorViewModel>();
+        await editor.OpenAsync(RecipeTargetType.OfferItem, Burger, "Burger", 32);
+        // Removed from another screen meanwhile, so emptying the editor's recipe fails.
+        await office.Get<RecipeService>().DeleteAsync(RecipeTargetType.OfferItem, Burger);
+        editor.RemoveLine(editor.Lines.Single());
+        var failed = await editor.SaveAsync();
+
+        editor.AddLine();
+        editor.Lines[0].Quantity = 3;
+        editor.LineChanged();
+        var retried = await editor.SaveAsync();
+
+        Assert.Equal((false, true), (failed, retried));
+        Assert.Equal(3m, (await office.Get<RecipeService>().GetByTargetAsync(RecipeTargetType.OfferItem, Burger)).Data!.Lines.Single().Quantity);
+    }
+
+    [Fact]
     public async Task Food_cost_lists_each_dish_against_its_price()
     {
         await using var office = await BackOffice.StartAsync();

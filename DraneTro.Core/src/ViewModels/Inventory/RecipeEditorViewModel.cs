@@ -39,6 +39,9 @@ public partial class RecipeEditorViewModel(
 	[ObservableProperty] private bool _isLoading;
 	[ObservableProperty] private bool _isSaving;
 	[ObservableProperty] private string? _error;
+	// Whether Error came from opening: a failed save's error does not stop
+	// a retry.
+	private bool _openFailed;
 	// Whether the target already owns a plate cost, so Remove only appears
 	// when there is something to take away.
 	[ObservableProperty] private bool _hasSavedRecipe;
@@ -159,6 +162,7 @@ public partial class RecipeEditorViewModel(
         // Taken after Products and Lines are both set, so that FollowIngredients can compare later
         // suggestions against what the ingredients asked for at open.
         _suggestionAtOpen = SuggestedAlcoholCategory;
+        _openFailed = Error is not null;
         NotifyCostChanged();
         IsLoading = false;
     }
@@ -450,7 +454,7 @@ public partial class RecipeEditorViewModel(
     public bool CanSave
         => CanManage
            && !IsSaving
-           && Error is null
+           && !_openFailed
            && Lines.All(l => l.IsValid && LineIssue(l) == RecipeLineIssue.None);
 
     // The category the ingredients ask for, used to suggest rather than to
