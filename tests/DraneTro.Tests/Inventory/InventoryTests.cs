@@ -205,6 +205,28 @@ public class InventoryTests
     }
 
     [Fact]
+    public async Task A_recipe_save_that_failed_can_be_tried_again()
+    {
+        await using var office = await BackOffice.StartAsync();
+        var beef = await ProductAsync(office, "Beef");
+        await RecipeAsync(office, beef, 2);
+        var editor = office.Create<RecipeEditorViewModel>();
+        await editor.OpenAsync(RecipeTargetType.OfferItem, Burger, "Burger", 32);
+        // Removed from another screen meanwhile, so emptying the editor's recipe fails.
+        await office.Get<RecipeService>().DeleteAsync(RecipeTargetType.OfferItem, Burger);
+        editor.RemoveLine(editor.Lines.Single());
+        var failed = await editor.SaveAsync();
+
+        editor.AddLine();
+        editor.Lines[0].Quantity = 3;
+        editor.LineChanged();
+        var retried = await editor.SaveAsync();
+
+        Assert.Equal((false, true), (failed, retried));
+        Assert.Equal(3m, (await office.Get<RecipeService>().GetByTargetAsync(RecipeTargetType.OfferItem, Burger)).Data!.Lines.Single().Quantity);
+    }
+
+    [Fact]
     public async Task Food_cost_lists_each_dish_against_its_price()
     {
         await using var office = await BackOffice.StartAsync();
@@ -219,6 +241,25 @@ public class InventoryTests
         var burger = foodCost.Dishes.Single(d => d.TargetId == Burger);
         Assert.Equal((8m, 25m), (burger.PlateCost, burger.FoodCostPercent));
         Assert.False(foodCost.Dishes.Single(d => d.Name == "Pierogi").HasCost);
+    }
+
+    [Fact]
+    public async Task An_empty_load_shows_the_empty_food_cost_and_the_clear_shortfall_queue()
+    {
+        await using var office = await BackOffice.StartAsync();
+        foreach (var item in (await office.Get<OfferItemService>().GetAllAsync(includeInactive: true)).Data!)
+            await office.Get<OfferItemService>().DeleteAsync(item.Id);
+        await office.Get<ModifierGroupService>().DeleteAsync(Guid.Parse("00000000-0000-4000-8000-000000000061"));
+        var (foodCost, shortfalls) = (office.Create<FoodCostViewModel>(), office.Create<ShortfallsViewModel>());
+        // What a binding to the empty state shows: the value read at its last announcement.
+        bool? emptyShown = null, clearShown = null;
+        foodCost.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(foodCost.IsEmpty)) emptyShown = foodCost.IsEmpty; };
+        shortfalls.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(shortfalls.IsClear)) clearShown = shortfalls.IsClear; };
+
+        await foodCost.LoadAsync();
+        await shortfalls.LoadAsync();
+
+        Assert.Equal((true, true), (emptyShown, clearShown));
     }
 
     /// <summary>A plan "Weekend" made on the planning screen and opened in the editor with ten burgers, two beef each, ten on hand at 4.</summary>
