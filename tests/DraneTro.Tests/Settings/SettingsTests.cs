@@ -1,7 +1,9 @@
+using DraneTro.Api.Core;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.ViewModels.Settings;
+using DraneTro.Lib.Services;
 using DraneTro.Tests.Inventory;
 
 namespace DraneTro.Tests.Settings;
@@ -82,6 +84,22 @@ public class SettingsTests
 
         Assert.True(saved);
         Assert.False((await ReloadedModulesAsync(office)).QrMenuShowAdultItems);
+    }
+
+    [Fact]
+    public async Task An_adult_items_save_whose_request_throws_is_undone_and_does_not_block_the_next()
+    {
+        await using var office = await BackOffice.StartAsync();
+        // A client without the server's address: its request throws rather than returning a failure.
+        var adult = office.Create<QrMenuAdultItemsSettingViewModel>(new SettingsService(new ApiClient(new HttpClient(), office.Get<IToastService>())));
+        var was = adult.IsOn;
+
+        var saved = await adult.SetAsync(!was);
+
+        Assert.False(saved);
+        Assert.Equal(was, adult.IsOn);
+        Assert.False(adult.IsSaving);
+        Assert.NotNull(adult.Error);
     }
 
     [Fact]

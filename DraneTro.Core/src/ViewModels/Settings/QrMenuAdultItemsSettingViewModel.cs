@@ -1,5 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
+using DraneTro.Api.Core;
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Contracts.Public;
 using DraneTro.Core.Services.Modules;
@@ -40,7 +42,10 @@ public partial class QrMenuAdultItemsSettingViewModel : ObservableObject
         // undoes it on failure.
         _modules.SetShowAdultItems(PublicMenuChannel.QrMenu, on);
         OnPropertyChanged(nameof(IsOn));
-        var saved = await _settings.UpsertOrganizationSettingAsync(new UpsertSettingRequest("qrmenu.show.adult", on ? "true" : "false"));
+        ApiResult<bool> saved;
+        // A thrown request counts as a failed save, so it is reverted and IsSaving cleared below.
+        try { saved = await _settings.UpsertOrganizationSettingAsync(new UpsertSettingRequest("qrmenu.show.adult", on ? "true" : "false")); }
+        catch (Exception ex) { saved = ApiResult<bool>.Failure(ErrorCode.InternalError, ex.Message); }
         if (!saved.IsSuccess)
         {
             // Restores the value read before the flip, not the negation of the request, so a
@@ -49,7 +54,6 @@ public partial class QrMenuAdultItemsSettingViewModel : ObservableObject
             OnPropertyChanged(nameof(IsOn));
             Error = saved.ErrorMessage;
         }
-        // Not in a finally, so a thrown request leaves IsSaving true and blocks later calls.
         IsSaving = false;
         return saved.IsSuccess;
     }
