@@ -87,19 +87,23 @@ public class SettingsTests
     }
 
     [Fact]
-    public async Task An_adult_items_save_whose_request_throws_is_undone_and_does_not_block_the_next()
+    public async Task A_setting_save_whose_request_throws_is_undone_and_does_not_block_the_next()
     {
         await using var office = await BackOffice.StartAsync();
         // A client without the server's address: its request throws rather than returning a failure.
-        var adult = office.Create<QrMenuAdultItemsSettingViewModel>(new SettingsService(new ApiClient(new HttpClient(), office.Get<IToastService>())));
-        var was = adult.IsOn;
+        var client = new ApiClient(new HttpClient(), office.Get<IToastService>());
+        var adult = office.Create<QrMenuAdultItemsSettingViewModel>(new SettingsService(client));
+        var strength = office.Create<AlcoholStrengthSettingViewModel>(new SettingsService(client));
+        var age = office.Create<AdultAgeSettingViewModel>(new OrganizationService(client));
+        var (adultWas, strengthWas, ageWas) = (adult.IsOn, strength.IsOn, age.Selected);
 
-        var saved = await adult.SetAsync(!was);
+        Assert.False(await adult.SetAsync(!adultWas));
+        Assert.False(await strength.SetAsync(!strengthWas));
+        Assert.False(await age.SelectAsync(21));
 
-        Assert.False(saved);
-        Assert.Equal(was, adult.IsOn);
-        Assert.False(adult.IsSaving);
-        Assert.NotNull(adult.Error);
+        Assert.Equal((adultWas, strengthWas, ageWas), (adult.IsOn, strength.IsOn, age.Selected));
+        Assert.False(adult.IsSaving || strength.IsSaving || age.IsSaving);
+        Assert.All(new[] { adult.Error, strength.Error, age.Error }, Assert.NotNull);
     }
 
     [Fact]

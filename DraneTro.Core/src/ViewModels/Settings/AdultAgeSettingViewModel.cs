@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
+using DraneTro.Api.Core;
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Core.Services.Modules;
 
@@ -51,7 +53,10 @@ public partial class AdultAgeSettingViewModel : ObservableObject
         _modules.SetAdultAge(age);
         NotifySelected();
 
-        var result = await _organizations.UpdateAdultAgeAsync(age);
+        ApiResult<OrganizationDto> result;
+        // A thrown request counts as a failed save, so it is reverted and IsSaving cleared below.
+        try { result = await _organizations.UpdateAdultAgeAsync(age); }
+        catch (Exception ex) { result = ApiResult<OrganizationDto>.Failure(ErrorCode.InternalError, ex.Message); }
         if (!result.IsSuccess)
         {
             _modules.SetAdultAge(previous);

@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
+using DraneTro.Api.Core;
 using DraneTro.Api.Services;
+using DraneTro.Contracts.Common;
 using DraneTro.Contracts.Identity;
 using DraneTro.Core.Services.Modules;
 
@@ -42,8 +44,14 @@ public partial class AlcoholStrengthSettingViewModel : ObservableObject
         OnPropertyChanged(nameof(IsOn));
 
         // The setting is stored as the lowercase strings "true" or "false" under this key.
-        var result = await _settings.UpsertOrganizationSettingAsync(new UpsertSettingRequest(
-            "alcohol.strength.showInCatalog", on ? "true" : "false"));
+        ApiResult<bool> result;
+        // A thrown request counts as a failed save, so it is reverted and IsSaving cleared below.
+        try
+        {
+            result = await _settings.UpsertOrganizationSettingAsync(new UpsertSettingRequest(
+                "alcohol.strength.showInCatalog", on ? "true" : "false"));
+        }
+        catch (Exception ex) { result = ApiResult<bool>.Failure(ErrorCode.InternalError, ex.Message); }
 
         if (!result.IsSuccess)
         {
