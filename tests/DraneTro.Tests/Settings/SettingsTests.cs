@@ -1,7 +1,9 @@
+using DraneTro.Api.Core;
 using DraneTro.Api.Services;
 using DraneTro.Contracts.Order;
 using DraneTro.Core.Services.Modules;
 using DraneTro.Core.ViewModels.Settings;
+using DraneTro.Lib.Services;
 using DraneTro.Tests.Inventory;
 
 namespace DraneTro.Tests.Settings;
@@ -82,6 +84,26 @@ public class SettingsTests
 
         Assert.True(saved);
         Assert.False((await ReloadedModulesAsync(office)).QrMenuShowAdultItems);
+    }
+
+    [Fact]
+    public async Task A_setting_save_whose_request_throws_is_undone_and_does_not_block_the_next()
+    {
+        await using var office = await BackOffice.StartAsync();
+        // A client without the server's address: its request throws rather than returning a failure.
+        var client = new ApiClient(new HttpClient(), office.Get<IToastService>());
+        var adult = office.Create<QrMenuAdultItemsSettingViewModel>(new SettingsService(client));
+        var strength = office.Create<AlcoholStrengthSettingViewModel>(new SettingsService(client));
+        var age = office.Create<AdultAgeSettingViewModel>(new OrganizationService(client));
+        var (adultWas, strengthWas, ageWas) = (adult.IsOn, strength.IsOn, age.Selected);
+
+        Assert.False(await adult.SetAsync(!adultWas));
+        Assert.False(await strength.SetAsync(!strengthWas));
+        Assert.False(await age.SelectAsync(21));
+
+        Assert.Equal((adultWas, strengthWas, ageWas), (adult.IsOn, strength.IsOn, age.Selected));
+        Assert.False(adult.IsSaving || strength.IsSaving || age.IsSaving);
+        Assert.All(new[] { adult.Error, strength.Error, age.Error }, Assert.NotNull);
     }
 
     [Fact]
