@@ -48,6 +48,14 @@ public class ConvertersTests
     }
 
     [Fact]
+    public void Emptiness_converters_count_a_false_bool_as_empty()
+    {
+        Assert.Equal((true, false), (new IsNullOrEmptyConverter().Convert(false, typeof(bool), null, Culture),
+            new IsNullOrEmptyConverter().Convert(true, typeof(bool), null, Culture)));
+        Assert.Equal(true, new IsNotNullOrEmptyConverter().Convert(true, typeof(bool), null, Culture));
+    }
+
+    [Fact]
     public void Order_line_status_picks_its_own_style_or_the_plain_one()
     {
         var app = MobileApp.App;

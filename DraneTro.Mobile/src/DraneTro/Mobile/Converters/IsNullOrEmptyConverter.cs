@@ -26,8 +26,7 @@ public class IsNullOrEmptyConverter : IValueConverter
     }
 
     /// <summary>
-    /// Numbers count as empty when they are zero, and a bool counts as empty when it is true, which
-    /// is the reverse of what its truth value suggests.
+    /// Numbers count as empty when they are zero, and a bool counts as empty when it is false.
     /// </summary>
     public static bool IsNullOrEmpty(object? value) => value switch
     {
@@ -44,7 +43,7 @@ public class IsNullOrEmptyConverter : IValueConverter
         double i => i == 0,
         float i => i == 0,
         int i => i == 0,
-        bool i => i,
+        bool i => !i,
         _ => false
     };
 
