@@ -20,9 +20,9 @@ namespace DraneTro.Tests.App;
 public class ShellTests
 {
     /// <summary>
-    /// The drawer slides open and a section tapped in it opens once it has closed; opened again, it switches to the
-    /// settings list and back and closes. No animation throws on the UI thread, the backdrop ends hidden and the main
-    /// list ends shown and taking input.
+    /// The drawer slides open, keeps its backdrop when reopened while it closes, and a section tapped in it opens once
+    /// it has closed; opened again, it switches to the settings list and back and closes. No animation throws on the
+    /// UI thread, the backdrop ends hidden and the main list ends shown and taking input.
     /// </summary>
     [Fact]
     public async Task The_drawer_animates_open_and_closed_and_between_its_lists()
@@ -36,6 +36,10 @@ public class ShellTests
         try
         {
             await ToggleDrawerAsync(app, main, page);
+            // Reopened while it closes, the drawer keeps its backdrop.
+            await app.RunAsync(main.ToggleSidebarCommand);
+            await ToggleDrawerAsync(app, main, page);
+            Assert.True(await app.OnUi(() => page.FindByName<VisualElement>("SidebarBackdrop").IsVisible));
             await app.GoToAsync<OrderHistoryViewModel>(ShellSection.OrderHistory);
 
             await ToggleDrawerAsync(app, main, page);

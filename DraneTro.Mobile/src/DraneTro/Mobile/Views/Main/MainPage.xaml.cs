@@ -479,14 +479,14 @@ public partial class MainPage : BasePage<MainViewModel>, IMainPage, IShellHost, 
                 await Task.WhenAll(
                     SidebarBackdrop.FadeToAsync(0, SidebarAnimationMs, Easing.CubicOut),
                     SidebarPanel.TranslateToAsync(-width, 0, SidebarAnimationMs, Easing.CubicOut));
-                // Cleared only if no later open/close has replaced this source, so a newer wait is
-                // never dropped.
+                // Cleared and hidden only if no later open/close has replaced this source, so a newer
+                // wait is never dropped and a reopened drawer keeps its backdrop.
                 if (_sidebarSettled == settled)
                 {
                     _sidebarSettled = null;
+                    SidebarBackdrop.IsVisible = false;
                 }
                 settled.TrySetResult();
-                SidebarBackdrop.IsVisible = false;
             }
         });
     }
