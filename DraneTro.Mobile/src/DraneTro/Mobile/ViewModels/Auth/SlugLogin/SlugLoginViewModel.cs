@@ -79,7 +79,7 @@ namespace DraneTro.Mobile.ViewModels.Auth.SlugLogin
                 {
                     // Only an Unreachable outcome shows the network panel; every other failure,
                     // including a success with no organization, is shown as not found.
-                    State = lookup.Outcome == AuthOutcome.NetworkError
+                    State = lookup?.Outcome == AuthOutcome.NetworkError
                         ? SlugLoginState.NetworkError
                         : SlugLoginState.NotFound;
                 }
