@@ -56,6 +56,7 @@ public partial class SettingsView : BaseShellView<SettingsViewModel>, ISettingsV
 				return discardButton;
 			})
 		};
+		outboxOrders.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(SettingsViewModel.OutboxOrders)));
 
 		var drainButton = new Button();
 		drainButton.SetBinding(IsVisibleProperty, new Binding(nameof(SettingsViewModel.HasPendingOrders)));
